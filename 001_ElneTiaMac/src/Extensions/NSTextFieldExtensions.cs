@@ -1,0 +1,65 @@
+using System;
+using AppKit;
+using CoreGraphics;
+using Foundation;
+
+namespace ElneTia.Mac.Extensions
+{
+	public static class NSTextFieldExtensions
+	{
+		/// <summary>
+		/// Bisects the bold system font size between minHeight and maxHeight until the text fits
+		/// the field width.
+		/// </summary>
+		public static void AdjustTextToFitWidth(this NSTextField textField, float maxHeight = 128, float minHeight = 12,
+			float widthEpsilon = 10, float fontEpsilon = 2)
+		{
+			var bounds = textField.Bounds;
+			var str = new NSString(textField.StringValue ?? "");
+
+			var size = maxHeight;
+			float lastUnderSize = minHeight;
+			float lastOverSize = maxHeight;
+			var textSize = new CGSize(nfloat.MaxValue, nfloat.MaxValue);
+
+			// Setting textSize.Width to 0 ends the loop.
+			while (textSize.Width > bounds.Width)
+			{
+				using (var font = NSFont.BoldSystemFontOfSize(size))
+				{
+					textSize = str.StringSize(new NSStringAttributes {Font = font});
+
+					// Break if we're pretty sure we're as small as we can get.
+					if (size <= minHeight + fontEpsilon)
+					{
+						size = minHeight;
+						textSize.Width = 0;
+					}
+					else if (textSize.Width > bounds.Width)
+					{
+						// Make it smaller.
+						lastOverSize = size;
+						// With the defaults, a first measure that is too wide gives (128 + 12) / 2
+						// = 70.
+						size = (lastOverSize + lastUnderSize) / 2f;
+					}
+					// Break if we're pretty sure we're as big as we can get.
+					else if (size >= maxHeight - fontEpsilon)
+					{
+						size = maxHeight;
+						textSize.Width = 0;
+					}
+					else if (textSize.Width < bounds.Width - widthEpsilon)
+					{
+						// Make it bigger.
+						lastUnderSize = size;
+						size = (lastOverSize + lastUnderSize) / 2f;
+					}
+				}
+			}
+
+			// The size is floored, so 37.6 gives 37.
+			textField.Font = NSFont.BoldSystemFontOfSize((float)Math.Floor(size));
+		}
+	}
+}

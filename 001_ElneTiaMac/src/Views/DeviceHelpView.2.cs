@@ -1,0 +1,33 @@
+using ElneTia.Client.ViewModels.Devices;
+using ElneTia.Mac.Controls.Base;
+using ElneTia.Mac.ViewElements;
+using ElneTia.Client.Interfaces.Regions;
+
+namespace ElneTia.Mac.Views
+{
+    /// <summary>
+    /// The divider lies one point inside the rect's far edge, starting at x = 0.
+    /// </summary>
+    public class DeviceHelpViewHeader : PaintedView
+    {
+        public override void DrawRect(CoreGraphics.CGRect r)
+        {
+            base.DrawRect(r);
+
+            Shapes.DrawHorizontalLine(new CoreGraphics.CGPoint(0, r.Height - 1), Colors.GreyLighter, r.Width);
+        }
+    }
+
+    /// <summary>
+    /// The line is drawn after the base painting, along the top edge of the rect.
+    /// </summary>
+    public class BluetoothHelpView : PaintedView
+    {
+        public override void DrawRect(CoreGraphics.CGRect r)
+        {
+            base.DrawRect(r);
+
+            Shapes.DrawHorizontalLine(new CoreGraphics.CGPoint(r.Left, r.Top), Colors.GreyLighter, r.Width);
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using AppKit;
+using CoreGraphics;
+using Foundation;
+
+using WebCommands = ElneTia.Client.WebCommands;
+
+namespace ElneTia.Mac.Views
+{
+    using Controls;
+    using Controls.Base;
+    using PaintCode.Base;
+    using ViewElements;
+
+    public class SubscriptionPaymentMethodView : PaintedView
+    {
+        string _institution;
+        public string Institution
+        {
+            get { return _institution; }
+            set
+            {
+                if(_institution == value)
+                    return;
+
+                _institution = value;
+                // Redrawn only when the institution actually changes.
+                IconView.NeedsDisplay = true;
+
+                // On Yosemite the icon is hidden and then shown again in a later main-thread pass.
+                if (AppDelegate.IsYosemite)
+                {
+                    IconView.Hidden = true;
+                    BeginInvokeOnMainThread(() => { IconView.Hidden = false; });
+                }
+            }
+        }
+
+        public View IconView { get; }
+
+        public TextBlock Summary { get; }
+
+        void DrawIcon(CGRect bounds)
+        {
+            // Exact string matches. A null or any other institution draws the generic credit card
+            // icon.
+            if(Institution == "American Express")
+                Icons.DrawAmericanExpress(bounds, true);
+            else if (Institution == "Discover")
+                Icons.DrawDiscover(bounds, true);
+            else if (Institution == "MasterCard")
+                Icons.DrawMasterCard(bounds, true);
+            else if (Institution == "PayPal")
+                Icons.DrawPayPal(bounds, true, true);
+            else if (Institution == "Visa")
+                Icons.DrawVisa(bounds, true);
+            else
+                Icons.DrawCreditCard(bounds, true);
+        }
+    }
+}
