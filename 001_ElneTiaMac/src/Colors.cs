@@ -26,6 +26,7 @@ namespace ElneTia.Mac
         public static NSColor BlueHover { get; } = UIColor.FromRGBA(0.090f, 0.584f, 0.863f, 1.000f);
         public static NSColor BlueActive { get; } = UIColor.FromRGBA(0.086f, 0.369f, 0.592f, 1.000f);
         public static NSColor BlueOverlay { get; } = UIColor.FromRGBA(0.137f, 0.212f, 0.267f, 1.000f);
+        public static NSColor IndigoHover { get; } = UIColor.FromRGBA(0.345f, 0.337f, 0.839f, 1.000f);
         public static NSColor Red { get; } = UIColor.FromRGBA(0.855f, 0.161f, 0.110f, 1.000f);
         public static NSColor RedHover { get; } = UIColor.FromRGBA(0.800f, 0.102f, 0.090f, 1.000f);
         public static NSColor RedPressed { get; } = UIColor.FromRGBA(0.710f, 0.090f, 0.082f, 1.000f);
@@ -61,6 +62,11 @@ namespace ElneTia.Mac
         /// </summary>
         public static NSShadow GridItemShadow { get; } = new NSShadow { ShadowColor = Black.ColorWithAlpha(0.05f), ShadowOffset = new CoreGraphics.CGSize(1.1f, 1.1f), ShadowBlurRadius = 2 };
         public static NSShadow GridItemShadowHover { get; } = new NSShadow { ShadowColor = Black.ColorWithAlpha(0.1f), ShadowOffset = new CoreGraphics.CGSize(1.1f, 2.1f), ShadowBlurRadius = 6 };
+
+        /// <summary>
+        /// Keeps white text and bars readable over any background (IsShadowed).
+        /// </summary>
+        public static NSShadow ReadableShadow { get; } = new NSShadow { ShadowColor = Black, ShadowOffset = new CoreGraphics.CGSize(2, 3), ShadowBlurRadius = 3 };
 
         public static NSColor CalendarDay { get; } = UIColor.FromRGBA(0.180f, 0.180f, 0.180f, 1.000f);
         public static NSColor CalendarDayBorder { get; } = UIColor.FromRGBA(0.247f, 0.247f, 0.247f, 1.000f);

@@ -6,6 +6,11 @@ namespace ElneTia.Mac
     /// </summary>
     public class Margins
     {
+        /// <summary>
+        /// The small gap between neighbouring readouts.
+        /// </summary>
+        public const float Small = 10;
+
         public float Top { get; set; }
         public float Bottom { get; set; }
         public float Left { get; set; }

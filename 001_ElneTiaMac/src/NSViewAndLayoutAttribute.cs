@@ -1,4 +1,5 @@
 using AppKit;
+using Cirrious.FluentLayouts.Touch;
 using System;
 
 namespace ElneTia.Mac

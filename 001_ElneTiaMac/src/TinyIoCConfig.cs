@@ -55,7 +55,7 @@ using ElneTia.NonPortable.Extensions;
 using ElneTia.NonPortable.Http;
 using ElneTia.SQLite;
 using ElneTia.Shared.Services.Interfaces;
-using ElneTia.Shared.Services.Services;
+using static ElneTia.Shared.Services.Services;
 using ElneTia.Extensions;
 using ElneTia.FilePersistor;
 
@@ -158,7 +158,7 @@ namespace ElneTia.Mac
             // the current UTC time with a zero offset, not the time of registration.
             container.Register<ITimeProvider>(new TimeProvider(() => DateTimeOffset.UtcNow));
             container.Register<ElneTia.Devices.Client.Interfaces.Devices.ITrainerModeFactory, ElneTia.Devices.Client.TrainerModes.TrainerModeFactory>().AsSingleton();
-            container.Register<IUrlService, UrlService>().AsSingleton();
+            container.Register<IUrlService, ElneTia.Mac.Services.UrlService>().AsSingleton();
             container.Register<IWorkoutEncryptionService, WorkoutEncryptionService>().AsSingleton();
             container.Register<IWorkoutFileReaderFactory, WorkoutFileReaderFactory>().AsSingleton();
             container.Register<IWorkoutFileService, WorkoutFileService>().AsSingleton();

@@ -1,7 +1,6 @@
 using System;
 using System.Reactive;
 using System.Reactive.Subjects;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewElements;

@@ -5,8 +5,6 @@ using CoreGraphics;
 using AppKit;
 using Foundation;
 
-using ElneTia.Mac.Common;
-using ElneTia.Mac.Constants;
 using ElneTia.Mac.Controls.Base;
 
 namespace ElneTia.Mac.Controls

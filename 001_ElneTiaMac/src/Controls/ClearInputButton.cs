@@ -3,7 +3,6 @@ using AppKit;
 using Foundation;
 
 
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.ViewElements;

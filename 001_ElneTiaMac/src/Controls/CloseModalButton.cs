@@ -78,9 +78,9 @@ namespace ElneTia.Mac.Controls
             var insetRect = bounds.Inset(bounds.Width / 4);
 
             if (IsBackEnabled)
-                Icons.DrawArrowLeft(insetRect, Colors.White, centered: true, fixStroking: true);
+                Icons.DrawArrowLeft(insetRect, Colors.White, center: true);
             else
-                Icons.DrawArrowRight(insetRect, Colors.White, centered: true, fixStroking: true);
+                Icons.DrawArrowRight(insetRect, Colors.White, center: true);
         }
     }
 }

@@ -186,16 +186,4 @@ namespace ElneTia.Mac.Controls
             };
         }
     }
-
-    /// <summary>
-    /// Green comes first, so it is the default style.
-    /// </summary>
-    public enum DefaultButtonStyle
-    {
-        Green,
-        Red,
-        Grey,
-        Blue,
-        CharcoalLight
-    }
 }

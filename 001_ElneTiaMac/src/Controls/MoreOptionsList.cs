@@ -343,7 +343,7 @@ namespace ElneTia.Mac.Controls
                 var paraStyle = new NSMutableParagraphStyle
                 {
                     Alignment = UITextAlignment.Left,
-                    LineBreakMode = UILineBreakMode.Clipping,
+                    LineBreakMode = NSLineBreakMode.Clipping,
                 };
                 attr.ParagraphStyle = paraStyle;
 

@@ -37,6 +37,15 @@ namespace ElneTia.Mac.Controls
 		}
 
 		/// <summary>
+		/// Casts Colors.ReadableShadow under the content.
+		/// </summary>
+		public bool IsShadowed
+		{
+			get { return Shadow != null; }
+			set { Shadow = value ? Colors.ReadableShadow : null; }
+		}
+
+		/// <summary>
 		/// The intrinsic width is 200 and there is no intrinsic height, so the height must come
 		/// from constraints.
 		/// </summary>

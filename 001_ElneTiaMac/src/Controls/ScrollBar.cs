@@ -240,7 +240,7 @@ namespace ElneTia.Mac.Controls
 
         public void UpdateTrackingArea()
         {
-            CreateTrackingAreas(Frame);
+            this.CreateTrackingAreas(Frame);
         }
     }
 }

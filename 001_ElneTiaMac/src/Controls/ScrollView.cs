@@ -17,10 +17,11 @@ namespace ElneTia.Mac.Controls
 		private readonly BehaviorSubject<bool> _scrolled = new BehaviorSubject<bool>(false);
 		
 
-		public ScrollView(bool isOpaque = false)
+		public ScrollView(bool isOpaque = false, bool hasVerticalScroller = false)
 		{
 			Memory.AddRef(this);
 			AutohidesScrollers = true;
+			HasVerticalScroller = hasVerticalScroller;
 			// The observer below never fires unless the clip view posts bounds-changed
 			// notifications.
 			ContentView.PostsBoundsChangedNotifications = true;

@@ -1,7 +1,7 @@
 using AppKit;
 using CoreGraphics;
 using ElneTia.Mac.Controls.Base;
-using Colors = ElneTia.Mac.Controls.Common.Colors;
+using Colors = ElneTia.Mac.Colors;
 using Icons = ElneTia.Mac.ViewElements.Icons;
 
 namespace ElneTia.Mac.Controls

@@ -1,6 +1,5 @@
 using CoreGraphics;
 using AppKit;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewElements;

@@ -22,5 +22,14 @@ namespace ElneTia.Mac.Controls
         public TextBlock(IntPtr handle) : base(handle)
         {
         }
+
+        /// <summary>
+        /// Casts Colors.ReadableShadow under the content.
+        /// </summary>
+        public bool IsShadowed
+        {
+            get { return Shadow != null; }
+            set { Shadow = value ? Colors.ReadableShadow : null; }
+        }
     }
 }

@@ -13,18 +13,18 @@ namespace ElneTia.Mac.Controls
         NSView previous;
 
         /// <summary>
-        /// leadingEdgeMargin is the gap above the view: from the container top for the first view,
+        /// margin is the gap above the view: from the container top for the first view,
         /// otherwise from the previous view. Null counts as 0, and a null alignCenter counts as
         /// false.
         /// </summary>
-        public void AddSubview(NSView view, bool? alignCenter = false, float? leadingEdgeMargin = 0f)
+        public void AddSubview(NSView view, bool? alignCenter = false, float? margin = 0f)
         {
             view.TranslatesAutoresizingMaskIntoConstraints = false;
             if (previous == null)
             {
                 container.AddSubview(view);
                 container.AddConstraints(
-                    view.AtTopOf(container, leadingEdgeMargin ?? 0),
+                    view.AtTopOf(container, margin ?? 0),
                     view.Left().GreaterThanOrEqualTo().LeftOf(container),
                     view.Right().LessThanOrEqualTo().RightOf(container)
                 );
@@ -33,7 +33,7 @@ namespace ElneTia.Mac.Controls
             {
                 container.AddSubview(view);
                 container.AddConstraints(
-                    view.Below(previous, leadingEdgeMargin ?? 0),
+                    view.Below(previous, margin ?? 0),
                     view.Left().GreaterThanOrEqualTo().LeftOf(container),
                     view.Right().LessThanOrEqualTo().RightOf(container)
                 );

@@ -14,6 +14,18 @@ namespace ElneTia.Mac.Controls
 		NSColor _color;
 		public NSColor Color { get { return _color; } set { if (_color != value) { _color = value; NeedsDisplay = true; } } }
 
+		public WorkoutIcons(WorkoutIcon icon)
+		{
+			switch (icon)
+			{
+				case WorkoutIcon.Custom: SetPainter(DrawCustomWorkout); break;
+				case WorkoutIcon.Video: SetPainter(DrawVideoWorkout); break;
+				case WorkoutIcon.Team: SetPainter(DrawTeam); break;
+				case WorkoutIcon.Instructions: SetPainter(DrawInstructions); break;
+				case WorkoutIcon.Notes: SetPainter(DrawNotes); break;
+			}
+		}
+
 		void DrawCustomWorkout(CGRect r)
 		{
 			icons.DrawCustomWorkout(r, Color, true);

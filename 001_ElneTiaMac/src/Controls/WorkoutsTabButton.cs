@@ -3,10 +3,7 @@ using CoreGraphics;
 using ElneTia.Mac.PaintCode.Extensions;
 using icons = ElneTia.Mac.ViewElements.Icons;
 using shapes = ElneTia.Mac.ViewElements.Shapes;
-using lines = ElneTia.Mac.ViewElements.Lines;
 using PC = ElneTia.Mac.PaintCode;
-using US = ElneTia.Mac.PaintCode.TextKit.UIStringDrawing;
-using multi = ElneTia.Mac.PaintCode.TextKit.UIMultiStringDrawing;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.ViewElements;
 

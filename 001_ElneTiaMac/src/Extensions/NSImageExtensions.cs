@@ -15,7 +15,7 @@ namespace ElneTia.Mac.Extensions
 		/// Tries once right away. After a timeout or IO error it retries every 3 s on the main
 		/// thread until success or cancelTimeoutSeconds, which is about 6 retries at 20 s.
 		/// </summary>
-		public static void LoadWorkoutImage(IFileId fileId, Action<NSImage> onSuccess, int cancelTimeoutSeconds = 20)
+		public static void LoadWorkoutImage(this IFileId fileId, Action<NSImage> onSuccess, int cancelTimeoutSeconds = 20)
 		{
 			Action loadImageAsync = () =>
 			{

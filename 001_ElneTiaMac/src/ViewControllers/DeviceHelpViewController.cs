@@ -19,11 +19,11 @@ namespace ElneTia.Mac.ViewControllers
 		{
 			base.ViewDidLoad();
 
-			this.BindCommand<NSButton>( ViewModel, vm => vm.Cancel, v => v.View.Footer.CloseButton ).RegisterWith( this );
+			this.BindCommand( ViewModel, vm => vm.Cancel, v => v.View.Footer.CloseButton ).RegisterWith( this );
 
-			this.BindCommand<NSButton>( ViewModel, vm => vm.ContactSupport, v => v.View.Content.LinksView.SupportLink ).RegisterWith( this );
+			this.BindCommand( ViewModel, vm => vm.ContactSupport, v => v.View.Content.LinksView.SupportLink ).RegisterWith( this );
 
-			this.BindCommand<NSButton>( ViewModel, vm => vm.OpenHelpCenter, v => v.View.Content.LinksView.HelpCenterLink ).RegisterWith( this );
+			this.BindCommand( ViewModel, vm => vm.OpenHelpCenter, v => v.View.Content.LinksView.HelpCenterLink ).RegisterWith( this );
 
 			// Only link texts starting with "USB" in any letter case open the USB extension; all
 			// other links are ignored.

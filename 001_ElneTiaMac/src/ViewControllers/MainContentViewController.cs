@@ -48,7 +48,7 @@ namespace ElneTia.Mac.ViewControllers {
             // A null minimized ride view model hides the view; any non-null one shows it.
             var converter = new DelegateBindingTypeConverter<RideMinimizedViewModel, bool>(x => x == null);
             //NOTE:  nothing smarter to do here, since we are explicitly "hiding" the minimized view when the user navigates away from the minimized view
-            this.OneWayBind(ViewModel, vm => vm.RideMinimizedViewModel, vc => vc.View.RideMinimizedView.Hidden, converter:converter);
+            this.OneWayBind(ViewModel, vm => vm.RideMinimizedViewModel, vc => vc.View.RideMinimizedView.Hidden, vmToViewConverterOverride:converter);
 
             this.OneWayBind(ViewModel, vm => vm.RideMinimizedViewModel, vc => vc._rideMinimizedViewController.ViewModel);
 

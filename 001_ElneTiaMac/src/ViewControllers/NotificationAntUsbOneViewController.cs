@@ -20,7 +20,7 @@ namespace ElneTia.Mac.ViewControllers
 			base.ViewDidLoad();
 
 			// Learn More
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.LearnMore, 
 						view						=> view.View.LearnMoreButton)
 					.RegisterWith(this);

@@ -5,6 +5,7 @@ using ReactiveUI;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Extensions;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.ViewControllers
@@ -16,13 +17,13 @@ namespace ElneTia.Mac.ViewControllers
 			base.ViewDidLoad();
 
 			// Try Again
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.TryAgain, 
 						view						=> view.View.TryAgainButton)
 					.RegisterWith(this);
 
 			// Cancel
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.Cancel,
 						view						=> view.View.CancelButton)
 					.RegisterWith(this);

@@ -3,6 +3,7 @@ using System.Reactive.Linq;
 using ElneTia.Client.Desktop;
 using ElneTia.Extensions;
 using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Views;
 using ReactiveUI;
 

@@ -7,6 +7,7 @@ using ReactiveUI;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Extensions;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.ViewControllers

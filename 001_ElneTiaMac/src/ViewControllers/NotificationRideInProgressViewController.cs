@@ -5,6 +5,7 @@ using ReactiveUI;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Extensions;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.ViewControllers
@@ -22,19 +23,19 @@ namespace ElneTia.Mac.ViewControllers
 			base.ViewDidLoad();
 
 			// Resume
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.Resume, 
 						view						=> view.View.ResumeButton)
 					.RegisterWith(this);
 
 			// Start New
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.StartNew, 
 						view						=> view.View.StartNewButton)
 					.RegisterWith(this);
 
 			// Cancel
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.Close,
 						view						=> view.View.CancelButton)
 					.RegisterWith(this);

@@ -24,7 +24,7 @@ namespace ElneTia.Mac.ViewControllers
             this.Bind(ViewModel, vm => vm.FtpError, vc => vc.View.NewFtp.NewValue.Errored).RegisterWith(this);
             // Fires when either the typed text or the error flag changes.
             this.WhenAnyValue(v => v.View.NewFtp.NewValue.StringValue, v => v.ViewModel.FtpError)
-                .Subscribe(HandleFtpError)
+                .Subscribe(x => HandleFtpError(x.ToTuple()))
                 .RegisterWith(this);
 
             this.WhenAnyValue(v => v.ViewModel.ShowDiscardButton)

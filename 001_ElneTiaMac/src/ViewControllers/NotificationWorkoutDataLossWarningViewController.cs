@@ -5,6 +5,7 @@ using ReactiveUI;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Extensions;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.ViewControllers
@@ -16,13 +17,13 @@ namespace ElneTia.Mac.ViewControllers
 			base.ViewDidLoad();
 
 			// Continue
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.Continue, 
 						view						=> view.View.ContinueButton)
 					.RegisterWith(this);
 
 			// Cancel
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.Cancel,
 						view						=> view.View.CancelButton)
 					.RegisterWith(this);

@@ -2,7 +2,7 @@ namespace ElneTia.Mac.ViewControllers
 {
     using System;
     using System.Reactive.Linq;
-    using Extensions;
+    using ElneTia.Extensions;
     using Client.Desktop;
     using Client.Desktop.ViewModels.Notifications;
     using ReactiveUI;

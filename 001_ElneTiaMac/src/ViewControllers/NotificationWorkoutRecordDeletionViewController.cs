@@ -5,6 +5,7 @@ using ReactiveUI;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Extensions;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.ViewControllers
@@ -20,7 +21,7 @@ namespace ElneTia.Mac.ViewControllers
 			base.ViewDidLoad();
 
 			// Delete
-			this	.BindCommand(
+			this	.BindCommand(ViewModel,
 						viewModel					=> viewModel.Delete, 
 						view						=> view.View.DeleteButton)
 					.RegisterWith(this);

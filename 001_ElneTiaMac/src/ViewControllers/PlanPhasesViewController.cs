@@ -3,6 +3,7 @@ using AppKit;
 using Foundation;
 using ReactiveUI;
 using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Extensions;
 using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.ViewControllers
@@ -13,9 +14,9 @@ namespace ElneTia.Mac.ViewControllers
 		{
 			base.ViewDidLoad();
 
-			this.BindCommand<Controls.Base.Button>( ViewModel, v => v.NavigateToBasePhase, v => v.View.Phases.BasePhase ).RegisterWith( this );
-			this.BindCommand<Controls.Base.Button>( ViewModel, v => v.NavigateToBuildPhase, v => v.View.Phases.BuildPhase ).RegisterWith( this );
-			this.BindCommand<Controls.Base.Button>( ViewModel, v => v.NavigateToSpecialtyPhase, v => v.View.Phases.SpecialtyPhase ).RegisterWith( this );
+			this.BindCommand( ViewModel, v => v.NavigateToBasePhase, v => v.View.Phases.BasePhase ).RegisterWith( this );
+			this.BindCommand( ViewModel, v => v.NavigateToBuildPhase, v => v.View.Phases.BuildPhase ).RegisterWith( this );
+			this.BindCommand( ViewModel, v => v.NavigateToSpecialtyPhase, v => v.View.Phases.SpecialtyPhase ).RegisterWith( this );
 		}
 
 		/// <summary>

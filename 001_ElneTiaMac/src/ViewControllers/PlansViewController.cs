@@ -5,7 +5,6 @@ using ElneTia.Extensions;
 using ElneTia.Interfaces;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Regions;
-using ElneTia.Mac.Services.Interfaces;
 
 namespace ElneTia.Mac.ViewControllers
 {

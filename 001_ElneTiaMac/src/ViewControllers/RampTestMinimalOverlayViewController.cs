@@ -3,7 +3,7 @@ using AppKit;
 using ReactiveUI;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Extensions;
-using ElneTia.Mac.Views.RideMinimalView;
+using static ElneTia.Mac.Views.RideMinimalView;
 
 namespace ElneTia.Mac.ViewControllers
 {

@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Extensions;
 using ElneTia.Mac.Extensions;
-using ElneTia.Mac.Helpers;
 using ElneTia.Mac.Views;
 using ElneTia.Shared.Services.Interfaces.Enums;
 using ReactiveUI;
@@ -98,9 +97,9 @@ namespace ElneTia.Mac.ViewControllers
                     // Exactly one of the two aspect buttons is highlighted at any time.
                     View.VideoPlayerControls.NormalModeButton.ControlState = isWide
                         ? ElneTia.Mac.Controls.Common.ControlState.Normal
-                        : ElneTia.Mac.Controls.Common.ControlState.Highlighted;
+                        : ElneTia.Mac.Controls.Common.ControlState.Selected;
                     View.VideoPlayerControls.StretchModeButton.ControlState = isWide
-                        ? ElneTia.Mac.Controls.Common.ControlState.Highlighted
+                        ? ElneTia.Mac.Controls.Common.ControlState.Selected
                         : ElneTia.Mac.Controls.Common.ControlState.Normal;
                 })
                 .RegisterWith(this);

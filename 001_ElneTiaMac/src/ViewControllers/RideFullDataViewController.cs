@@ -1,7 +1,6 @@
 using System;
 using AppKit;
 using ElneTia.Client.Desktop.ViewModels;
-using ElneTia.Controls.Mac.Extensions;
 using ElneTia.Extensions;
 using ReactiveUI;
 using System.Reactive.Linq;

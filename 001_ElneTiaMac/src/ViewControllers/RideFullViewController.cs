@@ -8,7 +8,6 @@ using ElneTia.Interfaces;
 using ElneTia.Interfaces.Enum;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Views;
-using ElneTia.Mac.Windows;
 using Splat;
 
 namespace ElneTia.Mac.ViewControllers

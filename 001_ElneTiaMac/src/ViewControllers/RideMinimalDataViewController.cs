@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using AppKit;
 using Foundation;
 using ReactiveUI;
-using ElneTia.Client.Desktop.Extensions;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;

@@ -7,9 +7,7 @@ using System;
 using System.Reactive.Linq;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Extensions;
-using ElneTia.Mac.ViewElements.OxyPlot;
 using ElneTia.Mac.Views;
-using ElneTia.Models;
 
 namespace ElneTia.Mac.ViewControllers
 {

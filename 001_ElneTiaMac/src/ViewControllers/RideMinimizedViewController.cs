@@ -20,8 +20,8 @@ namespace ElneTia.Mac.ViewControllers
 			this.OneWayBind( ViewModel, vm => vm.WorkoutName, vc => vc.View.Button.Name.StringValue ).RegisterWith( this );
 
 			// Resume and close buttons run the view model's commands directly.
-			this.BindCommand<NSButton>( ViewModel, vm => vm.ReturnToRide, v => v.View.Button.ResumeButton ).RegisterWith( this );
-			this.BindCommand<NSButton>( ViewModel, vm => vm.CloseRide, v => v.View.Button.CloseButton ).RegisterWith( this );
+			this.BindCommand( ViewModel, vm => vm.ReturnToRide, v => v.View.Button.ResumeButton ).RegisterWith( this );
+			this.BindCommand( ViewModel, vm => vm.CloseRide, v => v.View.Button.CloseButton ).RegisterWith( this );
 		}
 	}
 }

@@ -38,8 +38,8 @@ namespace ElneTia.Mac.ViewControllers
             }
         }
 
-        ViewModel IModeledViewController.ViewModel => ViewModel;
-        object IViewFor.ViewModel => ViewModel;
+        ViewModel IModeledViewController.ViewModel { get { return ViewModel; } set { ViewModel = (TViewModel)value; } }
+        object IViewFor.ViewModel { get { return ViewModel; } set { ViewModel = (TViewModel)value; } }
 
         protected virtual void OnViewModelChanged()
         {

@@ -19,7 +19,7 @@ namespace ElneTia.Mac.ViewControllers
             this.Bind(ViewModel, vm => vm.IsEnabled, vc => vc.View.EnableView.Checkbox.Checked)
                 .RegisterWith(this);
 
-            this.OneWayBind(ViewModel, vm => vm.IsEnabled, vc => vc.View.InputView.Hidden, converter: new DelegateBindingTypeConverter<bool, bool>(x => !x))
+            this.OneWayBind(ViewModel, vm => vm.IsEnabled, vc => vc.View.InputView.Hidden, vmToViewConverterOverride: new DelegateBindingTypeConverter<bool, bool>(x => !x))
                 .RegisterWith(this);
 
             this.WhenAnyValue(vc => vc.ViewModel.TrainerManufacturers)
@@ -68,17 +68,17 @@ namespace ElneTia.Mac.ViewControllers
 
             this.Bind(ViewModel,
                 vm => vm.TrainerManufacturer,
-                vc => vc.View.InputView.ManufacturerInput.SelectedItem, converter: getManufacturerName, backwardsConverter: trainerManufacturerConverter)
+                vc => vc.View.InputView.ManufacturerInput.SelectedItem, vmToViewConverterOverride: getManufacturerName, viewToVMConverterOverride: trainerManufacturerConverter)
                 .RegisterWith(this);
 
             this.Bind(ViewModel,
                 vm => vm.TrainerModel,
-                vc => vc.View.InputView.ModelInput.SelectedItem, converter: getManufacturerName, backwardsConverter: trainerModelConverter)
+                vc => vc.View.InputView.ModelInput.SelectedItem, vmToViewConverterOverride: getManufacturerName, viewToVMConverterOverride: trainerModelConverter)
                 .RegisterWith(this);
 
             this.Bind(ViewModel,
                 vm => vm.TrainerResistanceLevel,
-                vc => vc.View.InputView.ResistanceInput.SelectedItem, converter: getManufacturerName, backwardsConverter: trainerResistanceLevelConverter)
+                vc => vc.View.InputView.ResistanceInput.SelectedItem, vmToViewConverterOverride: getManufacturerName, viewToVMConverterOverride: trainerResistanceLevelConverter)
                 .RegisterWith(this);
 
             // The model label and input stay hidden until a manufacturer is chosen.

@@ -7,7 +7,6 @@ using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Mac.Regions;
 using ElneTia.Mac.Views;
-using ElneTia.Platforms;
 
 namespace ElneTia.Mac.ViewControllers
 {

@@ -4,7 +4,6 @@ using ReactiveUI;
 using ElneTia.Extensions;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
-using ElneTia.Mac.Controls.Base.ListView;
 using ElneTia.Mac.Extensions;
 using ElneTia.Mac.Views;
 using ElneTia.Shared.Services;

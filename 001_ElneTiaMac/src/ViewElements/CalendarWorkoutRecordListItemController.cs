@@ -10,9 +10,7 @@ using AppKit;
 using Splat;
 using System.Reactive.Linq;
 using ElneTia.Extensions;
-using GGTools.Primitives;
 using ElneTia.Interfaces;
-using ElneTia.Utility;
 using ReactiveUI;
 
 namespace ElneTia.Mac.ViewElements

@@ -11,8 +11,6 @@ using ElneTia.Devices.Client.Interfaces;
 using ElneTia.Devices.Client.Interfaces.Enum;
 using ElneTia.Extensions;
 using ElneTia.Mac.Controls.Base;
-using ElneTia.Repositories;
-using ElneTia.Shared.Services.Interfaces.Enums;
 using View = ElneTia.Mac.Controls.Base.View;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Common;

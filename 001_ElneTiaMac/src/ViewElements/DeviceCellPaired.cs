@@ -9,7 +9,6 @@ using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
 using ElneTia.Devices.Client.Interfaces;
 using ElneTia.Devices.Client.Interfaces.Enum;
-using ElneTia.Shared.Services.Interfaces.Enums;
 
 namespace ElneTia.Mac.ViewElements
 {

@@ -7,7 +7,6 @@ using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.PaintCode;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Shared.Services.Interfaces.Enums;
 
 namespace ElneTia.Mac.ViewElements
 {

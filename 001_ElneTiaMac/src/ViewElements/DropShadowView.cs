@@ -1,5 +1,4 @@
 using ElneTia.Mac.Controls.Base;
-using ElneTia.Mac.Common;
 using CoreGraphics;
 using System.Runtime;
 using System.Reactive.Subjects;

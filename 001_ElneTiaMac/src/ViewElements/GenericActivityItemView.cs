@@ -9,9 +9,8 @@ using ElneTia.Mac.Extensions;
 using ElneTia.Mac.PaintCode;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Model.Activities;
 using ElneTia.Model.Enums;
-using static ElneTia.Mac.Shapes;
+using static ElneTia.Mac.ViewElements.Shapes;
 
 namespace ElneTia.Mac.ViewElements
 {
@@ -217,7 +216,7 @@ namespace ElneTia.Mac.ViewElements
                 _visibleRects = value;
                 // Tracking areas are rebuilt from the new rects and then refreshed, so hover
                 // follows the new regions.
-                NSViewExtensions.CreateTrackingAreas(this, VisibleRects);
+                this.CreateTrackingAreas(VisibleRects);
                 UpdateTrackingAreas();
             }
         }
@@ -225,7 +224,7 @@ namespace ElneTia.Mac.ViewElements
         public GenericActivityItemView()
         {
             // This runs before any rects are set, so it uses the single-empty-rect default.
-            NSViewExtensions.CreateTrackingAreas(this, VisibleRects);
+            this.CreateTrackingAreas(VisibleRects);
             
             BackgroundColor = Colors.GridItemBackground;
 

@@ -12,7 +12,7 @@ namespace ElneTia.Mac.ViewElements {
 	/// Static drawing helpers. Each one fills paths into whatever graphics context is current when
 	/// it is called, so call them only while one is current, such as inside a view's draw pass.
 	/// </summary>
-	public static class Icons  {
+	public static partial class Icons  {
 
 		#region Drawing Methods
 

@@ -9,7 +9,7 @@ namespace ElneTia.Mac.ViewElements
 	/// Each method fills one icon whose coordinates lie in a box of about 50 by 50 units. The icon
 	/// is drawn at the origin of the context it is given, with nothing translated.
 	/// </summary>
-	public static class Icons
+	public static partial class Icons
 	{
 		/// <summary>
 		/// Draws the cadence sensor icon. A scaleSize of 0.64 gives an icon of roughly 32 by 32

@@ -6,7 +6,7 @@ using ElneTia.Mac.PaintCode.Base;
 
 namespace ElneTia.Mac.ViewElements
 {
-	public static class Icons
+	public static partial class Icons
 	{
 		//Sensors Images 
 		//// Sensors Drawings

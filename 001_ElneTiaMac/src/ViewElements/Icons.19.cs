@@ -11,7 +11,7 @@ namespace ElneTia.Mac.ViewElements
     /// Static drawing helpers. Each method draws into the context that is current when it is
     /// called, and puts that context's transform back before returning.
     /// </summary>
-    public static class Icons
+    public static partial class Icons
     {
         /// <summary>
         /// The design is 11 by 11 units, and scaleSize multiplies it, so 2 gives a 22 by 22 icon.

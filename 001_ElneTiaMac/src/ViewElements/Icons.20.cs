@@ -10,7 +10,7 @@ namespace ElneTia.Mac.ViewElements
     /// scale argument. Each method saves and restores the context state, so its scale and
     /// translation never reach the caller's later drawing.
     /// </summary>
-    public static class Icons
+    public static partial class Icons
     {
         /// <summary>
         /// Draws a ring centred on (40, 27), 30 units wide and spanning 25..55 in x and 12..42 in

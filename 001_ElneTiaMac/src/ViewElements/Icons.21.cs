@@ -10,7 +10,7 @@ namespace ElneTia.Mac.ViewElements
     /// Every method draws into the context returned by UIGraphics.GetCurrentContext, so callers
     /// must already have one current.
     /// </summary>
-    public static class Icons
+    public static partial class Icons
     {
 
         #region Drawing

@@ -10,7 +10,7 @@ namespace ElneTia.Mac.ViewElements
 	/// Fills fixed vector outlines in the current graphics context. Every method reads that context
 	/// straight away, so one must be current when it is called.
 	/// </summary>
-	public static class Icons
+	public static partial class Icons
 	{
 		public static void DrawBlogIcon (float scale, NSColor color, CGPoint offset = new CGPoint ())
 		{

@@ -11,7 +11,7 @@ namespace ElneTia.Mac.ViewElements
     /// one must be called while a context is current, such as inside a view's draw pass, because
     /// every path is drawn into the context returned at its start.
     /// </summary>
-    public static class Icons
+    public static partial class Icons
     {
         #region Canvas Drawings
 

@@ -11,7 +11,7 @@ namespace ElneTia.Mac.ViewElements
 	/// Static drawers for fixed vector icons. Each one draws into the current graphics context and
 	/// leaves the transform as it found it.
 	/// </summary>
-	public static class Icons
+	public static partial class Icons
 	{
 		public static void DrawVolumeMedium(NSColor color, CGPoint origin, float scale = 1f)
 		{

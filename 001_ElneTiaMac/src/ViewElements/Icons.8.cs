@@ -10,7 +10,7 @@ namespace ElneTia.Mac.ViewElements
     /// These are vector icons drawn into whatever graphics context is current. Each method saves
     /// and restores the context state around its drawing.
     /// </summary>
-    public static class Icons
+    public static partial class Icons
     {
         public static void DrawPhaseTwoIcon(float scale = 1.0f, NSColor strokeColor = null, NSColor fillColor = null)
         {

@@ -10,7 +10,7 @@ namespace ElneTia.Mac.ViewElements {
 	/// Static drawing helpers that paint into whatever graphics context is current when they are
 	/// called. They keep no state between calls.
 	/// </summary>
-	public static class Icons {
+	public static partial class Icons {
 		#region Drawing Methods
 
 		/// <summary>

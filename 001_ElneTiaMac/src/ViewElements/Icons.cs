@@ -7,7 +7,7 @@ using ElneTia.Mac.PaintCode.Extensions;
 // ReSharper disable once CheckNamespace
 namespace ElneTia.Mac.ViewElements
 {
-	public static class Icons
+	public static partial class Icons
 	{
 		#region ArrowLeft
 

@@ -3,7 +3,6 @@ using CoreGraphics;
 using AppKit;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Mac.PaintCode.StyleKit;
 using Foundation;
 using ObjCRuntime;
 

@@ -2,12 +2,10 @@ using System;
 using Foundation;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Mac.ViewElements.Base;
 using ElneTia.Extensions;
 
 namespace ElneTia.Mac.ViewElements

@@ -40,7 +40,7 @@ namespace ElneTia.Mac.ViewElements
 			set { ViewModel.SetModel(value); }
 		}
 
-		object IViewFor.ViewModel => ViewModel;
+		object IViewFor.ViewModel { get => ViewModel; set => ViewModel = (TViewModel)value; }
 
 		public TViewModel ViewModel
 		{

@@ -5,7 +5,6 @@ using ElneTia;
 using ObjCRuntime;
 using CoreGraphics;
 using OxyPlot.Axes;
-using PaintCode;
 
 namespace ElneTia.Mac.ViewElements
 {

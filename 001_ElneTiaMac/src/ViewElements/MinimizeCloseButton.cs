@@ -1,12 +1,10 @@
 using AppKit;
 using CoreGraphics;
 using CoreAnimation;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Client.Desktop.ViewModels;
-using PaintCode;
 
 namespace ElneTia.Mac.ViewElements
 {

@@ -1,4 +1,3 @@
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 

@@ -16,7 +16,7 @@ namespace ElneTia.Mac.ViewElements
         /// Height comes before width here, the reverse of DrawHorizontalLine. The rect is placed at
         /// origin directly, without translation.
         /// </summary>
-        public static void DrawVerticalLine(CGPoint origin, NSColor color, nfloat height, nfloat width)
+        public static void DrawVerticalLine(CGPoint origin, NSColor color, nfloat height, float width = 1)
         {
             var context = NSGraphicsContext.CurrentContext.CGContext;
             context.SaveState();
@@ -29,13 +29,13 @@ namespace ElneTia.Mac.ViewElements
         /// The parameters are length, then thickness. Translating the context lets the rect start
         /// at zero; RestoreState undoes the translation.
         /// </summary>
-        public static void DrawHorizontalLine(CGPoint origin, NSColor color, nfloat width, nfloat height)
+        public static void DrawHorizontalLine(CGPoint at, NSColor color, nfloat width, float thickness = 1)
         {
             var context = UIGraphics.GetCurrentContext();
             context.SaveState();
-            context.TranslateCTM(origin.X, origin.Y);
+            context.TranslateCTM(at.X, at.Y);
             color.SetFill();
-            UIBezierPath.FromRect(new CGRect(0, 0, width, height)).Fill();
+            UIBezierPath.FromRect(new CGRect(0, 0, width, thickness)).Fill();
             context.RestoreState();
         }
 
@@ -76,7 +76,7 @@ namespace ElneTia.Mac.ViewElements
         /// The span runs from rect.Y to rect.Y + Height, which is top to bottom only in a flipped
         /// view. Callers must clip to rect.
         /// </summary>
-        public static void DrawVerticalGradient(CGRect rect, NSColor startColor, NSColor endColor = null)
+        public static void DrawVerticalGradient(this CGRect rect, NSColor startColor, NSColor endColor = null)
         {
             DrawGradient(rect.Location, new CGPoint(rect.Location.X, rect.Location.Y + rect.Height), startColor, endColor);
         }

@@ -56,7 +56,7 @@ namespace ElneTia.Mac.ViewElements
 
 			// _visibleRects is still null here, so this builds tracking areas from a single empty
 			// rect.
-			CreateTrackingAreas(VisibleRects);
+			this.CreateTrackingAreas(VisibleRects);
 		}
 
 		public string WorkoutName { get; set; }
@@ -79,7 +79,7 @@ namespace ElneTia.Mac.ViewElements
 			set
 			{
 				_visibleRects = value;
-				CreateTrackingAreas(VisibleRects);
+				this.CreateTrackingAreas(VisibleRects);
 				UpdateTrackingAreas();
 			}
 		}

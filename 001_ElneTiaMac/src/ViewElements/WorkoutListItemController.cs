@@ -59,7 +59,7 @@ namespace ElneTia.Mac.ViewElements
 
 			cellView.AddSubview(View);
 
-			AddConstraints(cellView, new[]
+			cellView.AddConstraints(new[]
 			{
 				View.WithSameLeft(cellView),
 				View.WithSameTop(cellView),

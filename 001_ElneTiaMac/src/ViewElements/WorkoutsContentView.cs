@@ -2,7 +2,6 @@ using AppKit;
 using ReactiveUI;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Client.Desktop.ViewModels;
-using static ElneTia.Mac.Common.TRConstants;
 using CoreGraphics;
 
 namespace ElneTia.Mac.ViewElements

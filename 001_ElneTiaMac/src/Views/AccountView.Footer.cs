@@ -29,7 +29,7 @@ namespace ElneTia.Mac.Views
 			return new LinkButton
 			{
 				FontFamily = "SFUIDisplay-Regular",
-				FontSize = (nfloat)12.0,
+				FontSize = (float)12.0,
 				DefaultColor = Colors.Grey,
 				HoverColor = Colors.Charcoal,
 				PressedColor = hasClick ? Colors.CharcoalLight : Colors.Grey,
@@ -58,7 +58,7 @@ namespace ElneTia.Mac.Views
 			// current without edits.
 			var copyright = new TextBlock
 			{
-				FontSize = (nfloat)12F,
+				FontSize = (float)12F,
 				StringValue = string.Format("© 2011-{0} ElneTia, LLC. VirtualPower is a registered trademark of ElneTia, LLC. NP, IF and TSS are trademarks of Peaksware, LLC., and are used with permission. Learn more at www.trainingpeaks.com. CompuTrainer library created by Sam Example. CompuTrainer is a registered trademark of RaceMate Inc.", DateTime.Now.Year),
 				TextColor = Colors.Grey,
 				TranslatesAutoresizingMaskIntoConstraints = false

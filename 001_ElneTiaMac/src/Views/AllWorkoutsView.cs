@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using ElneTia.Extensions;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Mac.ViewElements.Workouts;
 
 namespace ElneTia.Mac.Views
 {

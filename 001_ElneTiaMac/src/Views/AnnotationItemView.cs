@@ -1,5 +1,6 @@
 using AppKit;
 using CoreGraphics;
+using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.DebuggingTools;

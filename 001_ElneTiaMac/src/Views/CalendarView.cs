@@ -4,7 +4,6 @@ using AppKit;
 using CoreGraphics;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;

@@ -69,7 +69,7 @@ namespace ElneTia.Mac.Views
 		public TextBlock CurrentSpeed { get; } = new TextBlock
 		{
 			FontFamily = "SFUIDisplay-Bold",
-			FontSize = (nfloat)72.0,
+			FontSize = (float)72.0,
 			TextColor = Colors.Grey,
 			TranslatesAutoresizingMaskIntoConstraints = false
 		};
@@ -78,14 +78,14 @@ namespace ElneTia.Mac.Views
 		{
 			Alignment = NSTextAlignment.Center,
 			FontFamily = "SFUIDisplay-Bold",
-			FontSize = (nfloat)24.0,
+			FontSize = (float)24.0,
 			TextColor = Colors.Grey,
 			TranslatesAutoresizingMaskIntoConstraints = false
 		};
 		public TextBlock InstructionDetail { get; } = new TextBlock
 		{
 			Alignment = NSTextAlignment.Center,
-			FontSize = (nfloat)18.0,
+			FontSize = (float)18.0,
 			TextColor = Colors.Grey,
 			TranslatesAutoresizingMaskIntoConstraints = false
 		};
@@ -93,7 +93,7 @@ namespace ElneTia.Mac.Views
 		public TextBlock Units { get; } = new TextBlock
 		{
 			FontFamily = "BebasNeueBold",
-			FontSize = (nfloat)20.0,
+			FontSize = (float)20.0,
 			TextColor = Colors.GreyMedium,
 			TranslatesAutoresizingMaskIntoConstraints = false
 		};

@@ -1,6 +1,5 @@
 using AppKit;
 using ElneTia.Client.Services;
-using ElneTia.Client.ViewModels;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;

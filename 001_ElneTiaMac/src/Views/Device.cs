@@ -10,8 +10,6 @@ using CoreFoundation;
 using CoreGraphics;
 using Foundation;
 using Splat;
-using ElneTia.Client.Desktop.Controls;
-using ElneTia.Client.Desktop.Controls.Base;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Services.Mac;
 using ElneTia.Devices;
@@ -22,14 +20,8 @@ using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Extensions;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Scaffolding;
-using ElneTia.Scaffolding.Extensions;
-using ElneTia.Scaffolding.Mac;
-using ElneTia.Scaffolding.ValueConverters;
 using ElneTia.Shared.Services;
 using ElneTia.Sparkle;
-using ElneTia.UserData;
-using IDeviceActions = ElneTia.Mac.Controls.IDeviceActions;
 
 namespace ElneTia.Mac.Views
 {

@@ -1,5 +1,4 @@
 using AppKit;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;

@@ -1,7 +1,5 @@
-using ElneTia.Client.ViewModels.Devices;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Client.Interfaces.Regions;
 
 namespace ElneTia.Mac.Views
 {

@@ -1,5 +1,4 @@
 using AppKit;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 
 namespace ElneTia.Mac.Views

@@ -3,8 +3,8 @@ using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using static ElneTia.Mac.Controls.AdvancedFluentLayoutExtensions;
-using static ElneTia.Mac.Controls.FluentLayoutExtensions;
+using static ElneTia.Mac.AdvancedFluentLayoutExtensions;
+using static ElneTia.Mac.FluentLayoutExtensions;
 
 namespace ElneTia.Mac.Views
 {

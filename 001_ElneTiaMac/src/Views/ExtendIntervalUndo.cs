@@ -5,8 +5,6 @@ using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Mac.Popovers;
-using ElneTia.ViewModels.Desktop.Ride;
 
 namespace ElneTia.Mac.Views
 {

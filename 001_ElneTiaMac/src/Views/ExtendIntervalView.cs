@@ -1,4 +1,4 @@
-using Boilersoft.FluentLayout;
+using Cirrious.FluentLayouts.Touch;
 
 using AppKit;
 using CoreGraphics;
@@ -15,7 +15,7 @@ namespace ElneTia.Mac.Views
     /// </summary>
     public class ExtendIntervalView : View
     {
-        public NSButton Button { get; } = new OutlinedButton(icon: false, centered: false)
+        public NSButton Button { get; } = new OutlinedButton(false, false)
         {
             Hidden = true,
             HorizontalPadding = 6,

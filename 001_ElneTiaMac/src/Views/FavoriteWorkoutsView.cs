@@ -38,9 +38,9 @@ namespace ElneTia.Mac.Views
 
             AddConstraints
             (
-                ListView.AtLeftOf(this, WorkoutsView.ContentInsets.Left),
+                ListView.AtLeftOf(this, (float)WorkoutsView.ContentInsets.Left),
                 ListView.AtTopOf(this, 10),
-                ListView.AtRightOf(this, WorkoutsView.ContentInsets.Right),
+                ListView.AtRightOf(this, (float)WorkoutsView.ContentInsets.Right),
                 ListView.WithSameBottom(this)
             );
 

@@ -1,6 +1,6 @@
 using System;
 
-using Boilersoft.FluentLayout;
+using Cirrious.FluentLayouts.Touch;
 
 using AppKit;
 using CoreGraphics;

@@ -7,7 +7,6 @@ using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Mac.PaintCode.Views;
 
 namespace ElneTia.Mac.Views
 {
@@ -19,6 +18,38 @@ namespace ElneTia.Mac.Views
         /// </summary>
         readonly NSImage _logo = LoadLogo();
         string _errorMessage;
+
+        /// <summary>
+        /// The fields and links sit where the drawing leaves room for them: each field under its
+        /// drawn label, the two links between the drawn "Forgot", "or" and "?", and the renew link
+        /// at the end of the error bar.
+        /// </summary>
+        public LoginMainContentView()
+        {
+            SetPainter(DrawContent);
+
+            foreach (var view in new NSView[] { Username, Password, Submit, ForgotUsernameLink, ResetPasswordLink, RenewLink })
+            {
+                view.TranslatesAutoresizingMaskIntoConstraints = false;
+                AddSubview(view);
+            }
+
+            this.AddConstraints(
+                Username.AtTopOf(this, 249),
+                Username.AtLeftOf(this),
+                Username.AtRightOf(this),
+                Password.AtTopOf(this, 341),
+                Password.AtLeftOf(this),
+                Password.AtRightOf(this),
+                Submit.AtTopOf(this, 395),
+                Submit.AtLeftOf(this),
+                ForgotUsernameLink.AtTopOf(this, 399.5f),
+                ForgotUsernameLink.AtLeftOf(this, 234),
+                ResetPasswordLink.AtTopOf(this, 399.5f),
+                ResetPasswordLink.AtLeftOf(this, 309),
+                RenewLink.AtTopOf(this, 455),
+                RenewLink.AtRightOf(this, 13));
+        }
 
         public LoginMainContentView(IntPtr ptr) : base(ptr)
         {

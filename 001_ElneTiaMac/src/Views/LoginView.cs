@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-using Boilersoft.FluentLayout;
+using Cirrious.FluentLayouts.Touch;
 
 using AppKit;
 using CoreGraphics;

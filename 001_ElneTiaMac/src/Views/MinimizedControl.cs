@@ -6,7 +6,6 @@ using OxyPlot.Xamarin.Mac;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
-using ElneTia.Mac.Controls.Configuration;
 using ElneTia.Mac.ViewElements;
 using static ElneTia.Mac.ViewElements.Icons;
 using static ElneTia.Mac.PaintCode.Base.UIColor;
@@ -83,7 +82,7 @@ namespace ElneTia.Mac.Views
 		{
 			var summaryView = new View
 			{
-				BackgroundColor = ColorWithAlpha(Colors.Blue, (nfloat).15F),
+				BackgroundColor = Colors.Blue.ColorWithAlpha((nfloat).15F),
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
 
@@ -148,7 +147,7 @@ namespace ElneTia.Mac.Views
 
 		public TextBlock Time { get; } = new TextBlock
 		{
-			FontSize = (nfloat)19.0,
+			FontSize = (float)19.0,
 			StringValue = "0:00:00",
 			TextColor = Colors.GreyLight,
 			TranslatesAutoresizingMaskIntoConstraints = false
@@ -156,7 +155,7 @@ namespace ElneTia.Mac.Views
 
 		public TextBlock Interval { get; } = new TextBlock
 		{
-			FontSize = (nfloat)19.0,
+			FontSize = (float)19.0,
 			StringValue = "00:00",
 			TextColor = Colors.GreyLight,
 			TranslatesAutoresizingMaskIntoConstraints = false
@@ -167,21 +166,21 @@ namespace ElneTia.Mac.Views
 		{
 			var label1 = new TextBlock
 			{
-				FontSize = (nfloat)11.0,
+				FontSize = (float)11.0,
 				StringValue = "Workout in Progress",
 				TextColor = Colors.GreyLight,
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
 			var label2 = new TextBlock
 			{
-				FontSize = (nfloat)12.0,
+				FontSize = (float)12.0,
 				StringValue = "TOTAL",
 				TextColor = Colors.Grey,
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
 			var label3 = new TextBlock
 			{
-				FontSize = (nfloat)12.0,
+				FontSize = (float)12.0,
 				StringValue = "INTERVAL",
 				TextColor = Colors.Grey,
 				TranslatesAutoresizingMaskIntoConstraints = false

@@ -8,7 +8,6 @@ using ElneTia.Interfaces.Enum;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
-using ElneTia.Mac.Misc;
 using ElneTia.Mac.PaintCode.Extensions;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewElements;

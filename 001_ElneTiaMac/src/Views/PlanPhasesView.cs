@@ -1,7 +1,6 @@
 using System;
 using AppKit;
 using CoreGraphics;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;

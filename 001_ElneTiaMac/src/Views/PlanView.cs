@@ -7,7 +7,7 @@ using AppKit;
 
 using CoreGraphics;
 
-using FluentLayout;
+using Cirrious.FluentLayouts.Touch;
 
 using ReactiveUI;
 
@@ -35,7 +35,7 @@ namespace ElneTia.Mac.Views
 		public PlanView()
 		{
 			var dropShadow =
-				new PaintedView(rect => DrawVerticalGradient(rect, Colors.GreyLighter))
+				new PaintedView(rect => Shapes.DrawVerticalGradient(rect, Colors.GreyLighter))
 				{
 					Hidden = true,
 					TranslatesAutoresizingMaskIntoConstraints = false
@@ -195,7 +195,7 @@ namespace ElneTia.Mac.Views
 
 			// Pinned to the left, top and right of the clip view but not the bottom, so its height
 			// comes from the stack and it scrolls only vertically.
-			AddConstraints(
+			this.AddConstraints(
 				calendarDocumentView.WithSameLeft(ContentView),
 				calendarDocumentView.WithSameTop(ContentView),
 				calendarDocumentView.WithSameRight(ContentView));

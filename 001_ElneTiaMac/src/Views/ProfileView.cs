@@ -4,6 +4,7 @@ using System.Reactive.Subjects;
 using ElneTia.Extensions;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
+using ElneTia.Mac.ViewElements;
 
 namespace ElneTia.Mac.Views
 {

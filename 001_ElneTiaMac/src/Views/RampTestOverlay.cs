@@ -5,8 +5,8 @@ using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
-using static ElneTia.Mac.Controls.AdvancedFluentLayoutExtensions;
-using static ElneTia.Mac.Controls.FluentLayoutExtensions;
+using static ElneTia.Mac.AdvancedFluentLayoutExtensions;
+using static ElneTia.Mac.FluentLayoutExtensions;
 
 namespace ElneTia.Mac.Views
 
@@ -379,7 +379,7 @@ namespace ElneTia.Mac.Views
 
                 // 16 points between title and text. Wrap widths follow the same IsYosemite rule as
                 // the complete panel.
-                var stackView = new VerticalStackView(16, proportionallySized: true)
+                var stackView = new VerticalStackView(16)
                 {
                     TranslatesAutoresizingMaskIntoConstraints = false,
                 };

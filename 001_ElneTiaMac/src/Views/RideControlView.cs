@@ -1,18 +1,16 @@
 using System;
 using AppKit;
 using System.Linq;
-using ElneTia.UI;
 using ElneTia.Client;
 using ElneTia.Mac.ViewElements;
 using ElneTia.Extensions;
-using ElneTia.Mac.ViewModel;
 using ElneTia.Client.Desktop.ViewModels;
-using FluentLayoutFramework;
+using Cirrious.FluentLayouts.Touch;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.Controls.Base;
-using Colors = ElneTia.Mac.ViewElements.Colors;
+using Colors = ElneTia.Mac.Colors;
 using CoreGraphics;
 using System.Reactive.Linq;
 

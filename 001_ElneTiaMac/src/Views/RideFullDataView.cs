@@ -8,17 +8,12 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 
-using ElneTia.Constants;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Services;
-using ElneTia.Theming;
-using ElneTia.Theming.Appearance;
-using ElneTia.Theming.Colors;
 using ElneTia.Utilities;
 
 using Enumerable = System.Linq.Enumerable;

@@ -6,11 +6,9 @@ using System;
 
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
+using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.PaintCode.Extensions;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Theming;
-using ElneTia.Theming.Appearance;
-using ElneTia.Theming.Colors;
 
 namespace ElneTia.Mac.Views
 {

@@ -11,8 +11,8 @@ using ElneTia.Mac.PaintCode;
 using ElneTia.Mac.PaintCode.Extensions;
 using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.ViewElements;
-using static ElneTia.Mac.PaintCode.FluentLayoutExtensions;
-using static ElneTia.Mac.PaintCode.AdvancedFluentLayoutExtensions;
+using static ElneTia.Mac.FluentLayoutExtensions;
+using static ElneTia.Mac.AdvancedFluentLayoutExtensions;
 
 namespace ElneTia.Mac.Views
 {

@@ -20,12 +20,12 @@ namespace ElneTia.Mac.Views
 		public TextBlock NameText { get; } = new TextBlock
 		{
 			FontFamily = "SFUIDisplay-Bold",
-			FontSize = (nfloat)16,
+			FontSize = (float)16,
 			TextColor = Colors.GreyLight
 		};
 		public TextBlock TimeText { get; } = new TextBlock
 		{
-			FontSize = (nfloat)16,
+			FontSize = (float)16,
 			TextColor = Colors.GreyLight
 		};
 		public Stat AveragePower { get; } = new Stat("POWER");
@@ -76,7 +76,7 @@ namespace ElneTia.Mac.Views
 			private readonly TextBlock _value = new TextBlock
 			{
 				FontFamily = "SFUIDisplay-Bold",
-				FontSize = (nfloat)48,
+				FontSize = (float)48,
 				TextColor = Colors.White,
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
@@ -86,7 +86,7 @@ namespace ElneTia.Mac.Views
 				var titleLayout = new TextBlock
 				{
 					FontFamily = "SFUIDisplay-Bold",
-					FontSize = (nfloat)16F,
+					FontSize = (float)16F,
 					StringValue = title,
 					TextColor = Colors.Grey,
 					TranslatesAutoresizingMaskIntoConstraints = false

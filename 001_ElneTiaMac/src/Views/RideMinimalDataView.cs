@@ -97,26 +97,26 @@ namespace ElneTia.Mac.Views
             // bar is centred at a fixed height and aspect ratio. Its width may not exceed 500, and
             // that constraint is labelled so it can be looked up.
             this.AddConstraints(
-                WithSameTop(TotalTimeView, this),
-                WithSameLeft(TotalTimeView, this),
+                TotalTimeView.WithSameTop(this),
+                TotalTimeView.WithSameLeft(this),
 
-                WithSameBottom(IntervalTimeView, this),
-                WithSameRight(IntervalTimeView, this),
+                IntervalTimeView.WithSameBottom(this),
+                IntervalTimeView.WithSameRight(this),
 
-                WithSameTop(TargetPowerView, this),
-                WithSameTop(PowerView, this),
-                ToLeftOf(TargetPowerView, PowerView, Margins.Small),
-                WithSameRight(PowerView, this),
+                TargetPowerView.WithSameTop(this),
+                PowerView.WithSameTop(this),
+                TargetPowerView.ToLeftOf(PowerView, Margins.Small),
+                PowerView.WithSameRight(this),
                 
-                WithSameCenter(PowerBar, this),
-                Height(PowerBar).EqualTo(Layout.CyclingPowerBar.Height),
-                PowerBar.WithAspectRatio(Layout.CyclingPowerBar.AspectRatio),
-                WithSameWidth(PowerBar, this).LessThanOrEqualTo(500).Labeled("maxPowerBarWidth"),
+                PowerBar.WithSameCenter(this),
+                PowerBar.Height().EqualTo(Mac.Layout.CyclingPowerBar.Height),
+                PowerBar.WithAspectRatio(Mac.Layout.CyclingPowerBar.AspectRatio),
+                PowerBar.WithSameWidth(this).LessThanOrEqualTo(500).Labeled("maxPowerBarWidth"),
                 
-                WithSameBottom(HeartRateView, this),
-                WithSameTop(CadenceView, this),
-                ToLeftOf(CadenceView, HeartRateView, Margins.Small),
-                WithSameRight(this, HeartRateView)
+                HeartRateView.WithSameBottom(this),
+                CadenceView.WithSameTop(this),
+                CadenceView.ToLeftOf(HeartRateView, Margins.Small),
+                this.WithSameRight(HeartRateView)
             );
         }
 

@@ -136,7 +136,7 @@ namespace ElneTia.Mac.Views
         /// </summary>
         private class EndWorkoutButton : Button
         {
-            public EndWorkoutButton() : base(showHighlight: false, showShadow: false)
+            public EndWorkoutButton() : base(false, false)
             {
                 SetPainter(_ => Draw(Colors.CharcoalLight), ControlState.Normal);
                 SetPainter(_ => Draw(Colors.Grey), ControlState.MouseOver);

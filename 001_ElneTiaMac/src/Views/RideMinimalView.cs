@@ -4,16 +4,12 @@ using System.Windows.Input;
 using AppKit;
 using CoreGraphics;
 using Foundation;
-using ElneTia.Client.Desktop.Extensions;
-using ElneTia.Mac.Constraints;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Extensions;
-using ElneTia.Mac.GeometrySources;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.ViewElements;
-using static ElneTia.Mac.Converters;
 
 namespace ElneTia.Mac.Views
 {

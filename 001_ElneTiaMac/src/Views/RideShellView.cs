@@ -5,14 +5,11 @@ using AppKit;
 using CoreGraphics;
 using Foundation;
 using OxyPlot.Xamarin.Mac;
-using ElneTia.Client.Desktop.Extensions;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Properties;
-using static ElneTia.Mac.Converters;
 
 namespace ElneTia.Mac.Views
 {

@@ -2,7 +2,6 @@ using AppKit;
 using ReactiveUI;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
-using ElneTia.Mac.Controls.Events;
 using ElneTia.Mac.PaintCode.Extensions;
 using ElneTia.Mac.ViewElements;
 

@@ -51,7 +51,7 @@ namespace ElneTia.Mac.Views
 
             // LAYOUT
 
-            AddConstraints(
+            this.AddConstraints(
                 scheduledLabelSpacer.WithSameLeft(this),
                 scheduledLabelSpacer.WithSameRight(this));
 

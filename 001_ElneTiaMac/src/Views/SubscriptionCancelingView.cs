@@ -1,7 +1,6 @@
 using AppKit;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Controls;
-using ElneTia.Extensions.Text;
 using ElneTia.Mac.ViewElements;
 
 namespace ElneTia.Mac.Views

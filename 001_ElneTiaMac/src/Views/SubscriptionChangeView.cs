@@ -4,9 +4,7 @@ using AppKit;
 using CoreGraphics;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
-using ElneTia.Mac.Controls.Behaviors;
 using ElneTia.Mac.PaintCode.Extensions;
-using ElneTia.Mac.Source;
 
 namespace ElneTia.Mac.Views
 {

@@ -1,5 +1,4 @@
-using ElneTia.Client.ViewModels.UserManagement;
-using ElneTia.Client.WebCommands;
+using static ElneTia.Client.WebCommands;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;
 

@@ -53,7 +53,7 @@ namespace ElneTia.Mac.Views
         /// </summary>
         class LogoButton : Button
         {
-            public LogoButton() : base(showHighlight: false, showShadow: false)
+            public LogoButton() : base(false, false)
             {
                 SetPainter(r => {
                     Icons.DrawElneTiaLogoBadge(0.3f);

@@ -4,12 +4,9 @@ using Foundation;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.PaintCode.Base;
-using UIImage = ElneTia.Mac.PaintCode.Base.UIImage;
-using ElneTia.Mac.DragAndDrop;
 using ElneTia.Mac.ViewElements;
 using ElneTia.Client.Services.Mac;
 using ObjCRuntime;
-using ElneTia.Reactive;
 
 namespace ElneTia.Mac.Views
 {

@@ -5,36 +5,25 @@ using Newtonsoft.Json;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Services.Mac;
 using ElneTia.Sparkle;
-using ElneTia.UserData;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Extensions;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Scaffolding;
-using ElneTia.Scaffolding.Extensions;
-using ElneTia.Scaffolding.Mac;
-using ElneTia.Scaffolding.ValueConverters;
 using Splat;
 using ElneTia.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Shared.Services;
 using System.Reactive;
-using ElneTia.Client.Desktop.Controls;
-using ElneTia.Client.Desktop.Controls.Base;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Reactive.Subjects;
 using ElneTia.Devices;
-using ElneTia.Scaffolding.Model;
-using ElneTia.Client.Desktop.ViewModels.Clauses;
 using System.Reactive.Disposables;
 using Foundation;
-using IDeviceActions = ElneTia.Mac.Controls.IDeviceActions;
 using Action = System.Action;
 using CoreAnimation;
 using CoreGraphics;
-using ElneTia.Client.Desktop.Model;
 
 namespace ElneTia.Mac.Views
 {

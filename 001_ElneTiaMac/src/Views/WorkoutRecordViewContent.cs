@@ -9,7 +9,6 @@ using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.Extensions;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.ViewElements;
-using ElneTia.Mac.ViewModels;
 
 namespace ElneTia.Mac.Views
 {

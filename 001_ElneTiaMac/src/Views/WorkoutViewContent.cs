@@ -11,7 +11,7 @@ using ElneTia.Mac.Extensions;
 using ElneTia.Mac.PaintCode;
 using ElneTia.Mac.PaintCode.Extensions;
 using ElneTia.Mac.ViewElements;
-using static ElneTia.Mac.PaintCode.AdvancedFluentLayoutExtensions;
+using static ElneTia.Mac.AdvancedFluentLayoutExtensions;
 
 namespace ElneTia.Mac.Views
 {

@@ -22,6 +22,35 @@ namespace ElneTia.Mac.Views
         private WKWebView _webView { get; }
         public VerticalStackView Content { get; }
 
+        /// <summary>
+        /// The title above the video player, stacked 20 points in from the edges; the player takes
+        /// the height the block is given.
+        /// </summary>
+        public WorkoutViewRampTestBlock(string title)
+        {
+            SetPainter(DrawBorder);
+
+            Content = new VerticalStackView(10) { TranslatesAutoresizingMaskIntoConstraints = false };
+            _webView = BuildWebView(Content);
+            Content.AddSubviews(
+                new TextBlock
+                {
+                    StringValue = title,
+                    FontFamily = "SFUIDisplay-Bold",
+                    FontSize = 16,
+                    TextColor = Colors.Charcoal
+                },
+                _webView);
+
+            AddSubview(Content);
+
+            AddConstraints(
+                Content.AtTopOf(this, 20),
+                Content.AtLeftOf(this, 20),
+                Content.AtRightOf(this, 20),
+                Content.AtBottomOf(this, 20));
+        }
+
         public void LoadYouTubeVideo(string videoId)
         {
             // Replaces the whole page on every call, with no base URL.

@@ -13,6 +13,40 @@ namespace ElneTia.Mac.Views
         public TextBlock Content { get; }
 
         /// <summary>
+        /// The title sits above the content text, both 20 points in from the edges.
+        /// </summary>
+        public WorkoutViewTextBlock(string title)
+        {
+            SetPainter(DrawBorder);
+
+            var titleBlock = new TextBlock
+            {
+                StringValue = title,
+                FontFamily = "SFUIDisplay-Bold",
+                FontSize = 16,
+                TextColor = Colors.Charcoal,
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+            Content = new TextBlock
+            {
+                TextColor = Colors.Grey,
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+
+            AddSubview(titleBlock);
+            AddSubview(Content);
+
+            AddConstraints(
+                titleBlock.AtTopOf(this, 20),
+                titleBlock.AtLeftOf(this, 20),
+                titleBlock.AtRightOf(this, 20),
+                Content.Below(titleBlock, 10),
+                Content.AtLeftOf(this, 20),
+                Content.AtRightOf(this, 20),
+                Content.AtBottomOf(this, 20));
+        }
+
+        /// <summary>
         /// Marks the view for redraw only when the value actually changes.
         /// </summary>
         public bool DrawsBorder

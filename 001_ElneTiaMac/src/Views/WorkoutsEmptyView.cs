@@ -1,6 +1,5 @@
 using AppKit;
 using CoreGraphics;
-using ElneTia.Mac.Common;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;

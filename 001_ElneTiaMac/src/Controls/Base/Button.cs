@@ -3,10 +3,10 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
 using AppKit;
+using Cirrious.FluentLayouts.Touch;
 using CoreGraphics;
 using Foundation;
 using JetBrains.Annotations;
-using ElneTia.LegacyAppDelegate;
 using ElneTia.Mac.Controls.Common;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
@@ -520,6 +520,14 @@ namespace ElneTia.Mac.Controls.Base
         public void Register(params IDisposable[] items)
         {
             _lifetimeManager.Register(items);
+        }
+
+        /// <summary>
+        /// Lets subclasses add fluent layouts without writing "this.".
+        /// </summary>
+        public void AddConstraints(params FluentLayout[] layouts)
+        {
+            FluentLayoutExtensions.AddConstraints(this, layouts);
         }
 
         public static nfloat NoIntrinsicMetric => View.NoIntrinsicMetric;

@@ -21,6 +21,10 @@ namespace ElneTia.Mac.Controls.Base
             SetPainter(paint);
         }
 
+        public PaintedView()
+        {
+        }
+
         /// <summary>
         /// This constructor sets no painter, so DrawRect only fills the background.
         /// </summary>
@@ -57,7 +61,17 @@ namespace ElneTia.Mac.Controls.Base
             // drawing helpers target this view. It is cleared afterwards.
             UIGraphics.Context = context;
             _paint?.Invoke(Bounds);
+            DrawIcon(Bounds);
             UIGraphics.Context = null;
+        }
+
+        protected Action<CGRect> Painter { set { SetPainter(value); } }
+
+        /// <summary>
+        /// Drawn over the painter's output; draws nothing unless a subclass adds an icon.
+        /// </summary>
+        protected virtual void DrawIcon(CGRect dirtyRect)
+        {
         }
         
         protected void SetPainter(Action<CGRect> paint)

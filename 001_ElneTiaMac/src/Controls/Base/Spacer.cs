@@ -9,6 +9,13 @@ namespace ElneTia.Mac.Controls.Base
     {
         readonly CGSize _size;
 
+        /// <summary>
+        /// No intrinsic size either way, so the spacer takes whatever room layout leaves it.
+        /// </summary>
+        public Spacer() : this(new CGSize(NoIntrinsicMetric, NoIntrinsicMetric))
+        {
+        }
+
         public Spacer(CGSize size)
         {
             _size = size;

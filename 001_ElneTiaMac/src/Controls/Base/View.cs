@@ -6,6 +6,7 @@ using ElneTia.Client;
 using ElneTia.Client.Desktop;
 using ElneTia.Interfaces;
 using AppKit;
+using Cirrious.FluentLayouts.Touch;
 using CoreGraphics;
 
 
@@ -156,6 +157,14 @@ namespace ElneTia.Mac.Controls.Base
         public void Register(params IDisposable[] items)
         {
             _lifetimeManager.Register(items);
+        }
+
+        /// <summary>
+        /// Lets subclasses add fluent layouts without writing "this.".
+        /// </summary>
+        public void AddConstraints(params FluentLayout[] layouts)
+        {
+            FluentLayoutExtensions.AddConstraints(this, layouts);
         }
 
         protected void OnPropertyChanged([CallerMemberName] string propertyName = null)

@@ -3,7 +3,6 @@ using AppKit;
 using CoreGraphics;
 using Foundation;
 using ObjCRuntime;
-using ElneTia.LegacyAppDelegate;
 using ElneTia.Mac.PaintCode.Base;
 using ElneTia.Mac.PaintCode.Extensions;
 

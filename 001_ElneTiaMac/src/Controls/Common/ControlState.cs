@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AppKit;
 using CoreGraphics;
-using ElneTia.ReactiveUI;
 
 namespace ElneTia.Mac.Controls.Common
 {

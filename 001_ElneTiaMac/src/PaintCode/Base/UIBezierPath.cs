@@ -26,11 +26,11 @@ namespace ElneTia.Mac.PaintCode.Base
 			return path;
 		}
 
-		public static UIBezierPath FromRoundedRect(CGRect rect, nfloat radius)
+		public static UIBezierPath FromRoundedRect(CGRect rect, nfloat cornerRadius)
 		{
 			var path = new UIBezierPath();
 			// Uses the same radius for x and y.
-			path.AppendPathWithRoundedRect(rect, radius, radius);
+			path.AppendPathWithRoundedRect(rect, cornerRadius, cornerRadius);
 
 			return path;
 		}

@@ -9,21 +9,21 @@ namespace ElneTia.Mac.PaintCode.Extensions
 		/// <summary>
 		/// Any value without its own case falls back to clipping, the same as Clip.
 		/// </summary>
-		public static NSLineBreakMode Convert(UILineBreakMode lineBreakMode)
+		public static NSLineBreakMode Convert(this UILineBreakMode lineBreakMode)
 		{
 			switch (lineBreakMode)
 			{
-				case ByWordWrapping:
+				case WordWrap:
 					return NSLineBreakMode.ByWordWrapping;
-				case ByCharWrapping:
+				case CharacterWrap:
 					return NSLineBreakMode.CharWrapping;
 				case Clip:
 					return NSLineBreakMode.Clipping;
-				case TruncateHead:
+				case HeadTruncation:
 					return NSLineBreakMode.TruncatingHead;
-				case TruncateTail:
+				case TailTruncation:
 					return NSLineBreakMode.TruncatingTail;
-				case TruncateMiddle:
+				case MiddleTruncation:
 					return NSLineBreakMode.TruncatingMiddle;
 				default:
 					return NSLineBreakMode.Clipping;

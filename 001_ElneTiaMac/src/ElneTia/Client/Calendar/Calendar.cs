@@ -1,0 +1,5 @@
+namespace ElneTia.Client.Calendar
+{
+    public interface ICalendarDataSource { }
+    public class EagerCalendarDataSource : ICalendarDataSource { }
+}

@@ -1,0 +1,4 @@
+namespace ElneTia.Client.Desktop.Interfaces
+{
+    public interface IPhysicalDeviceModelFactory { }
+}

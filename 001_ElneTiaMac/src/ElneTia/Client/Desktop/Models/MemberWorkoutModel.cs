@@ -1,0 +1,6 @@
+namespace ElneTia.Client.Desktop.Models
+{
+    public class MemberWorkoutModel
+    {
+    }
+}

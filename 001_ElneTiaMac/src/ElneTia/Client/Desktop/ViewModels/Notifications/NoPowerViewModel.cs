@@ -1,0 +1,23 @@
+using System.Reactive;
+using ReactiveUI;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Desktop.ViewModels.Notifications
+{
+    /// <summary>
+    /// Warns that no power source is paired. Ignoring keeps riding; going to pairing ends the ride.
+    /// </summary>
+    public class NoPowerViewModel : ItemViewModel<NoPowerModel>
+    {
+        public NoPowerViewModel(IAccessor accessor) : base(accessor)
+        {
+            Model = new NoPowerModel();
+            IgnoreNoPowerWarning = ReactiveCommand.Create(() => { Model.IgnoreNoPowerWarning = true; });
+            GotoDevicePairing = ReactiveCommand.Create(() => { Model.IgnoreNoPowerWarning = false; });
+        }
+
+        public ReactiveCommand<Unit, Unit> GotoDevicePairing { get; }
+
+        public ReactiveCommand<Unit, Unit> IgnoreNoPowerWarning { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ElneTia.Client.Desktop.ViewModels
+{
+    public enum PlayerState
+    {
+        NotStarted,
+        Waiting,
+        Playing,
+        Stopped
+    }
+}

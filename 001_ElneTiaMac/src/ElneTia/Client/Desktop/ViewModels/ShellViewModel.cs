@@ -1,0 +1,84 @@
+using System;
+using System.Reactive;
+using ReactiveUI;
+using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.ViewModels.Notifications;
+using ElneTia.Client.Views;
+using ElneTia.Interfaces;
+using ElneTia.Interfaces.Enum;
+
+namespace ElneTia.Client.Desktop.ViewModels
+{
+    /// <summary>
+    /// The window's state: shown or faded, strip mode during a ride, the app state and the notices.
+    /// </summary>
+    public class ShellViewModel : ViewModel, IPresentModel<FtpRecommendationModel>, IPresentModel<FtpIsInvalidModel>
+    {
+        public ShellViewModel(IAccessor accessor) : base(accessor)
+        {
+        }
+
+        bool _isVisible;
+
+        public bool IsVisible
+        {
+            get { return _isVisible; }
+            set { this.RaiseAndSetIfChanged(ref _isVisible, value); }
+        }
+
+        bool _isMinimal;
+
+        public bool IsMinimal
+        {
+            get { return _isMinimal; }
+            set { this.RaiseAndSetIfChanged(ref _isMinimal, value); }
+        }
+
+        AppState _appState;
+
+        public AppState AppState
+        {
+            get { return _appState; }
+            set { this.RaiseAndSetIfChanged(ref _appState, value); }
+        }
+
+        bool _isInternetUnavailable;
+
+        public bool IsInternetUnavailable
+        {
+            get { return _isInternetUnavailable; }
+            set { this.RaiseAndSetIfChanged(ref _isInternetUnavailable, value); }
+        }
+
+        bool _isUpdateAvailable;
+
+        public bool IsUpdateAvailable
+        {
+            get { return _isUpdateAvailable; }
+            set { this.RaiseAndSetIfChanged(ref _isUpdateAvailable, value); }
+        }
+
+        public RideModelCache RideModelCache => Accessor.Get<RideModelCache>();
+
+        public ReactiveCommand<Unit, Unit> FadeIn { get; } = ReactiveCommand.Create(() => { });
+
+        public ReactiveCommand<Unit, Unit> FadeOut { get; } = ReactiveCommand.Create(() => { });
+
+        /// <summary>
+        /// Shows the FTP recommendation among the ride notifications.
+        /// </summary>
+        public void Present(FtpRecommendationModel model)
+        {
+            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, Accessor.Get<FtpRecommendationViewModel>());
+        }
+
+        /// <summary>
+        /// Shows among the ride notifications that the FTP is invalid.
+        /// </summary>
+        public void Present(FtpIsInvalidModel model)
+        {
+            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, Accessor.Get<FtpIsInvalidViewModel>());
+        }
+    }
+}

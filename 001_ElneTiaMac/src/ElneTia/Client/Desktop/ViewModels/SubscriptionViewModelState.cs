@@ -1,0 +1,11 @@
+namespace ElneTia.Client.Desktop.ViewModels
+{
+    public enum SubscriptionViewModelState
+    {
+        Loading,
+        Unauthorized,
+        Authorized,
+        Changing,
+        Canceling
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Reactive;
+using ReactiveUI;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Desktop.ViewModels
+{
+    /// <summary>
+    /// The first sync after sign-in: who is signed in, the progress text, and Continue once it is complete.
+    /// </summary>
+    public class SyncViewModel : ViewModel
+    {
+        public SyncViewModel(IAccessor accessor) : base(accessor)
+        {
+            // Continue leaves for the main content, and only once the sync is complete.
+            Dismiss = ReactiveCommand.Create(() => Accessor.Get<IPresentationEngine>().ActivateRegionContainers(RegionNames.Main),
+                this.WhenAnyValue(x => x.IsComplete));
+        }
+
+        IFileId _avatar;
+
+        public IFileId Avatar
+        {
+            get { return _avatar; }
+            set { this.RaiseAndSetIfChanged(ref _avatar, value); }
+        }
+
+        string _username;
+
+        public string Username
+        {
+            get { return _username; }
+            set { this.RaiseAndSetIfChanged(ref _username, value); }
+        }
+
+        string _progressMessage;
+
+        public string ProgressMessage
+        {
+            get { return _progressMessage; }
+            set { this.RaiseAndSetIfChanged(ref _progressMessage, value); }
+        }
+
+        bool _isComplete;
+
+        public bool IsComplete
+        {
+            get { return _isComplete; }
+            set { this.RaiseAndSetIfChanged(ref _isComplete, value); }
+        }
+
+        public ReactiveCommand<Unit, Unit> Dismiss { get; }
+    }
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reactive;
+using System.Windows.Input;
+using ReactiveUI;
+using ElneTia.Client.Desktop.Models;
+using ElneTia.Extensions;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Desktop.ViewModels
+{
+    /// <summary>
+    /// One workout's page: its values, description, goals and chart, and loading it for a ride.
+    /// </summary>
+    public class WorkoutViewModel : ItemViewModel<WorkoutModel>
+    {
+        string _name;
+        bool _isFavorite;
+        string _duration;
+        bool _hasPrescribedValues;
+        string _tss;
+        string _ifFormatted;
+        string _rideCount;
+        bool _isInProgress;
+        List<string> _zones;
+        string _description;
+        string _goals;
+        bool _isRampTest;
+        string _videoInstructionLink;
+        bool _hasInstructions;
+        bool _isTeam;
+        bool _isCustom;
+        bool _isVideo;
+        string _videoPublisherName;
+        List<string> _teams;
+        DateTime? _scheduled;
+
+        public WorkoutViewModel(IAccessor accessor) : base(accessor)
+        {
+            // Loading the workout into a ride, storing the favourite and playing the ramp test
+            // video go through the ride service, the workout repository and sync, which come with
+            // their own issues.
+            Load = ReactiveCommand.Create(() => throw new NotImplementedException("Loading a workout needs the ride service."));
+            Save = ReactiveCommand.Create(() => throw new NotImplementedException("Saving a workout needs the workout repository."));
+            RampVideoClickedCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Playing the ramp test video needs the video service."));
+
+            this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);
+        }
+
+        /// <summary>
+        /// Shows the workout's page in the modal region.
+        /// </summary>
+        internal static void Show(IAccessor accessor, WorkoutModel workout)
+        {
+            var viewModel = accessor.Get<WorkoutViewModel>();
+            viewModel.Model = workout;
+            accessor.Get<IPresentationEngine>().Show(RegionNames.Modal, viewModel);
+        }
+
+        void Apply(WorkoutModel model)
+        {
+            Name = model?.Name;
+            IsFavorite = model?.IsFavorite ?? false;
+            Duration = model == null ? null : model.Duration.ToString(@"h\:mm\:ss");
+            Tss = model?.Tss?.ToString("F0");
+            IfFormatted = model?.IntensityFactor?.ToString("F2");
+            HasPrescribedValues = model?.Tss != null || model?.IntensityFactor != null;
+            RideCount = model?.RideCount.ToString();
+            Zones = model?.Zones;
+            HasInstructions = model?.HasInstructions ?? false;
+            IsCustom = model?.IsCustom ?? false;
+            VideoPublisherName = model?.VideoPublisherName;
+            IsVideo = !string.IsNullOrEmpty(model?.VideoPublisherName);
+            Teams = model?.Teams;
+            IsTeam = model?.Teams != null && model.Teams.Any();
+        }
+
+        public ReactiveCommand<Unit, Unit> Load { get; }
+
+        public ReactiveCommand<Unit, Unit> Save { get; }
+
+        public ICommand RampVideoClickedCommand { get; }
+
+        public PlotViewModel PlotViewModel { get; } = new PlotViewModel();
+
+        public WorkoutTrackerViewModel Tracker { get; } = new WorkoutTrackerViewModel();
+
+        public string Name
+        {
+            get { return _name; }
+            private set { this.RaiseAndSetIfChanged(ref _name, value); }
+        }
+
+        /// <summary>
+        /// Written back by the favourite button; Save stores it.
+        /// </summary>
+        public bool IsFavorite
+        {
+            get { return _isFavorite; }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _isFavorite, value);
+                if (Model != null)
+                    Model.IsFavorite = value;
+            }
+        }
+
+        public string Duration
+        {
+            get { return _duration; }
+            private set { this.RaiseAndSetIfChanged(ref _duration, value); }
+        }
+
+        public bool HasPrescribedValues
+        {
+            get { return _hasPrescribedValues; }
+            private set { this.RaiseAndSetIfChanged(ref _hasPrescribedValues, value); }
+        }
+
+        public string Tss
+        {
+            get { return _tss; }
+            private set { this.RaiseAndSetIfChanged(ref _tss, value); }
+        }
+
+        public string IfFormatted
+        {
+            get { return _ifFormatted; }
+            private set { this.RaiseAndSetIfChanged(ref _ifFormatted, value); }
+        }
+
+        public string RideCount
+        {
+            get { return _rideCount; }
+            private set { this.RaiseAndSetIfChanged(ref _rideCount, value); }
+        }
+
+        /// <summary>
+        /// Whether a ride of this workout is under way; the ride service sets it.
+        /// </summary>
+        public bool IsInProgress
+        {
+            get { return _isInProgress; }
+            set { this.RaiseAndSetIfChanged(ref _isInProgress, value); }
+        }
+
+        public List<string> Zones
+        {
+            get { return _zones; }
+            private set { this.RaiseAndSetIfChanged(ref _zones, value); }
+        }
+
+        /// <summary>
+        /// Description, goals, ramp test flag, video link and next scheduled date come with the
+        /// workout's details from the repository.
+        /// </summary>
+        public string Description
+        {
+            get { return _description; }
+            set { this.RaiseAndSetIfChanged(ref _description, value); }
+        }
+
+        public string Goals
+        {
+            get { return _goals; }
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _goals, value);
+                this.RaisePropertyChanged(nameof(HasGoals));
+            }
+        }
+
+        public bool HasGoals => !string.IsNullOrWhiteSpace(Goals);
+
+        public bool IsRampTest
+        {
+            get { return _isRampTest; }
+            set { this.RaiseAndSetIfChanged(ref _isRampTest, value); }
+        }
+
+        public string VideoInstructionLink
+        {
+            get { return _videoInstructionLink; }
+            set { this.RaiseAndSetIfChanged(ref _videoInstructionLink, value); }
+        }
+
+        public DateTime? Scheduled
+        {
+            get { return _scheduled; }
+            set { this.RaiseAndSetIfChanged(ref _scheduled, value); }
+        }
+
+        public bool HasInstructions
+        {
+            get { return _hasInstructions; }
+            private set { this.RaiseAndSetIfChanged(ref _hasInstructions, value); }
+        }
+
+        public bool IsTeam
+        {
+            get { return _isTeam; }
+            private set { this.RaiseAndSetIfChanged(ref _isTeam, value); }
+        }
+
+        public bool IsCustom
+        {
+            get { return _isCustom; }
+            private set { this.RaiseAndSetIfChanged(ref _isCustom, value); }
+        }
+
+        public bool IsVideo
+        {
+            get { return _isVideo; }
+            private set { this.RaiseAndSetIfChanged(ref _isVideo, value); }
+        }
+
+        public string VideoPublisherName
+        {
+            get { return _videoPublisherName; }
+            private set { this.RaiseAndSetIfChanged(ref _videoPublisherName, value); }
+        }
+
+        public List<string> Teams
+        {
+            get { return _teams; }
+            private set { this.RaiseAndSetIfChanged(ref _teams, value); }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ElneTia.Client.Domain
+{
+    public class CalendarRecurrence
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using SQLite;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Domain
+{
+    public class Member : IEntity<int>
+    {
+        [PrimaryKey]
+        public int Id { get; set; }
+
+        public string Username { get; set; }
+
+        public int Ftp { get; set; }
+
+        public bool IsMetric { get; set; }
+
+        /// <summary>
+        /// Volume of the interval beeps, from 0 (silent) to 1 (full).
+        /// </summary>
+        public double IntervalBeepVolume { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using SQLite;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Domain
+{
+    public class PlanWeek : IEntity<int>
+    {
+        [PrimaryKey]
+        public int Id { get; set; }
+
+        public int PlanId { get; set; }
+
+        public int Week { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElneTia.Client.Domain
+{
+    public class Trainer
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using SQLite;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Domain
+{
+    public class Workout : IEntity<int>
+    {
+        [PrimaryKey]
+        public int Id { get; set; }
+
+        public int MemberId { get; set; }
+
+        public string Name { get; set; }
+
+        public bool IsCustom { get; set; }
+
+        public TimeSpan Duration { get; set; }
+
+        public double Tss { get; set; }
+
+        public double IntensityFactor { get; set; }
+    }
+}

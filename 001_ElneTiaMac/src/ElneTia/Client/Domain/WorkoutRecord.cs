@@ -1,0 +1,22 @@
+using SQLite;
+using ElneTia.Interfaces;
+using ElneTia.Interfaces.Enum;
+
+namespace ElneTia.Client.Domain
+{
+    public class WorkoutRecord : IEntity<string>
+    {
+        [PrimaryKey]
+        public string Id { get; set; }
+
+        public int Ftp { get; set; }
+
+        public int OriginalFtp { get; set; }
+
+        public bool IsOutside { get; set; }
+
+        public SynchronizationState SynchronizationState { get; set; }
+
+        public WorkoutRecordClientState State { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.EventHandlers
+{
+    public class EntitiesPersistedEventHandler : ICommitEventHandler { }
+}

@@ -1,0 +1,7 @@
+namespace ElneTia.Client.Interfaces
+{
+    public interface IDiagnosticService
+    {
+        void StartStatLogging();
+    }
+}

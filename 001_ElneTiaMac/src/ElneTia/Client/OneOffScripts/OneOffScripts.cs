@@ -1,0 +1,5 @@
+namespace ElneTia.Client.OneOffScripts
+{
+    public interface IOneOffScript { }
+    public class RenameOutdoorRideImageFilesToNewFormat : IOneOffScript { }
+}

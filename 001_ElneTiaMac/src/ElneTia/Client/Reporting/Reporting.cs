@@ -1,0 +1,4 @@
+namespace ElneTia.Client.Reporting
+{
+    public class LogLine { }
+}

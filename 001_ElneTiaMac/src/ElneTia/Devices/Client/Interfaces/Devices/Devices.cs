@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.Client.Interfaces.Devices
+{
+    public interface ITrainerModeFactory { }
+}

@@ -1,0 +1,11 @@
+namespace ElneTia.Devices.Client.Interfaces.Enum
+{
+    public enum DeviceState
+    {
+        Search,
+        Pairing,
+        Connecting,
+        Connected,
+        Active
+    }
+}

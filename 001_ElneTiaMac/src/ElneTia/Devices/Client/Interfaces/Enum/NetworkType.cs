@@ -1,0 +1,9 @@
+namespace ElneTia.Devices.Client.Interfaces.Enum
+{
+    public enum NetworkType
+    {
+        ANT,
+        Bluetooth,
+        BluetoothLE
+    }
+}

@@ -1,0 +1,12 @@
+namespace ElneTia.Devices.Client.Interfaces.Enum
+{
+    public enum SensorType
+    {
+        ElectronicTrainer,
+        PowerMeter,
+        HeartRateMonitor,
+        SpeedSensor,
+        CadenceSensor,
+        SpeedCadence
+    }
+}

@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.Client.TrainerModes
+{
+    public class TrainerModeFactory : ElneTia.Devices.Client.Interfaces.Devices.ITrainerModeFactory { }
+}

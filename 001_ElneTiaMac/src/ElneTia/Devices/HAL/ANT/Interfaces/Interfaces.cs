@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.HAL.ANT.Interfaces
+{
+    public interface IANTHardwareConnector { }
+}

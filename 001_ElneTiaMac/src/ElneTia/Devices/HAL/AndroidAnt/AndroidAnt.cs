@@ -1,0 +1,6 @@
+namespace ElneTia.Devices.HAL.AndroidAnt
+{
+    public interface IAndroidAntHardwareConnector { }
+    public class NullAndroidAntHardwareConnector : IAndroidAntHardwareConnector { }
+    public class NullAndroidAntDeviceConnectorManager : ElneTia.Devices.Platform.AndroidAnt.IAndroidAntDeviceConnectorManager { }
+}

@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.HAL.Bluegiga
+{
+    public class DummyBluegigaHardwareConnector : Interfaces.IBluegigaHardwareConnector { }
+}

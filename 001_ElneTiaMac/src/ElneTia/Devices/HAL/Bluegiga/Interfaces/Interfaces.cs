@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.HAL.Bluegiga.Interfaces
+{
+    public interface IBluegigaHardwareConnector { }
+}

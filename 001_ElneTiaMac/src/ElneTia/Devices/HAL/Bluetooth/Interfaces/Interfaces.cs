@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.HAL.Bluetooth.Interfaces
+{
+    public interface IBluetoothHardwareConnector { }
+}

@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.HAL.CompuTrainer.Interfaces
+{
+    public interface ICompuTrainerConnector { }
+}

@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.Platform.AndroidAnt
+{
+    public interface IAndroidAntDeviceConnectorManager { }
+}

@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.Platform.Bluetooth
+{
+    public interface IBluetoothDeviceFactory { }
+}

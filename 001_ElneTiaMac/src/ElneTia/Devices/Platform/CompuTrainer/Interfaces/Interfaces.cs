@@ -1,0 +1,4 @@
+namespace ElneTia.Devices.Platform.CompuTrainer.Interfaces
+{
+    public interface INativeCompuTrainerConnector { }
+}

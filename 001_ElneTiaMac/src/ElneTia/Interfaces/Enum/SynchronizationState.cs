@@ -1,0 +1,10 @@
+namespace ElneTia.Interfaces.Enum
+{
+    /// <summary>
+    /// Where a record stands in synchronization with the server.
+    /// </summary>
+    public enum SynchronizationState
+    {
+        Idle
+    }
+}

@@ -1,0 +1,16 @@
+namespace ElneTia.Interfaces
+{
+    /// <summary>
+    /// Describes the running build and the computer it runs on.
+    /// </summary>
+    public interface ISystemInfoProvider
+    {
+        string DeviceName { get; }
+
+        string DisplayableVersion { get; }
+
+        string Os { get; }
+
+        string Platform { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElneTia.Interfaces
+{
+    public interface ITextService
+    {
+        string StripHtml(string html);
+    }
+}

@@ -1,0 +1,8 @@
+namespace ElneTia.Interfaces
+{
+    public interface ICommitEventHandler { }
+    public interface IJsonConvert { }
+    public interface IAppLauncher { }
+    public interface IFilePathProvider { }
+    public interface IHttpClient { }
+}

@@ -1,0 +1,7 @@
+namespace ElneTia.Interfaces.Repository
+{
+    public interface ICanGetById<TEntity, TKey>
+    {
+        TEntity GetById(TKey id);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElneTia.Interfaces.Repository
+{
+    public interface ICanGetCount<TEntity>
+    {
+        int GetCount();
+    }
+}

@@ -1,0 +1,6 @@
+namespace ElneTia.Interfaces.Repository
+{
+    public interface IRepository<TEntity> : IRepository
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ElneTia.Lookup
+{
+    public interface ILookup { }
+    public interface IMasterLookup { }
+    public class MasterLookup : IMasterLookup { }
+}

@@ -1,0 +1,9 @@
+namespace ElneTia.Model.Enums
+{
+    public enum ActivityType
+    {
+        Cycling,
+        Running,
+        Swimming
+    }
+}

@@ -1,0 +1,10 @@
+namespace ElneTia.Model.Enums
+{
+    public enum RacePriority
+    {
+        None,
+        A,
+        B,
+        C
+    }
+}

@@ -1,0 +1,5 @@
+namespace ElneTia.Model.V2
+{
+    public class MemberModel { }
+    public class WorkoutModel { }
+}

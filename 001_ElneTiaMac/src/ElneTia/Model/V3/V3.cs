@@ -1,0 +1,4 @@
+namespace ElneTia.Model.V3
+{
+    public class WorkoutRecordModel { }
+}

@@ -1,0 +1,22 @@
+using System.IO;
+using ElneTia.Interfaces;
+using ElneTia.NonPortable.Extensions;
+
+namespace ElneTia.NonPortable
+{
+    /// <summary>
+    /// The program's own files, on disk where their ids point.
+    /// </summary>
+    public class FileStore : IFileStore
+    {
+        public bool FileExists(IFileId fileId)
+        {
+            return File.Exists(fileId.ToFileUrl());
+        }
+
+        public byte[] ReadArray(IFileId fileId)
+        {
+            return File.ReadAllBytes(fileId.ToFileUrl());
+        }
+    }
+}

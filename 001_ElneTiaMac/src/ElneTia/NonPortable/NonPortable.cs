@@ -1,0 +1,6 @@
+using ElneTia.Interfaces;
+
+namespace ElneTia.NonPortable
+{
+    public class JsonConvert : IJsonConvert { }
+}

@@ -1,0 +1,9 @@
+namespace ElneTia.Mac.Services
+{
+    /// <summary>
+    /// The publishers of the video workouts.
+    /// </summary>
+    public interface IVideoPublishers
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using ElneTia.Client.Interfaces;
+
+namespace ElneTia.Mac.Services
+{
+    public class KeyboardShortcutHandler : IKeyboardShortcutHandler
+    {
+    }
+}

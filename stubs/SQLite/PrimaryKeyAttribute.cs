@@ -1,0 +1,10 @@
+// Stand-in for sqlite-net's PrimaryKeyAttribute: marks the property that holds a table's primary key.
+using System;
+
+namespace SQLite
+{
+	[AttributeUsage(AttributeTargets.Property)]
+	public class PrimaryKeyAttribute : Attribute
+	{
+	}
+}

@@ -1,0 +1,105 @@
+// Stand-in for AppKit.NSApplication: the one application object, keeping its windows (front to back
+// in order of ordering-in), key and main window, delegate, appearance and menu. Main is where the host's
+// loop (AppHost) takes over.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Foundation;
+
+namespace AppKit
+{
+	[Register("NSApplication", true)]
+	public partial class NSApplication : NSResponder
+	{
+		static NSApplication shared;
+		readonly List<NSWindow> windows = new List<NSWindow>();
+		NSWindow keyWindow;
+		NSWindow mainWindow;
+
+		NSApplication()
+		{
+		}
+
+		public static NSString DidChangeScreenParametersNotification { get; } = new NSString("NSApplicationDidChangeScreenParametersNotification");
+
+		public static NSApplication SharedApplication => shared ??= new NSApplication();
+
+		/// <summary>Prepares the host: creates the shared application; the calling thread becomes the main thread.</summary>
+		public static void Init()
+		{
+			_ = SharedApplication;
+			_ = MainLoop.IsMainThread;
+		}
+
+		/// <summary>
+		/// Runs the application as the main nib and AppKit would: the class registered as "AppDelegate" becomes
+		/// the delegate and is told of launching and activation, then the host's loop runs (see AppHost). It
+		/// does not return; the "quit" command ends the process.
+		/// </summary>
+		public static void Main(string[] args)
+		{
+			Init();
+			var type = Assembly.GetEntryAssembly().GetTypes().FirstOrDefault(t => typeof(NSApplicationDelegate).IsAssignableFrom(t)
+				&& t.GetCustomAttribute<RegisterAttribute>(false)?.Name == "AppDelegate");
+			if (type == null)
+				throw new InvalidOperationException("No application delegate is registered as 'AppDelegate'.");
+			var app = SharedApplication;
+			app.Delegate = (NSApplicationDelegate)Activator.CreateInstance(type);
+			app.Delegate.WillFinishLaunching(new NSNotification("NSApplicationWillFinishLaunchingNotification", app));
+			app.Delegate.DidFinishLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification", app));
+			app.Delegate.DidBecomeActive(new NSNotification("NSApplicationDidBecomeActiveNotification", app));
+			AppHost.Run(app);
+		}
+
+		public virtual NSApplicationDelegate Delegate { get; set; }
+
+		public virtual NSAppearance Appearance { get; set; }
+
+		public virtual NSMenu MainMenu { get; set; } = new NSMenu();
+
+		public virtual NSWindow[] Windows
+		{
+			get
+			{
+				lock (windows)
+					return windows.ToArray();
+			}
+		}
+
+		public virtual NSWindow KeyWindow
+		{
+			get => keyWindow;
+			internal set => keyWindow = value;
+		}
+
+		public virtual NSWindow MainWindow
+		{
+			get => mainWindow;
+			internal set => mainWindow = value;
+		}
+
+		internal void AddWindow(NSWindow window)
+		{
+			lock (windows)
+			{
+				windows.Remove(window);
+				windows.Insert(0, window);
+			}
+		}
+
+		internal void WindowOrderedOut(NSWindow window)
+		{
+			if (keyWindow == window)
+				keyWindow = null;
+			if (mainWindow == window)
+				mainWindow = null;
+		}
+
+		internal void RemoveWindow(NSWindow window)
+		{
+			lock (windows)
+				windows.Remove(window);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for AppKit's NSImageResizingMode.
+namespace AppKit
+{
+	public enum NSImageResizingMode : long
+	{
+		Tile = 0,
+	}
+}

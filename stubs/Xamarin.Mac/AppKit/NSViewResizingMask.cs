@@ -1,0 +1,17 @@
+// Stand-in for AppKit.NSViewResizingMask: how a view resizes with its superview (kept, not applied).
+using System;
+
+namespace AppKit
+{
+	[Flags]
+	public enum NSViewResizingMask : ulong
+	{
+		NotSizable = 0,
+		MinXMargin = 1,
+		WidthSizable = 2,
+		MaxXMargin = 4,
+		MinYMargin = 8,
+		HeightSizable = 16,
+		MaxYMargin = 32,
+	}
+}
