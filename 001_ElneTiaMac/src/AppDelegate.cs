@@ -103,6 +103,9 @@ namespace ElneTia.Mac
 		    // Wraps whatever task pool scheduler ReactiveUI already set, so background failures
 		    // are reported before they propagate.
 		    RxApp.TaskpoolScheduler = new WrappedScheduler(RxApp.TaskpoolScheduler);
+		    Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ICreatesCommandBinding));
+		    // Bindings pass this converter where ReactiveUI now takes a conversion hint, so it is found by lookup.
+		    Splat.Locator.CurrentMutable.Register(() => BindingTypeConverters.FileIdBindingTypeConverter.Instance, typeof(IBindingTypeConverter));
 
             // Prioritized registrations go first; Accessor cannot be used before these two calls.
             TinyIoCConfig.ConfigurePrioritized();

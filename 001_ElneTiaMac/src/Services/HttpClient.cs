@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 
+using Foundation;
 using ModernHttpClient;
 
 using ElneTia.Interfaces;
@@ -20,6 +21,14 @@ namespace ElneTia.Mac.Services
         { }
 
         protected override ClientSupportLevel ClientSupportLevel => ClientSupportLevel.Desktop;
+
+        /// <summary>
+        /// The user default named by BaseUrlKey, e.g. "-TrApiBaseUrl http://localhost:5080/" on the command line.
+        /// </summary>
+        protected override string GetBaseUrlFromConfig()
+        {
+            return NSUserDefaults.StandardUserDefaults.StringForKey(BaseUrlKey);
+        }
 
         /// <summary>
         /// Uses the native handler with the system default proxy and gzip decompression. baseUrl

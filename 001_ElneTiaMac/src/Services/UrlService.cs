@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using AppKit;
+using Foundation;
 using ElneTia.Client.Interfaces;
 using ElneTia.Client.Services;
 
@@ -20,7 +22,7 @@ namespace ElneTia.Mac.Services
         {
             // Whitespace-only URLs are rejected too, still as ArgumentNullException.
             if (string.IsNullOrWhiteSpace(url)) throw new ArgumentNullException(nameof(url));
-            Process.Start(url);
+            NSWorkspace.SharedWorkspace.OpenUrl(new NSUrl(url));
         }
     }
 }

@@ -12,5 +12,19 @@ namespace ElneTia.Mac.Views
         /// </summary>
         public NSButton HelpCenterLink { get; }
         public NSButton SupportLink { get; }
+
+        public DeviceHelpLinksView()
+        {
+            HelpCenterLink = new LinkButton { FontSize = 14f, Title = "Visit the Help Center", TranslatesAutoresizingMaskIntoConstraints = false };
+            SupportLink = new LinkButton { FontSize = 14f, Title = "Contact Support", TranslatesAutoresizingMaskIntoConstraints = false };
+            AddSubview(HelpCenterLink);
+            AddSubview(SupportLink);
+            this.AddConstraints(
+                HelpCenterLink.AtLeftOf(this),
+                HelpCenterLink.AtTopOf(this, 20f),
+                HelpCenterLink.AtBottomOf(this, 10f),
+                SupportLink.ToRightOf(HelpCenterLink, 30f),
+                SupportLink.WithSameCenterY(HelpCenterLink));
+        }
 	}
 }

@@ -21,6 +21,14 @@ namespace ElneTia.Mac.Views
     /// </summary>
     public class BluetoothHelpView : PaintedView
     {
+        public BluetoothHelpView()
+        {
+            HelpSection.Build(this, "Bluetooth",
+                "Make sure Bluetooth is turned on in System Preferences and that the device is awake: pedal or put on the strap.",
+                "Disconnect the device from any other app or phone; a Bluetooth device pairs with one app at a time.",
+                "Move the device closer to the computer, within 3 meters, with nothing in between.");
+        }
+
         public override void DrawRect(CoreGraphics.CGRect r)
         {
             base.DrawRect(r);

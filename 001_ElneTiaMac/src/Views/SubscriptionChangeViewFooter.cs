@@ -11,6 +11,50 @@ namespace ElneTia.Mac.Views
 {
     public class SubscriptionChangeViewFooter : PaintedView
     {
+        /// <summary>
+        /// The terms text sits on top; Save and, 20 points to its right, Close sit 20 points below
+        /// it, and their bottom sets the footer's height.
+        /// </summary>
+        public SubscriptionChangeViewFooter()
+        {
+            SaveButton = new OutlinedButton {
+                Style = OutlineButtonStyle.Green,
+                Title = "Save",
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+
+            CloseButton = new OutlinedButton {
+                Style = OutlineButtonStyle.Light,
+                Title = "Close",
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+
+            var text = CreateText(OnLinkClicked);
+
+            AddSubview(text);
+            AddSubview(SaveButton);
+            AddSubview(CloseButton);
+
+            this.AddConstraints(
+                text.WithSameLeft(this),
+                text.WithSameTop(this),
+                text.WithSameRight(this)
+            );
+
+            this.AddConstraints(
+                SaveButton.WithSameLeft(this),
+                SaveButton.Below(text, 20),
+                SaveButton.WithSameBottom(this),
+                SaveButton.Height().EqualTo(40)
+            );
+
+            this.AddConstraints(
+                CloseButton.ToRightOf(SaveButton, 20),
+                CloseButton.WithSameTop(SaveButton),
+                CloseButton.WithSameBottom(SaveButton)
+            );
+        }
+
         public NSButton CloseButton { get; }
 
         public NSButton SaveButton { get; }

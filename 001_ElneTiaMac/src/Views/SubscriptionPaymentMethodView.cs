@@ -13,6 +13,42 @@ namespace ElneTia.Mac.Views
 
     public class SubscriptionPaymentMethodView : PaintedView
     {
+        /// <summary>
+        /// A 40 by 24 card icon with the summary 15 points to its right; a 2-point rule along the
+        /// bottom, as the refund section has.
+        /// </summary>
+        public SubscriptionPaymentMethodView() : base(r => Shapes.DrawBottomBorder(r, Colors.GreyLighter, 2))
+        {
+            IconView = new PaintedView(DrawIcon, new CGSize(40, 24)) { TranslatesAutoresizingMaskIntoConstraints = false };
+
+            Summary = new TextBlock
+            {
+                FontSize = 15,
+                TextColor = Colors.CharcoalLight,
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+
+            AddSubview(IconView);
+            AddSubview(Summary);
+
+            // The icon's top and bottom set this view's height.
+            AddConstraints
+            (
+                IconView.WithSameLeft(this),
+                IconView.WithSameTop(this),
+                IconView.Width().EqualTo(40),
+                IconView.Height().EqualTo(24),
+                IconView.AtBottomOf(this, 15)
+            );
+
+            AddConstraints
+            (
+                Summary.ToRightOf(IconView, 15),
+                Summary.WithSameCenterY(IconView),
+                Summary.WithSameRight(this)
+            );
+        }
+
         string _institution;
         public string Institution
         {

@@ -1,4 +1,5 @@
 using System;
+using AppKit;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Controls.Base;
 using ElneTia.Mac.ViewElements;
@@ -23,6 +24,34 @@ namespace ElneTia.Mac.Views
             {
                 Shapes.DrawHorizontalLine(new CoreGraphics.CGPoint(0, r.Height - 1), Colors.GreyLighter, r.Width, 1f);
             };
+
+            Title = new TextBlock
+            {
+                FontFamily = "BebasNeueBold",
+                FontSize = 48,
+                LineBreakMode = NSLineBreakMode.TruncatingTail,
+                TextColor = Colors.Charcoal,
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+            // A long name gives way first, so the star and the date badge keep their width.
+            Title.SetContentCompressionResistancePriority(249, NSLayoutConstraintOrientation.Horizontal);
+            FavoriteButton = new FavoriteButton { TranslatesAutoresizingMaskIntoConstraints = false };
+            // Hidden to match the null NextScheduledDate it starts with; Refresh runs only on a
+            // change.
+            ScheduledDateView = new ScheduledDateView { Hidden = true, TranslatesAutoresizingMaskIntoConstraints = false };
+
+            AddSubview(Title);
+            AddSubview(FavoriteButton);
+            AddSubview(ScheduledDateView);
+
+            AddConstraints(
+                Title.WithSameLeft(this),
+                Title.WithSameCenterY(this),
+                FavoriteButton.ToRightOf(Title, 15),
+                FavoriteButton.WithSameCenterY(Title),
+                ScheduledDateView.ToRightOf(FavoriteButton, 20),
+                ScheduledDateView.WithSameCenterY(Title),
+                ScheduledDateView.Right().LessThanOrEqualTo().RightOf(this));
         }
 
         private void Refresh()

@@ -39,6 +39,27 @@ namespace ElneTia.Mac.Views
         private NSLayoutConstraint[] _stackConstraints;
 
         /// <summary>
+        /// LoadButton sits at the right edge, 15 points up from the bottom; the stat row is built
+        /// once here for the initial HasPrescribedValues of false.
+        /// </summary>
+        public WorkoutViewSubHeader()
+        {
+            Duration = new WorkoutStat("Duration") { TranslatesAutoresizingMaskIntoConstraints = false };
+            Tss = new WorkoutStat("TSS") { TranslatesAutoresizingMaskIntoConstraints = false };
+            If = new WorkoutStat("IF") { TranslatesAutoresizingMaskIntoConstraints = false };
+            MyRides = new WorkoutStat("My Rides") { TranslatesAutoresizingMaskIntoConstraints = false };
+            LoadButton = new DefaultButton { Title = "Load Workout", TranslatesAutoresizingMaskIntoConstraints = false };
+
+            AddSubview(LoadButton);
+
+            AddConstraints(
+                LoadButton.WithSameRight(this),
+                LoadButton.AtBottomOf(this, 15));
+
+            RepopulateStackView();
+        }
+
+        /// <summary>
         /// The old stack and its constraints are removed before a new stack is built. This releases
         /// the stat views so they can move into the new stack.
         /// </summary>

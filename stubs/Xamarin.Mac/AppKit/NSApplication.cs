@@ -29,7 +29,7 @@ namespace AppKit
 		public static void Init()
 		{
 			_ = SharedApplication;
-			_ = MainLoop.IsMainThread;
+			MainLoop.MakeCurrentThreadMain();
 		}
 
 		/// <summary>

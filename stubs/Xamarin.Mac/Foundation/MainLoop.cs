@@ -14,8 +14,10 @@ namespace Foundation
 		static readonly List<NSTimer> timers = new List<NSTimer>();
 		static readonly AutoResetEvent wake = new AutoResetEvent(false);
 
-		/// <summary>The thread that first used the loop (the program's main thread).</summary>
-		public static readonly int MainThreadId = Environment.CurrentManagedThreadId;
+		/// <summary>The program's main thread: the one that first used the loop, or last called NSApplication.Init.</summary>
+		public static int MainThreadId { get; private set; } = Environment.CurrentManagedThreadId;
+
+		public static void MakeCurrentThreadMain() => MainThreadId = Environment.CurrentManagedThreadId;
 
 		public static bool IsMainThread => Environment.CurrentManagedThreadId == MainThreadId;
 

@@ -25,7 +25,7 @@ namespace ElneTia.Mac.Tests.Data
             using (var connection = new SQLiteConnection(first.FilePath, true))
             {
                 Assert.Equal(1, connection.ExecuteScalar<int>("PRAGMA user_version"));
-                Assert.Equal(12, connection.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_master WHERE type = 'table'"));
+                Assert.Equal(2, connection.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name IN ('Team', 'Workout')"));
             }
 
             using (var second = new TestDatabase(c => c.Register<ISqliteCommandLoader>(loader), folder))

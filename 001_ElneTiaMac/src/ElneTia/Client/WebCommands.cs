@@ -1,5 +1,8 @@
 using System;
 using System.Windows.Input;
+using ElneTia.Client.Interfaces;
+using ElneTia.Interfaces;
+using ReactiveUI;
 
 namespace ElneTia.Client
 {
@@ -8,6 +11,8 @@ namespace ElneTia.Client
     /// </summary>
     public static class WebCommands
     {
+        private const string WebsiteUrl = "https://www.training-service.example/";
+
         public static ICommand ViewDisclaimer { get; private set; }
 
         public static ICommand ViewPrivacyPolicy { get; private set; }
@@ -18,7 +23,17 @@ namespace ElneTia.Client
 
         public static void Initialize(IAccessor accessor)
         {
-            throw new NotImplementedException();
+            if (accessor == null) throw new ArgumentNullException(nameof(accessor));
+
+            ViewDisclaimer = Open(accessor, "disclaimer");
+            ViewPrivacyPolicy = Open(accessor, "privacy");
+            ViewRefundPolicy = Open(accessor, "refunds");
+            ViewTermsAndConditions = Open(accessor, "terms");
+        }
+
+        private static ICommand Open(IAccessor accessor, string page)
+        {
+            return ReactiveCommand.Create(() => accessor.Get<IUrlService>().Open(WebsiteUrl + page));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ElneTia.Interfaces
 {
     /// <summary>
@@ -12,5 +14,7 @@ namespace ElneTia.Interfaces
         string Os { get; }
 
         string Platform { get; }
+
+        IDictionary<string, string> GetLogAttributes();
     }
 }

@@ -4,5 +4,4 @@ namespace ElneTia.Interfaces
     public interface IJsonConvert { }
     public interface IAppLauncher { }
     public interface IFilePathProvider { }
-    public interface IHttpClient { }
 }

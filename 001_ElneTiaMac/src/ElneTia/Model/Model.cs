@@ -5,14 +5,10 @@ namespace ElneTia.Model
     public class DeviceDetailModel { }
     public class DynamicContentModel { }
     public class IntervalModel { }
-    public class PlanModel { }
-    public class PlanCategoryModel { }
-    public class TeamModel { }
     public class TrainerModel { }
     public class WorkoutDataModel { }
     public class WorkoutPointModel { }
     public class JsonPackageModel { }
     public class JsonFullStoragePackageModel { }
     public class NoteUpdateModel { }
-    public class WorkoutTagModel { }
 }

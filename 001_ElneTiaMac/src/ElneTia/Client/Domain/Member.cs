@@ -10,6 +10,14 @@ namespace ElneTia.Client.Domain
 
         public string Username { get; set; }
 
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public string Email { get; set; }
+
+        public double WeightKg { get; set; }
+
         public int Ftp { get; set; }
 
         public bool IsMetric { get; set; }

@@ -13,6 +13,10 @@ namespace ElneTia.Client.Domain
 
         public string Name { get; set; }
 
+        public string Description { get; set; }
+
+        public bool IsVideo { get; set; }
+
         public bool IsCustom { get; set; }
 
         public TimeSpan Duration { get; set; }

@@ -1,3 +1,4 @@
+using System;
 using SQLite;
 using ElneTia.Interfaces;
 using ElneTia.Interfaces.Enum;
@@ -8,6 +9,18 @@ namespace ElneTia.Client.Domain
     {
         [PrimaryKey]
         public string Id { get; set; }
+
+        public int MemberId { get; set; }
+
+        public int? WorkoutId { get; set; }
+
+        public string Name { get; set; }
+
+        public DateTime Started { get; set; }
+
+        public TimeSpan Duration { get; set; }
+
+        public double Tss { get; set; }
 
         public int Ftp { get; set; }
 

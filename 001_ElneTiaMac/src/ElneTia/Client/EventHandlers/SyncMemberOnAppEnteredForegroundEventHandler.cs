@@ -1,4 +1,6 @@
 using System;
+using ElneTia.Client.Interfaces;
+using ElneTia.Interfaces;
 
 namespace ElneTia.Client.EventHandlers
 {
@@ -7,9 +9,25 @@ namespace ElneTia.Client.EventHandlers
     /// </summary>
     public class SyncMemberOnAppEnteredForegroundEventHandler
     {
+        private readonly IAccessor _accessor;
+
+        public SyncMemberOnAppEnteredForegroundEventHandler(IAccessor accessor)
+        {
+            _accessor = accessor ?? throw new ArgumentNullException(nameof(accessor));
+        }
+
+        /// <summary>
+        /// Starts the sync and returns; a failure is only logged, the next activation tries again.
+        /// </summary>
         public void OnAppEnteredForeground()
         {
-            throw new NotImplementedException();
+            if (_accessor.Get<IMemberService>().CurrentMember == null)
+            {
+                return;
+            }
+            _accessor.Get<ISynchronizationService>().SynchronizeAsync().ContinueWith(
+                t => _accessor.Get<IFileLogger>().WriteLine($"Sync on entering the foreground failed: {t.Exception}", GetType().Name),
+                System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ElneTia.Client.Domain;
 
 namespace ElneTia.Client.Interfaces
@@ -8,5 +9,11 @@ namespace ElneTia.Client.Interfaces
     public interface IMemberService
     {
         Member CurrentMember { get; }
+
+        /// <summary>
+        /// Signs in with the API. Only an active account is kept, the member in the local database
+        /// and the credentials in the account store; it is then the current member.
+        /// </summary>
+        Task<LoginResult> LoginAsync(string username, string password);
     }
 }

@@ -6,5 +6,15 @@ namespace ElneTia.Client.Interfaces
     public interface IUrlService
     {
         void OpenHelpCenter();
+
+        void Open(string url);
+
+        void OpenForgotUsername();
+
+        void OpenResetPassword();
+
+        void OpenRenew();
+
+        void OpenSignUp();
     }
 }

@@ -1,6 +1,5 @@
 namespace ElneTia.Client.Interfaces
 {
-    public interface IAccountStore { }
     public interface IBatteryService { }
     public interface IChartImageService { }
     public interface ICryptographyService { }
@@ -8,26 +7,20 @@ namespace ElneTia.Client.Interfaces
     public interface IFakeIntervalService { }
     public interface IImageSizeService { }
     public interface IMemberPersistenceService { }
-    public interface INetworkConnectivityService { }
     public interface IRideDownloadService { }
     public interface ISchedulerProvider { }
-    public interface ISynchronizationService { }
     public interface IWorkoutFileReaderFactory { }
     public interface IWorkoutFileService { }
     public interface IActionTracker { }
     public interface IMessageBus { }
     public interface IFtpTestResultCalculator { }
-    public interface IDeviceAutoconnector { }
     public interface IPlanService { }
-    public interface IVirtualPowerDiscovery { }
     public interface IWorkoutPlayerFactory { }
     public interface IWorkoutRecordService { }
     public interface IWorkoutRecordFileService { }
     public interface IWorkoutRecorderFactory { }
     public interface IWorkoutRecordFileReader { }
-    public interface ITrainerService { }
     public interface IWorkoutCompletingListener { }
-    public interface IDevicePersistence { }
     public interface IRideServiceListener { }
     public interface IClientDeviceInfoTracker { }
     public interface IHttpGetClient { }

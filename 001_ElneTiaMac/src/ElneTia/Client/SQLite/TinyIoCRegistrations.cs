@@ -42,6 +42,12 @@ namespace ElneTia.Client.SQLite
             container.Register<IWorkoutRepository>((c, p) => c.Resolve<WorkoutRepository>());
             RegisterRepository<WorkoutRecord, WorkoutRecordRepository>(container);
             RegisterRepository<WorkoutWorkoutTag, global::ElneTia.Domain.Client.SQLite.RepositoryInt<WorkoutWorkoutTag>>(container);
+            RegisterRepository<WorkoutTag, global::ElneTia.Domain.Client.SQLite.RepositoryInt<WorkoutTag>>(container);
+            RegisterRepository<PlannedActivity, global::ElneTia.Domain.Client.SQLite.RepositoryInt<PlannedActivity>>(container);
+            RegisterRepository<Annotation, global::ElneTia.Domain.Client.SQLite.RepositoryInt<Annotation>>(container);
+            RegisterRepository<Account, global::ElneTia.Domain.Client.SQLite.RepositoryInt<Account>>(container);
+            RegisterRepository<PairedDevice, global::ElneTia.Domain.Client.SQLite.RepositoryString<PairedDevice>>(container);
+            RegisterRepository<Trainer, global::ElneTia.Domain.Client.SQLite.RepositoryInt<Trainer>>(container);
         }
 
         public static void RegisterQueries(TinyIoCContainer container)

@@ -5,7 +5,6 @@ using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Services
 {
-    public class AccountStore : IAccountStore { }
     public class BatteryService : IBatteryService { }
     public class ChartImageService : IChartImageService { }
     public class CryptographyService : ICryptographyService { }
@@ -13,22 +12,16 @@ namespace ElneTia.Client.Services
     public class FakeIntervalService : IFakeIntervalService { }
     public class ImageSizeService : IImageSizeService { }
     public class MemberPersistenceService : IMemberPersistenceService { }
-    public class NetworkConnectivityService : INetworkConnectivityService { }
     public class RideDownloadService : IRideDownloadService { }
     public class SchedulerProvider : ISchedulerProvider { }
-    public class SynchronizationService : ISynchronizationService { }
     public class WorkoutFileReaderFactory : IWorkoutFileReaderFactory { }
     public class WorkoutFileService : IWorkoutFileService { }
     public class ActionTracker : IActionTracker { }
     public class MessageBus : IMessageBus { }
     public class FtpTestResultCalculator : IFtpTestResultCalculator { }
-    public class DeviceAutoconnector : IDeviceAutoconnector { }
     public class PlanService : IPlanService { }
-    public class VirtualPowerDiscovery : IVirtualPowerDiscovery { }
     public class WorkoutRecordService : IWorkoutRecordService { }
     public class WorkoutRecordFileService : IWorkoutRecordFileService, IWorkoutRecorderFactory, IWorkoutRecordFileReader { }
-    public class TrainerService : ITrainerService, ITrainerModeManager { }
-    public class DevicePersistence : IDevicePersistence, IAntDeviceIdentityChangedListener { }
     public class ClientSettingsTracker { }
     public class RideDeviceTracker { }
 }

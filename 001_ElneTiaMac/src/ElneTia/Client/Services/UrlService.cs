@@ -8,6 +8,8 @@ namespace ElneTia.Client.Services
     /// </summary>
     public abstract class UrlService : IUrlService
     {
+        private const string WebsiteUrl = "https://www.training-service.example/";
+
         protected UrlService(IMemberService memberService)
         {
             MemberService = memberService ?? throw new ArgumentNullException(nameof(memberService));
@@ -18,6 +20,22 @@ namespace ElneTia.Client.Services
         protected abstract string UtmMedium { get; }
 
         public abstract void Open(string url);
+
+        public void OpenForgotUsername() => OpenPage("forgot-username");
+
+        public void OpenResetPassword() => OpenPage("reset-password");
+
+        public void OpenRenew() => OpenPage("renew");
+
+        public void OpenSignUp() => OpenPage("signup");
+
+        /// <summary>
+        /// A page of the service's website, tagged with where the link was opened from.
+        /// </summary>
+        private void OpenPage(string path)
+        {
+            Open($"{WebsiteUrl}{path}?utm_source=app&utm_medium={UtmMedium}");
+        }
 
         public void OpenHelpCenter()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using ElneTia.Client.Interfaces;
 
@@ -9,16 +10,22 @@ namespace ElneTia.Client.Services
     /// </summary>
     public class WorkoutPlayerFactory : IRideService, IWorkoutPlayerFactory
     {
-        public IObservable<IWorkoutPlayer> CurrentPlayer => throw new NotImplementedException();
+        private readonly BehaviorSubject<IWorkoutPlayer> _currentPlayer = new BehaviorSubject<IWorkoutPlayer>(null);
 
+        public IObservable<IWorkoutPlayer> CurrentPlayer => _currentPlayer;
+
+        /// <summary>
+        /// Starts with no player.
+        /// </summary>
         public void Initialize()
         {
-            throw new NotImplementedException();
+            _currentPlayer.OnNext(null);
         }
 
         public Task CloseCurrentPlayer()
         {
-            throw new NotImplementedException();
+            _currentPlayer.OnNext(null);
+            return Task.CompletedTask;
         }
     }
 }

@@ -1,4 +1,7 @@
 namespace ElneTia.Client.Desktop.Interfaces
 {
-    public interface IPhysicalDeviceModelFactory { }
+    public interface IPhysicalDeviceModelFactory
+    {
+        Models.DeviceModel Create(ElneTia.Devices.Client.Device device);
+    }
 }

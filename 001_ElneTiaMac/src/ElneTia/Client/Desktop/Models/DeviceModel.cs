@@ -1,4 +1,5 @@
 using ReactiveUI;
+using ElneTia.Devices.Client;
 
 namespace ElneTia.Client.Desktop.Models
 {
@@ -8,5 +9,10 @@ namespace ElneTia.Client.Desktop.Models
     public class DeviceModel : ReactiveObject
     {
         public string Id { get; set; }
+
+        /// <summary>
+        /// The device-layer device; null for the estimated-power device.
+        /// </summary>
+        public Device Device { get; set; }
     }
 }

@@ -1,15 +1,40 @@
 using System;
+using System.Reactive.Linq;
+using ReactiveUI;
+using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Client.Interfaces;
+using ElneTia.Devices.Client.Interfaces;
+using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.Services
 {
     /// <summary>
-    /// Follows device connections and tells the member about them.
+    /// Follows the device layer and tells the member: the unsupported ANT+ stick card, and the
+    /// card shown while a paired trainer is searched for.
     /// </summary>
     public class DeviceConnectedService
     {
+        readonly IAccessor _accessor;
+        PowerBeamProSearchingViewModel _searching;
+
+        public DeviceConnectedService(IAccessor accessor)
+        {
+            _accessor = accessor ?? throw new ArgumentNullException(nameof(accessor));
+        }
+
         public void Initialize()
         {
-            throw new NotImplementedException();
+            var presentationEngine = _accessor.Get<IPresentationEngine>();
+            _accessor.Get<IDeviceService>().WhenAnyValue(x => x.AntUsbOneDetected).DistinctUntilChanged().Where(x => x)
+                .Subscribe(_ => presentationEngine.Add<NotificationAntUsbOneViewModel>(RegionNames.Notification));
+
+            _accessor.Get<IDeviceAutoconnector>().WhenAnyValue(x => x.IsSearchingForTrainer).DistinctUntilChanged().Subscribe(searching =>
+            {
+                if (searching)
+                    _searching = presentationEngine.Add<PowerBeamProSearchingViewModel>(RegionNames.Notification);
+                else if (_searching != null)
+                    presentationEngine.Remove(RegionNames.Notification, _searching);
+            });
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using ElneTia.Client.Interfaces;
+using ElneTia.Devices.Client.Interfaces;
 
 namespace ElneTia.Client.Desktop.Services
 {
@@ -8,9 +9,19 @@ namespace ElneTia.Client.Desktop.Services
     /// </summary>
     public class DeviceStartupServiceDesktop : IDeviceStartupService
     {
+        readonly IDeviceModelService _deviceModelService;
+        readonly IDeviceLifecycleController _lifecycleController;
+
+        public DeviceStartupServiceDesktop(IDeviceModelService deviceModelService, IDeviceLifecycleController lifecycleController)
+        {
+            _deviceModelService = deviceModelService;
+            _lifecycleController = lifecycleController;
+        }
+
         public void Initialize()
         {
-            throw new NotImplementedException();
+            _deviceModelService.Initialize();
+            _lifecycleController.Start();
         }
     }
 }

@@ -10,10 +10,7 @@ namespace ElneTia.Client.Desktop.Services
     public class MemberModelService : IMemberModelService { }
     public interface IMemberWorkoutModelService { }
     public class MemberMemberWorkoutModelService : IMemberWorkoutModelService { }
-    public interface IDeviceModelService { }
-    public class DeviceModelService : IDeviceModelService { }
     public interface IWorkoutRecordModelService { }
     public class WorkoutRecordModelService : IWorkoutRecordModelService { }
-    public class PhysicalDeviceModelFactory : ElneTia.Client.Desktop.Interfaces.IPhysicalDeviceModelFactory { }
     public interface IAppUpdateService { }
 }

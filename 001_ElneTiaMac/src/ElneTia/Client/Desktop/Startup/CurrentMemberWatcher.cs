@@ -1,5 +1,10 @@
 using System;
 using System.Collections.Generic;
+using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
+using ElneTia.Desktop;
+using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.Startup
 {
@@ -18,12 +23,35 @@ namespace ElneTia.Client.Desktop.Startup
 
         public void Initialize()
         {
-            throw new NotImplementedException();
+            AppVersion.BuildVersion = Accessor.Get<ISystemInfoProvider>().DisplayableVersion;
+
+            var member = Accessor.Get<IMemberService>().CurrentMember;
+            var presentationEngine = Accessor.Get<IPresentationEngine>();
+            if (member == null)
+            {
+                TrackingLastFileLogger.Log("No signed-in member: showing login", GetType().Name);
+                presentationEngine.Add<LoginViewModel>(RegionNames.ShellContent);
+                return;
+            }
+
+            foreach (var trait in DefineMemberTraits())
+            {
+                TrackingLastFileLogger.Log($"Member {trait.Key}: {trait.Value}", GetType().Name);
+            }
+            presentationEngine.Add<CalendarViewModel>(RegionNames.Main);
         }
 
+        /// <summary>
+        /// What the log records about the signed-in member.
+        /// </summary>
         protected virtual Dictionary<string, string> DefineMemberTraits()
         {
-            throw new NotImplementedException();
+            var member = Accessor.Get<IMemberService>().CurrentMember;
+            return new Dictionary<string, string>
+            {
+                { "id", member?.Id.ToString() },
+                { "username", member?.Username }
+            };
         }
     }
 }

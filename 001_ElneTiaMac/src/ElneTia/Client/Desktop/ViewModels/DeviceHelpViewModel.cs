@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -12,14 +13,17 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public DeviceHelpViewModel(IAccessor accessor) : base(accessor)
         {
+            ContactSupport = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().Open("https://www.training-service.example/support"));
+            OpenHelpCenter = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenHelpCenter());
+            GoToUsbExtension = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().Open("https://www.training-service.example/usb-extension"));
         }
 
         public ReactiveCommand<Unit, Unit> Cancel { get; } = ReactiveCommand.Create(() => { });
 
-        public ReactiveCommand<Unit, Unit> ContactSupport { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> ContactSupport { get; }
 
-        public ReactiveCommand<Unit, Unit> OpenHelpCenter { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> OpenHelpCenter { get; }
 
-        public ReactiveCommand<Unit, Unit> GoToUsbExtension { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> GoToUsbExtension { get; }
     }
 }

@@ -1,16 +1,20 @@
 using System;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Devices.Client;
+using ElneTia.Devices.Client.Interfaces;
 using ElneTia.Devices.Client.Interfaces.Enum;
+using ElneTia.Extensions;
 using ElneTia.Interfaces;
 using ElneTia.Mac.ViewElements;
 
 namespace ElneTia.Client.Desktop.ViewModels
 {
     /// <summary>
-    /// A device tile: what the device is, how far pairing got, and its live readings. The device
-    /// service keeps these values current.
+    /// A device tile: what the device is, how far pairing got, and its live readings, copied from
+    /// the device as it changes.
     /// </summary>
     public class DeviceItemViewModel : ItemViewModel<DeviceModel>
     {
@@ -31,11 +35,20 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public DeviceItemViewModel(IAccessor accessor) : base(accessor)
         {
-            // Pairing, selecting and dropping a device go through the device service, which
-            // comes with its own issue.
-            Connect = ReactiveCommand.Create(() => throw new NotImplementedException("Pairing needs the device service."));
-            Select = ReactiveCommand.Create(() => throw new NotImplementedException("Opening a device needs the device service."));
-            Disconnect = ReactiveCommand.Create(() => throw new NotImplementedException("Cancelling pairing needs the device service."));
+            Connect = ReactiveCommand.Create(() => Accessor.Get<IDeviceController>().Pair(Model.Device));
+            Select = ReactiveCommand.Create(() =>
+            {
+                var deviceViewModel = Accessor.Get<DeviceViewModel>();
+                deviceViewModel.Device = Model.Device;
+                Accessor.Get<IPresentationEngine>().Show(RegionNames.Modal, deviceViewModel);
+            });
+            Disconnect = ReactiveCommand.Create(() => Accessor.Get<IDeviceController>().CancelPairing(Model.Device));
+
+            this.WhenAnyValue(x => x.Model)
+                .Select(model => model?.Device == null ? Observable.Empty<Device>() : model.Device.Changed.Select(_ => model.Device).StartWith(model.Device))
+                .Switch()
+                .Subscribe(Refresh)
+                .RegisterWith(this);
         }
 
         public ReactiveCommand<Unit, Unit> Connect { get; }
@@ -71,5 +84,25 @@ namespace ElneTia.Client.Desktop.ViewModels
         public int? HeartRate { get { return _heartRate; } set { this.RaiseAndSetIfChanged(ref _heartRate, value); } }
 
         public SignalStrength5Bars? SignalStrength { get { return _signalStrength; } set { this.RaiseAndSetIfChanged(ref _signalStrength, value); } }
+
+        void Refresh(Device device)
+        {
+            Name = device.Name;
+            Type = device.SensorTypeName;
+            State = device.State;
+            SensorType = device.SensorType;
+            NetworkType = device.NetworkType;
+            ProvidesPowerData = device.ProvidesPower;
+            ProvidesSpeedData = device.ProvidesSpeed;
+            ProvidesCadenceData = device.ProvidesCadence;
+            ProvidesHeartRateData = device.ProvidesHeartRate;
+            Power = device.Power;
+            Speed = device.Speed;
+            Cadence = device.Cadence;
+            HeartRate = device.HeartRate;
+            SignalStrength = device.IsConnected ? Bars(device.Hardware.SignalStrength) : (SignalStrength5Bars?)null;
+        }
+
+        public static SignalStrength5Bars Bars(int percent) => (SignalStrength5Bars)Math.Max(1, Math.Min(5, (percent + 19) / 20));
     }
 }

@@ -1,6 +1,11 @@
 using System;
+using System.Linq;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
+using ElneTia.Devices.Client;
+using ElneTia.Devices.Client.Interfaces;
+using ElneTia.Extensions;
 using ElneTia.Devices.Client.Interfaces.Enum;
 using ElneTia.Interfaces;
 using ElneTia.Mac.ViewElements;
@@ -14,13 +19,61 @@ namespace ElneTia.Client.Desktop.ViewModels
     /// </summary>
     public class DeviceViewModel : ViewModel
     {
+        Device _device;
+        bool _loading;
+
         public DeviceViewModel(IAccessor accessor) : base(accessor)
         {
-            // Forgetting and calibrating a device go through the device service, which comes with
-            // its own issue.
-            Forget = ReactiveCommand.Create(() => throw new NotImplementedException("Forgetting a device needs the device service."));
-            SpindownCalibrate = ReactiveCommand.Create(() => throw new NotImplementedException("Calibrating needs the device service."));
-            ZeroOffsetCalibrate = ReactiveCommand.Create(() => throw new NotImplementedException("Calibrating needs the device service."));
+            Forget = ReactiveCommand.Create(() => Accessor.Get<IDeviceController>().Forget(Device));
+            SpindownCalibrate = ReactiveCommand.Create(() =>
+            {
+                var spindown = Accessor.Get<SpindownViewModel>();
+                Accessor.Get<IPresentationEngine>().Show(RegionNames.Modal, spindown);
+                spindown.Start(Device);
+            });
+            ZeroOffsetCalibrate = ReactiveCommand.CreateFromObservable(() => Handler(CalibrationKind.ZeroOffset).Calibrate(Device)
+                .Do(step =>
+                {
+                    DidCalibrationFail = !step.Succeeded;
+                    LoadCalibration();
+                })
+                .Select(_ => Unit.Default));
+
+            this.WhenAnyValue(x => x.Device)
+                .Select(device => device == null ? Observable.Empty<Device>() : device.Changed.Select(_ => device).StartWith(device))
+                .Switch()
+                .Subscribe(LoadReadings)
+                .RegisterWith(this);
+
+            var modes = Accessor.Get<ITrainerModeManager>();
+            Changes(x => x.CurrentTrainerMode).Subscribe(modes.SetMode).RegisterWith(this);
+            Changes(x => x.CurrentResistanceLevel).Subscribe(modes.SetResistance).RegisterWith(this);
+            Changes(x => x.CurrentStandardLevel).Subscribe(modes.SetStandardLevel).RegisterWith(this);
+            this.WhenAnyValue(x => x.OutputCadenceOnly, x => x.PowerMatch, x => x.PowerMatchOffset)
+                .Where(_ => !_loading && Device?.Settings != null)
+                .Subscribe(_ =>
+                {
+                    Device.Settings.OutputCadenceOnly = OutputCadenceOnly;
+                    Device.Settings.PowerMatch = PowerMatch;
+                    Device.Settings.PowerMatchOffset = PowerMatchOffset;
+                    Accessor.Get<IDeviceController>().SaveSettings(Device);
+                })
+                .RegisterWith(this);
+        }
+
+        /// <summary>
+        /// The device shown; setting it loads its settings.
+        /// </summary>
+        public Device Device
+        {
+            get { return _device; }
+            set
+            {
+                _loading = true;
+                this.RaiseAndSetIfChanged(ref _device, value);
+                Load();
+                _loading = false;
+            }
         }
 
         public ReactiveCommand<Unit, Unit> Forget { get; }
@@ -30,11 +83,71 @@ namespace ElneTia.Client.Desktop.ViewModels
         public ReactiveCommand<Unit, Unit> ZeroOffsetCalibrate { get; }
 
         /// <summary>
-        /// Gives the device a name of the member's choosing.
+        /// Gives the device a name of the member's choosing; an empty name goes back to the device's own.
         /// </summary>
         public void SetCustomName(string name)
         {
-            throw new NotImplementedException("Naming a device needs the device service.");
+            if (Device?.Settings == null)
+                return;
+
+            Device.Settings.Name = string.IsNullOrWhiteSpace(name) ? null : name.Trim();
+            Accessor.Get<IDeviceController>().SaveSettings(Device);
+            Device.RaisePropertyChanged(nameof(Device.Name));
+            Name = Device.Name;
+        }
+
+        IObservable<T> Changes<T>(System.Linq.Expressions.Expression<Func<DeviceViewModel, T>> property) =>
+            this.WhenAnyValue(property).Skip(1).Where(_ => !_loading && (Device?.IsTrainer ?? false));
+
+        IDeviceServiceStateHandler Handler(CalibrationKind kind) =>
+            Device == null ? null : Accessor.GetAll<IDeviceServiceStateHandler>().FirstOrDefault(h => h.Kind == kind && h.Handles(Device));
+
+        void Load()
+        {
+            if (Device == null)
+                return;
+
+            var modes = Accessor.Get<ITrainerModeManager>();
+            Name = Device.Name;
+            FriendlyId = Device.Id;
+            SensorTypeFormatted = Device.SensorTypeName;
+            NetworkTypeFormatted = Device.NetworkTypeName;
+            IsTrainer = Device.IsTrainer;
+            IsCompuTrainer = Device.Hardware.IsSerial;
+            SupportedModes = IsTrainer ? modes.SupportedModes : null;
+            CurrentTrainerMode = modes.Mode;
+            CurrentResistanceLevel = modes.ResistanceLevel;
+            CurrentStandardLevel = modes.StandardLevel;
+            IsSpindownCalibratable = Handler(CalibrationKind.Spindown) != null;
+            IsZeroOffsetCalibratable = Handler(CalibrationKind.ZeroOffset) != null;
+            IsOutputCadenceOnlyAvailable = Device.SensorType == SensorType.PowerMeter;
+            PowerMatchModes = IsTrainer ? (PowerMatch[])Enum.GetValues(typeof(PowerMatch)) : null;
+            OutputCadenceOnly = Device.Settings?.OutputCadenceOnly ?? false;
+            PowerMatch = Device.Settings?.PowerMatch ?? PowerMatch.Off;
+            PowerMatchOffset = Device.Settings?.PowerMatchOffset ?? 0;
+            DidCalibrationFail = false;
+            LoadCalibration();
+        }
+
+        void LoadCalibration()
+        {
+            var settings = Device?.Settings;
+            UpdatedText = settings?.CalibrationDate?.ToString("MMM d, yyyy");
+            OffsetText = IsZeroOffsetCalibratable ? settings?.CalibrationOffset?.ToString() : null;
+        }
+
+        void LoadReadings(Device device)
+        {
+            ProvidesHeartRateData = device.ProvidesHeartRate;
+            ProvidesCadenceData = device.ProvidesCadence;
+            ProvidesSpeedData = device.ProvidesSpeed;
+            ProvidesPowerData = device.ProvidesPower;
+            HeartRateFormatted = device.HeartRate?.ToString() ?? MetricPlaceholders.Dashes;
+            CadenceFormatted = device.Cadence?.ToString() ?? MetricPlaceholders.Dashes;
+            SpeedFormatted = device.Speed?.ToString("0.0") ?? MetricPlaceholders.Dashes;
+            SpeedUnits = "KPH";
+            PowerFormatted = device.Power?.ToString() ?? MetricPlaceholders.Dashes;
+            SignalStrength = device.IsConnected ? DeviceItemViewModel.Bars(device.Hardware.SignalStrength) : (SignalStrength5Bars?)null;
         }
 
         string _name;

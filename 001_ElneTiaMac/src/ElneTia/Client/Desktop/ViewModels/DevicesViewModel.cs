@@ -2,7 +2,10 @@ using System;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using Foundation;
 using ReactiveUI;
+using ElneTia.Devices.Client.Interfaces;
+using ElneTia.Devices.Client.Interfaces.Enum;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
@@ -14,8 +17,9 @@ namespace ElneTia.Client.Desktop.ViewModels
     /// device are connected, and the estimated power panel. The device service keeps the radio and
     /// connection flags current.
     /// </summary>
-    public class DevicesViewModel : ItemViewModel<DevicesModel>
+    public class DevicesViewModel : ItemViewModel<DevicesModel>, ElneTia.Client.Interfaces.ITitled
     {
+        const string VirtualPowerPanelKey = "ShowVirtualPowerPanel";
         readonly ObservableAsPropertyHelper<int> _deviceFoundCount;
         readonly ObservableAsPropertyHelper<bool> _isAnythingAvailable;
 
@@ -25,8 +29,23 @@ namespace ElneTia.Client.Desktop.ViewModels
 
             ShowVirtualPowerSettings = ReactiveCommand.Create(() => Accessor.Get<IPresentationEngine>().Show(RegionNames.Modal, VirtualPowerDeviceViewModel));
             ShowHelp = ReactiveCommand.Create(() => { Accessor.Get<IPresentationEngine>().Add<DeviceHelpViewModel>(RegionNames.Modal); });
-            // The panel state is kept in the member's settings, which come with their own issue.
-            PersistVirtualPowerPanelState = ReactiveCommand.Create(() => throw new NotImplementedException("Storing the panel state needs the settings service."));
+            // The panel state is kept with the user defaults.
+            ShowVirtualPowerPanel = NSUserDefaults.StandardUserDefaults.BoolForKey(VirtualPowerPanelKey);
+            PersistVirtualPowerPanelState = ReactiveCommand.Create(() => NSUserDefaults.StandardUserDefaults.SetBool(ShowVirtualPowerPanel, VirtualPowerPanelKey));
+
+            var deviceService = Accessor.Get<IDeviceService>();
+            deviceService.Updated.StartWith(DateTimeOffset.Now).Subscribe(_ =>
+            {
+                BluetoothAvailable = deviceService.BluetoothAvailable;
+                AntAvailable = deviceService.AntAvailable;
+                var connected = deviceService.Devices.Where(d => d.IsConnected).Select(d => d.SensorType).ToArray();
+                IsTrainerConnected = connected.Contains(SensorType.ElectronicTrainer);
+                IsPowerConnected = connected.Contains(SensorType.PowerMeter);
+                IsHeartRateConnected = connected.Contains(SensorType.HeartRateMonitor);
+                IsCadenceConnected = connected.Contains(SensorType.CadenceSensor);
+                IsSpeedConnected = connected.Contains(SensorType.SpeedSensor);
+                IsSpeedCadenceConnected = connected.Contains(SensorType.SpeedCadence);
+            }).RegisterWith(this);
 
             this.WhenAnyValue(x => x.Model)
                 .Subscribe(_ => this.RaisePropertyChanged(nameof(Devices)))
@@ -52,6 +71,8 @@ namespace ElneTia.Client.Desktop.ViewModels
                 .ToProperty(this, x => x.IsAnythingAvailable)
                 .RegisterWith(this);
         }
+
+        public string Title => "Devices";
 
         public ReactiveCommand<Unit, Unit> ShowVirtualPowerSettings { get; }
 

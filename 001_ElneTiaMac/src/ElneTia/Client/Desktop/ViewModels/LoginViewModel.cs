@@ -1,6 +1,8 @@
 using System;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Desktop;
 using ElneTia.Interfaces;
 
@@ -13,6 +15,31 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public LoginViewModel(IAccessor accessor) : base(accessor)
         {
+            // The outcome is shown on the main thread; the command ends normally whatever it is, so
+            // the view enables Log In again.
+            Login = ReactiveCommand.CreateFromObservable(() =>
+                Observable.FromAsync(() => Accessor.Get<IMemberService>().LoginAsync(Username, Password))
+                    .ObserveOn(RxApp.MainThreadScheduler)
+                    .Do(ShowResult)
+                    .Select(_ => Unit.Default));
+            ViewForgotUsername = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenForgotUsername());
+            ViewResetPassword = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenResetPassword());
+            ViewRenew = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenRenew());
+            ViewSignUp = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenSignUp());
+        }
+
+        /// <summary>
+        /// A signed-in member goes on to the first sync; otherwise the page says why not.
+        /// </summary>
+        void ShowResult(LoginResult result)
+        {
+            ShowInvalidUsernamePassword = result == LoginResult.InvalidUsernameOrPassword;
+            ShowRenewLink = result == LoginResult.AccountInactive;
+            ShowErrorLink = result == LoginResult.ConnectionFailed;
+            if (result == LoginResult.Success)
+            {
+                Accessor.Get<IPresentationEngine>().Add<SyncViewModel>(RegionNames.ShellContent).Start();
+            }
         }
 
         string _username;
@@ -65,14 +92,14 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public string Version => AppVersion.BuildVersion;
 
-        public ReactiveCommand<Unit, Unit> Login { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> Login { get; }
 
-        public ReactiveCommand<Unit, Unit> ViewForgotUsername { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> ViewForgotUsername { get; }
 
-        public ReactiveCommand<Unit, Unit> ViewResetPassword { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> ViewResetPassword { get; }
 
-        public ReactiveCommand<Unit, Unit> ViewRenew { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> ViewRenew { get; }
 
-        public ReactiveCommand<Unit, Unit> ViewSignUp { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> ViewSignUp { get; }
     }
 }

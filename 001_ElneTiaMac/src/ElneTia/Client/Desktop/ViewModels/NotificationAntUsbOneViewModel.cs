@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -12,8 +13,9 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public NotificationAntUsbOneViewModel(IAccessor accessor) : base(accessor)
         {
+            LearnMore = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().Open("https://www.training-service.example/ant-usb"));
         }
 
-        public ReactiveCommand<Unit, Unit> LearnMore { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> LearnMore { get; }
     }
 }

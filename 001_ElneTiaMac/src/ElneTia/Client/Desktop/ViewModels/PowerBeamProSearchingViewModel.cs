@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -12,8 +13,9 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public PowerBeamProSearchingViewModel(IAccessor accessor) : base(accessor)
         {
+            Cancel = ReactiveCommand.Create(() => Accessor.Get<IDeviceAutoconnector>().CancelTrainerSearch());
         }
 
-        public ReactiveCommand<Unit, Unit> Cancel { get; } = ReactiveCommand.Create(() => { });
+        public ReactiveCommand<Unit, Unit> Cancel { get; }
     }
 }

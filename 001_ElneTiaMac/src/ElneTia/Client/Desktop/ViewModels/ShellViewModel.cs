@@ -4,6 +4,7 @@ using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
+using ElneTia.Client.Interfaces;
 using ElneTia.Client.Views;
 using ElneTia.Interfaces;
 using ElneTia.Interfaces.Enum;
@@ -17,6 +18,7 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public ShellViewModel(IAccessor accessor) : base(accessor)
         {
+            Accessor.Get<INetworkConnectivityService>().IsInternetAvailable.Subscribe(available => IsInternetUnavailable = !available);
         }
 
         bool _isVisible;

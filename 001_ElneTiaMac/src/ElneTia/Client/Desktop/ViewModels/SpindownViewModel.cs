@@ -1,6 +1,11 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Devices.Client;
+using ElneTia.Devices.Client.Interfaces;
+using ElneTia.Devices.Client.Interfaces.Enum;
+using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -10,8 +15,48 @@ namespace ElneTia.Client.Desktop.ViewModels
     /// </summary>
     public class SpindownViewModel : ViewModel
     {
+        IDisposable _calibration;
+
         public SpindownViewModel(IAccessor accessor) : base(accessor)
         {
+        }
+
+        /// <summary>
+        /// Runs the spindown on the trainer, then shows the result card: accepting or cancelling
+        /// closes the calibration, retrying runs it again.
+        /// </summary>
+        public void Start(Device device)
+        {
+            _calibration?.Dispose();
+            Units = "KPH";
+            var handler = Accessor.GetAll<IDeviceServiceStateHandler>().First(h => h.Kind == CalibrationKind.Spindown && h.Handles(device));
+            _calibration = handler.Calibrate(device).Subscribe(step =>
+            {
+                CurrentSpeedText = step.Speed?.ToString("0.0") ?? MetricPlaceholders.Dashes;
+                if (!step.IsComplete)
+                {
+                    InstructionHeading = step.Heading;
+                    InstructionDetail = step.Detail;
+                    return;
+                }
+
+                InstructionHeading = step.Succeeded ? "Calibration Complete" : "Calibration Failed";
+                InstructionDetail = null;
+                var presentationEngine = Accessor.Get<IPresentationEngine>();
+                if (step.Succeeded)
+                {
+                    var success = presentationEngine.Add<CalibrationSuccessViewModel>(RegionNames.Notification);
+                    success.Accept.Subscribe(_ => CalibrationResultAccepted.Execute().Subscribe()).RegisterWith(this);
+                    success.Retry.Subscribe(_ => Start(device)).RegisterWith(this);
+                }
+                else
+                {
+                    var failure = presentationEngine.Add<CalibrationFailureViewModel>(RegionNames.Notification);
+                    failure.TryAgain.Subscribe(_ => Start(device)).RegisterWith(this);
+                    failure.Cancel.Subscribe(_ => CalibrationResultAccepted.Execute().Subscribe()).RegisterWith(this);
+                }
+            });
+            Register(_calibration);
         }
 
         string _currentSpeedText;

@@ -1,6 +1,9 @@
 using System;
 using System.Reactive;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -15,6 +18,27 @@ namespace ElneTia.Client.Desktop.ViewModels
             // Continue leaves for the main content, and only once the sync is complete.
             Dismiss = ReactiveCommand.Create(() => Accessor.Get<IPresentationEngine>().ActivateRegionContainers(RegionNames.Main),
                 this.WhenAnyValue(x => x.IsComplete));
+        }
+
+        /// <summary>
+        /// Runs the sync for the signed-in member, showing each step; Continue is enabled when it
+        /// ends, also when it failed, so the member can go on with what is already local.
+        /// </summary>
+        public void Start()
+        {
+            Username = Accessor.Get<IMemberService>().CurrentMember?.Username;
+            var progress = new Subject<string>();
+            Register(progress);
+            Register(progress.ObserveOn(RxApp.MainThreadScheduler).Subscribe(x => ProgressMessage = x));
+            Register(Observable.FromAsync(() => Accessor.Get<ISynchronizationService>().SynchronizeAsync(progress))
+                .ObserveOn(RxApp.MainThreadScheduler)
+                .Subscribe(
+                    _ => IsComplete = true,
+                    ex =>
+                    {
+                        Logger.WriteLine($"First sync failed: {ex}", GetType().Name);
+                        IsComplete = true;
+                    }));
         }
 
         IFileId _avatar;

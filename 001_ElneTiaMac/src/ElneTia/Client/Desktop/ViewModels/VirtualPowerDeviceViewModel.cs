@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using ReactiveUI;
 using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
+using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -14,10 +17,36 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public VirtualPowerDeviceViewModel(IAccessor accessor) : base(accessor)
         {
-            // Reading and storing these settings go through the device service, which comes with
-            // its own issue.
-            Save = ReactiveCommand.Create(() => throw new NotImplementedException("Storing estimated power settings needs the device service."));
-            Cancel = ReactiveCommand.Create(() => throw new NotImplementedException("Restoring estimated power settings needs the device service."));
+            var discovery = Accessor.Get<IVirtualPowerDiscovery>();
+            Save = ReactiveCommand.Create(() => discovery.Select(IsEnabled ? TrainerResistanceLevel ?? TrainerModel : null));
+            Cancel = ReactiveCommand.Create(() => Load(discovery));
+
+            TrainerManufacturers = ChildrenOf(discovery, null);
+            this.WhenAnyValue(x => x.TrainerManufacturer)
+                .Subscribe(make => TrainerModels = make == null ? new Trainer[0] : ChildrenOf(discovery, make.Id))
+                .RegisterWith(this);
+            this.WhenAnyValue(x => x.TrainerModel)
+                .Subscribe(model => TrainerResistanceLevels = model == null ? new Trainer[0] : ChildrenOf(discovery, model.Id))
+                .RegisterWith(this);
+            Load(discovery);
+        }
+
+        static Trainer[] ChildrenOf(IVirtualPowerDiscovery discovery, int? parentId) =>
+            discovery.Trainers.Where(t => t.ParentId == parentId).OrderBy(t => t.Name).ToArray();
+
+        /// <summary>
+        /// Shows the stored choice: the chosen trainer is a model, or a resistance level of one.
+        /// </summary>
+        void Load(IVirtualPowerDiscovery discovery)
+        {
+            var chosen = discovery.SelectedTrainer;
+            var parent = discovery.Trainers.FirstOrDefault(t => t.Id == chosen?.ParentId);
+            var isLevel = parent?.ParentId != null;
+            var model = isLevel ? parent : chosen;
+            IsEnabled = chosen != null;
+            TrainerManufacturer = TrainerManufacturers.FirstOrDefault(t => t.Id == model?.ParentId);
+            TrainerModel = TrainerModels.FirstOrDefault(t => t.Id == model?.Id);
+            TrainerResistanceLevel = isLevel ? TrainerResistanceLevels.FirstOrDefault(t => t.Id == chosen.Id) : null;
         }
 
         public ReactiveCommand<Unit, Unit> Save { get; }

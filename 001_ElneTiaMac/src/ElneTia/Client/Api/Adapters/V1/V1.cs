@@ -24,9 +24,4 @@ namespace ElneTia.Client.Api.Adapters.V1
     public class WorkoutDataBundleAdapter : IAdapter<WorkoutDataBundle, JsonPackageModel> { }
     public class WorkoutDataBundleJsonAdapter : IAdapter<WorkoutDataBundle, JsonFullStoragePackageModel> { }
     public class NotesAdapter : IAdapter<WorkoutRecord, NoteUpdateModel> { }
-    public class AnnotationAdapter : ISyncAdapter<Annotation, ElneTia.Model.V1.AnnotationModel> { }
-    public class CalendarRecurrenceAdapter : ISyncAdapter<CalendarRecurrence, ElneTia.Model.V1.CalendarRecurrenceModel> { }
-    public class PlannedActivityAdapter : ISyncAdapter<PlannedActivity, ElneTia.Model.V1.PlannedActivityModel> { }
-    public class PlannedActivityGroupAdapter : ISyncAdapter<PlannedActivityGroup, ElneTia.Model.V1.PlannedActivityGroupModel> { }
-    public class WorkoutTagAdapter : ISyncAdapter<WorkoutTag, WorkoutTagModel> { }
 }

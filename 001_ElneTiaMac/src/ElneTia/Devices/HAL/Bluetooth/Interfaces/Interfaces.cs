@@ -1,4 +1,4 @@
 namespace ElneTia.Devices.HAL.Bluetooth.Interfaces
 {
-    public interface IBluetoothHardwareConnector { }
+    public interface IBluetoothHardwareConnector : IHardwareRadio { }
 }

@@ -1,4 +1,4 @@
 namespace ElneTia.Devices.Platform.CompuTrainer.Interfaces
 {
-    public interface INativeCompuTrainerConnector { }
+    public interface INativeCompuTrainerConnector : ElneTia.Devices.HAL.IHardwareRadio { }
 }

@@ -1,0 +1,20 @@
+using System;
+using ElneTia.Adapter;
+using ElneTia.Client.Domain;
+using ElneTia.Model.V1;
+
+namespace ElneTia.Client.Api.Adapters.V1
+{
+    /// <summary>
+    /// Registered for the kind, which the API does not serve yet; the sync leaves it out.
+    /// </summary>
+    public class CalendarRecurrenceAdapter : ISyncAdapter<CalendarRecurrence, CalendarRecurrenceModel>
+    {
+        public string Resource => throw new NotSupportedException("The API serves no calendar recurrences.");
+
+        public void Update(CalendarRecurrence entity, CalendarRecurrenceModel model)
+        {
+            throw new NotSupportedException("The API serves no calendar recurrences.");
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Threading.Tasks;
+using ElneTia.Client.Interfaces;
+using ElneTia.Interfaces;
+using ElneTia.Model;
+
+namespace ElneTia.Client.Api
+{
+    /// <summary>
+    /// What the API classes share: the HTTP client and the credentials it signs with. After a
+    /// restart the credentials come from the account store, before the first call.
+    /// </summary>
+    public class ApiClientContext
+    {
+        public const string Root = "api/v1/";
+
+        private readonly IAccountStore _accountStore;
+        private bool _hasCredentials;
+
+        public ApiClientContext(IHttpClient httpClient, IAccountStore accountStore)
+        {
+            HttpClient = httpClient ?? throw new ArgumentNullException(nameof(httpClient));
+            _accountStore = accountStore ?? throw new ArgumentNullException(nameof(accountStore));
+        }
+
+        public IHttpClient HttpClient { get; }
+
+        public void SetCredentials(string username, string password)
+        {
+            HttpClient.SetCredentials(username, password);
+            _hasCredentials = true;
+        }
+
+        public Task<T> GetAsync<T>(string path)
+        {
+            if (!_hasCredentials && _accountStore.Account != null)
+            {
+                SetCredentials(_accountStore.Account.Username, _accountStore.Account.Password);
+            }
+            return HttpClient.GetAsync<T>(Root + path);
+        }
+
+        /// <summary>
+        /// Every live item of a kind: GET api/v1/{resource}.
+        /// </summary>
+        public Task<SyncPageModel<TModel>> GetItemsAsync<TModel>(string resource)
+        {
+            return GetAsync<SyncPageModel<TModel>>(resource);
+        }
+    }
+}

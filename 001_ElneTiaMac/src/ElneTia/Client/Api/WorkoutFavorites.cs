@@ -1,0 +1,24 @@
+using System;
+using System.Threading.Tasks;
+using ElneTia.Model;
+
+namespace ElneTia.Client.Api
+{
+    /// <summary>
+    /// The member's favourite workouts.
+    /// </summary>
+    public class WorkoutFavorites
+    {
+        private readonly ApiClientContext _context;
+
+        public WorkoutFavorites(ApiClientContext context)
+        {
+            _context = context ?? throw new ArgumentNullException(nameof(context));
+        }
+
+        public Task<SyncPageModel<WorkoutFavoriteModel>> GetAsync()
+        {
+            return _context.GetItemsAsync<WorkoutFavoriteModel>("favorites");
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace ElneTia.Client.Interfaces
+{
+    /// <summary>
+    /// How a sign-in ended.
+    /// </summary>
+    public enum LoginResult
+    {
+        Success,
+        InvalidUsernameOrPassword,
+        AccountInactive,
+        ConnectionFailed
+    }
+}

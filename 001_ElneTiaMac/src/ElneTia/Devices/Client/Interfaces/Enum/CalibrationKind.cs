@@ -1,0 +1,8 @@
+namespace ElneTia.Devices.Client.Interfaces.Enum
+{
+    public enum CalibrationKind
+    {
+        Spindown,
+        ZeroOffset
+    }
+}

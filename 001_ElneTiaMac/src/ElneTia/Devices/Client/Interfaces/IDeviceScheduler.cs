@@ -1,0 +1,9 @@
+using System.Reactive.Concurrency;
+
+namespace ElneTia.Devices.Client.Interfaces
+{
+    public interface IDeviceScheduler
+    {
+        IScheduler Scheduler { get; }
+    }
+}

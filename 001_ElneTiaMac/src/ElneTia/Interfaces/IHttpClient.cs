@@ -1,0 +1,19 @@
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace ElneTia.Interfaces
+{
+    /// <summary>
+    /// Calls the web API: JSON in and out, signed with the member's credentials once they are set.
+    /// </summary>
+    public interface IHttpClient
+    {
+        void SetCredentials(string username, string password);
+
+        void ClearCredentials();
+
+        Task<T> GetAsync<T>(string url, CancellationToken cancellationToken = default);
+
+        Task<TResult> PostAsync<TResult>(string url, CancellationToken cancellationToken = default);
+    }
+}

@@ -1,0 +1,9 @@
+namespace ElneTia.Model
+{
+    public class PlanWeekModel : SyncModel<int>
+    {
+        public int PlanId { get; set; }
+
+        public int Week { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+namespace ElneTia.Model.V2
+{
+    public class MemberModel : SyncModel<int>
+    {
+        public string Username { get; set; }
+
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public string Email { get; set; }
+
+        public int Ftp { get; set; }
+
+        public double WeightKg { get; set; }
+
+        public bool IsMetric { get; set; }
+
+        public MemberSettingsModel Settings { get; set; }
+
+        public bool IsActive { get; set; }
+    }
+}

@@ -1,5 +1,0 @@
-namespace ElneTia.Model.V2
-{
-    public class MemberModel { }
-    public class WorkoutModel { }
-}

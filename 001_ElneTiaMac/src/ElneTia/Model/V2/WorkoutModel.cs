@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace ElneTia.Model.V2
+{
+    public class WorkoutModel : SyncModel<int>
+    {
+        public int MemberId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public int DurationSeconds { get; set; }
+
+        public double Tss { get; set; }
+
+        public double IntensityFactor { get; set; }
+
+        public bool IsCustom { get; set; }
+
+        public bool IsVideo { get; set; }
+
+        public List<WorkoutTagLinkModel> Tags { get; set; } = new List<WorkoutTagLinkModel>();
+    }
+}

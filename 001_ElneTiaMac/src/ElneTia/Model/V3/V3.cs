@@ -1,4 +1,0 @@
-namespace ElneTia.Model.V3
-{
-    public class WorkoutRecordModel { }
-}

@@ -1,0 +1,25 @@
+using System;
+
+namespace ElneTia.Model.V3
+{
+    public class WorkoutRecordModel : SyncModel<string>
+    {
+        public int MemberId { get; set; }
+
+        public int? WorkoutId { get; set; }
+
+        public string Name { get; set; }
+
+        public DateTime Started { get; set; }
+
+        public int DurationSeconds { get; set; }
+
+        public int Ftp { get; set; }
+
+        public int OriginalFtp { get; set; }
+
+        public bool IsOutside { get; set; }
+
+        public double Tss { get; set; }
+    }
+}
