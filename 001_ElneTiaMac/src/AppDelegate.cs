@@ -106,6 +106,7 @@ namespace ElneTia.Mac
 		    Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ICreatesCommandBinding));
 		    // Bindings pass this converter where ReactiveUI now takes a conversion hint, so it is found by lookup.
 		    Splat.Locator.CurrentMutable.Register(() => BindingTypeConverters.FileIdBindingTypeConverter.Instance, typeof(IBindingTypeConverter));
+		    Splat.Locator.CurrentMutable.Register(() => new ConversionHintConverter(), typeof(IBindingTypeConverter));
 
             // Prioritized registrations go first; Accessor cannot be used before these two calls.
             TinyIoCConfig.ConfigurePrioritized();

@@ -120,7 +120,9 @@ CREATE TABLE PlannedActivity (
     Duration INTEGER,
     Tss REAL,
     Completed INTEGER NOT NULL DEFAULT 0,
-    Notes TEXT
+    Notes TEXT,
+    Distance INTEGER,
+    RacePriority INTEGER NOT NULL DEFAULT 0
 );
 CREATE INDEX IX_PlannedActivity_Date ON PlannedActivity (Date);
 

@@ -96,6 +96,7 @@ namespace ElneTia.Mac.ViewControllers
             _tabRegion.RegisterTab(vm.AllWorkoutsViewModel);
             _tabRegion.RegisterTab(vm.FavoriteWorkoutsViewModel);
             _tabRegion.RegisterTab(vm.TeamWorkoutsViewModel);
+            _tabRegion.RegisterTab(vm.VideoWorkoutsViewModel);
             _tabRegion.RegisterTab(vm.CustomWorkoutsViewModel);
         }
     }

@@ -11,6 +11,18 @@ namespace ElneTia.Mac.Views
 	/// </summary>
 	public sealed class CustomWorkoutsFooterView : PaintedView
 	{
-		public NSButton WorkoutCreatorButton { get; }
+		public NSButton WorkoutCreatorButton { get; } = new OutlinedButton {
+			Style = OutlineButtonStyle.Dark,
+			TranslatesAutoresizingMaskIntoConstraints = false
+		};
+
+		public CustomWorkoutsFooterView()
+		{
+			AddSubview(WorkoutCreatorButton);
+
+			this.AddConstraints(
+				WorkoutCreatorButton.WithSameCenterX(this),
+				WorkoutCreatorButton.WithSameCenterY(this));
+		}
 	}
 }

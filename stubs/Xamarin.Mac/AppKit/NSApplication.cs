@@ -54,6 +54,25 @@ namespace AppKit
 
 		public virtual NSApplicationDelegate Delegate { get; set; }
 
+		/// <summary>
+		/// Sends an action message: to the target, or with none to the first object of the key window's
+		/// first responder, the key window, the application and its delegate that has a method exported
+		/// under the selector. Returns false when none has.
+		/// </summary>
+		public virtual bool SendAction(ObjCRuntime.Selector theAction, NSObject theTarget, NSObject sender)
+		{
+			var candidates = theTarget != null ? new[] { theTarget } : new NSObject[] { KeyWindow?.FirstResponder, KeyWindow, this, Delegate };
+			foreach (var candidate in candidates.Where(c => c != null))
+			{
+				var method = candidate.GetType().GetMethods().FirstOrDefault(m => m.GetCustomAttribute<ExportAttribute>()?.Selector == theAction.Name);
+				if (method == null)
+					continue;
+				method.Invoke(candidate, new object[] { sender });
+				return true;
+			}
+			return false;
+		}
+
 		public virtual NSAppearance Appearance { get; set; }
 
 		public virtual NSMenu MainMenu { get; set; } = new NSMenu();

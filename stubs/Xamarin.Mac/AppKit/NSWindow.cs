@@ -1,8 +1,11 @@
 // Stand-in for AppKit.NSWindow: keeps its frame (screen coordinates), content view, level, style,
 // visibility, child windows and first responder, raises its delegate events (DidResize, DidMove,
-// WillClose, ...) and hands events to the views under them (SendEvent).
+// WillClose, ...), saves its frame in the user defaults under its autosave name and hands events
+// to the views under them (SendEvent).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using CoreGraphics;
 using Foundation;
 
@@ -102,6 +105,8 @@ namespace AppKit
 			frame = frameRect;
 			if (contentView != null)
 				contentView.Frame = new CGRect(0, 0, frameRect.Width, frameRect.Height);
+			if (FrameAutosaveName != null)
+				NSUserDefaults.StandardUserDefaults.SetString(string.Join(" ", new[] { frame.X, frame.Y, frame.Width, frame.Height }.Select(v => ((double)v).ToString(CultureInfo.InvariantCulture))), FrameKey);
 			if (sizeChanged)
 				DidResize?.Invoke(this, EventArgs.Empty);
 			if (moved)
@@ -111,6 +116,23 @@ namespace AppKit
 		public virtual void SetFrame(CGRect frameRect, bool display, bool animate)
 		{
 			SetFrame(frameRect, display);
+		}
+
+		public virtual string FrameAutosaveName { get; private set; }
+
+		string FrameKey => "NSWindow Frame " + FrameAutosaveName;
+
+		/// <summary>
+		/// From now on the frame is saved under the name ("x y width height"); a frame saved under it
+		/// before is taken at once (through SetFrame, so the window's own limits apply).
+		/// </summary>
+		public virtual bool SetFrameAutosaveName(string name)
+		{
+			FrameAutosaveName = name;
+			var saved = NSUserDefaults.StandardUserDefaults.StringForKey(FrameKey)?.Split(' ').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			if (saved?.Length == 4)
+				SetFrame(new CGRect(saved[0], saved[1], saved[2], saved[3]), true);
+			return true;
 		}
 
 		/// <summary>Puts the window in the middle of its screen's visible frame (a little above centre, as AppKit does).</summary>

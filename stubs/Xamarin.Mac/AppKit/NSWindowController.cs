@@ -27,7 +27,18 @@ namespace AppKit
 			this.windowNibName = windowNibName;
 		}
 
-		public virtual string WindowFrameAutosaveName { get; set; }
+		string windowFrameAutosaveName;
+
+		/// <summary>Also the loaded window's frame autosave name, as in AppKit.</summary>
+		public virtual string WindowFrameAutosaveName
+		{
+			get => windowFrameAutosaveName;
+			set
+			{
+				windowFrameAutosaveName = value;
+				window?.SetFrameAutosaveName(value);
+			}
+		}
 
 		public virtual NSWindow Window
 		{

@@ -62,5 +62,7 @@ namespace Foundation
 		public void SetBool(bool value, string defaultName) => Set(defaultName, value ? "1" : "0");
 
 		public string StringForKey(string defaultName) => Get(defaultName);
+
+		public void SetString(string value, string defaultName) => Set(defaultName, value);
 	}
 }

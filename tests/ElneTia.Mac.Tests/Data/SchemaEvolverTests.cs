@@ -17,6 +17,8 @@ namespace ElneTia.Mac.Tests.Data
         {
             var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "elnetia-schema-" + Guid.NewGuid().ToString("N"));
             var loader = new RecordingLoader();
+            // The schema scripts are numbered 1, 2, ... up to the latest.
+            var latest = new SqliteCommandLoader(new AssemblyLocator()).GetCommands(0).Max(x => x.Item1);
             var first = new TestDatabase(c => c.Register<ISqliteCommandLoader>(loader), folder);
             first.Add<Team>(x => { x.Id = 1; x.Name = "kept"; });
             first.UnitOfWork.Commit();
@@ -24,7 +26,7 @@ namespace ElneTia.Mac.Tests.Data
 
             using (var connection = new SQLiteConnection(first.FilePath, true))
             {
-                Assert.Equal(1, connection.ExecuteScalar<int>("PRAGMA user_version"));
+                Assert.Equal(latest, connection.ExecuteScalar<int>("PRAGMA user_version"));
                 Assert.Equal(2, connection.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name IN ('Team', 'Workout')"));
             }
 
@@ -33,7 +35,7 @@ namespace ElneTia.Mac.Tests.Data
                 Assert.Equal("kept", second.Get<TeamRepository>().GetById(1).Name);
             }
 
-            Assert.Equal(new[] { "0: 1", "1: " }, loader.Calls);
+            Assert.Equal(new[] { $"0: {string.Join(",", Enumerable.Range(1, latest))}", $"{latest}: " }, loader.Calls);
         }
 
         private class RecordingLoader : ISqliteCommandLoader

@@ -15,5 +15,9 @@ namespace ElneTia.Interfaces
         Task<T> GetAsync<T>(string url, CancellationToken cancellationToken = default);
 
         Task<TResult> PostAsync<TResult>(string url, CancellationToken cancellationToken = default);
+
+        Task<TResult> PutAsync<T, TResult>(string url, T item, CancellationToken cancellationToken = default);
+
+        Task DeleteAsync(string url, CancellationToken cancellationToken = default);
     }
 }

@@ -2,6 +2,11 @@ namespace ElneTia.Interfaces
 {
     public interface ICommitEventHandler { }
     public interface IJsonConvert { }
-    public interface IAppLauncher { }
+    public interface IAppLauncher
+    {
+        bool IsWorkoutCreatorInstalled(bool forceCheck = false);
+
+        void LaunchWorkoutCreator();
+    }
     public interface IFilePathProvider { }
 }

@@ -5,5 +5,11 @@ namespace ElneTia.Model
         public int CategoryId { get; set; }
 
         public string Name { get; set; }
+        public string Volume { get; set; }
+        public string Description { get; set; }
+        public int Weeks { get; set; }
+        public double TssPerWeek { get; set; }
+        public double HoursPerWeek { get; set; }
+        public double RidesPerWeek { get; set; }
     }
 }

@@ -6,6 +6,10 @@ namespace ElneTia.Model
     {
         public string Name { get; set; }
 
+        public string Description { get; set; }
+
+        public bool IsPrivate { get; set; }
+
         public List<int> WorkoutIds { get; set; } = new List<int>();
 
         /// <summary>

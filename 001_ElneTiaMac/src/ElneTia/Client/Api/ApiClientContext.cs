@@ -33,11 +33,31 @@ namespace ElneTia.Client.Api
 
         public Task<T> GetAsync<T>(string path)
         {
+            EnsureCredentials();
+            return HttpClient.GetAsync<T>(Root + path);
+        }
+
+        /// <summary>
+        /// PUT api/v1/{path} with no content of its own.
+        /// </summary>
+        public Task<T> PutAsync<T>(string path)
+        {
+            EnsureCredentials();
+            return HttpClient.PutAsync<object, T>(Root + path, null);
+        }
+
+        public Task DeleteAsync(string path)
+        {
+            EnsureCredentials();
+            return HttpClient.DeleteAsync(Root + path);
+        }
+
+        void EnsureCredentials()
+        {
             if (!_hasCredentials && _accountStore.Account != null)
             {
                 SetCredentials(_accountStore.Account.Username, _accountStore.Account.Password);
             }
-            return HttpClient.GetAsync<T>(Root + path);
         }
 
         /// <summary>

@@ -20,5 +20,21 @@ namespace ElneTia.Client.Api
         {
             return _context.GetItemsAsync<WorkoutFavoriteModel>("favorites");
         }
+
+        /// <summary>
+        /// Marks the workout a favourite of the member: PUT favorites/{workoutId}.
+        /// </summary>
+        public Task<WorkoutFavoriteModel> AddAsync(int workoutId)
+        {
+            return _context.PutAsync<WorkoutFavoriteModel>("favorites/" + workoutId);
+        }
+
+        /// <summary>
+        /// Unmarks it: DELETE favorites/{workoutId}.
+        /// </summary>
+        public Task RemoveAsync(int workoutId)
+        {
+            return _context.DeleteAsync("favorites/" + workoutId);
+        }
     }
 }

@@ -8,6 +8,7 @@ namespace ElneTia.Client.Calendar
     /// </summary>
     public class CalendarPlannedActivityData
     {
+        public int Id { get; set; }
         public string Name { get; set; }
         public ActivityType Type { get; set; }
         public DateTime? Date { get; set; }
@@ -16,5 +17,6 @@ namespace ElneTia.Client.Calendar
         public int? Tss { get; set; }
         public RacePriority RacePriority { get; set; }
         public bool IsComplete { get; set; }
+        public string Notes { get; set; }
     }
 }

@@ -11,5 +11,16 @@ namespace ElneTia.Client.Domain
         public int PlanId { get; set; }
 
         public int Week { get; set; }
+
+        /// <summary>
+        /// HTML.
+        /// </summary>
+        public string Tips { get; set; }
+
+        public double Tss { get; set; }
+
+        public double Hours { get; set; }
+
+        public int Rides { get; set; }
     }
 }

@@ -30,5 +30,12 @@ namespace ElneTia.Client.Domain
         public bool Completed { get; set; }
 
         public string Notes { get; set; }
+
+        /// <summary>
+        /// In metres.
+        /// </summary>
+        public int? Distance { get; set; }
+
+        public RacePriority RacePriority { get; set; }
     }
 }

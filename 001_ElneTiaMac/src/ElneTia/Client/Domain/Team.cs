@@ -9,5 +9,9 @@ namespace ElneTia.Client.Domain
         public int Id { get; set; }
 
         public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public bool IsPrivate { get; set; }
     }
 }

@@ -24,5 +24,16 @@ namespace ElneTia.Client.Domain
         public double Tss { get; set; }
 
         public double IntensityFactor { get; set; }
+
+        /// <summary>
+        /// The zone names of the workout's intervals, comma separated.
+        /// </summary>
+        public string Zones { get; set; }
+
+        public bool HasInstructions { get; set; }
+
+        public string VideoPublisher { get; set; }
+
+        public DateTime Created { get; set; }
     }
 }

@@ -16,5 +16,22 @@ namespace ElneTia.Client.Interfaces
         void OpenRenew();
 
         void OpenSignUp();
+
+        /// <summary>
+        /// The calendar online, or the page of one of its items ("annotations/3") when given.
+        /// </summary>
+        void OpenCalendar(string item = null);
+
+        void OpenPlan(int planId);
+
+        /// <summary>
+        /// The teams page, where the member finds and joins teams.
+        /// </summary>
+        void OpenTeams();
+
+        /// <summary>
+        /// The download page of the workout creator app.
+        /// </summary>
+        void OpenWorkoutCreatorDownload();
     }
 }

@@ -14,7 +14,6 @@ namespace ElneTia.Client.Interfaces
     public interface IActionTracker { }
     public interface IMessageBus { }
     public interface IFtpTestResultCalculator { }
-    public interface IPlanService { }
     public interface IWorkoutPlayerFactory { }
     public interface IWorkoutRecordService { }
     public interface IWorkoutRecordFileService { }
@@ -24,8 +23,6 @@ namespace ElneTia.Client.Interfaces
     public interface IRideServiceListener { }
     public interface IClientDeviceInfoTracker { }
     public interface IHttpGetClient { }
-    public interface ICalendarOnboardingService { }
-    public interface ICalendarOnboardingPopupService { }
     public interface IFtpRecommendationService { }
     public interface IKeyboardShortcutHandler { }
     public interface IFeatureToggleService { }

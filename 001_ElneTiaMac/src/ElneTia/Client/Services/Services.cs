@@ -19,7 +19,6 @@ namespace ElneTia.Client.Services
     public class ActionTracker : IActionTracker { }
     public class MessageBus : IMessageBus { }
     public class FtpTestResultCalculator : IFtpTestResultCalculator { }
-    public class PlanService : IPlanService { }
     public class WorkoutRecordService : IWorkoutRecordService { }
     public class WorkoutRecordFileService : IWorkoutRecordFileService, IWorkoutRecorderFactory, IWorkoutRecordFileReader { }
     public class ClientSettingsTracker { }

@@ -65,6 +65,8 @@ namespace ElneTia.Client.Services
                 {
                     x.Id = m.Id;
                     x.Name = m.Name;
+                    x.Description = m.Description;
+                    x.IsPrivate = m.IsPrivate;
                 });
                 ReplaceLinks(teams.SelectMany(t => t.WorkoutIds.Select(workoutId => (Action<TeamWorkout, int>) ((x, id) =>
                 {
@@ -84,18 +86,38 @@ namespace ElneTia.Client.Services
                 {
                     x.Id = m.Id;
                     x.Name = m.Name;
+                    x.Phase = m.Phase;
+                    x.Specialty = m.Specialty;
+                    x.ForRidersWho = m.ForRidersWho;
+                    x.Description = m.Description;
+                    x.Endurance = Attribute(m, "endurance");
+                    x.Tempo = Attribute(m, "tempo");
+                    x.Threshold = Attribute(m, "threshold");
+                    x.Vo2Max = Attribute(m, "vo2max");
+                    x.Anaerobic = Attribute(m, "anaerobic");
+                    x.SortOrder = m.SortOrder;
                 });
                 Merge<Plan, int, PlanModel>((await context.GetItemsAsync<PlanModel>("plans").ConfigureAwait(false)).Items, (x, m) =>
                 {
                     x.Id = m.Id;
                     x.CategoryId = m.CategoryId;
                     x.Name = m.Name;
+                    x.Volume = m.Volume;
+                    x.Description = m.Description;
+                    x.Weeks = m.Weeks;
+                    x.TssPerWeek = m.TssPerWeek;
+                    x.HoursPerWeek = m.HoursPerWeek;
+                    x.RidesPerWeek = m.RidesPerWeek;
                 });
                 Merge<PlanWeek, int, PlanWeekModel>((await context.GetItemsAsync<PlanWeekModel>("plan-weeks").ConfigureAwait(false)).Items, (x, m) =>
                 {
                     x.Id = m.Id;
                     x.PlanId = m.PlanId;
                     x.Week = m.Week;
+                    x.Tips = m.Tips;
+                    x.Tss = m.Tss;
+                    x.Hours = m.Hours;
+                    x.Rides = m.Rides;
                 });
                 Merge<PlanWorkout, int, PlanWorkoutModel>((await context.GetItemsAsync<PlanWorkoutModel>("plan-workouts").ConfigureAwait(false)).Items, (x, m) =>
                 {
@@ -129,6 +151,9 @@ namespace ElneTia.Client.Services
             Merge<TEntity, TKey, TModel>(items, adapter.Update, prune);
             return items;
         }
+
+        private static int Attribute(PlanCategoryModel model, string name) =>
+            model.Attributes != null && model.Attributes.TryGetValue(name, out var value) ? value : 0;
 
         private void Merge<TEntity, TKey, TModel>(IEnumerable<TModel> models, Action<TEntity, TModel> update, bool prune = true)
             where TEntity : class, IEntity<TKey>

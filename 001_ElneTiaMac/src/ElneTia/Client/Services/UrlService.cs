@@ -29,6 +29,14 @@ namespace ElneTia.Client.Services
 
         public void OpenSignUp() => OpenPage("signup");
 
+        public void OpenCalendar(string item = null) => OpenPage(item == null ? "calendar" : "calendar/" + item);
+
+        public void OpenPlan(int planId) => OpenPage($"plans/{planId}");
+
+        public void OpenTeams() => OpenPage("teams");
+
+        public void OpenWorkoutCreatorDownload() => OpenPage("workout-creator");
+
         /// <summary>
         /// A page of the service's website, tagged with where the link was opened from.
         /// </summary>
@@ -37,9 +45,6 @@ namespace ElneTia.Client.Services
             Open($"{WebsiteUrl}{path}?utm_source=app&utm_medium={UtmMedium}");
         }
 
-        public void OpenHelpCenter()
-        {
-            throw new NotImplementedException();
-        }
+        public void OpenHelpCenter() => OpenPage("help");
     }
 }

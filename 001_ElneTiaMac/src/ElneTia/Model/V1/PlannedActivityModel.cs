@@ -22,5 +22,9 @@ namespace ElneTia.Model.V1
         public bool Completed { get; set; }
 
         public string Notes { get; set; }
+
+        public double? DistanceMeters { get; set; }
+
+        public RacePriority RacePriority { get; set; }
     }
 }

@@ -20,6 +20,14 @@ namespace ElneTia.Model.V2
 
         public bool IsVideo { get; set; }
 
+        public List<string> Zones { get; set; } = new List<string>();
+
+        public bool HasInstructions { get; set; }
+
+        public string VideoPublisher { get; set; }
+
+        public System.DateTime Created { get; set; }
+
         public List<WorkoutTagLinkModel> Tags { get; set; } = new List<WorkoutTagLinkModel>();
     }
 }

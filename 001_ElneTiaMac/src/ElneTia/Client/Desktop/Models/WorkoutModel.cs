@@ -22,5 +22,6 @@ namespace ElneTia.Client.Desktop.Models
         public List<string> Teams { get; set; }
         public bool IsFavorite { get; set; }
         public IFileId Image { get; set; }
+        public DateTime Created { get; set; }
     }
 }

@@ -29,12 +29,6 @@ namespace ElneTia.Client.Desktop.Navigation
             return Task.CompletedTask;
         }
     }
-    public interface IPlanPhasesNavigation { }
-    public class PlanPhasesNavigation : IPlanPhasesNavigation { }
-    public interface IPlanCategoryPlansNavigation { }
-    public class PlanCategoryPlansNavigation : IPlanCategoryPlansNavigation { }
-    public interface IPlanSpecialtiesNavigation { }
-    public class PlanSpecialtiesNavigation : IPlanSpecialtiesNavigation { }
     public interface IProfileNavigation { }
     public class ProfileNavigation : IProfileNavigation { }
     public interface IWorkoutsTabNavigation<T> { }

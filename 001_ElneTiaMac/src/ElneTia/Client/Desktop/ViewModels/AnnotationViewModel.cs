@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -12,6 +13,15 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public AnnotationViewModel(IAccessor accessor) : base(accessor)
         {
+            OpenOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar($"annotations/{Id}"));
+        }
+
+        int _id;
+
+        public int Id
+        {
+            get { return _id; }
+            set { this.RaiseAndSetIfChanged(ref _id, value); }
         }
 
         int _styleIndex;
@@ -38,6 +48,6 @@ namespace ElneTia.Client.Desktop.ViewModels
             set { this.RaiseAndSetIfChanged(ref _text, value); }
         }
 
-        public ReactiveCommand<Unit, Unit> OpenOnlineCommand { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> OpenOnlineCommand { get; }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Reactive;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using System.Windows.Input;
 using ReactiveUI;
 using ElneTia.Client.Interfaces;
@@ -18,14 +20,39 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public CalendarViewModel(IAccessor accessor) : base(accessor)
         {
-            // Refreshing runs a sync, and adding events or opening the calendar online go through
-            // the calendar and browser services, which come with their own issues.
-            RefreshCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Refreshing needs the synchronization service."));
-            AddEventCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Adding calendar events needs the calendar service."));
-            ViewOnlineCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Viewing the calendar online needs the browser service."));
+            // A sync with the server, its steps shown while it runs; the calendar then reads the
+            // database again. Events are added on the calendar online.
+            RefreshCommand = ReactiveCommand.CreateFromObservable(() => Observable.Defer(() =>
+            {
+                IsSynchronizing = true;
+                var progress = new Subject<string>();
+                var status = progress.ObserveOn(RxApp.MainThreadScheduler).Subscribe(x => SyncStatus = x);
+                return Observable.FromAsync(() => Accessor.Get<ISynchronizationService>().SynchronizeAsync(progress))
+                    .Catch<Unit, Exception>(ex =>
+                    {
+                        Logger.WriteLine($"Refresh failed: {ex}", GetType().Name);
+                        return Observable.Return(Unit.Default);
+                    })
+                    .ObserveOn(RxApp.MainThreadScheduler)
+                    .Do(_ =>
+                    {
+                        status.Dispose();
+                        IsSynchronizing = false;
+                        Reload();
+                    });
+            }));
+            AddEventCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
+            ViewOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
         }
 
         public string Title => "Calendar";
+
+        /// <summary>
+        /// Reads the calendar again after a sync.
+        /// </summary>
+        protected virtual void Reload()
+        {
+        }
 
         public DateTime Today => DateTime.Today;
 

@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
@@ -22,9 +25,40 @@ namespace ElneTia.Client.Desktop.ViewModels
         public CustomWorkoutsViewModel(IAccessor accessor) : base(accessor)
         {
             Select = ReactiveCommand.Create<WorkoutModel>(workout => WorkoutViewModel.Show(Accessor, workout));
-            // Finding, starting or downloading the workout editor comes with its own issue.
-            CreateWorkout = ReactiveCommand.Create(() => throw new NotImplementedException("Opening the workout editor needs the workout creator service."));
+            // Launches the workout editor when it is found, else opens its download page.
+            CreateWorkout = ReactiveCommand.Create(() =>
+            {
+                var launcher = Accessor.Get<IAppLauncher>();
+                IsWorkoutCreatorInstalled = launcher.IsWorkoutCreatorInstalled(true);
+                if (IsWorkoutCreatorInstalled)
+                    launcher.LaunchWorkoutCreator();
+                else
+                    Accessor.Get<IUrlService>().OpenWorkoutCreatorDownload();
+            });
+            IsWorkoutCreatorInstalled = accessor.Get<IAppLauncher>().IsWorkoutCreatorInstalled();
             Items.CountChanged.Subscribe(count => WorkoutCount = count).RegisterWith(this);
+
+            Filters.FilterChanged
+                .Merge(accessor.Get<IMemberWorkoutModelService>().Saved.ObserveOn(RxApp.MainThreadScheduler).Select(_ => Filters.Filter))
+                .Subscribe(Load).RegisterWith(this);
+        }
+
+        FiltersViewModel Filters => Accessor.Get<FiltersViewModel>();
+
+        /// <summary>
+        /// Reads the list again from the database, as the filters have it now.
+        /// </summary>
+        public void Reload()
+        {
+            Load(Filters.Filter);
+        }
+
+        void Load(WorkoutFilterModel filter)
+        {
+            var workouts = Accessor.Get<IFilteredModelCache<WorkoutModel, WorkoutFilterModel>>().Get(filter).Where(x => x.IsCustom).ToArray();
+            Items.Clear();
+            foreach (var workout in workouts)
+                Items.Add(workout);
         }
 
         public string Title => "Custom Workouts";

@@ -1,6 +1,8 @@
 using System;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -13,11 +15,11 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         public DayCalendarItemViewModel(IAccessor accessor) : base(accessor)
         {
-            // Adding events and starting plans or workouts go through the calendar and ride
-            // services, which come with their own issue.
-            AddEventCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Adding calendar events needs the calendar service."));
-            StartPlanCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Starting a plan needs the plan service."));
-            StartWorkoutCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Starting a workout needs the ride service."));
+            // A member on a plan is not offered another one; a workout can always be picked.
+            var canStartPlan = Observable.Return(!accessor.Get<ICalendarOnboardingService>().IsOnPlan);
+            AddEventCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
+            StartPlanCommand = ReactiveCommand.Create(() => { Accessor.Get<IPresentationEngine>().Add<PlansRegionViewModel>(RegionNames.Main); }, canStartPlan);
+            StartWorkoutCommand = ReactiveCommand.Create(() => { Accessor.Get<IPresentationEngine>().Add<WorkoutsViewModel>(RegionNames.Main); });
         }
 
         public ReactiveCommand<Unit, Unit> AddEventCommand { get; }

@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
@@ -21,6 +24,29 @@ namespace ElneTia.Client.Desktop.ViewModels
         {
             Select = ReactiveCommand.Create<WorkoutModel>(workout => WorkoutViewModel.Show(Accessor, workout));
             Items.CountChanged.Subscribe(count => WorkoutCount = count).RegisterWith(this);
+
+            // Again when a row's favourite is stored.
+            Filters.FilterChanged
+                .Merge(accessor.Get<IMemberWorkoutModelService>().Saved.ObserveOn(RxApp.MainThreadScheduler).Select(_ => Filters.Filter))
+                .Subscribe(Load).RegisterWith(this);
+        }
+
+        FiltersViewModel Filters => Accessor.Get<FiltersViewModel>();
+
+        /// <summary>
+        /// Reads the list again from the database, as the filters have it now.
+        /// </summary>
+        public void Reload()
+        {
+            Load(Filters.Filter);
+        }
+
+        void Load(WorkoutFilterModel filter)
+        {
+            var workouts = Accessor.Get<IFilteredModelCache<WorkoutModel, WorkoutFilterModel>>().Get(filter).Where(x => x.IsFavorite).ToArray();
+            Items.Clear();
+            foreach (var workout in workouts)
+                Items.Add(workout);
         }
 
         public string Title => "Favorites";

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
+using ElneTia.Client.Desktop.Models;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -22,7 +23,7 @@ namespace ElneTia.Client.Desktop.ViewModels
         string _term;
         readonly ObservableAsPropertyHelper<bool> _isFiltering;
         string _sortKey;
-        bool _sortAscending;
+        bool _sortAscending = true;
 
         public FiltersViewModel(IAccessor accessor) : base(accessor)
         {
@@ -47,6 +48,13 @@ namespace ElneTia.Client.Desktop.ViewModels
                 HasInstructions = false;
             });
 
+            FilterChanged = Observable.Merge(
+                    Durations.Changed.Select(_ => Unit.Default),
+                    Zones.Changed.Select(_ => Unit.Default),
+                    Intensities.Changed.Select(_ => Unit.Default),
+                    this.WhenAnyValue(x => x.HasInstructions, x => x.Term, x => x.SortKey, x => x.SortAscending).Select(_ => Unit.Default))
+                .Select(_ => Filter);
+
             SortNameAscending = SortBy("Name", true);
             SortNameDescending = SortBy("Name", false);
             SortUpdatedAscending = SortBy("Updated", true);
@@ -61,20 +69,41 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         ReactiveCommand<Unit, Unit> SortBy(string key, bool ascending)
         {
-            // The workout lists apply the chosen order once they are filled from the workout
-            // repository (issue of its own).
             return ReactiveCommand.Create(() =>
             {
-                _sortKey = key;
-                _sortAscending = ascending;
+                SortKey = key;
+                SortAscending = ascending;
             });
         }
 
-        public string[] AvailableDurations { get; } = { "0-30 min", "30-60 min", "60-90 min", "90+ min" };
+        public string[] AvailableDurations { get; } = WorkoutFilterModel.DurationNames;
 
-        public string[] AvailableZones { get; } = { "Recovery", "Endurance", "Tempo", "Sweet Spot", "Threshold", "VO2 Max", "Anaerobic" };
+        public string[] AvailableZones { get; } = WorkoutFilterModel.ZoneNames;
 
-        public string[] AvailableIntensities { get; } = { "Low", "Moderate", "High" };
+        public string[] AvailableIntensities { get; } = WorkoutFilterModel.IntensityNames;
+
+        public string SortKey { get { return _sortKey; } private set { this.RaiseAndSetIfChanged(ref _sortKey, value); } }
+
+        public bool SortAscending { get { return _sortAscending; } private set { this.RaiseAndSetIfChanged(ref _sortAscending, value); } }
+
+        /// <summary>
+        /// The search, the checked options and the sort as the workout caches take them.
+        /// </summary>
+        public WorkoutFilterModel Filter => new WorkoutFilterModel
+        {
+            Term = Term,
+            Durations = Durations.ToList(),
+            Zones = Zones.ToList(),
+            Intensities = Intensities.ToList(),
+            HasInstructions = HasInstructions,
+            SortKey = SortKey,
+            SortAscending = SortAscending
+        };
+
+        /// <summary>
+        /// The filter, now and on every change of the search, the options or the sort.
+        /// </summary>
+        public IObservable<WorkoutFilterModel> FilterChanged { get; }
 
         public IReactiveList<string> Durations { get { return _durations; } private set { this.RaiseAndSetIfChanged(ref _durations, value); } }
 

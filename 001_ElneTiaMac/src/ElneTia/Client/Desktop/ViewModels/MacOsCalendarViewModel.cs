@@ -3,6 +3,7 @@ using System.Reactive;
 using ReactiveUI;
 using ElneTia.Client.Calendar;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -15,14 +16,41 @@ namespace ElneTia.Client.Desktop.ViewModels
         public MacOsCalendarViewModel(IAccessor accessor) : base(accessor)
         {
             SelectCommand = ReactiveCommand.Create<MacOsCalendarItemModel>(Select);
+            Load();
+            Accessor.Get<ICalendarOnboardingPopupService>().ShowIfNeeded();
         }
 
         /// <summary>
-        /// Filled from the calendar data source with the sync issue.
+        /// Filled from the calendar data source, a row per entry.
         /// </summary>
         public ReactiveList<MacOsCalendarItemModel> Items { get; } = new ReactiveList<MacOsCalendarItemModel>();
 
         public ReactiveCommand<MacOsCalendarItemModel, Unit> SelectCommand { get; }
+
+        protected override void Reload() => Load();
+
+        /// <summary>
+        /// Reads the calendar; each entry's index counts the entries before it on its day.
+        /// </summary>
+        void Load()
+        {
+            IsLoading = true;
+            Items.Clear();
+            var index = 0;
+            CalendarItem previous = null;
+            foreach (var item in Accessor.Get<ICalendarDataSource>().GetItems())
+            {
+                index = previous != null && previous.Date == item.Date ? index + 1 : 0;
+                previous = item;
+                Items.Add(new MacOsCalendarItemModel
+                {
+                    Item = item,
+                    Index = index,
+                    RacePriority = (item.Content as CalendarPlannedActivityData)?.RacePriority ?? Model.Enums.RacePriority.None
+                });
+            }
+            IsLoading = false;
+        }
 
         /// <summary>
         /// Opens what the row shows in the modal region; a day with nothing on it opens nothing.
@@ -38,12 +66,16 @@ namespace ElneTia.Client.Desktop.ViewModels
                     Show(Accessor.Get<WorkoutRecordViewModel>(), record);
                     break;
                 case CalendarPlannedActivityData plannedActivity:
-                    Show(Accessor.Get<PlannedActivityViewModel>(), plannedActivity);
+                    var plannedActivityViewModel = Accessor.Get<PlannedActivityViewModel>();
+                    plannedActivityViewModel.DisplayNotes = plannedActivity.Notes;
+                    Show(plannedActivityViewModel, plannedActivity);
                     break;
                 case Domain.Annotation annotation:
                     var annotationViewModel = Accessor.Get<AnnotationViewModel>();
+                    annotationViewModel.Id = annotation.Id;
                     annotationViewModel.StyleIndex = annotation.StyleIndex;
                     annotationViewModel.Title = annotation.Title;
+                    annotationViewModel.Text = annotation.Notes;
                     Accessor.Get<IPresentationEngine>().Show(RegionNames.Modal, annotationViewModel);
                     break;
             }

@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Desktop.Navigation;
+using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
+using ElneTia.Client.Queries;
 using ElneTia.Interfaces;
 using ElneTia.Interfaces.Enum;
+using ElneTia.Mac.ViewElements;
 
 namespace ElneTia.Client.Desktop.ViewModels
 {
@@ -17,11 +23,50 @@ namespace ElneTia.Client.Desktop.ViewModels
         PlanCategorySpecialty _specialty;
         IEnumerable<PlanCategoryViewModel> _categories = new PlanCategoryViewModel[0];
 
-        public PlanCategoryPlansViewModel(IAccessor accessor) : base(accessor)
+        public PlanCategoryPlansViewModel(IAccessor accessor, IPlanCategoryPlansNavigation navigation) : base(accessor)
         {
-            // The plan is read through the plan service, which comes with its own issue.
-            NavigateToPlanView = ReactiveCommand.Create<int>(planId => throw new NotImplementedException("Showing a plan needs the plan service."));
+            NavigateToPlanView = ReactiveCommand.CreateFromTask<int>(planId => navigation.NavigateToPlanAsync(this, planId));
         }
+
+        /// <summary>
+        /// Shows the given categories, each with its plans grouped by volume from low to high.
+        /// </summary>
+        public void Load(string name, PlanCategory[] categories)
+        {
+            var plans = Accessor.Get<IPlanService>().GetPlans(categories);
+            Name = name;
+            Categories = categories.Select(category =>
+            {
+                var own = plans.Where(x => x.CategoryId == category.Id).OrderBy(x => x.Id).ToArray();
+                return new PlanCategoryViewModel
+                {
+                    Name = category.Name,
+                    ForRidersWho = category.ForRidersWho,
+                    Description = category.Description,
+                    Duration = own.Select(x => x.Weeks).DefaultIfEmpty().Max(),
+                    // The attribute bars run 0 to 5, the graph's zones 0 to 10; the anaerobic bar
+                    // feeds both short-power zones.
+                    EnduranceZone = category.Endurance * 2,
+                    SustainedPowerZone = category.Tempo * 2,
+                    ThresholdZone = category.Threshold * 2,
+                    V02MaxZone = category.Vo2Max * 2,
+                    HighPowerZone = category.Anaerobic * 2,
+                    BurstPowerZone = category.Anaerobic * 2,
+                    Progressions = own.Where(x => VolumeOf(x) != null)
+                        .GroupBy(x => VolumeOf(x).Value)
+                        .OrderBy(x => x.Key)
+                        .Select(x => new PlanProgressionViewModel
+                        {
+                            Projection = new PlanProgressionProjection { ProgressionVolume = x.Key },
+                            Plans = x.Select(p => PlanSummaryViewModel.From(p, category)).ToArray()
+                        }).ToArray(),
+                    NonProgressionPlans = own.Where(x => VolumeOf(x) == null).Select(x => PlanSummaryViewModel.From(x, category)).ToArray()
+                };
+            }).ToArray();
+        }
+
+        static VolumeIconVolume? VolumeOf(Plan plan) =>
+            Enum.TryParse(plan.Volume, true, out VolumeIconVolume volume) ? volume : (VolumeIconVolume?) null;
 
         public string Name
         {

@@ -1,6 +1,6 @@
-using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Desktop.Navigation;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -10,13 +10,11 @@ namespace ElneTia.Client.Desktop.ViewModels
     /// </summary>
     public class PlanPhasesViewModel : ViewModel
     {
-        public PlanPhasesViewModel(IAccessor accessor) : base(accessor)
+        public PlanPhasesViewModel(IAccessor accessor, IPlanPhasesNavigation navigation) : base(accessor)
         {
-            // Each phase screen shows the plan categories read through the plan service, which
-            // comes with its own issue.
-            NavigateToBasePhase = ReactiveCommand.Create(() => throw new NotImplementedException("Showing the base phase needs the plan service."));
-            NavigateToBuildPhase = ReactiveCommand.Create(() => throw new NotImplementedException("Showing the build phase needs the plan service."));
-            NavigateToSpecialtyPhase = ReactiveCommand.Create(() => throw new NotImplementedException("Showing the specialty phase needs the plan service."));
+            NavigateToBasePhase = ReactiveCommand.CreateFromTask(() => navigation.NavigateToPhaseAsync(this, "BASE"));
+            NavigateToBuildPhase = ReactiveCommand.CreateFromTask(() => navigation.NavigateToPhaseAsync(this, "BUILD"));
+            NavigateToSpecialtyPhase = ReactiveCommand.CreateFromTask(() => navigation.NavigateToSpecialtiesAsync(this));
         }
 
         public ReactiveCommand<Unit, Unit> NavigateToBasePhase { get; }

@@ -1,7 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Desktop.Navigation;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -13,11 +13,9 @@ namespace ElneTia.Client.Desktop.ViewModels
     {
         IEnumerable<PlanSpecialtyViewModel> _specialties = new PlanSpecialtyViewModel[0];
 
-        public PlanSpecialtiesViewModel(IAccessor accessor) : base(accessor)
+        public PlanSpecialtiesViewModel(IAccessor accessor, IPlanSpecialtiesNavigation navigation) : base(accessor)
         {
-            // The category's plans are read through the plan service, which comes with its own
-            // issue.
-            NavigateToSpecialty = ReactiveCommand.Create<int>(categoryId => throw new NotImplementedException("Showing a specialty category needs the plan service."));
+            NavigateToSpecialty = ReactiveCommand.CreateFromTask<int>(categoryId => navigation.NavigateToSpecialtyAsync(this, categoryId));
         }
 
         public IEnumerable<PlanSpecialtyViewModel> Specialties

@@ -1,5 +1,6 @@
 using System;
 using ReactiveUI;
+using ElneTia.Client.Domain;
 
 namespace ElneTia.Client.Desktop.ViewModels
 {
@@ -13,6 +14,26 @@ namespace ElneTia.Client.Desktop.ViewModels
         double _tssPerWeek;
         TimeSpan _timePerWeek;
         double _workoutsPerWeek;
+
+        /// <summary>
+        /// The plan's button under its category.
+        /// </summary>
+        internal static PlanSummaryViewModel From(Plan plan, PlanCategory category) => new PlanSummaryViewModel
+        {
+            Id = plan.Id,
+            ShortName = ShortNameOf(plan, category),
+            TssPerWeek = plan.TssPerWeek,
+            TimePerWeek = TimeSpan.FromHours(plan.HoursPerWeek),
+            WorkoutsPerWeek = plan.RidesPerWeek
+        };
+
+        /// <summary>
+        /// The plan's name without its category's: "Sweet Spot Base Low Volume" reads "Low Volume".
+        /// </summary>
+        internal static string ShortNameOf(Plan plan, PlanCategory category) =>
+            category != null && plan.Name != null && plan.Name.StartsWith(category.Name + " ", StringComparison.Ordinal)
+                ? plan.Name.Substring(category.Name.Length + 1)
+                : plan.Name;
 
         public int Id
         {

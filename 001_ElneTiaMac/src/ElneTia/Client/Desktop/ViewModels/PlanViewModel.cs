@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Navigation;
+using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
+using ElneTia.Client.Queries;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -12,6 +17,7 @@ namespace ElneTia.Client.Desktop.ViewModels
     /// </summary>
     public class PlanViewModel : ViewModel
     {
+        int _id;
         string _abbreviatedName;
         string _shortName;
         int _duration;
@@ -24,9 +30,49 @@ namespace ElneTia.Client.Desktop.ViewModels
         public PlanViewModel(IAccessor accessor, IPlanNavigation navigation) : base(accessor)
         {
             Navigation = navigation;
-            // Adding the plan to the calendar goes through the plan service and sync, which come
-            // with their own issues.
-            AddToCalendarCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Adding a plan to the calendar needs the plan service."));
+            // The plan is added to the calendar on its page online.
+            AddToCalendarCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenPlan(Id));
+        }
+
+        /// <summary>
+        /// Shows a plan of the given category with its weeks, each with its days' workouts.
+        /// </summary>
+        public void Load(GetPlanDetailsQueryResult details, PlanCategory category)
+        {
+            var plan = details.Plan;
+            Id = plan.Id;
+            AbbreviatedName = category?.Name ?? plan.Name;
+            ShortName = PlanSummaryViewModel.ShortNameOf(plan, category);
+            Duration = plan.Weeks;
+            TssPerWeek = plan.TssPerWeek;
+            TimePerWeek = TimeSpan.FromHours(plan.HoursPerWeek);
+            WorkoutsPerWeek = plan.RidesPerWeek;
+            Description = plan.Description;
+            PlanPhaseHeaderViewModel.Model = new PlanPhaseHeaderModel
+            {
+                PhaseDisplayNameUpper = category?.Phase,
+                RiderTypeDisplayNameUpper = category?.Name?.ToUpperInvariant(),
+                IsBase = category?.Phase == "BASE",
+                IsBuild = category?.Phase == "BUILD",
+                IsSpecialty = category?.Phase == "SPECIALTY"
+            };
+            Weeks = details.Weeks.Select(x => new PlanWeekViewModel
+            {
+                SortOrder = x.Week,
+                Model = new PlanWeekModel
+                {
+                    Duration = TimeSpan.FromHours(x.Hours),
+                    Description = plan.Description,
+                    Tips = x.Tips,
+                    Workouts = details.Workouts.Where(w => w.PlanWorkout.Week == x.Week).ToList()
+                }
+            }).ToArray();
+        }
+
+        public int Id
+        {
+            get { return _id; }
+            set { this.RaiseAndSetIfChanged(ref _id, value); }
         }
 
         public IPlanNavigation Navigation { get; }

@@ -2,6 +2,7 @@ using System;
 using System.Reactive;
 using ReactiveUI;
 using ElneTia.Client.Calendar;
+using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -25,6 +26,7 @@ namespace ElneTia.Client.Desktop.ViewModels
                         this.RaisePropertyChanged(property);
                 })
                 .RegisterWith(this);
+            OpenOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar($"activities/{Model.Id}"));
         }
 
         public string DisplayNotes
@@ -45,6 +47,6 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public bool IsInPast => Model?.Date != null && Model.Date.Value.Date < DateTime.Today;
 
-        public ReactiveCommand<Unit, Unit> OpenOnlineCommand { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> OpenOnlineCommand { get; }
     }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Reactive;
+using System.Reactive.Threading.Tasks;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Client.Interfaces;
 using ElneTia.Client.Views;
@@ -19,6 +21,7 @@ namespace ElneTia.Client.Desktop.ViewModels
         public ShellViewModel(IAccessor accessor) : base(accessor)
         {
             Accessor.Get<INetworkConnectivityService>().IsInternetAvailable.Subscribe(available => IsInternetUnavailable = !available);
+            Accessor.Get<IAppUpdateService>().CheckForUpdates().ToObservable().Subscribe(available => IsUpdateAvailable = available);
         }
 
         bool _isVisible;

@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
@@ -22,12 +25,19 @@ namespace ElneTia.Client.Desktop.ViewModels
         {
             EmptyWorkoutsViewModel = accessor.Get<WorkoutsEmptyViewModel>().RegisterWith(this);
             Select = ReactiveCommand.Create<WorkoutModel>(workout => WorkoutViewModel.Show(Accessor, workout));
-            // The workouts of the group picked come from the team cache with the sync issue.
             SelectGroup = ReactiveCommand.Create<TeamGroupModel>(group => SelectedGroup = group);
             DeselectGroup = ReactiveCommand.Create(() => { SelectedGroup = null; });
-            Join = ReactiveCommand.Create(() => throw new NotImplementedException("Joining a team needs the team service."));
+            Join = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenTeams());
 
             this.WhenAnyValue(x => x.SelectedGroup).Subscribe(group => GroupName = group?.Name).RegisterWith(this);
+
+            var filters = Accessor.Get<FiltersViewModel>();
+            Observable.Merge(
+                    filters.FilterChanged,
+                    this.WhenAnyValue(x => x.SelectedGroup).Skip(1).Select(_ => filters.Filter),
+                    accessor.Get<IMemberWorkoutModelService>().Saved.ObserveOn(RxApp.MainThreadScheduler).Select(_ => filters.Filter))
+                .Subscribe(Load)
+                .RegisterWith(this);
 
             Observable.Merge(
                     GroupModels.CountChanged.Select(_ => Unit.Default),
@@ -35,6 +45,39 @@ namespace ElneTia.Client.Desktop.ViewModels
                     this.WhenAnyValue(x => x.SelectedGroup).Select(_ => Unit.Default))
                 .Subscribe(_ => State = GetState())
                 .RegisterWith(this);
+        }
+
+        /// <summary>
+        /// Reads the tiles and the list again from the database, as the filters have it now.
+        /// </summary>
+        public void Reload()
+        {
+            Load(Accessor.Get<FiltersViewModel>().Filter);
+        }
+
+        /// <summary>
+        /// The member's teams as tiles with their workout counts, and the picked team's workouts that
+        /// pass the filter.
+        /// </summary>
+        void Load(WorkoutFilterModel filter)
+        {
+            var cache = Accessor.Get<IFilteredModelCache<WorkoutModel, WorkoutFilterModel>>();
+            var teamWorkouts = cache.Get(new WorkoutFilterModel()).ToArray();
+            var groups = Accessor.Get<IModelCache<TeamModel>>().Data.Select(x => new TeamGroupModel
+            {
+                Name = x.Name,
+                Description = x.Description,
+                IsPrivate = x.IsPrivate,
+                WorkoutCount = teamWorkouts.Count(w => w.Teams.Contains(x.Name))
+            }).ToArray();
+            var workouts = SelectedGroup == null ? new WorkoutModel[0] : cache.Get(filter).Where(w => w.Teams.Contains(SelectedGroup.Name)).ToArray();
+            GroupModels.Clear();
+            foreach (var group in groups)
+                GroupModels.Add(group);
+            WorkoutModels.Clear();
+            foreach (var workout in workouts)
+                WorkoutModels.Add(workout);
+            State = GetState();
         }
 
         TeamWorkoutsState GetState()

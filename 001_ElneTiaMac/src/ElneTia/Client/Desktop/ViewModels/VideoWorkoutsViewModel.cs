@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
@@ -22,11 +25,18 @@ namespace ElneTia.Client.Desktop.ViewModels
         {
             EmptyWorkoutsViewModel = accessor.Get<WorkoutsEmptyViewModel>().RegisterWith(this);
             Select = ReactiveCommand.Create<WorkoutModel>(workout => WorkoutViewModel.Show(Accessor, workout));
-            // The workouts of the group picked come from the video group cache with the sync issue.
             SelectGroup = ReactiveCommand.Create<VideoGroupModel>(group => SelectedGroup = group);
             DeselectGroup = ReactiveCommand.Create(() => { SelectedGroup = null; });
 
             this.WhenAnyValue(x => x.SelectedGroup).Subscribe(group => GroupName = group?.Description).RegisterWith(this);
+
+            var filters = Accessor.Get<FiltersViewModel>();
+            Observable.Merge(
+                    filters.FilterChanged,
+                    this.WhenAnyValue(x => x.SelectedGroup).Skip(1).Select(_ => filters.Filter),
+                    accessor.Get<IMemberWorkoutModelService>().Saved.ObserveOn(RxApp.MainThreadScheduler).Select(_ => filters.Filter))
+                .Subscribe(Load)
+                .RegisterWith(this);
 
             Observable.Merge(
                     GroupModels.CountChanged.Select(_ => Unit.Default),
@@ -34,6 +44,32 @@ namespace ElneTia.Client.Desktop.ViewModels
                     this.WhenAnyValue(x => x.SelectedGroup).Select(_ => Unit.Default))
                 .Subscribe(_ => State = GetState())
                 .RegisterWith(this);
+        }
+
+        /// <summary>
+        /// Reads the tiles and the list again from the database, as the filters have it now.
+        /// </summary>
+        public void Reload()
+        {
+            Load(Accessor.Get<FiltersViewModel>().Filter);
+        }
+
+        /// <summary>
+        /// The publishers as tiles, and the picked publisher's workouts that pass the filter.
+        /// </summary>
+        void Load(WorkoutFilterModel filter)
+        {
+            var groups = Accessor.Get<IModelCache<VideoGroupModel>>().Data.ToArray();
+            var workouts = SelectedGroup == null
+                ? new WorkoutModel[0]
+                : Accessor.Get<IFilteredModelCache<WorkoutModel, WorkoutFilterModel>>().Get(filter).Where(w => w.VideoPublisherName == SelectedGroup.Description).ToArray();
+            GroupModels.Clear();
+            foreach (var group in groups)
+                GroupModels.Add(group);
+            WorkoutModels.Clear();
+            foreach (var workout in workouts)
+                WorkoutModels.Add(workout);
+            State = GetState();
         }
 
         VideoWorkoutsState GetState()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reactive;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -32,9 +33,18 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public WorkoutItemViewModel(IAccessor accessor) : base(accessor)
         {
-            // Storing the favourite goes through the workout repository and sync, which come
-            // with their own issue.
-            Save = ReactiveCommand.Create(() => throw new NotImplementedException("Saving a workout needs the workout repository."));
+            // The row's star has already flipped Model.IsFavorite; this stores it.
+            Save = ReactiveCommand.CreateFromTask(async () =>
+            {
+                await Accessor.Get<IMemberWorkoutModelService>().SaveAsync(Model);
+                Apply(Model);
+            });
+            // Not stored (no connection, say): the star goes back.
+            Save.ThrownExceptions.Subscribe(_ =>
+            {
+                Model.IsFavorite = !Model.IsFavorite;
+                Apply(Model);
+            }).RegisterWith(this);
 
             this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);
         }

@@ -1,5 +1,7 @@
 using System;
-using System.Windows.Input;
+using System.Reactive;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using ReactiveUI;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
@@ -20,10 +22,33 @@ namespace ElneTia.Client.Desktop.ViewModels
             AllWorkoutsViewModel = accessor.Get<AllWorkoutsViewModel>();
             FavoriteWorkoutsViewModel = accessor.Get<FavoriteWorkoutsViewModel>();
             TeamWorkoutsViewModel = accessor.Get<TeamWorkoutsViewModel>();
+            VideoWorkoutsViewModel = accessor.Get<VideoWorkoutsViewModel>();
             CustomWorkoutsViewModel = accessor.Get<CustomWorkoutsViewModel>();
             FiltersViewModel = accessor.Get<FiltersViewModel>();
-            // Refreshing runs a sync, which comes with the sync issue.
-            RefreshCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Refreshing needs the synchronization service."));
+            // A sync with the server, its steps shown while it runs; the lists then read the database again.
+            RefreshCommand = ReactiveCommand.CreateFromObservable(() => Observable.Defer(() =>
+            {
+                IsSynchronizing = true;
+                var progress = new Subject<string>();
+                var status = progress.ObserveOn(RxApp.MainThreadScheduler).Subscribe(x => SyncStatus = x);
+                return Observable.FromAsync(() => Accessor.Get<ISynchronizationService>().SynchronizeAsync(progress))
+                    .Catch<Unit, Exception>(ex =>
+                    {
+                        Logger.WriteLine($"Refresh failed: {ex}", GetType().Name);
+                        return Observable.Return(Unit.Default);
+                    })
+                    .ObserveOn(RxApp.MainThreadScheduler)
+                    .Do(_ =>
+                    {
+                        status.Dispose();
+                        IsSynchronizing = false;
+                        AllWorkoutsViewModel.Reload();
+                        FavoriteWorkoutsViewModel.Reload();
+                        TeamWorkoutsViewModel.Reload();
+                        VideoWorkoutsViewModel.Reload();
+                        CustomWorkoutsViewModel.Reload();
+                    });
+            }));
         }
 
         public string Title => "Workouts";
@@ -34,11 +59,13 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public TeamWorkoutsViewModel TeamWorkoutsViewModel { get; }
 
+        public VideoWorkoutsViewModel VideoWorkoutsViewModel { get; }
+
         public CustomWorkoutsViewModel CustomWorkoutsViewModel { get; }
 
         public FiltersViewModel FiltersViewModel { get; }
 
-        public ICommand RefreshCommand { get; }
+        public ReactiveCommand<Unit, Unit> RefreshCommand { get; }
 
         public bool IsSynchronizing
         {

@@ -21,6 +21,8 @@ namespace ElneTia.Client.Api.Adapters.V1
             entity.Tss = model.Tss;
             entity.Completed = model.Completed;
             entity.Notes = model.Notes;
+            entity.Distance = model.DistanceMeters.HasValue ? (int) Math.Round(model.DistanceMeters.Value) : (int?) null;
+            entity.RacePriority = model.RacePriority;
         }
     }
 }

@@ -23,6 +23,10 @@ namespace ElneTia.Client.Api.Adapters.V2
             entity.Duration = TimeSpan.FromSeconds(model.DurationSeconds);
             entity.Tss = model.Tss;
             entity.IntensityFactor = model.IntensityFactor;
+            entity.Zones = string.Join(",", model.Zones);
+            entity.HasInstructions = model.HasInstructions;
+            entity.VideoPublisher = model.VideoPublisher;
+            entity.Created = model.Created;
         }
     }
 }

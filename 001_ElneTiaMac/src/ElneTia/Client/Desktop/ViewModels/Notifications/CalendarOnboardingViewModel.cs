@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels.Notifications
@@ -12,6 +13,8 @@ namespace ElneTia.Client.Desktop.ViewModels.Notifications
     {
         public CalendarOnboardingViewModel(IAccessor accessor) : base(accessor)
         {
+            // Both the plan and the workouts message send the member to the online calendar.
+            Confirm = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
         }
 
         bool _isOnPlan;
@@ -22,6 +25,6 @@ namespace ElneTia.Client.Desktop.ViewModels.Notifications
             set { this.RaiseAndSetIfChanged(ref _isOnPlan, value); }
         }
 
-        public ReactiveCommand<Unit, Unit> Confirm { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> Confirm { get; }
     }
 }

@@ -1,5 +1,0 @@
-namespace ElneTia.Client.Calendar
-{
-    public interface ICalendarDataSource { }
-    public class EagerCalendarDataSource : ICalendarDataSource { }
-}

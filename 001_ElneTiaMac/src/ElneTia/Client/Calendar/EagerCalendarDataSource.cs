@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
+using ElneTia.Interfaces.Repository;
+
+namespace ElneTia.Client.Calendar
+{
+    /// <summary>
+    /// Reads the signed-in member's whole calendar from the local database at once: every day from two
+    /// weeks before today (or the first item) to four weeks after (or the last item), each with its
+    /// scheduled workouts, rides, annotations and planned activities in that order, or one empty entry.
+    /// </summary>
+    public class EagerCalendarDataSource : ICalendarDataSource
+    {
+        readonly IMemberService _memberService;
+        readonly ICanQueryByLinq<PlannedActivity> _plannedActivities;
+        readonly ICanQueryByLinq<Annotation> _annotations;
+        readonly ICanQueryByLinq<WorkoutRecord> _workoutRecords;
+        readonly ICanQueryByLinq<Workout> _workouts;
+        readonly ICanQueryByLinq<MemberWorkout> _memberWorkouts;
+
+        public EagerCalendarDataSource(IMemberService memberService, ICanQueryByLinq<PlannedActivity> plannedActivities,
+            ICanQueryByLinq<Annotation> annotations, ICanQueryByLinq<WorkoutRecord> workoutRecords,
+            ICanQueryByLinq<Workout> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts)
+        {
+            _memberService = memberService;
+            _plannedActivities = plannedActivities;
+            _annotations = annotations;
+            _workoutRecords = workoutRecords;
+            _workouts = workouts;
+            _memberWorkouts = memberWorkouts;
+        }
+
+        public IReadOnlyList<CalendarItem> GetItems()
+        {
+            var member = _memberService.CurrentMember;
+            if (member == null)
+                return new CalendarItem[0];
+
+            var entries = new List<CalendarItem>();
+            var activities = _plannedActivities.Query().Where(x => x.MemberId == member.Id).ToList();
+            var workoutIds = activities.Where(x => x.WorkoutId != null).Select(x => x.WorkoutId.Value).ToList();
+            var workouts = _workouts.Query().ToList().Where(x => workoutIds.Contains(x.Id)).ToDictionary(x => x.Id);
+            var favorites = _memberWorkouts.Query().Where(x => x.MemberId == member.Id && x.IsFavorite).ToList().Select(x => x.WorkoutId).ToList();
+
+            foreach (var activity in activities.Where(x => x.WorkoutId != null && workouts.ContainsKey(x.WorkoutId.Value)))
+            {
+                var workout = workouts[activity.WorkoutId.Value];
+                entries.Add(Entry(activity.Date, new WorkoutModel
+                {
+                    Id = workout.Id,
+                    Name = workout.Name,
+                    Duration = workout.Duration,
+                    Tss = workout.Tss,
+                    IntensityFactor = workout.IntensityFactor,
+                    IsCustom = workout.IsCustom,
+                    IsFavorite = favorites.Contains(workout.Id)
+                }));
+            }
+
+            foreach (var record in _workoutRecords.Query().Where(x => x.MemberId == member.Id).ToList())
+            {
+                entries.Add(Entry(record.Started.ToLocalTime(), new WorkoutRecordModel
+                {
+                    Id = record.Id,
+                    Name = record.Name,
+                    DateTime = record.Started.ToLocalTime(),
+                    Duration = record.Duration,
+                    Tss = record.Tss,
+                    Ftp = record.Ftp,
+                    IsOutside = record.IsOutside
+                }));
+            }
+
+            // An annotation shows on every day it spans.
+            foreach (var annotation in _annotations.Query().Where(x => x.MemberId == member.Id).ToList())
+            {
+                for (var day = annotation.StartDate.Date; day <= annotation.EndDate.Date; day = day.AddDays(1))
+                    entries.Add(Entry(day, annotation));
+            }
+
+            foreach (var activity in activities.Where(x => x.WorkoutId == null))
+            {
+                entries.Add(Entry(activity.Date, new CalendarPlannedActivityData
+                {
+                    Id = activity.Id,
+                    Name = activity.Name,
+                    Type = activity.ActivityType,
+                    Date = activity.Date,
+                    Distance = activity.Distance,
+                    Duration = activity.Duration,
+                    Tss = activity.Tss.HasValue ? (int) Math.Round(activity.Tss.Value) : (int?) null,
+                    RacePriority = activity.RacePriority,
+                    IsComplete = activity.Completed,
+                    Notes = activity.Notes
+                }));
+            }
+
+            var today = DateTime.Today;
+            var first = entries.Select(x => x.Date).Concat(new[] { today.AddDays(-14) }).Min();
+            var last = entries.Select(x => x.Date).Concat(new[] { today.AddDays(28) }).Max();
+            var byDay = entries.ToLookup(x => x.Date);
+            var items = new List<CalendarItem>();
+            for (var day = first; day <= last; day = day.AddDays(1))
+            {
+                if (byDay.Contains(day))
+                    items.AddRange(byDay[day]);
+                else
+                    items.Add(new CalendarItem { Date = day });
+            }
+            return items;
+        }
+
+        static CalendarItem Entry(DateTime date, object content) => new CalendarItem { Date = date.Date, Content = content };
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
+using System.Threading.Tasks;
+using ElneTia.Client.Calendar;
+using ElneTia.Client.Desktop.Services;
+using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Client.Interfaces;
+using ElneTia.Interfaces;
+using ElneTia.Mac.Tests.SignIn;
+using ReactiveUI;
+
+namespace ElneTia.Mac.Tests.Calendar
+{
+    /// <summary>
+    /// The API stand-in with member alex paid, signed in and synced through SignInHost, with the calendar's
+    /// data source, onboarding and favourite services registered as TinyIoCConfig registers them.
+    /// </summary>
+    public sealed class CalendarHost : IDisposable
+    {
+        private CalendarHost(ApiServer.RunningApiServer server, SignInHost host)
+        {
+            Server = server;
+            Host = host;
+        }
+
+        public ApiServer.RunningApiServer Server { get; }
+
+        public SignInHost Host { get; }
+
+        public IAccessor Accessor => Host.Get<IAccessor>();
+
+        public static async Task<CalendarHost> Start()
+        {
+            var server = ApiServer.ApiHost.Start();
+            server.Billing.SetPaid("alex", true);
+            var host = new SignInHost(server.ClientBaseUrl);
+            host.Database.IoC.Register<ICalendarDataSource, EagerCalendarDataSource>().AsSingleton();
+            host.Database.IoC.Register<ICalendarOnboardingService, DesktopCalendarOnboardingService>().AsSingleton();
+            host.Database.IoC.Register<ICalendarOnboardingPopupService, DesktopCalendarOnboardingPopupService>().AsSingleton();
+            host.Database.IoC.Register<IMemberWorkoutModelService, MemberMemberWorkoutModelService>().AsSingleton();
+            var login = host.Get<LoginViewModel>();
+            login.Username = "alex";
+            login.Password = "pedal-hard-1";
+            await login.Login.Execute();
+            var sync = (SyncViewModel) host.Screens.Shown[0].Item;
+            await sync.WhenAnyValue(x => x.IsComplete).Where(x => x).FirstAsync().Timeout(TimeSpan.FromSeconds(30)).ToTask();
+            host.Screens.Shown.Clear();
+            return new CalendarHost(server, host);
+        }
+
+        public MacOsCalendarViewModel NewCalendar() => new MacOsCalendarViewModel(Accessor);
+
+        public void Dispose()
+        {
+            Host.Dispose();
+            Server.Dispose();
+        }
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using AppKit;
+using CoreGraphics;
+using ElneTia.Client.Desktop.Services;
+using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Interfaces;
+using ElneTia.Mac.Tests.Regions;
+using Foundation;
+using ObjCRuntime;
+using Xunit;
+
+namespace ElneTia.Mac.Tests.Shell
+{
+    /// <summary>
+    /// Jobs 4-6: the update notice follows the feed, showHelp: opens the help centre, the window keeps its
+    /// frame between starts, never below its minimum, and is centred on the first start only.
+    /// </summary>
+    [Collection(nameof(RegionHost))]
+    public class UpdateHelpWindowTests
+    {
+        private readonly ShellHost _host = ShellHost.Instance;
+
+        [Fact]
+        public void The_update_notice_follows_the_feed()
+        {
+            // The stand-in's bundle reads Info.plist once; the test points its SUFeedURL at a feed file.
+            var info = (Dictionary<string, string>)typeof(NSBundle).GetField("info", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NSBundle.MainBundle);
+            var feedUrl = info["SUFeedURL"];
+            string Feed(string version)
+            {
+                var path = Path.Combine(Directory.CreateTempSubdirectory("elnetia-feed-").FullName, "appcast.xml");
+                File.WriteAllText(path, $"<rss xmlns:sparkle=\"http://www.andymatuschak.org/xml-namespaces/sparkle\"><channel><item><title>{version}</title>" +
+                    $"<enclosure url=\"http://localhost/ElneTia-{version}.pkg\" sparkle:version=\"{version}\"/></item></channel></rss>");
+                return path;
+            }
+            try
+            {
+                info["SUFeedURL"] = Feed("1.0.0.1");
+                var same = new ShellViewModel(_host.Get<IAccessor>());
+                Assert.False(_host.Get<IAppUpdateService>().CheckForUpdates().Result);
+                Thread.Sleep(200);
+                Assert.False(same.IsUpdateAvailable);
+
+                info["SUFeedURL"] = Feed("1.0.1.0");
+                var newer = new ShellViewModel(_host.Get<IAccessor>());
+                Within(() => newer.IsUpdateAvailable);
+                _host.Shell.IsUpdateAvailable = newer.IsUpdateAvailable;
+                Within(() => _host.Find("Update Available:") != null);
+            }
+            finally
+            {
+                info["SUFeedURL"] = feedUrl;
+                _host.Shell.IsUpdateAvailable = false;
+            }
+        }
+
+        [Fact]
+        public void ShowHelp_opens_the_help_centre()
+        {
+            var app = NSApplication.SharedApplication;
+            var (output, console, previous) = (new StringWriter(), Console.Out, app.Delegate);
+            try
+            {
+                app.Delegate = new AppDelegate();
+                Console.SetOut(output);
+                Assert.True(app.SendAction(new Selector("showHelp:"), null, null));
+            }
+            finally
+            {
+                Console.SetOut(console);
+                app.Delegate = previous;
+            }
+            Assert.Contains("open: https://www.training-service.example/help?utm_source=app&utm_medium=Mac", output.ToString());
+        }
+
+        [Fact]
+        public void The_window_keeps_its_frame_and_minimum_and_is_centred_on_the_first_start_only()
+        {
+            var frame = new CGRect(40, 50, 1100, 800);
+            _host.Window.SetFrame(new CGRect(40, 50, 500, 400), true);
+            Assert.True(_host.Window.Frame.Width >= MainWindow.DefaultMinSize.Width && _host.Window.Frame.Height >= MainWindow.DefaultMinSize.Height);
+            _host.Window.SetFrame(frame, true);
+            // The next start's window registers its regions apart from the shell's.
+            new RegionHost();
+            Assert.Equal(frame, new MainWindowController().Window.Frame);
+
+            // The program itself, started twice over one HOME: centred at 1024x768 first, the saved frame kept after.
+            var home = Directory.CreateTempSubdirectory("elnetia-window-").FullName;
+            Start(home);
+            var defaults = Directory.GetFiles(home, "UserDefaults.plist", SearchOption.AllDirectories).Single();
+            var key = "<key>NSWindow Frame ElneTiaMainWindow</key>\\s*<string>([^<]*)</string>";
+            var first = Regex.Match(File.ReadAllText(defaults), key).Groups[1].Value.Split(' ');
+            var screen = NSScreen.MainScreen.VisibleFrame;
+            Assert.Equal(new[] { ((screen.Width - 1024) / 2).ToString(), (screen.Y + (screen.Height - 768) * 2 / 3).ToString(), "1024", "768" }, first);
+            File.WriteAllText(defaults, Regex.Replace(File.ReadAllText(defaults), key, m => m.Value.Replace(m.Groups[1].Value, "40 50 1100 800")));
+            Start(home);
+            Assert.Equal("40 50 1100 800", Regex.Match(File.ReadAllText(defaults), key).Groups[1].Value);
+        }
+
+        private static void Start(string home)
+        {
+            var program = typeof(AppDelegate).Assembly.Location;
+            var info = new ProcessStartInfo("dotnet") { WorkingDirectory = Path.GetDirectoryName(program), RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (var argument in new[] { program, "-TrApiBaseUrl", "http://localhost:5080/" })
+                info.ArgumentList.Add(argument);
+            info.Environment["HOME"] = home;
+            info.Environment.Remove("XDG_CONFIG_HOME");
+            using var process = Process.Start(info);
+            var output = process.StandardOutput.ReadToEndAsync();
+            var errors = process.StandardError.ReadToEndAsync();
+            process.StandardInput.WriteLine("quit");
+            Assert.True(process.WaitForExit(60000), "the program did not end on quit");
+            Assert.True(process.ExitCode == 0, output.Result + errors.Result);
+        }
+
+        private static void Within(Func<bool> condition)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (!condition() && DateTime.UtcNow < end)
+                Thread.Sleep(50);
+            Assert.True(condition());
+        }
+    }
+}
