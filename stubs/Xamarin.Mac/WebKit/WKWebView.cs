@@ -24,7 +24,14 @@ namespace WebKit
 			return new WKNavigation();
 		}
 
-		/// <summary>No script engine: the script is not run and the result is null.</summary>
-		public Task<NSObject> EvaluateJavaScriptAsync(string javascriptString) => Task.FromResult<NSObject>(null);
+		/// <summary>The scripts given to EvaluateJavaScriptAsync, in order.</summary>
+		internal System.Collections.Generic.List<string> Scripts { get; } = new System.Collections.Generic.List<string>();
+
+		/// <summary>No script engine: the script is kept, not run, and the result is null.</summary>
+		public Task<NSObject> EvaluateJavaScriptAsync(string javascriptString)
+		{
+			Scripts.Add(javascriptString);
+			return Task.FromResult<NSObject>(null);
+		}
 	}
 }

@@ -6,6 +6,7 @@ using ElneTia.Client.Calendar;
 using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Interfaces;
+using ElneTia.Client.Services;
 using ElneTia.Interfaces;
 using ElneTia.Mac.Tests.SignIn;
 using ReactiveUI;
@@ -14,7 +15,7 @@ namespace ElneTia.Mac.Tests.Calendar
 {
     /// <summary>
     /// The API stand-in with member alex paid, signed in and synced through SignInHost, with the calendar's
-    /// data source, onboarding and favourite services registered as TinyIoCConfig registers them.
+    /// data source, onboarding, favourite and ride record services registered as TinyIoCConfig registers them.
     /// </summary>
     public sealed class CalendarHost : IDisposable
     {
@@ -39,6 +40,10 @@ namespace ElneTia.Mac.Tests.Calendar
             host.Database.IoC.Register<ICalendarOnboardingService, DesktopCalendarOnboardingService>().AsSingleton();
             host.Database.IoC.Register<ICalendarOnboardingPopupService, DesktopCalendarOnboardingPopupService>().AsSingleton();
             host.Database.IoC.Register<IMemberWorkoutModelService, MemberMemberWorkoutModelService>().AsSingleton();
+            host.Database.IoC.Register<WorkoutRecordModelService>().AsSingleton();
+            host.Database.IoC.Register<IWorkoutRecordModelService>((c, p) => c.Resolve<WorkoutRecordModelService>());
+            host.Database.IoC.Register<WorkoutRecordFileService>().AsSingleton();
+            host.Database.IoC.Register<IWorkoutRecordFileReader>((c, p) => c.Resolve<WorkoutRecordFileService>());
             var login = host.Get<LoginViewModel>();
             login.Username = "alex";
             login.Password = "pedal-hard-1";

@@ -3,6 +3,5 @@ namespace ElneTia.Client.Api
     public class Calendar { }
     public class ApplicationLogs { }
     public class Notes { }
-    public class Subscription { }
     public class WorkoutRecords { }
 }

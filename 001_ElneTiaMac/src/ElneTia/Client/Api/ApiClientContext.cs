@@ -46,6 +46,18 @@ namespace ElneTia.Client.Api
             return HttpClient.PutAsync<object, T>(Root + path, null);
         }
 
+        public Task<T> PutAsync<TItem, T>(string path, TItem item)
+        {
+            EnsureCredentials();
+            return HttpClient.PutAsync<TItem, T>(Root + path, item);
+        }
+
+        public Task<T> PostAsync<T>(string path)
+        {
+            EnsureCredentials();
+            return HttpClient.PostAsync<T>(Root + path);
+        }
+
         public Task DeleteAsync(string path)
         {
             EnsureCredentials();

@@ -30,5 +30,13 @@ namespace ElneTia.Client.Api
         {
             return _context.GetAsync<MemberModel>("members/current");
         }
+
+        /// <summary>
+        /// Throws HttpException 400 for a value the API refuses.
+        /// </summary>
+        public Task<MemberModel> UpdateCurrentAsync(object changes)
+        {
+            return _context.PutAsync<object, MemberModel>("members/current", changes);
+        }
     }
 }

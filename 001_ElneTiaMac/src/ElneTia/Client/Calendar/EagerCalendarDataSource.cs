@@ -71,7 +71,14 @@ namespace ElneTia.Client.Calendar
                     Duration = record.Duration,
                     Tss = record.Tss,
                     Ftp = record.Ftp,
-                    IsOutside = record.IsOutside
+                    IsOutside = record.IsOutside,
+                    WorkoutId = record.WorkoutId,
+                    IsFavorite = record.WorkoutId != null && favorites.Contains(record.WorkoutId.Value),
+                    Notes = record.Notes,
+                    NormalizedPower = (int) Math.Round(record.NormalizedPower),
+                    IntensityFactor = record.IntensityFactor,
+                    Kj = record.Kilojoules,
+                    PowerSource = record.PowerSource
                 }));
             }
 

@@ -23,6 +23,23 @@ namespace ElneTia.Client.Domain
         public bool IsMetric { get; set; }
 
         /// <summary>
+        /// Male, Female or Unspecified, as the API names them.
+        /// </summary>
+        public string Gender { get; set; }
+
+        public int WheelCircumferenceMm { get; set; }
+
+        public int PowerSmoothingSeconds { get; set; }
+
+        public bool ShowWorkoutText { get; set; }
+
+        public bool WorkoutTextSounds { get; set; }
+
+        public bool PedalToResume { get; set; }
+
+        public bool IntervalSounds { get; set; }
+
+        /// <summary>
         /// Volume of the interval beeps, from 0 (silent) to 1 (full).
         /// </summary>
         public double IntervalBeepVolume { get; set; }

@@ -28,6 +28,16 @@ namespace ElneTia.Client.Domain
 
         public bool IsOutside { get; set; }
 
+        public double NormalizedPower { get; set; }
+
+        public double IntensityFactor { get; set; }
+
+        public double Kilojoules { get; set; }
+
+        public string PowerSource { get; set; }
+
+        public string Notes { get; set; }
+
         public SynchronizationState SynchronizationState { get; set; }
 
         public WorkoutRecordClientState State { get; set; }

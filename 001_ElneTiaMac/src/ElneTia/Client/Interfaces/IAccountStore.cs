@@ -13,5 +13,7 @@ namespace ElneTia.Client.Interfaces
         Account Account { get; }
 
         void Save(int memberId, string username, string password);
+
+        void Clear();
     }
 }

@@ -15,5 +15,15 @@ namespace ElneTia.Client.Interfaces
         /// and the credentials in the account store; it is then the current member.
         /// </summary>
         Task<LoginResult> LoginAsync(string username, string password);
+
+        /// <summary>
+        /// Keeps the member's changed values in the local database, then sends them to the API.
+        /// </summary>
+        Task SaveAsync(Member member);
+
+        /// <summary>
+        /// Forgets the member and the credentials; nobody is signed in afterwards.
+        /// </summary>
+        void LogOut();
     }
 }

@@ -33,5 +33,13 @@ namespace ElneTia.Client.Interfaces
         /// The download page of the workout creator app.
         /// </summary>
         void OpenWorkoutCreatorDownload();
+
+        void OpenHome();
+
+        void OpenPodcast();
+
+        void OpenBlog();
+
+        void OpenSupportRequest();
     }
 }

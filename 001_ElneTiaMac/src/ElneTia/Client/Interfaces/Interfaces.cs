@@ -18,7 +18,6 @@ namespace ElneTia.Client.Interfaces
     public interface IWorkoutRecordService { }
     public interface IWorkoutRecordFileService { }
     public interface IWorkoutRecorderFactory { }
-    public interface IWorkoutRecordFileReader { }
     public interface IWorkoutCompletingListener { }
     public interface IRideServiceListener { }
     public interface IClientDeviceInfoTracker { }

@@ -43,5 +43,15 @@ namespace ElneTia.Client.Services
             }
             _accessor.Get<IUnitOfWork>().Commit();
         }
+
+        public void Clear()
+        {
+            var account = Account;
+            if (account != null)
+            {
+                _accessor.Get<ICanDelete<Account>>().Delete(account);
+                _accessor.Get<IUnitOfWork>().Commit();
+            }
+        }
     }
 }

@@ -69,5 +69,45 @@ namespace ElneTia.Client.Services
             _accessor.Get<IUnitOfWork>().Commit();
             return LoginResult.Success;
         }
+
+        public async Task SaveAsync(Member member)
+        {
+            _accessor.Get<ICanSave<Member>>().Save(member);
+            _accessor.Get<IUnitOfWork>().Commit();
+            try
+            {
+                await _accessor.Get<Members>().UpdateCurrentAsync(new
+                {
+                    ftp = member.Ftp,
+                    weightKg = member.WeightKg,
+                    isMetric = member.IsMetric,
+                    gender = member.Gender,
+                    wheelCircumferenceMm = member.WheelCircumferenceMm,
+                    settings = new
+                    {
+                        powerSmoothingSeconds = member.PowerSmoothingSeconds,
+                        showWorkoutText = member.ShowWorkoutText,
+                        workoutTextSounds = member.WorkoutTextSounds,
+                        pedalToResume = member.PedalToResume,
+                        intervalSounds = member.IntervalSounds,
+                        soundVolume = (int) Math.Round(member.IntervalBeepVolume * 100)
+                    }
+                }).ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                _accessor.Get<IFileLogger>().WriteLine($"Saving the member failed: {ex}", GetType().Name);
+            }
+        }
+
+        public void LogOut()
+        {
+            foreach (var member in _accessor.Get<ICanQueryByLinq<Member>>().Query().ToList())
+            {
+                _accessor.Get<ICanDelete<Member>>().Delete(member);
+            }
+            _accessor.Get<IUnitOfWork>().Commit();
+            _accessor.Get<IAccountStore>().Clear();
+        }
     }
 }

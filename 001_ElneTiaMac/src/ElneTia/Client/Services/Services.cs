@@ -20,7 +20,6 @@ namespace ElneTia.Client.Services
     public class MessageBus : IMessageBus { }
     public class FtpTestResultCalculator : IFtpTestResultCalculator { }
     public class WorkoutRecordService : IWorkoutRecordService { }
-    public class WorkoutRecordFileService : IWorkoutRecordFileService, IWorkoutRecorderFactory, IWorkoutRecordFileReader { }
     public class ClientSettingsTracker { }
     public class RideDeviceTracker { }
 }

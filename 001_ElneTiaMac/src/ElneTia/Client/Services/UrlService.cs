@@ -37,6 +37,14 @@ namespace ElneTia.Client.Services
 
         public void OpenWorkoutCreatorDownload() => OpenPage("workout-creator");
 
+        public void OpenHome() => OpenPage(string.Empty);
+
+        public void OpenPodcast() => OpenPage("podcast");
+
+        public void OpenBlog() => OpenPage("blog");
+
+        public void OpenSupportRequest() => OpenPage("support/request");
+
         /// <summary>
         /// A page of the service's website, tagged with where the link was opened from.
         /// </summary>

@@ -16,6 +16,10 @@ namespace ElneTia.Model.V2
 
         public bool IsMetric { get; set; }
 
+        public string Gender { get; set; }
+
+        public int WheelCircumferenceMm { get; set; }
+
         public MemberSettingsModel Settings { get; set; }
 
         public bool IsActive { get; set; }

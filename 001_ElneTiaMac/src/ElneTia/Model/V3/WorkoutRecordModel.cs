@@ -21,5 +21,15 @@ namespace ElneTia.Model.V3
         public bool IsOutside { get; set; }
 
         public double Tss { get; set; }
+
+        public double NormalizedPower { get; set; }
+
+        public double IntensityFactor { get; set; }
+
+        public double Kilojoules { get; set; }
+
+        public string PowerSource { get; set; }
+
+        public string Notes { get; set; }
     }
 }

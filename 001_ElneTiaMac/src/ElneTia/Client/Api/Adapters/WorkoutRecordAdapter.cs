@@ -21,6 +21,11 @@ namespace ElneTia.Client.Api.Adapters
             entity.OriginalFtp = model.OriginalFtp;
             entity.IsOutside = model.IsOutside;
             entity.Tss = model.Tss;
+            entity.NormalizedPower = model.NormalizedPower;
+            entity.IntensityFactor = model.IntensityFactor;
+            entity.Kilojoules = model.Kilojoules;
+            entity.PowerSource = model.PowerSource;
+            entity.Notes = model.Notes;
         }
     }
 }

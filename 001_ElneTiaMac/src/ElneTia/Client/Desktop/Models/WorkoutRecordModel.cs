@@ -10,6 +10,8 @@ namespace ElneTia.Client.Desktop.Models
     public class WorkoutRecordModel
     {
         public string Id { get; set; }
+        public int? WorkoutId { get; set; }
+        public bool IsFavorite { get; set; }
         public string Name { get; set; }
         public DateTime DateTime { get; set; }
         public TimeSpan? Duration { get; set; }
@@ -28,6 +30,7 @@ namespace ElneTia.Client.Desktop.Models
         public bool IsOutside { get; set; }
         public bool IsVideo { get; set; }
         public string Notes { get; set; }
+        public string PowerSource { get; set; }
         public IFileId Image { get; set; }
 
         /// <summary>

@@ -7,8 +7,6 @@ namespace ElneTia.Client.Desktop.Services
     public class DesktopFtpRecommendationService : IFtpRecommendationService { }
     public interface IMemberModelService { }
     public class MemberModelService : IMemberModelService { }
-    public interface IWorkoutRecordModelService { }
-    public class WorkoutRecordModelService : IWorkoutRecordModelService { }
     public interface IAppUpdateService
     {
         Task<bool> CheckForUpdates();

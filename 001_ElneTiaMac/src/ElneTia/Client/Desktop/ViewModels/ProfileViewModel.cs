@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
+using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -10,12 +13,14 @@ namespace ElneTia.Client.Desktop.ViewModels
 {
     /// <summary>
     /// The member's profile page. The units follow the measuring system chosen; the FTP must be a
-    /// whole number above zero and the weight a number above zero.
+    /// whole number and the weight a number, each from 1 to 1000. The weight shows in the member's
+    /// units and is converted when the units change.
     /// </summary>
     public class ProfileViewModel : ViewModel
     {
         const string Metric = "Metric (kg, km)";
         const string Imperial = "Imperial (lbs, mi)";
+        const double PoundsPerKg = 2.20462262;
 
         string _name;
         string _username;
@@ -40,16 +45,77 @@ namespace ElneTia.Client.Desktop.ViewModels
             _ftpError = this.WhenAnyValue(x => x.Ftp, x =>
                 {
                     int value;
-                    return !int.TryParse(x, out value) || value <= 0;
+                    return !int.TryParse(x, out value) || value < 1 || value > 1000;
                 })
                 .ToProperty(this, x => x.FtpError);
             _weightError = this.WhenAnyValue(x => x.Weight, x =>
                 {
                     double value;
-                    return !double.TryParse(x, NumberStyles.Float, CultureInfo.CurrentCulture, out value) || value <= 0;
+                    return !double.TryParse(x, NumberStyles.Float, CultureInfo.CurrentCulture, out value) || value < 1 || value > 1000;
                 })
                 .ToProperty(this, x => x.WeightError);
             Register(_isMetric, _weightUnits, _ftpError, _weightError);
+
+            Load();
+            AllowLogout = true;
+            Register(this.WhenAnyValue(x => x.IsMetric).Skip(1).Subscribe(ConvertWeight));
+
+            ViewSubscriptionCommand = ReactiveCommand.Create(() => { Accessor.Get<IPresentationEngine>().Add<SubscriptionViewModel>(RegionNames.Modal); });
+            LogOut = ReactiveCommand.Create(() =>
+            {
+                Accessor.Get<IMemberService>().LogOut();
+                var presentationEngine = Accessor.Get<IPresentationEngine>();
+                presentationEngine.RemoveAll(RegionNames.Modal);
+                presentationEngine.Add<LoginViewModel>(RegionNames.ShellContent);
+            });
+            Save = ReactiveCommand.CreateFromTask(SaveAsync,
+                this.WhenAnyValue(x => x.FtpError, x => x.WeightError, (ftpError, weightError) => !ftpError && !weightError));
+            Cancel = ReactiveCommand.Create(Load);
+        }
+
+        /// <summary>
+        /// Shows the signed-in member's values.
+        /// </summary>
+        void Load()
+        {
+            var member = Accessor.Get<IMemberService>().CurrentMember;
+            if (member == null)
+            {
+                return;
+            }
+            Name = $"{member.FirstName} {member.LastName}";
+            Username = member.Username;
+            Gender = member.Gender == "Female" ? Gender.Women : Gender.Men;
+            MeasuringSystem = member.IsMetric ? Metric : Imperial;
+            Weight = Math.Round(member.IsMetric ? member.WeightKg : member.WeightKg * PoundsPerKg, 1).ToString(CultureInfo.CurrentCulture);
+            Ftp = member.Ftp.ToString(CultureInfo.CurrentCulture);
+            WheelCircumference = member.WheelCircumferenceMm.ToString(CultureInfo.CurrentCulture);
+        }
+
+        void ConvertWeight(bool isMetric)
+        {
+            double value;
+            if (double.TryParse(Weight, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
+            {
+                Weight = Math.Round(isMetric ? value / PoundsPerKg : value * PoundsPerKg, 1).ToString(CultureInfo.CurrentCulture);
+            }
+        }
+
+        async System.Threading.Tasks.Task SaveAsync()
+        {
+            var memberService = Accessor.Get<IMemberService>();
+            var member = memberService.CurrentMember;
+            var weight = double.Parse(Weight, NumberStyles.Float, CultureInfo.CurrentCulture);
+            int wheelCircumference;
+            member.Ftp = int.Parse(Ftp, CultureInfo.CurrentCulture);
+            member.IsMetric = IsMetric;
+            member.WeightKg = IsMetric ? weight : weight / PoundsPerKg;
+            member.Gender = Gender == Gender.Women ? "Female" : "Male";
+            if (int.TryParse(WheelCircumference, out wheelCircumference) && wheelCircumference > 0)
+            {
+                member.WheelCircumferenceMm = wheelCircumference;
+            }
+            await memberService.SaveAsync(member);
         }
 
         public string Name
@@ -118,12 +184,12 @@ namespace ElneTia.Client.Desktop.ViewModels
             set { this.RaiseAndSetIfChanged(ref _allowLogout, value); }
         }
 
-        public ReactiveCommand<Unit, Unit> ViewSubscriptionCommand { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> ViewSubscriptionCommand { get; }
 
-        public ReactiveCommand<Unit, Unit> LogOut { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> LogOut { get; }
 
-        public ReactiveCommand<Unit, Unit> Save { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> Save { get; }
 
-        public ReactiveCommand<Unit, Unit> Cancel { get; } = ReactiveCommand.Create(() => { });
+        public ReactiveCommand<Unit, Unit> Cancel { get; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Interfaces;
 using ElneTia.Desktop;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
@@ -8,7 +9,8 @@ using ElneTia.Interfaces;
 namespace ElneTia.Client.Desktop.ViewModels
 {
     /// <summary>
-    /// The app settings page. The sound volume can be chosen while any sound is on.
+    /// The app settings page. The sound volume can be chosen while any sound is on; it shows from 0 to
+    /// 100 and is kept on the member from 0 to 1.
     /// </summary>
     public class SettingsViewModel : ViewModel
     {
@@ -19,6 +21,39 @@ namespace ElneTia.Client.Desktop.ViewModels
                     (interval, textShown, textSound) => interval || textShown && textSound)
                 .ToProperty(this, x => x.IsWorkoutSoundVolumeSelectorEnabled);
             _isWorkoutSoundVolumeSelectorEnabled.RegisterWith(this);
+
+            Load();
+            Save = ReactiveCommand.CreateFromTask(async () =>
+            {
+                var memberService = Accessor.Get<IMemberService>();
+                var member = memberService.CurrentMember;
+                member.PowerSmoothingSeconds = PowerSmoothingPeriod;
+                member.ShowWorkoutText = IsWorkoutTextShown;
+                member.WorkoutTextSounds = IsWorkoutTextSoundEnabled;
+                member.PedalToResume = IsCadenceTriggeringPermitted;
+                member.IntervalSounds = IsIntervalSoundEnabled;
+                member.IntervalBeepVolume = IntervalBeepVolume / 100.0;
+                await memberService.SaveAsync(member);
+            });
+            Cancel = ReactiveCommand.Create(Load);
+        }
+
+        /// <summary>
+        /// Shows the signed-in member's settings.
+        /// </summary>
+        void Load()
+        {
+            var member = Accessor.Get<IMemberService>().CurrentMember;
+            if (member == null)
+            {
+                return;
+            }
+            PowerSmoothingPeriod = member.PowerSmoothingSeconds;
+            IsWorkoutTextShown = member.ShowWorkoutText;
+            IsWorkoutTextSoundEnabled = member.WorkoutTextSounds;
+            IsCadenceTriggeringPermitted = member.PedalToResume;
+            IsIntervalSoundEnabled = member.IntervalSounds;
+            IntervalBeepVolume = (int) Math.Round(member.IntervalBeepVolume * 100);
         }
 
         int _powerSmoothingPeriod;
@@ -75,8 +110,8 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public string Version => AppVersion.BuildVersion;
 
-        public ReactiveCommand<Unit, Unit> Save { get; } = ReactiveCommand.Create(() => { throw new NotImplementedException(); });
+        public ReactiveCommand<Unit, Unit> Save { get; }
 
-        public ReactiveCommand<Unit, Unit> Cancel { get; } = ReactiveCommand.Create(() => { });
+        public ReactiveCommand<Unit, Unit> Cancel { get; }
     }
 }

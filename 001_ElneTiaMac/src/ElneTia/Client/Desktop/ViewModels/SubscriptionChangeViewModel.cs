@@ -1,6 +1,7 @@
 using System;
 using System.Reactive;
 using ReactiveUI;
+using ElneTia.Client.Api;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -17,8 +18,8 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public SubscriptionChangeViewModel(IAccessor accessor) : base(accessor)
         {
-            // Storing the new billing period goes through the billing service with its own issue.
-            SaveCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Changing the subscription needs the billing service."));
+            var subscription = accessor.Get<Subscription>();
+            SaveCommand = ReactiveCommand.CreateFromTask(async () => { await subscription.ChangePlanAsync(ReferenceEquals(Option, AnnualOption) ? "annual" : "monthly"); });
         }
 
         public string Current

@@ -1,8 +1,11 @@
 using System;
+using System.Globalization;
 using System.Reactive;
 using System.Threading.Tasks;
 using ReactiveUI;
+using ElneTia.Client.Api;
 using ElneTia.Interfaces;
+using ElneTia.Model;
 
 namespace ElneTia.Client.Desktop.ViewModels
 {
@@ -23,11 +26,13 @@ namespace ElneTia.Client.Desktop.ViewModels
         public SubscriptionViewModel(IAccessor accessor) : base(accessor)
         {
             ChangeViewModel = accessor.Get<SubscriptionChangeViewModel>();
-            // Reading and changing the subscription go through the billing service, which comes
-            // with its own issue.
-            CancelCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Cancelling the subscription needs the billing service."));
-            ContinueCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Continuing the subscription needs the billing service."));
+            var subscription = accessor.Get<Subscription>();
+            CancelCommand = ReactiveCommand.CreateFromTask(async () => Show(await subscription.CancelAsync()));
+            ContinueCommand = ReactiveCommand.CreateFromTask(async () => Show(await subscription.ResumeAsync()));
             DrillInCommand = ReactiveCommand.Create(() => { State = SubscriptionViewModelState.Changing; });
+            // A saved plan is read back, so the panel shows it as the billing side now has it.
+            Register(ChangeViewModel.SaveCommand.Subscribe(_ => Refresh()));
+            Refresh();
         }
 
         public SubscriptionChangeViewModel ChangeViewModel { get; }
@@ -109,7 +114,41 @@ namespace ElneTia.Client.Desktop.ViewModels
         public void Refresh()
         {
             State = SubscriptionViewModelState.Loading;
-            throw new NotImplementedException("Reading the subscription needs the billing service.");
+            Accessor.Get<Subscription>().GetAsync().ContinueWith(t => Show(t.Result), TaskContinuationOptions.OnlyOnRanToCompletion);
         }
+
+        void Show(SubscriptionModel model)
+        {
+            var date = FormatDate(model.NextBillingDate ?? model.PaidThroughDate);
+            NextBillingDateFormatted = date;
+            PriceFormattedBald = FormatPrice(model.Price);
+            BillingPeriodicityAbbreviation = model.Period == "year" ? "yr" : model.Period == "month" ? "mo" : null;
+            BillingPeriodicityAdjective = Adjective(model.Period);
+            PaymentInstitution = model.PaymentMethod?.Brand;
+            PaymentMethodSummary = model.PaymentMethod?.Summary;
+
+            ChangeViewModel.Current = Adjective(model.Period);
+            ChangeViewModel.NextBillingDateFormatted = date;
+            ChangeViewModel.PaidThruDateFormatted = FormatDate(model.PaidThroughDate);
+            foreach (var option in model.Options)
+            {
+                var target = option.Plan == "annual" ? ChangeViewModel.AnnualOption : ChangeViewModel.MonthlyOption;
+                target.BenefitMessage = option.Benefit;
+                target.PeriodicityAdverb = option.Period == "year" ? "annually" : "monthly";
+                target.PeriodicityNoun = option.Period;
+                target.PriceFormattedBald = FormatPrice(option.Price);
+            }
+            ChangeViewModel.Option = model.Plan == "annual" ? ChangeViewModel.AnnualOption : ChangeViewModel.MonthlyOption;
+
+            State = model.Status == "active" ? SubscriptionViewModelState.Authorized
+                : model.Status == "canceling" ? SubscriptionViewModelState.Canceling
+                : SubscriptionViewModelState.Unauthorized;
+        }
+
+        static string Adjective(string period) => period == "year" ? "Annual" : period == "month" ? "Monthly" : null;
+
+        static string FormatDate(DateTime? date) => date?.ToString("MMM d, yyyy", CultureInfo.InvariantCulture);
+
+        static string FormatPrice(decimal? price) => price?.ToString("0.##", CultureInfo.InvariantCulture);
     }
 }

@@ -1,8 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive;
+using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Services;
+using ElneTia.Client.Interfaces;
+using OxyPlot;
+using OxyPlot.Series;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -35,26 +41,46 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public WorkoutRecordViewModel(IAccessor accessor) : base(accessor)
         {
-            // Riding, syncing, downloading, resuming, deleting and storing notes go through the
-            // ride service, sync and the workout record repository, which come with their own
-            // issues.
+            // Riding, syncing, downloading, resuming and deleting go through the ride service, sync
+            // and the workout record repository, which come with their own issues.
             Ride = ReactiveCommand.Create(() => throw new NotImplementedException("Riding a workout needs the ride service."));
             Resync = ReactiveCommand.Create(() => throw new NotImplementedException("Re-syncing a ride needs the synchronization service."));
             ViewOnline = ReactiveCommand.Create(() => throw new NotImplementedException("Viewing a ride online needs the browser service."));
             Download = ReactiveCommand.Create(() => throw new NotImplementedException("Downloading a ride needs the workout record service."));
             Resume = ReactiveCommand.Create(() => throw new NotImplementedException("Resuming a ride needs the ride service."));
             Delete = ReactiveCommand.Create(() => throw new NotImplementedException("Deleting a ride needs the workout record repository."));
-            SaveNotes = ReactiveCommand.Create(() =>
+            SaveNotes = ReactiveCommand.CreateFromTask(async () =>
             {
                 // Nothing to store while the notes are as saved.
                 if (!IsNotesDirty) return;
-                throw new NotImplementedException("Saving notes needs the workout record repository.");
+                Model.Notes = Notes;
+                await Accessor.Get<IWorkoutRecordModelService>().SaveNotesAsync(Model);
+                IsNotesDirty = false;
             });
             CancelNotes = ReactiveCommand.Create(() => { Notes = Model?.Notes; });
 
             this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);
             this.WhenAnyValue(x => x.Notes, x => x.Model, (notes, model) => (notes ?? "") != (model?.Notes ?? ""))
                 .Subscribe(dirty => IsNotesDirty = dirty)
+                .RegisterWith(this);
+            // The graph and the intervals come from the ride's data.
+            this.WhenAnyValue(x => x.Model)
+                .Where(model => model != null)
+                .Select(model => Observable.FromAsync(() => Accessor.Get<IWorkoutRecordFileReader>().ReadAsync(model.Id)).Select(points => (model, points)))
+                .Switch()
+                .ObserveOn(RxApp.MainThreadScheduler)
+                .Subscribe(x => ApplyData(x.points, x.model.Ftp ?? 0))
+                .RegisterWith(this);
+            // The star saves the ride's workout as a favourite (or not).
+            this.WhenAnyValue(x => x.IsFavorite)
+                .Where(favorite => Model?.WorkoutId != null && favorite != Model.IsFavorite)
+                .Select(favorite =>
+                {
+                    Model.IsFavorite = favorite;
+                    return Observable.FromAsync(() => Accessor.Get<IMemberWorkoutModelService>().SaveAsync(new WorkoutModel { Id = Model.WorkoutId.Value, IsFavorite = favorite }));
+                })
+                .Concat()
+                .Subscribe()
                 .RegisterWith(this);
         }
 
@@ -63,6 +89,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             Name = model?.Name;
             DateTimeFormatted = model?.DateTime.ToString("dddd, MMMM d, yyyy h:mm tt");
             IsOutside = model?.IsOutside ?? false;
+            IsFavorite = model?.IsFavorite ?? false;
             Notes = model?.Notes;
             DurationFormatted = model?.Duration?.ToString(@"h\:mm\:ss");
             NormalizedPowerFormatted = model?.NormalizedPower?.ToString();
@@ -70,9 +97,54 @@ namespace ElneTia.Client.Desktop.ViewModels
             IntensityFactorFormatted = model?.IntensityFactor?.ToString("F2");
             KjFormatted = model?.Kj?.ToString("F0");
             FtpFormatted = model?.Ftp?.ToString();
+            PowerSource = model?.PowerSource;
             IsCustom = model?.IsCustom ?? false;
             IsVideo = model?.IsVideo ?? false;
             Teams = model?.Teams;
+        }
+
+        /// <summary>
+        /// Power and target over time, and one interval for each stretch of steady or ramping
+        /// target; a jump of more than 2 watts starts the next.
+        /// </summary>
+        void ApplyData(IList<Model.V3.WorkoutRecordPointModel> points, int ftp)
+        {
+            var plot = new PlotModel();
+            var power = new LineSeries { Title = "Power" };
+            var target = new LineSeries { Title = "Target" };
+            power.Points.AddRange(points.Select(x => new DataPoint(x.T, x.Power)));
+            target.Points.AddRange(points.Select(x => new DataPoint(x.T, x.Target)));
+            plot.Series.Add(target);
+            plot.Series.Add(power);
+            PlotViewModel.TimeAbsoluteMaximum = points.Count;
+            PlotViewModel.PlotModel = plot;
+
+            var intervals = new ReactiveList<IntervalModel>();
+            for (var start = 0; start < points.Count;)
+            {
+                var end = start + 1;
+                while (end < points.Count && Math.Abs(points[end].Target - points[end - 1].Target) <= 2)
+                    end++;
+                var part = points.Skip(start).Take(end - start).ToList();
+                // Normalized power: the fourth-power mean of the 30-second rolling average.
+                var rolling = part.Select((x, i) => part.Skip(Math.Max(0, i - 29)).Take(Math.Min(30, i + 1)).Average(y => y.Power)).ToList();
+                var np = Math.Pow(rolling.Average(x => Math.Pow(x, 4)), 0.25);
+                var intensity = ftp > 0 ? np / ftp : 0;
+                intervals.Add(new IntervalModel
+                {
+                    Name = "Interval " + (intervals.Count + 1),
+                    Duration = TimeSpan.FromSeconds(part.Count).ToString(@"h\:mm\:ss"),
+                    NormalizedPower = np.ToString("F0"),
+                    Power = part.Average(x => x.Power).ToString("F0"),
+                    TargetPower = part[0].Target.ToString("F0"),
+                    HeartRate = part.Average(x => x.HeartRate).ToString("F0"),
+                    Cadence = part.Average(x => x.Cadence).ToString("F0"),
+                    Kj = (part.Sum(x => x.Power) / 1000).ToString("F0"),
+                    Tss = (part.Count * intensity * intensity / 36).ToString("F0")
+                });
+                start = end;
+            }
+            Intervals = intervals;
         }
 
         public ReactiveCommand<Unit, Unit> Ride { get; }

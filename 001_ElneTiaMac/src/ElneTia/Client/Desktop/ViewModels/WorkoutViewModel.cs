@@ -5,6 +5,7 @@ using System.Reactive;
 using System.Windows.Input;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -38,11 +39,13 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public WorkoutViewModel(IAccessor accessor) : base(accessor)
         {
-            // Loading the workout into a ride, storing the favourite and playing the ramp test
-            // video go through the ride service, the workout repository and sync, which come with
-            // their own issues.
+            // Loading the workout into a ride and playing the ramp test video go through the ride
+            // service and the video service, which come with their own issues.
             Load = ReactiveCommand.Create(() => throw new NotImplementedException("Loading a workout needs the ride service."));
-            Save = ReactiveCommand.Create(() => throw new NotImplementedException("Saving a workout needs the workout repository."));
+            // The star has already written IsFavorite to the model; this stores it, as a list row does.
+            Save = ReactiveCommand.CreateFromTask(() => Accessor.Get<IMemberWorkoutModelService>().SaveAsync(Model));
+            // Not stored (no connection, say): the star goes back.
+            Save.ThrownExceptions.Subscribe(_ => IsFavorite = !IsFavorite).RegisterWith(this);
             RampVideoClickedCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Playing the ramp test video needs the video service."));
 
             this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);

@@ -21,8 +21,15 @@ namespace ElneTia.Client.Api.Adapters.V2
             entity.Ftp = model.Ftp;
             entity.WeightKg = model.WeightKg;
             entity.IsMetric = model.IsMetric;
+            entity.Gender = model.Gender;
+            entity.WheelCircumferenceMm = model.WheelCircumferenceMm;
             if (model.Settings != null)
             {
+                entity.PowerSmoothingSeconds = model.Settings.PowerSmoothingSeconds;
+                entity.ShowWorkoutText = model.Settings.ShowWorkoutText;
+                entity.WorkoutTextSounds = model.Settings.WorkoutTextSounds;
+                entity.PedalToResume = model.Settings.PedalToResume;
+                entity.IntervalSounds = model.Settings.IntervalSounds;
                 entity.IntervalBeepVolume = model.Settings.SoundVolume / 100.0;
             }
         }

@@ -1,0 +1,8 @@
+-- Account and Settings panels: the member's gender, wheel circumference and ride settings.
+ALTER TABLE Member ADD COLUMN Gender TEXT;
+ALTER TABLE Member ADD COLUMN WheelCircumferenceMm INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Member ADD COLUMN PowerSmoothingSeconds INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Member ADD COLUMN ShowWorkoutText INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Member ADD COLUMN WorkoutTextSounds INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Member ADD COLUMN PedalToResume INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Member ADD COLUMN IntervalSounds INTEGER NOT NULL DEFAULT 0;

@@ -1,0 +1,9 @@
+namespace ElneTia.Model
+{
+    public class SubscriptionPaymentMethodModel
+    {
+        public string Brand { get; set; }
+
+        public string Summary { get; set; }
+    }
+}
