@@ -81,7 +81,18 @@ namespace ElneTia.Client.Desktop.Repositories
             _accessor = accessor;
         }
 
-        public IEnumerable<WorkoutModel> Data => _data;
+        /// <summary>
+        /// Loaded on first use, so a plan's workouts are found before the workouts lists were ever shown.
+        /// </summary>
+        public IEnumerable<WorkoutModel> Data
+        {
+            get
+            {
+                if (_data.Count == 0)
+                    Load();
+                return _data;
+            }
+        }
 
         public IEnumerable<WorkoutModel> Get(WorkoutFilterModel filter)
         {
