@@ -34,6 +34,12 @@ namespace ElneTia.Client.Domain
 
         public string VideoPublisher { get; set; }
 
+        public string Goals { get; set; }
+
+        public bool IsRampTest { get; set; }
+
+        public string VideoUrl { get; set; }
+
         public DateTime Created { get; set; }
     }
 }

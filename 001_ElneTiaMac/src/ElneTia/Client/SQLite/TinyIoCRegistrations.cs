@@ -42,6 +42,8 @@ namespace ElneTia.Client.SQLite
             container.Register<IWorkoutRepository>((c, p) => c.Resolve<WorkoutRepository>());
             RegisterRepository<WorkoutRecord, WorkoutRecordRepository>(container);
             RegisterRepository<WorkoutWorkoutTag, global::ElneTia.Domain.Client.SQLite.RepositoryInt<WorkoutWorkoutTag>>(container);
+            RegisterRepository<WorkoutInterval, global::ElneTia.Domain.Client.SQLite.RepositoryInt<WorkoutInterval>>(container);
+            RegisterRepository<WorkoutText, global::ElneTia.Domain.Client.SQLite.RepositoryInt<WorkoutText>>(container);
             RegisterRepository<WorkoutTag, global::ElneTia.Domain.Client.SQLite.RepositoryInt<WorkoutTag>>(container);
             RegisterRepository<PlannedActivity, global::ElneTia.Domain.Client.SQLite.RepositoryInt<PlannedActivity>>(container);
             RegisterRepository<Annotation, global::ElneTia.Domain.Client.SQLite.RepositoryInt<Annotation>>(container);

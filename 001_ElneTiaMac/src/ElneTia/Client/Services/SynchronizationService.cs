@@ -50,6 +50,25 @@ namespace ElneTia.Client.Services
                     x.WorkoutTagId = t.TagId;
                     x.SortOrder = t.SortOrder;
                 }))));
+                ReplaceLinks(workouts.SelectMany(w => w.Intervals.Select(i => (Action<WorkoutInterval, int>) ((x, id) =>
+                {
+                    x.Id = id;
+                    x.WorkoutId = w.Id;
+                    x.Name = i.Name;
+                    x.Start = i.Start;
+                    x.End = i.End;
+                    x.StartTarget = i.StartTarget;
+                    x.EndTarget = i.EndTarget;
+                    x.Zone = i.Zone;
+                }))));
+                ReplaceLinks(workouts.SelectMany(w => w.Texts.Select(t => (Action<WorkoutText, int>) ((x, id) =>
+                {
+                    x.Id = id;
+                    x.WorkoutId = w.Id;
+                    x.Start = t.Start;
+                    x.Duration = t.Duration;
+                    x.Text = t.Text;
+                }))));
                 var favorites = await _accessor.Get<WorkoutFavorites>().GetAsync().ConfigureAwait(false);
                 Merge<MemberWorkout, int, WorkoutFavoriteModel>(favorites.Items, (x, m) =>
                 {

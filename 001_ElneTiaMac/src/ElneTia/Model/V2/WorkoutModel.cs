@@ -26,6 +26,16 @@ namespace ElneTia.Model.V2
 
         public string VideoPublisher { get; set; }
 
+        public string Goals { get; set; }
+
+        public bool IsRampTest { get; set; }
+
+        public string VideoUrl { get; set; }
+
+        public List<WorkoutIntervalModel> Intervals { get; set; } = new List<WorkoutIntervalModel>();
+
+        public List<WorkoutTextModel> Texts { get; set; } = new List<WorkoutTextModel>();
+
         public System.DateTime Created { get; set; }
 
         public List<WorkoutTagLinkModel> Tags { get; set; } = new List<WorkoutTagLinkModel>();

@@ -6,7 +6,7 @@ using ElneTia.Model.V2;
 namespace ElneTia.Client.Api.Adapters.V2
 {
     /// <summary>
-    /// The workout itself; its tag links are kept by the synchronization.
+    /// The workout itself; its tag links, intervals and texts are kept by the synchronization.
     /// </summary>
     public class WorkoutAdapter : ISyncAdapter<Workout, WorkoutModel>
     {
@@ -26,6 +26,9 @@ namespace ElneTia.Client.Api.Adapters.V2
             entity.Zones = string.Join(",", model.Zones);
             entity.HasInstructions = model.HasInstructions;
             entity.VideoPublisher = model.VideoPublisher;
+            entity.Goals = model.Goals;
+            entity.IsRampTest = model.IsRampTest;
+            entity.VideoUrl = model.VideoUrl;
             entity.Created = model.Created;
         }
     }

@@ -1,0 +1,28 @@
+using SQLite;
+using ElneTia.Interfaces;
+
+namespace ElneTia.Client.Domain
+{
+    /// <summary>
+    /// One interval of a workout: seconds from the start, targets as fractions of FTP.
+    /// </summary>
+    public class WorkoutInterval : IEntity<int>
+    {
+        [PrimaryKey]
+        public int Id { get; set; }
+
+        public int WorkoutId { get; set; }
+
+        public string Name { get; set; }
+
+        public int Start { get; set; }
+
+        public int End { get; set; }
+
+        public double StartTarget { get; set; }
+
+        public double EndTarget { get; set; }
+
+        public string Zone { get; set; }
+    }
+}
