@@ -48,6 +48,17 @@ namespace ApiServer
                 Me(ctx.HttpContext).IsActive ? await next(ctx)
                     : Results.Json(new { error = "Your account is inactive.", accountStatus = "inactive" }, statusCode: 403));
 
+            // Member pictures are public links, as a file host serves them; the server names them by its own address.
+            app.Lifetime.ApplicationStarted.Register(() =>
+            {
+                lock (store.Gate)
+                    foreach (var m in store.Members) m.AvatarUrl ??= $"{app.Urls.First().TrimEnd('/')}/api/v1/members/{m.Id}/avatar.png";
+            });
+            api.MapGet("/members/{id:int}/avatar.png", (int id) =>
+            {
+                lock (store.Gate)
+                    return store.Members.FirstOrDefault(m => m.Id == id) is Member m ? Results.File(Avatar.Png(m), "image/png") : Results.NotFound();
+            });
             signedIn.MapGet("/members/current", (HttpContext c) => { lock (store.Gate) return Results.Ok(Me(c)); });
             signedIn.MapPut("/members/current", (HttpContext c, JsonObject body) =>
             {
@@ -195,6 +206,7 @@ namespace ApiServer
                 status, plan = option.Plan, price = option.Plan == null ? (decimal?)null : option.Price, currency = "USD", period = option.Period,
                 nextBillingDate = status == "active" ? m.PaidThrough : null, paidThroughDate = m.IsActive ? m.PaidThrough : null,
                 paymentMethod = m.PaymentMethod,
+                isInRefundPeriod = m.IsActive && DateTime.Today < m.FirstPayment?.Date.AddDays(Billing.RefundDays),
                 options = Billing.Options.Select(o => new { o.Plan, o.Price, o.Period, o.Benefit }),
             };
         }

@@ -16,8 +16,14 @@ namespace ApiServer
 
         public Billing(Store store) { _store = store; }
 
-        /// <summary>Makes a member paid (active, on the given plan, next payment one period from today) or unpaid again.</summary>
-        public void SetPaid(string username, bool paid, string plan = "monthly")
+        /// <summary>A member may ask for a refund within this many days of its first payment.</summary>
+        public const int RefundDays = 30;
+
+        /// <summary>
+        /// Makes a member paid (active, on the given plan, next payment one period from today; first paid on the given day,
+        /// today unless given) or unpaid again.
+        /// </summary>
+        public void SetPaid(string username, bool paid, string plan = "monthly", DateTime? firstPayment = null)
         {
             Change(username, m =>
             {
@@ -25,6 +31,7 @@ namespace ApiServer
                 m.Canceling = false;
                 m.Plan = paid ? plan : null;
                 m.PaidThrough = paid ? NextPayment(plan) : null;
+                m.FirstPayment = paid ? firstPayment ?? DateTime.Today : null;
             });
         }
 

@@ -26,6 +26,7 @@ namespace ApiServer
         [JsonIgnore] public string Plan { get; internal set; }
         [JsonIgnore] public bool Canceling { get; internal set; }
         [JsonIgnore] public DateTime? PaidThrough { get; internal set; }
+        [JsonIgnore] public DateTime? FirstPayment { get; internal set; }
         [JsonIgnore] public PaymentMethod PaymentMethod { get; internal set; }
 
         public bool IsActive => Paid && (!Canceling || PaidThrough == null || DateTime.Today <= PaidThrough.Value);

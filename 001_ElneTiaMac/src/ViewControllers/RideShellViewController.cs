@@ -3,6 +3,7 @@ using CoreGraphics;
 using ReactiveUI;
 using System;
 using System.Reactive.Linq;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Extensions;
 using ElneTia.Mac.ViewElements;
@@ -32,6 +33,12 @@ namespace ElneTia.Mac.ViewControllers
       // current model.
       this.WhenAnyObservable(vc => vc.ViewModel.Close)
         .Subscribe(isProgrammatic => AppDelegate.MainWindowController.CloseRide(ViewModel.Model, isProgrammatic))
+        .RegisterWith(this);
+
+      // A started ride still under way when its screen closes stays in the navigation panel as a tile.
+      this.WhenAnyObservable(vc => vc.ViewModel.Close)
+        .Where(_ => ViewModel.Model?.Player.IsStarted == true && ViewModel.Model == ViewModel.Accessor.Get<RideModelCache>().Current)
+        .Subscribe(_ => ViewModel.Accessor.Get<RideMinimizedViewModel>().Show(ViewModel.Accessor.Get<MainContentViewController>().ViewModel, ViewModel))
         .RegisterWith(this);
 
       // Every half second, while playing only, hide the cursor once the mouse has not moved for 3

@@ -113,10 +113,10 @@ namespace ElneTia.Mac.ViewControllers
             this.OneWayBind(ViewModel, vm => vm.IsVideo, vc => vc.WorkoutIcons.IsVideo)
                 .RegisterWith(this);
 
-            this.OneWayBind(ViewModel, vm => vm.Notes, vc => vc.WorkoutIcons.HasNotes, stringConverter)
+            this.OneWayBind(ViewModel, vm => vm.Notes, vc => vc.WorkoutIcons.HasNotes, vmToViewConverterOverride: stringConverter)
                 .RegisterWith(this);
 
-            this.OneWayBind(ViewModel, vm => vm.Teams, vc => vc.WorkoutIcons.IsTeam, anyConverter)
+            this.OneWayBind(ViewModel, vm => vm.Teams, vc => vc.WorkoutIcons.IsTeam, vmToViewConverterOverride: anyConverter)
                 .RegisterWith(this);
 
             // This screen never shows the instructions icon.
@@ -125,7 +125,7 @@ namespace ElneTia.Mac.ViewControllers
             this.OneWayBind(ViewModel, vm => vm.VideoPublisherName, vc => vc.WorkoutIcons.VideoTooltip)
                 .RegisterWith(this);
 
-            this.OneWayBind(ViewModel, vm => vm.Teams, vc => vc.WorkoutIcons.TeamTooltip, listConverter)
+            this.OneWayBind(ViewModel, vm => vm.Teams, vc => vc.WorkoutIcons.TeamTooltip, vmToViewConverterOverride: listConverter)
                 .RegisterWith(this);
 
             this.WhenAnyValue(vc => vc.ViewModel.Intervals)

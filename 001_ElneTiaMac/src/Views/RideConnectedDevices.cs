@@ -35,6 +35,11 @@ namespace ElneTia.Mac.Views
         bool _showSpeedSensorIcon;
         bool _showTrainerIcon;
 
+        public RideDeviceIconsView()
+        {
+            SetPainter(Draw);
+        }
+
         public override CoreGraphics.CGSize IntrinsicContentSize
         {
             get

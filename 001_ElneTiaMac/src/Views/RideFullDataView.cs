@@ -62,6 +62,77 @@ namespace ElneTia.Mac.Views
 
         public TextBlock TotalTimeView { get; }
 
+        /// <summary>
+        /// Three columns split at 7/25 of the width from each side and two rows split at mid-height, as Draw
+        /// paints them: interval and total time on the left, power, the power bar and target power in the
+        /// middle, heart rate and cadence on the right, each value under its caption.
+        /// </summary>
+        public RideFullDataView()
+        {
+            SetPainter(Draw);
+
+            IntervalTimeView = CreateValue();
+            TotalTimeView = CreateValue();
+            PowerView = CreateValue();
+            TargetPowerView = CreateValue();
+            HeartRateView = CreateValue();
+            CadenceView = CreateValue();
+            PowerBar = new PowerBar { TranslatesAutoresizingMaskIntoConstraints = false };
+            PlayPauseOverlay = new RideFullDataViewOverlay { Hidden = true, TranslatesAutoresizingMaskIntoConstraints = false };
+            PlayPauseOverlayContainer = new View { TranslatesAutoresizingMaskIntoConstraints = false };
+
+            Place(IntervalTimeView, _intervalTimeLabel, "INTERVAL TIME", 0.28f, 0.5f);
+            Place(TotalTimeView, _totalTimeLabel, "TOTAL TIME", 0.28f, 1.5f);
+            Place(PowerView, _powerLabel, "POWER", 1f, 0.5f);
+            Place(TargetPowerView, _targetPowerLabel, "TARGET POWER", 1f, 1.5f);
+            Place(HeartRateView, _heartRateLabel, "HEART RATE", 1.72f, 0.5f);
+            Place(CadenceView, _cadenceLabel, "CADENCE", 1.72f, 1.5f);
+
+            AddSubview(PowerBar);
+            this.AddConstraints(
+                PowerBar.WithSameCenterX(this),
+                PowerBar.Top().EqualTo(Margins.Small).BottomOf(PowerView),
+                PowerBar.Height().EqualTo(Mac.Layout.CyclingPowerBar.Height),
+                PowerBar.WithAspectRatio(Mac.Layout.CyclingPowerBar.AspectRatio));
+
+            PlayPauseOverlayContainer.AddSubview(PlayPauseOverlay);
+            PlayPauseOverlayContainer.AddConstraints(PlayPauseOverlay.SameAs(PlayPauseOverlayContainer));
+            AddSubview(PlayPauseOverlayContainer);
+            this.AddConstraints(PlayPauseOverlayContainer.SameAs(this));
+        }
+
+        static TextBlock CreateValue()
+        {
+            return new TextBlock
+            {
+                Alignment = NSTextAlignment.Center,
+                FontFamily = "SFUIDisplay-Bold",
+                TextColor = Colors.White,
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+        }
+
+        /// <summary>
+        /// Centres the value in its cell, the multipliers giving the cell's centre against the view's, and
+        /// puts the caption just above it.
+        /// </summary>
+        void Place(TextBlock value, TextBlock label, string caption, float column, float row)
+        {
+            label.StringValue = caption;
+            label.FontSize = 12;
+            label.TextColor = Colors.Grey;
+            label.TranslatesAutoresizingMaskIntoConstraints = false;
+
+            AddSubview(label);
+            AddSubview(value);
+
+            this.AddConstraints(
+                value.CenterX().EqualTo().CenterXOf(this).WithMultiplier(column),
+                value.CenterY().EqualTo().CenterYOf(this).WithMultiplier(row),
+                label.WithSameCenterX(value),
+                label.Above(value, 2));
+        }
+
         public override CGRect Frame
         {
             get { return base.Frame; }

@@ -45,6 +45,33 @@ namespace ElneTia.Mac.Views
 			}
 		}
 
+		/// <summary>
+		/// A 26-point button at each end, the value box between them; each click moves the value by
+		/// one percent.
+		/// </summary>
+		public RideIntensityStepper()
+		{
+			SetPainter(Draw);
+
+			DecreaseButton = new IntensityButton((color, origin, scale) => Shapes.DrawDownArrowTriangle(color, origin, scale)) { TranslatesAutoresizingMaskIntoConstraints = false };
+			IncreaseButton = new IntensityButton((color, origin, scale) => Shapes.DrawUpArrowTriangle(color, origin, scale)) { TranslatesAutoresizingMaskIntoConstraints = false };
+			DecreaseButton.Activated += (sender, e) => Value--;
+			IncreaseButton.Activated += (sender, e) => Value++;
+
+			AddSubview(DecreaseButton);
+			AddSubview(IncreaseButton);
+
+			this.AddConstraints(
+				DecreaseButton.WithSameLeft(this),
+				DecreaseButton.WithSameTop(this),
+				DecreaseButton.WithSameBottom(this),
+				DecreaseButton.Width().EqualTo(26),
+				IncreaseButton.WithSameRight(this),
+				IncreaseButton.WithSameTop(this),
+				IncreaseButton.WithSameBottom(this),
+				IncreaseButton.Width().EqualTo(26));
+		}
+
 		public NSButton DecreaseButton { get; }
 
 		public NSButton IncreaseButton { get; }

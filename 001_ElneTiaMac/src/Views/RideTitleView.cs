@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using AppKit;
 using CoreGraphics;
 using ElneTia.Mac.Controls;
@@ -17,6 +18,42 @@ namespace ElneTia.Mac.Views
         readonly NSLayoutConstraint _logoWidthConstraint;
 
         public MinimizeCloseButton CloseButton { get; }
+
+        /// <summary>
+        /// The close button at the left, the logo after it, then the workout name; the three width and
+        /// margin constraints are the ones IsSlim changes.
+        /// </summary>
+        public RideTitleView()
+        {
+            CloseButton = new MinimizeCloseButton { TranslatesAutoresizingMaskIntoConstraints = false };
+            var logo = new PaintedView(DrawOutlet) { TranslatesAutoresizingMaskIntoConstraints = false };
+            _name = new TextBlock
+            {
+                FontFamily = "SFUIDisplay-Medium",
+                FontSize = 14,
+                LineBreakMode = NSLineBreakMode.TruncatingTail,
+                TextColor = Colors.White,
+                TranslatesAutoresizingMaskIntoConstraints = false
+            };
+
+            AddSubview(CloseButton);
+            AddSubview(logo);
+            AddSubview(_name);
+
+            this.AddConstraints(
+                CloseButton.WithSameLeft(this),
+                CloseButton.WithSameTop(this),
+                CloseButton.WithSameBottom(this),
+                logo.ToRightOf(CloseButton),
+                logo.WithSameTop(this),
+                logo.WithSameBottom(this),
+                _name.WithSameCenterY(this),
+                _name.Right().LessThanOrEqualTo().RightOf(this));
+
+            AddConstraint(_closeButtonWidthConstraint = CloseButton.Width().EqualTo(54).ToLayoutConstraints().Single());
+            AddConstraint(_logoWidthConstraint = logo.Width().EqualTo(190).ToLayoutConstraints().Single());
+            AddConstraint(_nameLeftMarginConstraint = _name.ToRightOf(logo, 20).ToLayoutConstraints().Single());
+        }
 
         /// <summary>
         /// 22 points tall when slim, 44 otherwise, with no intrinsic width.

@@ -178,6 +178,38 @@ namespace ElneTia.Mac.Views
             private class HelpView : PaintedView
             {
                 public NSButton HelpCenterButton;
+
+                /// <summary>
+                /// A line of text over the help-centre link.
+                /// </summary>
+                public HelpView()
+                {
+                    var text = new TextBlock
+                    {
+                        TextColor = Colors.GreyLight,
+                        StringValue = "Answers about video files and formats are in the help centre.",
+                        TranslatesAutoresizingMaskIntoConstraints = false
+                    };
+                    text.SetContentCompressionResistancePriority(50, NSLayoutConstraintOrientation.Horizontal);
+                    HelpCenterButton = new LinkButton
+                    {
+                        Title = "Visit the Help Center",
+                        FontFamily = "SFUIDisplay-Regular",
+                        TranslatesAutoresizingMaskIntoConstraints = false
+                    };
+
+                    AddSubview(text);
+                    AddSubview(HelpCenterButton);
+
+                    this.AddConstraints(
+                        text.WithSameLeft(this),
+                        text.WithSameTop(this),
+                        text.WithSameRight(this),
+                        HelpCenterButton.WithSameLeft(this),
+                        HelpCenterButton.Below(text, 6f),
+                        HelpCenterButton.WithSameBottom(this),
+                        HelpCenterButton.Height().EqualTo(20f));
+                }
             }
         }
 

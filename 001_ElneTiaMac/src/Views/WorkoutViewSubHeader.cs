@@ -72,7 +72,7 @@ namespace ElneTia.Mac.Views
                 RemoveConstraints(_stackConstraints);
             }
 
-            _stack = new HorizontalStackView(50)
+            _stack = new HorizontalStackView(50f)
             {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };

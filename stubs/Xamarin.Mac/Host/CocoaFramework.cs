@@ -1,6 +1,7 @@
-// Stand-in for macOS's loader finding /System/Library/Frameworks/Cocoa.framework/Cocoa: compiled into the
-// program (not into Xamarin.Mac), it points the program's DllImport of that path at libCocoa.so (Cocoa.c),
-// which ships beside the program. A module initializer, so it is in place before Main runs.
+// Stand-in for macOS's loader finding /System/Library/Frameworks/Cocoa.framework/Cocoa, IOKit.framework/IOKit
+// and /usr/lib/libSystem.dylib: compiled into the program (not into Xamarin.Mac), it points the program's
+// DllImports of those paths at libCocoa.so (Cocoa.c), which ships beside the program. A module initializer,
+// so it is in place before Main runs.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -9,13 +10,18 @@ namespace ObjCRuntime
 {
 	static class CocoaFramework
 	{
-		const string Path = "/System/Library/Frameworks/Cocoa.framework/Cocoa";
+		static readonly string[] Paths =
+		{
+			"/System/Library/Frameworks/Cocoa.framework/Cocoa",
+			"/System/Library/Frameworks/IOKit.framework/IOKit",
+			"/usr/lib/libSystem.dylib"
+		};
 
 		[ModuleInitializer]
 		internal static void Register()
 		{
 			NativeLibrary.SetDllImportResolver(typeof(CocoaFramework).Assembly, (name, assembly, searchPath) =>
-				name == Path ? NativeLibrary.Load("Cocoa", assembly, searchPath) : IntPtr.Zero);
+				Array.IndexOf(Paths, name) >= 0 ? NativeLibrary.Load("Cocoa", assembly, searchPath) : IntPtr.Zero);
 		}
 	}
 }

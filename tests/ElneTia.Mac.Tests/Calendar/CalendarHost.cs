@@ -3,6 +3,8 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using ElneTia.Client.Calendar;
+using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Interfaces;
@@ -15,7 +17,7 @@ namespace ElneTia.Mac.Tests.Calendar
 {
     /// <summary>
     /// The API stand-in with member alex paid, signed in and synced through SignInHost, with the calendar's
-    /// data source, onboarding, favourite and ride record services registered as TinyIoCConfig registers them.
+    /// data source, onboarding, favourite, ride record services and workout cache registered as TinyIoCConfig registers them.
     /// </summary>
     public sealed class CalendarHost : IDisposable
     {
@@ -44,6 +46,12 @@ namespace ElneTia.Mac.Tests.Calendar
             host.Database.IoC.Register<IWorkoutRecordModelService>((c, p) => c.Resolve<WorkoutRecordModelService>());
             host.Database.IoC.Register<WorkoutRecordFileService>().AsSingleton();
             host.Database.IoC.Register<IWorkoutRecordFileReader>((c, p) => c.Resolve<WorkoutRecordFileService>());
+            host.Database.IoC.Register<IWorkoutRecordFileService>((c, p) => c.Resolve<WorkoutRecordFileService>());
+            host.Database.IoC.Register<WorkoutRecordService>().AsSingleton();
+            host.Database.IoC.Register<IWorkoutRecordService>((c, p) => c.Resolve<WorkoutRecordService>());
+            host.Database.IoC.Register<IRideDownloadService, RideDownloadService>().AsSingleton();
+            host.Database.IoC.Register<WorkoutModelCache>().AsSingleton();
+            host.Database.IoC.Register<IModelCache<WorkoutModel>>((c, p) => c.Resolve<WorkoutModelCache>());
             var login = host.Get<LoginViewModel>();
             login.Username = "alex";
             login.Password = "pedal-hard-1";

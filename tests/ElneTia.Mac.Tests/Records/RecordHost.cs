@@ -1,9 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Interfaces.Enum;
+using ElneTia.NonPortable.Extensions;
 using ElneTia.Mac.Tests.Calendar;
 using Xunit;
 
@@ -19,10 +22,17 @@ namespace ElneTia.Mac.Tests.Records
         /// </summary>
         public static async Task<WorkoutRecordViewModel> Open(CalendarHost calendar, int daysAgo)
         {
-            var viewModel = calendar.NewCalendar();
-            await viewModel.SelectCommand.Execute(viewModel.Items.First(x => x.Content is WorkoutRecordModel r && r.DateTime.Date == DateTime.Today.AddDays(-daysAgo)));
+            await Select(calendar.NewCalendar(), daysAgo);
             return Assert.IsType<WorkoutRecordViewModel>(calendar.Host.Screens.Shown.Last().Item);
         }
+
+        public static async Task Select(MacOsCalendarViewModel viewModel, int daysAgo) =>
+            await viewModel.SelectCommand.Execute(viewModel.Items.First(x => x.Content is WorkoutRecordModel r && r.DateTime.Date == DateTime.Today.AddDays(-daysAgo)));
+
+        /// <summary>
+        /// Where the ride's file is kept (WorkoutRecordFileService).
+        /// </summary>
+        public static string FileOf(string recordId) => Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "WorkoutRecords", recordId + ".json");
 
         public static async Task Until(Func<bool> condition)
         {

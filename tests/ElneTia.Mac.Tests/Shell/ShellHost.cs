@@ -28,6 +28,7 @@ namespace ElneTia.Mac.Tests.Shell
         private static ShellHost _instance;
         private readonly PresentationEngine _engine;
         private readonly IRegionContainerManager _containers;
+        private readonly IMemberService _members;
 
         private ShellHost()
         {
@@ -43,6 +44,7 @@ namespace ElneTia.Mac.Tests.Shell
             IoC.Register<INetworkConnectivityService>(new NetworkConnectivityService(Get<IHttpClient>(), TimeSpan.FromMilliseconds(100)));
             _engine = Get<PresentationEngine>();
             _containers = Get<IRegionContainerManager>();
+            _members = Get<IMemberService>();
 
             new Bootstrapper(accessor).PreWindowInitialize();
             Window = AppDelegate.MainWindowController.Window;
@@ -61,6 +63,8 @@ namespace ElneTia.Mac.Tests.Shell
                 _instance.IoC.Register<IPresentationEngine>(_instance._engine);
                 _instance.IoC.Register<IRegionRegistry>(_instance._engine);
                 _instance.IoC.Register(_instance._containers);
+                // Other hosts' tests register their own (then closed) member service in the shared container.
+                _instance.IoC.Register<IMemberService>(_instance._members);
                 _instance.Engine.RemoveAll(RegionNames.Modal);
                 return _instance;
             }

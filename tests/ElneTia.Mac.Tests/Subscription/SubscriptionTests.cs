@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using ElneTia.Client.Api;
+using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Mac.Tests.SignIn;
 using ReactiveUI;
@@ -35,6 +37,7 @@ namespace ElneTia.Mac.Tests.Subscription
             Assert.Equal(string.Empty, vm.LoadingText);
             Assert.Null(vm.PriceFormattedBald);
             Assert.Null(vm.PaymentMethodSummary);
+            Assert.False(vm.IsInRefundPeriod);
         }
 
         [Fact]
@@ -54,16 +57,18 @@ namespace ElneTia.Mac.Tests.Subscription
             Assert.Equal("Annual", vm.BillingPeriodicityAdjective);
             Assert.Equal("Visa", vm.PaymentInstitution);
             Assert.Equal("Visa ending in 4242, expires 08/2030", vm.PaymentMethodSummary);
+            Assert.True(vm.IsInRefundPeriod);
         }
 
         [Fact]
         public async Task A_paid_member_changes_from_monthly_to_annual()
         {
             using var server = ApiServer.ApiHost.Start();
-            server.Billing.SetPaid("alex", true, "monthly");
+            server.Billing.SetPaid("alex", true, "monthly", DateTime.Today.AddDays(-40));
             using var host = SignedIn(server);
             var vm = await Loaded(host.Get<SubscriptionViewModel>());
             var change = vm.ChangeViewModel;
+            Assert.False(vm.IsInRefundPeriod);
 
             await vm.DrillInCommand.Execute();
             Assert.Equal(SubscriptionViewModelState.Changing, vm.State);
@@ -73,11 +78,13 @@ namespace ElneTia.Mac.Tests.Subscription
             Assert.Equal(("19.99", "month", "monthly"), (change.MonthlyOption.PriceFormattedBald, change.MonthlyOption.PeriodicityNoun, change.MonthlyOption.PeriodicityAdverb));
             Assert.Equal("Save 21% compared to monthly", change.AnnualOption.BenefitMessage);
 
-            change.Option = change.AnnualOption;
-            await change.SaveCommand.Execute();
-            await vm.WhenAnyValue(x => x.State, x => x.BillingPeriodicityAdjective)
+            // Watched before Save, so the reload answering on a pool thread cannot pass unseen.
+            var saved = vm.WhenAnyValue(x => x.State, x => x.BillingPeriodicityAdjective)
                 .Where(x => x.Item1 == SubscriptionViewModelState.Authorized && x.Item2 == "Annual")
                 .FirstAsync().Timeout(TimeSpan.FromSeconds(30)).ToTask();
+            change.Option = change.AnnualOption;
+            await change.SaveCommand.Execute();
+            await saved;
 
             Assert.Equal("189", vm.PriceFormattedBald);
             Assert.Equal("Annual", change.Current);
@@ -101,6 +108,11 @@ namespace ElneTia.Mac.Tests.Subscription
             await vm.ContinueCommand.Execute();
             Assert.Equal(SubscriptionViewModelState.Authorized, vm.State);
             Assert.Equal("active", (await host.Get<Client.Api.Subscription>().GetAsync()).Status);
+
+            var profile = host.Screens.Add<ProfileViewModel>(RegionNames.Modal);
+            host.Screens.Show(RegionNames.Modal, vm);
+            await vm.ReturnToProfileAsync();
+            Assert.Same(profile, host.Screens.ItemsInRegion(RegionNames.Modal).Single());
         }
 
         private static SignInHost SignedIn(ApiServer.RunningApiServer server)
@@ -110,10 +122,14 @@ namespace ElneTia.Mac.Tests.Subscription
             return host;
         }
 
+        /// <summary>
+        /// Polls: the answer lands on a pool thread, and may land while a watch on State is being set up.
+        /// </summary>
         private static async Task<SubscriptionViewModel> Loaded(SubscriptionViewModel vm)
         {
-            await vm.WhenAnyValue(x => x.State).Where(x => x != SubscriptionViewModelState.Loading)
-                .FirstAsync().Timeout(TimeSpan.FromSeconds(30)).ToTask();
+            for (var i = 0; i < 300 && vm.State == SubscriptionViewModelState.Loading; i++)
+                await Task.Delay(50);
+            Assert.NotEqual(SubscriptionViewModelState.Loading, vm.State);
             return vm;
         }
     }

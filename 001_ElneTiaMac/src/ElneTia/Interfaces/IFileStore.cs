@@ -8,5 +8,7 @@ namespace ElneTia.Interfaces
         bool FileExists(IFileId fileId);
 
         byte[] ReadArray(IFileId fileId);
+
+        void WriteArray(IFileId fileId, byte[] bytes);
     }
 }

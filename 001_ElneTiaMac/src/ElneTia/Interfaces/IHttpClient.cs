@@ -16,6 +16,8 @@ namespace ElneTia.Interfaces
 
         Task<TResult> PostAsync<TResult>(string url, CancellationToken cancellationToken = default);
 
+        Task<TResult> PostAsync<T, TResult>(string url, T item, CancellationToken cancellationToken = default);
+
         Task<TResult> PutAsync<T, TResult>(string url, T item, CancellationToken cancellationToken = default);
 
         Task DeleteAsync(string url, CancellationToken cancellationToken = default);

@@ -25,6 +25,8 @@ namespace ElneTia.Model
 
         public SubscriptionPaymentMethodModel PaymentMethod { get; set; }
 
+        public bool IsInRefundPeriod { get; set; }
+
         public List<SubscriptionOptionModel> Options { get; set; } = new List<SubscriptionOptionModel>();
     }
 }

@@ -18,5 +18,11 @@ namespace ElneTia.NonPortable
         {
             return File.ReadAllBytes(fileId.ToFileUrl());
         }
+
+        public void WriteArray(IFileId fileId, byte[] bytes)
+        {
+            Directory.CreateDirectory(fileId.Container);
+            File.WriteAllBytes(fileId.ToFileUrl(), bytes);
+        }
     }
 }

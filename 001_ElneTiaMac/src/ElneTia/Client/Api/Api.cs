@@ -3,5 +3,4 @@ namespace ElneTia.Client.Api
     public class Calendar { }
     public class ApplicationLogs { }
     public class Notes { }
-    public class WorkoutRecords { }
 }

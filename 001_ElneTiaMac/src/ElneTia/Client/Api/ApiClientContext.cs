@@ -58,6 +58,12 @@ namespace ElneTia.Client.Api
             return HttpClient.PostAsync<T>(Root + path);
         }
 
+        public Task<T> PostAsync<TItem, T>(string path, TItem item)
+        {
+            EnsureCredentials();
+            return HttpClient.PostAsync<TItem, T>(Root + path, item);
+        }
+
         public Task DeleteAsync(string path)
         {
             EnsureCredentials();

@@ -12,14 +12,10 @@ namespace ElneTia.Client.Services
     public class FakeIntervalService : IFakeIntervalService { }
     public class ImageSizeService : IImageSizeService { }
     public class MemberPersistenceService : IMemberPersistenceService { }
-    public class RideDownloadService : IRideDownloadService { }
-    public class SchedulerProvider : ISchedulerProvider { }
     public class WorkoutFileReaderFactory : IWorkoutFileReaderFactory { }
     public class WorkoutFileService : IWorkoutFileService { }
     public class ActionTracker : IActionTracker { }
     public class MessageBus : IMessageBus { }
-    public class FtpTestResultCalculator : IFtpTestResultCalculator { }
-    public class WorkoutRecordService : IWorkoutRecordService { }
     public class ClientSettingsTracker { }
     public class RideDeviceTracker { }
 }

@@ -152,6 +152,10 @@ namespace ElneTia.Client.Services
                 progress?.OnNext("Synchronizing your calendar...");
                 await SyncAsync<PlannedActivity, int, Model.V1.PlannedActivityModel>(context).ConfigureAwait(false);
                 await SyncAsync<Annotation, int, Model.V1.AnnotationModel>(context).ConfigureAwait(false);
+                foreach (var record in _accessor.Get<ICanQueryByLinq<WorkoutRecord>>().Query().ToList().Where(x => x.SynchronizationState == ElneTia.Interfaces.Enum.SynchronizationState.Pending))
+                {
+                    await _accessor.Get<IWorkoutRecordService>().UploadAsync(record).ConfigureAwait(false);
+                }
                 // Rides recorded here and not uploaded yet exist only locally, so no ride is pruned.
                 await SyncAsync<WorkoutRecord, string, Model.V3.WorkoutRecordModel>(context, false).ConfigureAwait(false);
             }

@@ -5,6 +5,10 @@ namespace ElneTia.Interfaces.Enum
     /// </summary>
     public enum SynchronizationState
     {
-        Idle
+        Idle,
+        /// <summary>
+        /// Saved here and not yet uploaded.
+        /// </summary>
+        Pending
     }
 }

@@ -20,6 +20,8 @@ namespace ElneTia.Model.V2
 
         public int WheelCircumferenceMm { get; set; }
 
+        public string AvatarUrl { get; set; }
+
         public MemberSettingsModel Settings { get; set; }
 
         public bool IsActive { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace ElneTia.Model.V3
 {
@@ -31,5 +32,10 @@ namespace ElneTia.Model.V3
         public string PowerSource { get; set; }
 
         public string Notes { get; set; }
+
+        /// <summary>
+        /// The ride's samples, sent with an upload.
+        /// </summary>
+        public List<WorkoutRecordPointModel> Data { get; set; }
     }
 }

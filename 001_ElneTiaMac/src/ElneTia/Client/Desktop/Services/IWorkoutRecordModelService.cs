@@ -9,5 +9,15 @@ namespace ElneTia.Client.Desktop.Services
         /// Stores the record's notes on the server, then with the local record.
         /// </summary>
         Task SaveNotesAsync(WorkoutRecordModel record);
+
+        /// <summary>
+        /// Uploads the ride again; the server replaces its copy.
+        /// </summary>
+        Task ResyncAsync(WorkoutRecordModel record);
+
+        /// <summary>
+        /// Deletes the ride on the server, then here.
+        /// </summary>
+        Task DeleteAsync(WorkoutRecordModel record);
     }
 }

@@ -4,7 +4,6 @@ using ElneTia.Client.Interfaces;
 
 namespace ElneTia.Client.Desktop.Services
 {
-    public class DesktopFtpRecommendationService : IFtpRecommendationService { }
     public interface IMemberModelService { }
     public class MemberModelService : IMemberModelService { }
     public interface IAppUpdateService

@@ -3,7 +3,9 @@ using System.Threading.Tasks;
 using ElneTia.Client.Api;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
+using ElneTia.Interfaces.Enum;
 using ElneTia.Interfaces.Repository;
 
 namespace ElneTia.Client.Desktop.Services
@@ -20,10 +22,31 @@ namespace ElneTia.Client.Desktop.Services
         public async Task SaveNotesAsync(WorkoutRecordModel record)
         {
             await _accessor.Get<ApiClientContext>().PutAsync<object, Model.V3.WorkoutRecordModel>("workout-records/" + record.Id + "/notes", new { notes = record.Notes });
-            var local = _accessor.Get<ICanQueryByLinq<WorkoutRecord>>().Query().ToList().FirstOrDefault(x => x.Id == record.Id);
+            var local = Local(record.Id);
             if (local == null) return;
             local.Notes = record.Notes;
             _accessor.Get<ICanSave<WorkoutRecord>>().Save(local);
+            _accessor.Get<IUnitOfWork>().Commit();
         }
+
+        public Task ResyncAsync(WorkoutRecordModel record)
+        {
+            return _accessor.Get<IWorkoutRecordService>().UploadAsync(Local(record.Id));
+        }
+
+        /// <summary>
+        /// A ride not uploaded yet is only here.
+        /// </summary>
+        public async Task DeleteAsync(WorkoutRecordModel record)
+        {
+            var local = Local(record.Id);
+            if (local?.SynchronizationState != SynchronizationState.Pending)
+                await _accessor.Get<WorkoutRecords>().DeleteAsync(record.Id);
+            if (local == null) return;
+            _accessor.Get<ICanDelete<WorkoutRecord>>().Delete(local);
+            _accessor.Get<IUnitOfWork>().Commit();
+        }
+
+        WorkoutRecord Local(string id) => _accessor.Get<ICanQueryByLinq<WorkoutRecord>>().Query().ToList().FirstOrDefault(x => x.Id == id);
     }
 }

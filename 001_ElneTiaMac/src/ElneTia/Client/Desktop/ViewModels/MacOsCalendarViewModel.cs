@@ -63,7 +63,10 @@ namespace ElneTia.Client.Desktop.ViewModels
                     WorkoutViewModel.Show(Accessor, workout);
                     break;
                 case WorkoutRecordModel record:
-                    Show(Accessor.Get<WorkoutRecordViewModel>(), record);
+                    var recordViewModel = Accessor.Get<WorkoutRecordViewModel>();
+                    // A deleted ride leaves the calendar.
+                    recordViewModel.Deleted.Subscribe(_ => Load());
+                    Show(recordViewModel, record);
                     break;
                 case CalendarPlannedActivityData plannedActivity:
                     var plannedActivityViewModel = Accessor.Get<PlannedActivityViewModel>();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
@@ -8,6 +9,9 @@ using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
+using ElneTia.Interfaces.Enum;
+using ElneTia.NonPortable;
+using ElneTia.NonPortable.Extensions;
 
 namespace ElneTia.Client.Desktop.ViewModels
 {
@@ -57,6 +61,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             Register(_isMetric, _weightUnits, _ftpError, _weightError);
 
             Load();
+            LoadAvatar();
             AllowLogout = true;
             Register(this.WhenAnyValue(x => x.IsMetric).Skip(1).Subscribe(ConvertWeight));
 
@@ -90,6 +95,28 @@ namespace ElneTia.Client.Desktop.ViewModels
             Weight = Math.Round(member.IsMetric ? member.WeightKg : member.WeightKg * PoundsPerKg, 1).ToString(CultureInfo.CurrentCulture);
             Ftp = member.Ftp.ToString(CultureInfo.CurrentCulture);
             WheelCircumference = member.WheelCircumferenceMm.ToString(CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The picture at the member's avatar address, kept in the file store as "Avatars/&lt;id&gt;.png"
+        /// in the application data; the kept one shows when it cannot be fetched.
+        /// </summary>
+        void LoadAvatar()
+        {
+            var member = Accessor.Get<IMemberService>().CurrentMember;
+            if (member == null)
+            {
+                return;
+            }
+            var fileId = new FileId(Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "Avatars"), member.Id + ".png");
+            Register(Observable.FromAsync(async () => Accessor.Get<IFileStore>().WriteArray(fileId,
+                    await Accessor.Get<IHttpGetClient>().GetAsync((await Accessor.Get<Api.Members>().GetCurrentAsync()).AvatarUrl)))
+                .ObserveOn(RxApp.MainThreadScheduler)
+                .Subscribe(_ => Avatar = fileId, ex =>
+                {
+                    Logger.WriteLine($"Fetching the avatar failed: {ex.Message}", GetType().Name);
+                    Avatar = fileId;
+                }));
         }
 
         void ConvertWeight(bool isMetric)

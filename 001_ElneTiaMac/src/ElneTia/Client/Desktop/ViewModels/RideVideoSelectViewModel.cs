@@ -11,7 +11,7 @@ namespace ElneTia.Client.Desktop.ViewModels
 {
     /// <summary>
     /// Asks for the video file of a video workout before the ride starts, or lets the rider go on
-    /// without it.
+    /// without it; either leaves the ride region to the ride, which StartRide starts.
     /// </summary>
     public class RideVideoSelectViewModel : ViewModel
     {
@@ -19,12 +19,32 @@ namespace ElneTia.Client.Desktop.ViewModels
         {
             Close = ReactiveCommand.Create(() => { });
             VisitHelpCenter = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenHelpCenter());
-            // Starting the ride, with or without the video, and buying the video go through the
-            // ride service, which comes with its own issue.
-            SkipVideo = ReactiveCommand.Create(() => throw new NotImplementedException("Starting the ride needs the ride service."));
-            UpdateVideoPath = ReactiveCommand.Create<string>(path => throw new NotImplementedException("Starting the ride needs the ride service."));
-            PurchaseVideo = ReactiveCommand.Create(() => throw new NotImplementedException("Buying the video needs the ride service."));
+            SkipVideo = ReactiveCommand.Create(() => Start(null));
+            UpdateVideoPath = ReactiveCommand.Create<string>(Start);
+            PurchaseVideo = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().Open(VideoUrl));
         }
+
+        void Start(string videoPath)
+        {
+            VideoPath = videoPath;
+            Accessor.Get<IPresentationEngine>().Remove(RegionNames.Ride, this);
+            StartRide?.Invoke(videoPath);
+        }
+
+        /// <summary>
+        /// Starts the ride, with the chosen video file or, given null, without video; set by the ride's owner.
+        /// </summary>
+        public Action<string> StartRide { get; set; }
+
+        /// <summary>
+        /// The video file chosen; null when the ride goes without video.
+        /// </summary>
+        public string VideoPath { get; private set; }
+
+        /// <summary>
+        /// The video's page, where it can be bought.
+        /// </summary>
+        public string VideoUrl { get; set; }
 
         public ReactiveCommand<Unit, Unit> Close { get; }
 

@@ -1,8 +1,15 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using Foundation;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.ViewModels.Notifications;
+using ElneTia.Client.Interfaces;
+using ElneTia.Devices.Client;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 using ElneTia.Shared.Services.Interfaces.Enums;
@@ -29,16 +36,40 @@ namespace ElneTia.Client.Desktop.ViewModels
             OpenExtendIntervalOptionsCommand = ReactiveCommand.Create(() => { ShowExtendIntervalOptions = true; });
             DismissExtendIntervalCommand = ReactiveCommand.Create(() => { ShowExtendIntervalOptions = false; });
 
-            // These act on the workout player, the member's settings or the device screens, and
-            // come with the ride issue.
-            PlayPause = ReactiveCommand.Create<bool>(_ => throw new NotImplementedException("Playing and pausing need the workout player."));
-            EndWorkout = ReactiveCommand.Create(() => throw new NotImplementedException("Ending the workout needs the workout player."));
+            PlayPause = ReactiveCommand.Create<bool>(_ =>
+            {
+                var player = Model.Player;
+                if (player.IsRunning || player.IsCountingDown)
+                    player.Pause();
+                else
+                    player.Play();
+            });
+            EndWorkout = ReactiveCommand.Create(ShowEndCard);
             FinishRampTest = ReactiveCommand.Create(() => throw new NotImplementedException("Finishing the ramp test needs the workout player."));
-            Rewind = ReactiveCommand.Create(() => throw new NotImplementedException("Rewinding needs the workout player."));
-            ExtendIntervalCommand = ReactiveCommand.Create<int>(minutes => throw new NotImplementedException("Extending an interval needs the workout player."));
-            UndoExtendIntervalCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Undoing an extension needs the workout player."));
-            PersistStatsPanelHeight = ReactiveCommand.Create(() => throw new NotImplementedException("Storing the panel height needs the settings service."));
-            NavigateToDevices = ReactiveCommand.Create(() => throw new NotImplementedException("Opening the devices during a ride needs the ride service."));
+            Rewind = ReactiveCommand.Create(() =>
+            {
+                var warning = Accessor.Get<WorkoutDataLossWarningViewModel>();
+                warning.Continue.Subscribe(_ => Model.Player.Rewind()).RegisterWith(warning);
+                Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, warning);
+            });
+            ExtendIntervalCommand = ReactiveCommand.Create<int>(minutes =>
+            {
+                ShowExtendIntervalOptions = false;
+                Model.Player.Extend(minutes * 60);
+                Load(Model.Player);
+            });
+            UndoExtendIntervalCommand = ReactiveCommand.Create(() =>
+            {
+                Model.Player.UndoExtend();
+                Load(Model.Player);
+            });
+            PersistStatsPanelHeight = ReactiveCommand.Create(() => NSUserDefaults.StandardUserDefaults.SetString(RideStatsPanelHeight.ToString(CultureInfo.InvariantCulture), StatsPanelHeightKey));
+            NavigateToDevices = ReactiveCommand.Create(() =>
+            {
+                Close.Execute(true).Subscribe();
+                var engine = Accessor.Get<IPresentationEngine>();
+                engine.Show(RegionNames.Main, engine.ItemsInRegion(RegionNames.Main).OfType<DevicesViewModel>().First());
+            });
             ChangeVideo = ReactiveCommand.Create(() => throw new NotImplementedException("Choosing another video needs the ride service."));
             NotifyDurationMismatch = ReactiveCommand.Create<TimeSpan>(duration => throw new NotImplementedException("The duration notice needs the ride service."));
 
@@ -57,6 +88,29 @@ namespace ElneTia.Client.Desktop.ViewModels
                 .ToProperty(this, x => x.PedalToPlayLabelText)
                 .RegisterWith(this);
 
+            float height;
+            if (float.TryParse(NSUserDefaults.StandardUserDefaults.StringForKey(StatsPanelHeightKey), NumberStyles.Float, CultureInfo.InvariantCulture, out height))
+                NewRideStatsPanelHeight = RideStatsPanelHeight = height;
+
+            var trainer = Accessor.Get<ITrainerModeManager>();
+            SupportedTrainerModes = trainer.SupportedModes;
+            CurrentTrainerMode = trainer.Mode;
+            CurrentResistanceLevel = trainer.ResistanceLevel;
+            CurrentStandardLevel = trainer.StandardLevel;
+            this.WhenAnyValue(x => x.CurrentTrainerMode).Skip(1).Subscribe(trainer.SetMode).RegisterWith(this);
+            this.WhenAnyValue(x => x.CurrentResistanceLevel).Skip(1).Subscribe(trainer.SetResistance).RegisterWith(this);
+            this.WhenAnyValue(x => x.CurrentStandardLevel).Skip(1).Subscribe(trainer.SetStandardLevel).RegisterWith(this);
+            this.WhenAnyValue(x => x.Intensity).Where(_ => Model != null).Subscribe(i => Model.Player.Intensity = i).RegisterWith(this);
+
+            // The numbers follow the player, each second and on each change of its state.
+            this.WhenAnyValue(x => x.Model)
+                .Where(model => model != null)
+                .Do(model => Load(model.Player))
+                .Select(model => model.Player.Updated.Select(_ => model.Player))
+                .Switch()
+                .Subscribe(Apply)
+                .RegisterWith(this);
+
             // The ramp test overlay is shown while any one of its three panels is.
             _isRampTestOverlayVisible = this.WhenAnyValue(
                     x => x.IsRampTestWelcomeOverlayVisible,
@@ -65,6 +119,95 @@ namespace ElneTia.Client.Desktop.ViewModels
                     (welcome, cooldown, complete) => welcome || cooldown || complete)
                 .ToProperty(this, x => x.IsRampTestOverlayVisible)
                 .RegisterWith(this);
+        }
+
+        const string StatsPanelHeightKey = "RideStatsPanelHeight";
+
+        bool _endShown;
+
+        /// <summary>
+        /// Shows the ride of the workout, starting one unless that workout's ride is under way.
+        /// </summary>
+        internal static void Open(IAccessor accessor, int workoutId)
+        {
+            var cache = accessor.Get<RideModelCache>();
+            if (cache.Current?.Player.Workout.Id != workoutId)
+                accessor.Get<IWorkoutPlayerFactory>().Create(workoutId);
+            var engine = accessor.Get<IPresentationEngine>();
+            var viewModel = engine.ItemsInRegion(RegionNames.Ride).OfType<RideViewModel>().FirstOrDefault();
+            if (viewModel != null && viewModel.Model == cache.Current)
+                return;
+            if (viewModel != null)
+                engine.Remove(RegionNames.Ride, viewModel);
+            viewModel = accessor.Get<RideViewModel>();
+            viewModel.Model = cache.Current;
+            engine.Show(RegionNames.Ride, viewModel);
+        }
+
+        void ShowEndCard()
+        {
+            var player = Model.Player;
+            _endShown = true;
+            player.Pause();
+            var card = Accessor.Get<WorkoutEndViewModel>();
+            card.Save.SelectMany(_ => Observable.FromAsync(player.SaveAsync)).Subscribe(_ => Finish(), _ => Finish()).RegisterWith(card);
+            card.Discard.Subscribe(_ => Finish()).RegisterWith(card);
+            card.Cancel.Subscribe(_ => _endShown = player.IsFinished).RegisterWith(card);
+            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, card);
+        }
+
+        void Finish()
+        {
+            Accessor.Get<IRideService>().CloseCurrentPlayer();
+            Close.Execute(true).Subscribe();
+        }
+
+        void Load(IWorkoutPlayer player)
+        {
+            WorkoutName = player.Workout.Name;
+            IsRampTest = player.Workout.IsRampTest;
+            Intensity = player.Intensity;
+            IsChangingIntensityAllowed = true;
+            CanPedalToPlay = Accessor.Get<IMemberService>().CurrentMember.PedalToResume;
+            DevicesViewModel = Accessor.Get<IPresentationEngine>().ItemsInRegion(RegionNames.Main).OfType<DevicesViewModel>().FirstOrDefault();
+            PlotViewModel.PlotModel = WorkoutPlot.Create(player.Intervals.ToList(), Accessor.Get<IMemberService>().CurrentMember.Ftp, new WorkoutTrackerViewModel());
+            PlotViewModel.TimeAbsoluteMaximum = player.Duration;
+            Apply(player);
+        }
+
+        void Apply(IWorkoutPlayer player)
+        {
+            State = player.IsRunning ? PlayerState.Playing : player.IsCountingDown ? PlayerState.Waiting : player.IsStarted ? PlayerState.Stopped : PlayerState.NotStarted;
+            IsRunning = player.IsRunning;
+            IsCountingDown = player.IsCountingDown;
+            TotalTime = TimeSpan.FromSeconds(player.TotalTime);
+            IntervalTimeRemainingFormatted = Format(player.IntervalTimeRemaining);
+            CurrentTargetPowerFormatted = player.TargetPower?.ToString() ?? MetricPlaceholders.Dashes;
+            CurrentPowerFormatted = player.Power?.ToString() ?? MetricPlaceholders.Dashes;
+            CurrentHeartRateFormatted = player.HeartRate?.ToString() ?? MetricPlaceholders.Dashes;
+            CurrentCadenceFormatted = player.Cadence?.ToString() ?? MetricPlaceholders.Dashes;
+            TextViewModel.Text = player.CurrentText;
+            PlotViewModel.TimeAxisPosition = player.TotalTime;
+            CanRewind = player.CanRewind;
+            if (LastIntervalSummaryViewModel.Data != player.LastIntervalSummary)
+                LastIntervalSummaryViewModel.Data = player.LastIntervalSummary;
+            var maximum = Math.Max(1, (player.TargetPower ?? 0) * 1.5);
+            PowerViewModel.CurrentPercentage = Math.Min(1, (player.Power ?? 0) / maximum);
+            PowerViewModel.TargetPercentage = Math.Min(1, (player.TargetPower ?? 0) / maximum);
+            ShowExtendIntervalButton = player.CanExtend;
+            ShowExtendIntervalUndo = player.Extension > 0 && player.CurrentInterval == player.Intervals.FirstOrDefault();
+            ExtendIntervalButtonText = "Extend Warm Up";
+            ExtendIntervalOptionsTitleText = "Extend warm up by";
+            ExtendIntervalUndoDurationText = "+" + player.Extension / 60 + " min";
+            ExtendIntervalUndoText = "Undo";
+            if (player.IsFinished && !_endShown)
+                ShowEndCard();
+        }
+
+        static string Format(int seconds)
+        {
+            var time = TimeSpan.FromSeconds(Math.Max(0, seconds));
+            return time.ToString(time.TotalHours >= 1 ? @"h\:mm\:ss" : @"m\:ss");
         }
 
         #region Commands

@@ -75,7 +75,9 @@ namespace ElneTia.Client.Desktop.ViewModels
         /// </summary>
         public void Present(FtpRecommendationModel model)
         {
-            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, Accessor.Get<FtpRecommendationViewModel>());
+            var viewModel = Accessor.Get<FtpRecommendationViewModel>();
+            viewModel.Model = model;
+            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, viewModel);
         }
 
         /// <summary>
@@ -83,7 +85,9 @@ namespace ElneTia.Client.Desktop.ViewModels
         /// </summary>
         public void Present(FtpIsInvalidModel model)
         {
-            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, Accessor.Get<FtpIsInvalidViewModel>());
+            var viewModel = Accessor.Get<FtpIsInvalidViewModel>();
+            viewModel.Model = model;
+            Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, viewModel);
         }
     }
 }

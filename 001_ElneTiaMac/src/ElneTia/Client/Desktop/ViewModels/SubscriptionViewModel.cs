@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Reactive;
 using System.Threading.Tasks;
 using ReactiveUI;
@@ -98,13 +99,14 @@ namespace ElneTia.Client.Desktop.ViewModels
         }
 
         /// <summary>
-        /// Closes this screen and shows the profile in its place.
+        /// Closes this screen, back to the profile it was opened from, or shows the profile in its place.
         /// </summary>
         public Task ReturnToProfileAsync()
         {
             var engine = Accessor.Get<IPresentationEngine>();
             engine.Remove(RegionNames.Modal, this);
-            engine.Add<ProfileViewModel>(RegionNames.Modal);
+            if (!engine.ItemsInRegion(RegionNames.Modal).OfType<ProfileViewModel>().Any())
+                engine.Add<ProfileViewModel>(RegionNames.Modal);
             return Task.CompletedTask;
         }
 
@@ -126,6 +128,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             BillingPeriodicityAdjective = Adjective(model.Period);
             PaymentInstitution = model.PaymentMethod?.Brand;
             PaymentMethodSummary = model.PaymentMethod?.Summary;
+            IsInRefundPeriod = model.IsInRefundPeriod;
 
             ChangeViewModel.Current = Adjective(model.Period);
             ChangeViewModel.NextBillingDateFormatted = date;

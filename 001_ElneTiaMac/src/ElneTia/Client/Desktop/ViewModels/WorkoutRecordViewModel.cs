@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.Services;
+using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Client.Interfaces;
 using OxyPlot;
 using OxyPlot.Series;
@@ -38,17 +41,42 @@ namespace ElneTia.Client.Desktop.ViewModels
         string _videoPublisherName;
         ReactiveList<IntervalModel> _intervals;
         IntervalModel _selectedInterval;
+        readonly Subject<WorkoutRecordModel> _deleted = new Subject<WorkoutRecordModel>();
+        readonly BehaviorSubject<bool> _hasFile = new BehaviorSubject<bool>(false);
 
         public WorkoutRecordViewModel(IAccessor accessor) : base(accessor)
         {
-            // Riding, syncing, downloading, resuming and deleting go through the ride service, sync
-            // and the workout record repository, which come with their own issues.
-            Ride = ReactiveCommand.Create(() => throw new NotImplementedException("Riding a workout needs the ride service."));
-            Resync = ReactiveCommand.Create(() => throw new NotImplementedException("Re-syncing a ride needs the synchronization service."));
-            ViewOnline = ReactiveCommand.Create(() => throw new NotImplementedException("Viewing a ride online needs the browser service."));
-            Download = ReactiveCommand.Create(() => throw new NotImplementedException("Downloading a ride needs the workout record service."));
-            Resume = ReactiveCommand.Create(() => throw new NotImplementedException("Resuming a ride needs the ride service."));
-            Delete = ReactiveCommand.Create(() => throw new NotImplementedException("Deleting a ride needs the workout record repository."));
+            // A ride's workout can be ridden again, or its ride resumed while it is under way.
+            var rideInProgress = this.WhenAnyValue(x => x.Model)
+                .CombineLatest(Accessor.Get<RideModelCache>().WhenAnyValue(x => x.Current), (model, ride) => model?.WorkoutId != null && ride?.Player.Workout.Id == model.WorkoutId);
+            Ride = ReactiveCommand.Create(() => RideViewModel.Open(Accessor, Model.WorkoutId.Value),
+                this.WhenAnyValue(x => x.Model).CombineLatest(rideInProgress, (model, inProgress) => model?.WorkoutId != null && !model.IsOutside && !inProgress));
+            var hasModel = this.WhenAnyValue(x => x.Model).Select(model => model != null);
+            // A ride is uploaded again only with its ride file here, and downloaded only without one.
+            var hasFile = this.WhenAnyValue(x => x.Model).CombineLatest(_hasFile, (model, file) => model == null ? (bool?) null : file);
+            Resync = ReactiveCommand.CreateFromTask(() => Accessor.Get<IWorkoutRecordModelService>().ResyncAsync(Model), hasFile.Select(x => x == true));
+            ViewOnline = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar("rides/" + Model.Id), hasModel);
+            Download = ReactiveCommand.CreateFromTask(async () =>
+            {
+                await Accessor.Get<IRideDownloadService>().DownloadAsync(Model.Id);
+                _hasFile.OnNext(true);
+            }, hasFile.Select(x => x == false));
+            Resume = ReactiveCommand.Create(() => RideViewModel.Open(Accessor, Model.WorkoutId.Value), rideInProgress);
+            // Asks first; on Delete the ride goes, with its panel.
+            Delete = ReactiveCommand.Create(() =>
+            {
+                var model = Model;
+                var confirm = Accessor.Get<WorkoutRecordDeletionViewModel>();
+                confirm.Delete.Take(1)
+                    .SelectMany(_ => Observable.FromAsync(() => Accessor.Get<IWorkoutRecordModelService>().DeleteAsync(model)))
+                    .ObserveOn(RxApp.MainThreadScheduler)
+                    .Subscribe(_ =>
+                    {
+                        Accessor.Get<IPresentationEngine>().Remove(RegionNames.Modal, this);
+                        _deleted.OnNext(model);
+                    });
+                Accessor.Get<IPresentationEngine>().Show(RegionNames.Notification, confirm);
+            }, hasModel);
             SaveNotes = ReactiveCommand.CreateFromTask(async () =>
             {
                 // Nothing to store while the notes are as saved.
@@ -60,6 +88,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             CancelNotes = ReactiveCommand.Create(() => { Notes = Model?.Notes; });
 
             this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);
+            this.WhenAnyValue(x => x.Model).Subscribe(model => _hasFile.OnNext(model != null && Accessor.Get<IWorkoutRecordFileService>().Read(model.Id) != null)).RegisterWith(this);
             this.WhenAnyValue(x => x.Notes, x => x.Model, (notes, model) => (notes ?? "") != (model?.Notes ?? ""))
                 .Subscribe(dirty => IsNotesDirty = dirty)
                 .RegisterWith(this);
@@ -98,9 +127,12 @@ namespace ElneTia.Client.Desktop.ViewModels
             KjFormatted = model?.Kj?.ToString("F0");
             FtpFormatted = model?.Ftp?.ToString();
             PowerSource = model?.PowerSource;
-            IsCustom = model?.IsCustom ?? false;
-            IsVideo = model?.IsVideo ?? false;
-            Teams = model?.Teams;
+            // The icons follow the ride's workout.
+            var workout = model?.WorkoutId == null ? null : Accessor.Get<IModelCache<WorkoutModel>>().Data.FirstOrDefault(x => x.Id == model.WorkoutId);
+            IsCustom = (model?.IsCustom ?? false) || (workout?.IsCustom ?? false);
+            IsVideo = (model?.IsVideo ?? false) || workout?.VideoPublisherName != null;
+            VideoPublisherName = workout?.VideoPublisherName;
+            Teams = model?.Teams ?? workout?.Teams;
         }
 
         /// <summary>
@@ -162,6 +194,11 @@ namespace ElneTia.Client.Desktop.ViewModels
         public ReactiveCommand<Unit, Unit> SaveNotes { get; }
 
         public ReactiveCommand<Unit, Unit> CancelNotes { get; }
+
+        /// <summary>
+        /// The ride, once deleted.
+        /// </summary>
+        public IObservable<WorkoutRecordModel> Deleted => _deleted;
 
         public PlotViewModel PlotViewModel { get; } = new PlotViewModel();
 

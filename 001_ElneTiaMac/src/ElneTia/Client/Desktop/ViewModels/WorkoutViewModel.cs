@@ -2,12 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Linq;
 using System.Windows.Input;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Services;
+using ElneTia.Client.Domain;
+using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
+using ElneTia.Interfaces.Repository;
 
 namespace ElneTia.Client.Desktop.ViewModels
 {
@@ -41,7 +45,7 @@ namespace ElneTia.Client.Desktop.ViewModels
         {
             // Loading the workout into a ride and playing the ramp test video go through the ride
             // service and the video service, which come with their own issues.
-            Load = ReactiveCommand.Create(() => throw new NotImplementedException("Loading a workout needs the ride service."));
+            Load = ReactiveCommand.Create(() => RideViewModel.Open(Accessor, Model.Id));
             // The star has already written IsFavorite to the model; this stores it, as a list row does.
             Save = ReactiveCommand.CreateFromTask(() => Accessor.Get<IMemberWorkoutModelService>().SaveAsync(Model));
             // Not stored (no connection, say): the star goes back.
@@ -49,6 +53,15 @@ namespace ElneTia.Client.Desktop.ViewModels
             RampVideoClickedCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Playing the ramp test video needs the video service."));
 
             this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);
+            // "Resume Ride" while this workout's ride is under way.
+            this.WhenAnyValue(x => x.Model)
+                .CombineLatest(Accessor.Get<Repositories.RideModelCache>().WhenAnyValue(x => x.Current), (model, ride) => model != null && ride?.Player.Workout.Id == model.Id)
+                .Subscribe(x => IsInProgress = x)
+                .RegisterWith(this);
+            // The rest is read from the local database; a failed read leaves the list's values and is logged.
+            var readDetails = ReactiveCommand.Create<WorkoutModel>(ApplyDetails);
+            readDetails.ThrownExceptions.Subscribe(e => Accessor.Get<IFileLogger>().WriteLine(e.ToString(), nameof(WorkoutViewModel))).RegisterWith(this);
+            this.WhenAnyValue(x => x.Model).Where(x => x != null).InvokeCommand(readDetails).RegisterWith(this);
         }
 
         /// <summary>
@@ -68,7 +81,8 @@ namespace ElneTia.Client.Desktop.ViewModels
             Duration = model == null ? null : model.Duration.ToString(@"h\:mm\:ss");
             Tss = model?.Tss?.ToString("F0");
             IfFormatted = model?.IntensityFactor?.ToString("F2");
-            HasPrescribedValues = model?.Tss != null || model?.IntensityFactor != null;
+            // Zero means none prescribed.
+            HasPrescribedValues = model?.Tss > 0 || model?.IntensityFactor > 0;
             RideCount = model?.RideCount.ToString();
             Zones = model?.Zones;
             HasInstructions = model?.HasInstructions ?? false;
@@ -77,6 +91,29 @@ namespace ElneTia.Client.Desktop.ViewModels
             IsVideo = !string.IsNullOrEmpty(model?.VideoPublisherName);
             Teams = model?.Teams;
             IsTeam = model?.Teams != null && model.Teams.Any();
+        }
+
+        /// <summary>
+        /// Description, goals, ramp test and video link from the stored workout; the next date it is
+        /// planned on from today, the member's rides of it, and its chart in watts of the member's FTP.
+        /// </summary>
+        void ApplyDetails(WorkoutModel model)
+        {
+            var member = Accessor.Get<IMemberService>().CurrentMember;
+            var workout = Accessor.Get<ICanQueryByLinq<Workout>>().Query().FirstOrDefault(x => x.Id == model.Id);
+            Description = workout?.Description;
+            Goals = workout?.Goals;
+            VideoInstructionLink = workout?.VideoUrl;
+            IsRampTest = workout?.IsRampTest ?? false;
+            Scheduled = Accessor.Get<ICanQueryByLinq<PlannedActivity>>().Query().Where(x => x.MemberId == member.Id).ToList()
+                .Where(x => x.WorkoutId == model.Id && x.Date >= DateTime.Today)
+                .Select(x => (DateTime?) x.Date).OrderBy(x => x).FirstOrDefault();
+            RideCount = Accessor.Get<ICanQueryByLinq<WorkoutRecord>>().Query().Where(x => x.MemberId == member.Id).ToList()
+                .Count(x => x.WorkoutId == model.Id).ToString();
+            var intervals = Accessor.Get<ICanQueryByLinq<WorkoutInterval>>().Query().Where(x => x.WorkoutId == model.Id).ToList()
+                .OrderBy(x => x.Start).ToList();
+            Tracker.IsHidden = true;
+            PlotViewModel.PlotModel = WorkoutPlot.Create(intervals, member.Ftp, Tracker);
         }
 
         public ReactiveCommand<Unit, Unit> Load { get; }

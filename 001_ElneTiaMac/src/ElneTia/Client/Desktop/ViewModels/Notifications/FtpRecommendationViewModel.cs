@@ -1,7 +1,10 @@
 using System;
+using System.Globalization;
 using System.Reactive;
 using System.Reactive.Linq;
 using ReactiveUI;
+using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
@@ -9,9 +12,10 @@ namespace ElneTia.Client.Desktop.ViewModels.Notifications
 {
     /// <summary>
     /// Recommends a new FTP after a ride; the typed value is in error unless it is a whole number
-    /// above zero, and only a valid value can be saved. The ride's owner acts on the command chosen.
+    /// from 1 to 1000, and only a valid value can be saved, as the member's FTP locally and on the
+    /// server. Ignore keeps the FTP; Discard drops the ride through the model's DiscardRide.
     /// </summary>
-    public class FtpRecommendationViewModel : ViewModel
+    public class FtpRecommendationViewModel : ItemViewModel<FtpRecommendationModel>
     {
         string _title;
         int _currentFtp;
@@ -25,11 +29,28 @@ namespace ElneTia.Client.Desktop.ViewModels.Notifications
                 .Subscribe(x =>
                 {
                     int value;
-                    FtpError = !int.TryParse(x, out value) || value <= 0;
+                    FtpError = !int.TryParse(x, out value) || value < 1 || value > 1000;
+                })
+                .RegisterWith(this);
+            this.WhenAnyValue(x => x.Model)
+                .Where(x => x != null)
+                .Subscribe(x =>
+                {
+                    CurrentFtp = x.CurrentFtp;
+                    NewFtp = x.NewFtp.ToString(CultureInfo.CurrentCulture);
+                    ShowDiscardButton = x.DiscardRide != null;
                 })
                 .RegisterWith(this);
 
-            SaveFtp = ReactiveCommand.Create(() => { }, this.WhenAnyValue(x => x.FtpError, error => !error));
+            Title = "Update Your FTP";
+            SaveFtp = ReactiveCommand.CreateFromTask(async () =>
+            {
+                var memberService = Accessor.Get<IMemberService>();
+                var member = memberService.CurrentMember;
+                member.Ftp = int.Parse(NewFtp, CultureInfo.CurrentCulture);
+                await memberService.SaveAsync(member);
+            }, this.WhenAnyValue(x => x.FtpError, error => !error));
+            DiscardWorkout = ReactiveCommand.Create(() => Model?.DiscardRide?.Invoke());
         }
 
         public string Title
@@ -66,6 +87,6 @@ namespace ElneTia.Client.Desktop.ViewModels.Notifications
 
         public ReactiveCommand<Unit, Unit> Ignore { get; } = ReactiveCommand.Create(() => { });
 
-        public ReactiveCommand<Unit, Unit> DiscardWorkout { get; } = ReactiveCommand.Create(() => { });
+        public ReactiveCommand<Unit, Unit> DiscardWorkout { get; }
     }
 }

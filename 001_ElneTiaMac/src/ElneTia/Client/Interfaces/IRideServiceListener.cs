@@ -1,0 +1,7 @@
+namespace ElneTia.Client.Interfaces
+{
+    public interface IRideServiceListener
+    {
+        void Initialize(IRideService rideService);
+    }
+}

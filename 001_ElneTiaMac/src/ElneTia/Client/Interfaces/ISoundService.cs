@@ -1,0 +1,7 @@
+namespace ElneTia.Client.Interfaces
+{
+    public interface ISoundService
+    {
+        void PlayAlertSound(Sound sound);
+    }
+}
