@@ -21,7 +21,7 @@ namespace ApiServer
         public List<string> Zones { get; set; } = new List<string>();
         public bool HasInstructions => Texts.Count > 0;
         public bool IsCustom { get; set; }
-        public bool IsVideo => VideoUrl != null;
+        public bool IsVideo => VideoPublisher != null;
         public bool IsRampTest { get; set; }
         public string VideoPublisher { get; set; }
         public string VideoUrl { get; set; }

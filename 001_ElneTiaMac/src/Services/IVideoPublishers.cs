@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace ElneTia.Mac.Services
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace ElneTia.Mac.Services
     /// </summary>
     public interface IVideoPublishers
     {
+        IEnumerable<VideoPublisher> All { get; }
     }
 }

@@ -5,6 +5,7 @@
 //   tree            the views of the key window and its child windows, numbered (see Tree)
 //   click TEXT      mouse down and up on the first visible view whose text or drawn string is TEXT
 //   click #N        the same on view N of the last tree
+//   hover TEXT|#N   the mouse enters and moves over that view (as on the way to a click)
 //   type #N TEXT    makes field N first responder and sets its text as typing does (raising Changed)
 //   key NAME        a key down to the first responder (Return, Escape, Tab, Space, Up, Down, Left, Right, Delete, ...)
 //   wait SECONDS    lets the loop run that long
@@ -95,7 +96,8 @@ namespace AppKit
 					error = Tree();
 					break;
 				case "click":
-					error = Click(argument);
+				case "hover":
+					error = Click(argument, command == "hover");
 					break;
 				case "type":
 					error = Type(argument);
@@ -255,7 +257,7 @@ namespace AppKit
 			return error == null ? view : null;
 		}
 
-		static string Click(string argument)
+		static string Click(string argument, bool hover = false)
 		{
 			string error;
 			NSView view;
@@ -272,6 +274,13 @@ namespace AppKit
 				return error;
 			var bounds = view.Bounds;
 			var location = view.ConvertPointToView(new CGPoint(bounds.GetMidX(), bounds.GetMidY()), null);
+			if (hover)
+			{
+				var moved = new NSEvent { Type = NSEventType.MouseMoved, LocationInWindow = location, TargetView = view };
+				view.MouseEntered(moved);
+				view.MouseMoved(moved);
+				return null;
+			}
 			// The view is named as the target: with no layout solving, frames cannot be trusted for hit testing.
 			view.Window.SendEvent(new NSEvent { Type = NSEventType.LeftMouseDown, LocationInWindow = location, TargetView = view });
 			view.Window.SendEvent(new NSEvent { Type = NSEventType.LeftMouseUp, LocationInWindow = location, TargetView = view });

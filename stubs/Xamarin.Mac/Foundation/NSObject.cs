@@ -59,10 +59,10 @@ namespace Foundation
 		}
 
 		/// <summary>
-		/// Registers a key-value observer. The stand-in's objects post no key-value changes, so the observer is never
-		/// called; disposing the result ends the observation.
+		/// Registers a key-value observer. The stand-in's objects post no key-value changes (AVPlayerItem's duration
+		/// excepted), so the observer is never called; disposing the result ends the observation.
 		/// </summary>
-		public IDisposable AddObserver(string key, NSKeyValueObservingOptions options, Action<NSObservedChange> observer) =>
+		public virtual IDisposable AddObserver(string key, NSKeyValueObservingOptions options, Action<NSObservedChange> observer) =>
 			new Observation();
 
 		sealed class Observation : IDisposable

@@ -37,6 +37,7 @@ namespace ElneTia.Mac.Tests.Calendar
 
             var workout = await Open<WorkoutViewModel>(x => (x as WorkoutModel)?.Name == "Eclipse");
             Assert.Equal(("Eclipse", "1:00:00"), (workout.Name, workout.Duration));
+            Assert.NotEmpty(workout.Zones);
 
             var ride = await Open<WorkoutRecordViewModel>(x => x is WorkoutRecordModel r && r.DateTime.Date == today.AddDays(-6));
             Assert.False(string.IsNullOrEmpty(ride.Name));

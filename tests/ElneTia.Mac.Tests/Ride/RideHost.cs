@@ -101,6 +101,13 @@ namespace ElneTia.Mac.Tests.Ride
             c.Register<WorkoutRecords>().AsSingleton();
             c.Register<RideModelCache>().AsSingleton();
             c.Register<IRideModelCache>((x, p) => x.Resolve<RideModelCache>());
+            c.Register<IFtpRecommendationService, DesktopFtpRecommendationService>().AsSingleton();
+            c.Register<IFtpTestResultCalculator, FtpTestResultCalculator>().AsSingleton();
+            c.Register<INetworkConnectivityService, NetworkConnectivityService>().AsSingleton();
+            c.Register<IAppUpdateService, ElneTia.Mac.Services.MockAppUpdateService>().AsSingleton();
+            c.Register<ShellViewModel>().AsSingleton();
+            c.Register<ElneTia.Client.Views.IPresentModel<FtpRecommendationModel>>((x, p) => x.Resolve<ShellViewModel>());
+            c.Register<ElneTia.Client.Views.IPresentModel<FtpIsInvalidModel>>((x, p) => x.Resolve<ShellViewModel>());
 
             SimulatedRider.SetLoad(TrainerMode.Unknown, 0);
             host.Get<IMemberService>().CurrentMember.PedalToResume = pedalToResume;

@@ -35,7 +35,7 @@ namespace ElneTia.Mac.Tests.Ride
             var ride = host.Load("Eclipse");
             Assert.Equal("Eclipse", ride.WorkoutName);
             Assert.NotEmpty(ride.PlotViewModel.PlotModel.Series);
-            Assert.Equal(PlayerState.NotStarted, ride.State);
+            Assert.Equal(PlayerState.Waiting, ride.State);
             host.Wait(5);
             Assert.Equal(TimeSpan.Zero, ride.TotalTime);
 

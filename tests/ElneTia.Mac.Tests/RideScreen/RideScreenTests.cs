@@ -9,6 +9,7 @@ using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces.Repository;
@@ -72,8 +73,6 @@ namespace ElneTia.Mac.Tests.RideScreen
             await host.Get<ISynchronizationService>().SynchronizeAsync();
             // As the program's start does after the window: the ride service hands itself to its listeners.
             host.Get<IRideService>().Initialize();
-            // No trainer is paired here: with pedal-to-play the clock would stop for want of pedalling.
-            host.Get<IMemberService>().CurrentMember.PedalToResume = false;
             var withIntervals = host.Get<ICanQueryByLinq<WorkoutInterval>>().Query().ToList().Select(x => x.WorkoutId).ToList();
             return host.Get<ICanQueryByLinq<Workout>>().Query().ToList().First(x => withIntervals.Contains(x.Id)).Id;
         }
@@ -93,6 +92,9 @@ namespace ElneTia.Mac.Tests.RideScreen
 
         private RideViewModel Open(RideViewMode mode, Action<RideViewModel> set = null)
         {
+            // No trainer is paired here: with pedal-to-play the clock would stop for want of pedalling
+            // (a saved ride's sync brings the member's own setting back).
+            _host.Get<IMemberService>().CurrentMember.PedalToResume = false;
             _host.Get<IWorkoutPlayerFactory>().Create(_workoutId);
             var ride = _host.Get<RideViewModel>();
             ride.Model = _host.Get<RideModelCache>().Current;
@@ -118,8 +120,27 @@ namespace ElneTia.Mac.Tests.RideScreen
             Assert.Equal("142", screen.FullView.DataView.HeartRateView.StringValue);
             Assert.Equal(ride.TotalTimeFormatted, screen.FullView.DataView.TotalTimeView.StringValue);
             Assert.Same(ride.PlotViewModel.PlotModel, screen.FullView.PlotView.Model);
+            Assert.True(Shown(screen.FullView.DataView.PlayPauseOverlay.PlayButton));
             Assert.Null(screen.MinimalView.Superview);
             Assert.False(_host.Shell.IsMinimal);
+        }
+
+        [Fact]
+        public void Save_on_the_end_card_closes_the_ride_screen()
+        {
+            var ride = Open(RideViewMode.Window);
+            ride.PlayPause.Execute(true).Subscribe();
+            Run(5);
+            ride.EndWorkout.Execute().Subscribe();
+            Run(0.5);
+            var card = _host.Engine.ItemsInRegion(RegionNames.RideNotification).OfType<WorkoutEndViewModel>().Last();
+            var save = ((NotificationWorkoutEndView)_host.Get<PresentationEngine>().Get(RegionNames.RideNotification).GetController(card).View).SaveButton;
+            save.MouseDown(null);
+            save.MouseUp(null);
+            for (var i = 0; i < 80 && _host.Engine.ItemsInRegion(RegionNames.Ride).Any(); i++)
+                Run(0.1);
+            Assert.Null(_host.Get<RideModelCache>().Current);
+            Assert.Empty(_host.Engine.ItemsInRegion(RegionNames.Ride));
         }
 
         [Fact]

@@ -96,6 +96,16 @@ namespace ElneTia.Client.Interfaces
 
         void UndoExtend();
 
+        /// <summary>
+        /// The power ridden so far, one sample a second.
+        /// </summary>
+        IReadOnlyList<int> PowerSamples { get; }
+
+        /// <summary>
+        /// Ends the ramp test's main effort: the steps not yet ridden are dropped and the cooldown begins now.
+        /// </summary>
+        void SkipToCooldown();
+
         Task SaveAsync();
 
         void Close();

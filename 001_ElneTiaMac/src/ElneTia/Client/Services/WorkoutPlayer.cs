@@ -33,7 +33,7 @@ namespace ElneTia.Client.Services
         readonly IWorkoutRecorder _recorder;
         readonly IDisposable _clock;
         readonly Subject<bool> _isRunningUpdated = new Subject<bool>();
-        readonly Subject<int> _totalTimeUpdated = new Subject<int>();
+        readonly BehaviorSubject<int> _totalTimeUpdated = new BehaviorSubject<int>(0);
         readonly Subject<Unit> _updated = new Subject<Unit>();
         readonly Subject<(WorkoutInterval, WorkoutInterval)> _intervalChanged = new Subject<(WorkoutInterval, WorkoutInterval)>();
         readonly Subject<string> _textShown = new Subject<string>();
@@ -186,6 +186,23 @@ namespace ElneTia.Client.Services
             _updated.OnNext(Unit.Default);
         }
 
+        public IReadOnlyList<int> PowerSamples => _recorder.Points.Select(p => (int) p.Power).ToList();
+
+        public void SkipToCooldown()
+        {
+            var cooldown = _intervals.Last();
+            var length = cooldown.End - cooldown.Start;
+            _intervals.RemoveAll(x => x != cooldown && x.Start >= TotalTime);
+            foreach (var interval in _intervals.Where(x => x.End > TotalTime))
+                interval.End = TotalTime;
+            cooldown.Start = TotalTime;
+            cooldown.End = TotalTime + length;
+            _texts.RemoveAll(x => x.Start >= TotalTime);
+            CurrentInterval = cooldown;
+            SetTarget();
+            _updated.OnNext(Unit.Default);
+        }
+
         public Task SaveAsync()
         {
             Stop();
@@ -233,7 +250,7 @@ namespace ElneTia.Client.Services
             Cadence = devices.Cadence;
             Speed = devices.Speed;
             var pedalling = (Cadence ?? 0) > 0 || (Power ?? 0) > 0;
-            if (_member.PedalToResume)
+            if (_member.PedalToResume || Workout.IsRampTest && !pedalling)
                 PedalToPlay(pedalling);
             if (IsCountingDown)
             {

@@ -4,7 +4,7 @@ using ElneTia.Client.Interfaces;
 namespace ElneTia.Client.Desktop.Models
 {
     /// <summary>
-    /// The ride on screen: its workout player, and whether it is being closed.
+    /// The ride on screen: its workout player, its video, and whether it is being closed.
     /// </summary>
     public class RideModel : ReactiveObject
     {
@@ -16,6 +16,11 @@ namespace ElneTia.Client.Desktop.Models
             get { return _player; }
             set { this.RaiseAndSetIfChanged(ref _player, value); }
         }
+
+        /// <summary>
+        /// The video file ridden with; null without video.
+        /// </summary>
+        public string VideoPath { get; set; }
 
         public bool IsClosing
         {

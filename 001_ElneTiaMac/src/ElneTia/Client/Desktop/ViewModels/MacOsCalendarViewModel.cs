@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reactive;
 using ReactiveUI;
 using ElneTia.Client.Calendar;
@@ -60,7 +61,8 @@ namespace ElneTia.Client.Desktop.ViewModels
             switch (item?.Content)
             {
                 case WorkoutModel workout:
-                    WorkoutViewModel.Show(Accessor, workout);
+                    // The lists' model of the workout carries its zones, icons and teams.
+                    WorkoutViewModel.Show(Accessor, Accessor.Get<IModelCache<WorkoutModel>>().Data.FirstOrDefault(x => x.Id == workout.Id) ?? workout);
                     break;
                 case WorkoutRecordModel record:
                     var recordViewModel = Accessor.Get<WorkoutRecordViewModel>();

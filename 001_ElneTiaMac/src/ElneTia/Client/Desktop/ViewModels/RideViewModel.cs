@@ -8,10 +8,14 @@ using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
+using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Devices.Client;
+using ElneTia.Devices.Client.Interfaces;
 using ElneTia.Extensions;
 using ElneTia.Interfaces;
+using ElneTia.Interfaces.Repository;
+using ElneTia.Mac.Services;
 using ElneTia.Shared.Services.Interfaces.Enums;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -45,7 +49,15 @@ namespace ElneTia.Client.Desktop.ViewModels
                     player.Play();
             });
             EndWorkout = ReactiveCommand.Create(ShowEndCard);
-            FinishRampTest = ReactiveCommand.Create(() => throw new NotImplementedException("Finishing the ramp test needs the workout player."));
+            FinishRampTest = ReactiveCommand.Create(() =>
+            {
+                var player = Model.Player;
+                player.Pause();
+                IsRampTestMainEffortFinished = true;
+                Accessor.Get<IFtpRecommendationService>().PresentAfterRide(player.PowerSamples, true, Finish);
+                player.SkipToCooldown();
+                Load(player);
+            });
             Rewind = ReactiveCommand.Create(() =>
             {
                 var warning = Accessor.Get<WorkoutDataLossWarningViewModel>();
@@ -70,8 +82,31 @@ namespace ElneTia.Client.Desktop.ViewModels
                 var engine = Accessor.Get<IPresentationEngine>();
                 engine.Show(RegionNames.Main, engine.ItemsInRegion(RegionNames.Main).OfType<DevicesViewModel>().First());
             });
-            ChangeVideo = ReactiveCommand.Create(() => throw new NotImplementedException("Choosing another video needs the ride service."));
-            NotifyDurationMismatch = ReactiveCommand.Create<TimeSpan>(duration => throw new NotImplementedException("The duration notice needs the ride service."));
+            // The ride waits while another video is chosen, then comes back with it.
+            ChangeVideo = ReactiveCommand.Create(() =>
+            {
+                if (Model.Player.IsRunning || Model.Player.IsCountingDown)
+                    Model.Player.Pause();
+                ShowVideoSelection(Accessor, Model.Player.Workout, path =>
+                {
+                    VideoPath = Model.VideoPath = path;
+                    if (path == null)
+                        Mode = RideViewMode.Full;
+                    Accessor.Get<IPresentationEngine>().Show(RegionNames.Ride, this);
+                });
+            });
+            NotifyDurationMismatch = ReactiveCommand.Create<TimeSpan>(duration =>
+            {
+                var workout = TimeSpan.FromSeconds(PlotViewModel.TimeAbsoluteMaximum);
+                var prompt = Accessor.Get<PromptViewModel>();
+                prompt.Title = "Video Length Mismatch";
+                prompt.Message = $"The video runs {Format((int) duration.TotalSeconds)} but the workout runs {Format((int) workout.TotalSeconds)}, so they may not stay in step.";
+                prompt.GreenButtonText = "Ride Anyway";
+                prompt.GreenClick = ReactiveCommand.Create(() => { });
+                prompt.GrayButtonText = "Change Video";
+                prompt.GrayClick = ChangeVideo;
+                Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, prompt);
+            });
 
             _totalTimeFormatted = this.WhenAnyValue(x => x.TotalTime)
                 .Select(t => t.ToString(t.TotalHours >= 1 ? @"h\:mm\:ss" : @"mm\:ss"))
@@ -130,18 +165,77 @@ namespace ElneTia.Client.Desktop.ViewModels
         /// </summary>
         internal static void Open(IAccessor accessor, int workoutId)
         {
-            var cache = accessor.Get<RideModelCache>();
-            if (cache.Current?.Player.Workout.Id != workoutId)
-                accessor.Get<IWorkoutPlayerFactory>().Create(workoutId);
+            var current = accessor.Get<RideModelCache>().Current;
+            if (current?.Player.Workout.Id == workoutId)
+            {
+                Show(accessor, current);
+                return;
+            }
+            if (current == null || !current.Player.IsStarted || current.Player.IsFinished)
+            {
+                Start(accessor, workoutId);
+                return;
+            }
+            // Another ride is under way: resume it, or save and close it and start this one.
+            var card = accessor.Get<RideInProgressViewModel>();
+            card.ResumeRide = () => Show(accessor, current);
+            card.StartNewRide = () => Observable.FromAsync(current.Player.SaveAsync)
+                .ObserveOn(accessor.Get<ISchedulerProvider>().MainThread)
+                .Subscribe(_ => Start(accessor, workoutId), _ => Start(accessor, workoutId));
+            accessor.Get<IPresentationEngine>().Show(RegionNames.Notification, card);
+        }
+
+        /// <summary>
+        /// A video workout first asks for its video; the ride starts with the one chosen, or none.
+        /// </summary>
+        static void Start(IAccessor accessor, int workoutId)
+        {
+            var workout = accessor.Get<ICanQueryByLinq<Workout>>().Query().ToList().Single(x => x.Id == workoutId);
+            if (workout.IsVideo)
+                ShowVideoSelection(accessor, workout, path => Begin(accessor, workoutId, path));
+            else
+                Begin(accessor, workoutId, null);
+        }
+
+        static void Begin(IAccessor accessor, int workoutId, string videoPath)
+        {
+            accessor.Get<IWorkoutPlayerFactory>().Create(workoutId);
+            var model = accessor.Get<RideModelCache>().Current;
+            model.VideoPath = videoPath;
+            Show(accessor, model);
+            // No paired device gives power: the rider pairs one (the ride closes) or rides on without.
+            if (!accessor.Get<IDeviceService>().Devices.Any(d => d.ProvidesPower && d.IsConnected))
+                accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, accessor.Get<NoPowerViewModel>());
+        }
+
+        /// <summary>
+        /// The ride on screen; shown again, it keeps its video.
+        /// </summary>
+        static void Show(IAccessor accessor, RideModel model)
+        {
             var engine = accessor.Get<IPresentationEngine>();
             var viewModel = engine.ItemsInRegion(RegionNames.Ride).OfType<RideViewModel>().FirstOrDefault();
-            if (viewModel != null && viewModel.Model == cache.Current)
+            if (viewModel != null && viewModel.Model == model)
                 return;
             if (viewModel != null)
                 engine.Remove(RegionNames.Ride, viewModel);
             viewModel = accessor.Get<RideViewModel>();
-            viewModel.Model = cache.Current;
+            viewModel.Model = model;
+            viewModel.IsVideo = model.Player.Workout.IsVideo;
+            viewModel.VideoPath = model.VideoPath;
+            if (model.VideoPath != null)
+                viewModel.Mode = RideViewMode.Video;
             engine.Show(RegionNames.Ride, viewModel);
+        }
+
+        static void ShowVideoSelection(IAccessor accessor, Workout workout, Action<string> startRide)
+        {
+            var select = accessor.Get<RideVideoSelectViewModel>();
+            select.WorkoutName = workout.Name;
+            select.VideoLogo = accessor.Get<IVideoPublishers>().All.FirstOrDefault(x => x.Name == workout.VideoPublisher)?.Logo;
+            select.VideoUrl = workout.VideoUrl;
+            select.StartRide = startRide;
+            accessor.Get<IPresentationEngine>().Show(RegionNames.Ride, select);
         }
 
         void ShowEndCard()
@@ -150,7 +244,8 @@ namespace ElneTia.Client.Desktop.ViewModels
             _endShown = true;
             player.Pause();
             var card = Accessor.Get<WorkoutEndViewModel>();
-            card.Save.SelectMany(_ => Observable.FromAsync(player.SaveAsync)).Subscribe(_ => Finish(), _ => Finish()).RegisterWith(card);
+            // The card leaves (and drops what is registered with it) before the ride is saved.
+            card.Save.SelectMany(_ => Observable.FromAsync(player.SaveAsync)).Subscribe(_ => Finish(), _ => Finish()).RegisterWith(this);
             card.Discard.Subscribe(_ => Finish()).RegisterWith(card);
             card.Cancel.Subscribe(_ => _endShown = player.IsFinished).RegisterWith(card);
             Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, card);
@@ -177,7 +272,7 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         void Apply(IWorkoutPlayer player)
         {
-            State = player.IsRunning ? PlayerState.Playing : player.IsCountingDown ? PlayerState.Waiting : player.IsStarted ? PlayerState.Stopped : PlayerState.NotStarted;
+            State = player.IsRunning ? PlayerState.Playing : player.IsCountingDown ? PlayerState.Waiting : player.IsStarted ? PlayerState.Stopped : PlayerState.Waiting;
             IsRunning = player.IsRunning;
             IsCountingDown = player.IsCountingDown;
             TotalTime = TimeSpan.FromSeconds(player.TotalTime);
@@ -200,6 +295,10 @@ namespace ElneTia.Client.Desktop.ViewModels
             ExtendIntervalOptionsTitleText = "Extend warm up by";
             ExtendIntervalUndoDurationText = "+" + player.Extension / 60 + " min";
             ExtendIntervalUndoText = "Undo";
+            IsInRampTestCooldown |= IsRampTestMainEffortFinished && player.IsRunning;
+            IsRampTestWelcomeOverlayVisible = IsRampTest && !player.IsStarted;
+            IsRampTestCompleteOverlayVisible = IsRampTest && !IsRampTestMainEffortFinished && State == PlayerState.Stopped && !player.IsFinished;
+            IsRampTestCooldownOverlayVisible = IsRampTestMainEffortFinished && !IsInRampTestCooldown;
             if (player.IsFinished && !_endShown)
                 ShowEndCard();
         }
