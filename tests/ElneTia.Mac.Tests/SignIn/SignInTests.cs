@@ -47,7 +47,7 @@ namespace ElneTia.Mac.Tests.SignIn
             using (messages.Connect())
             {
                 await Complete(sync);
-                Assert.Contains("Synchronizing workouts...", await messages.Take(TimeSpan.FromMilliseconds(200)).ToList());
+                Assert.Contains("Synchronizing your calendar...", await messages.Take(TimeSpan.FromMilliseconds(200)).ToList());
             }
             Assert.True(await sync.Dismiss.CanExecute.FirstAsync());
             await sync.Dismiss.Execute();

@@ -1,6 +1,0 @@
-using ElneTia.Client.Interfaces;
-
-namespace ElneTia.Client.Listeners
-{
-    public class UploadLogsOnWorkoutCompletingListener : IWorkoutCompletingListener { }
-}
