@@ -29,6 +29,8 @@ namespace ElneTia.Mac.Tests.SignIn
                 c.Register<IMemberService, MemberService>().AsSingleton();
                 c.Register<ISynchronizationService, SynchronizationService>().AsSingleton();
                 c.Register<IUrlService, Mac.Services.UrlService>().AsSingleton();
+                c.Register<IFileStore, NonPortable.FileStore>().AsSingleton();
+                c.Register<IHttpGetClient, NonPortable.Http.HttpGetClient>().AsSingleton();
                 c.Register<ApiClientContext>().AsSingleton();
                 c.Register<Members>().AsSingleton();
                 c.Register<Teams>().AsSingleton();

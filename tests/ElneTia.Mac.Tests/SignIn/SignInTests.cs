@@ -12,6 +12,7 @@ using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Domain;
 using ElneTia.Client.EventHandlers;
 using ElneTia.Client.Interfaces;
+using ElneTia.Interfaces;
 using ElneTia.Interfaces.Repository;
 using ReactiveUI;
 using Xunit;
@@ -50,6 +51,10 @@ namespace ElneTia.Mac.Tests.SignIn
                 Assert.Contains("Synchronizing your calendar...", await messages.Take(TimeSpan.FromMilliseconds(200)).ToList());
             }
             Assert.True(await sync.Dismiss.CanExecute.FirstAsync());
+            // The welcome shows the member's picture, fetched from its avatar address into the file store.
+            for (var i = 0; i < 100 && sync.Avatar == null; i++)
+                await Task.Delay(20);
+            Assert.NotEmpty(host.Get<IFileStore>().ReadArray(sync.Avatar));
             await sync.Dismiss.Execute();
             Assert.Equal(new[] { RegionNames.Main }, host.Screens.Activated);
 

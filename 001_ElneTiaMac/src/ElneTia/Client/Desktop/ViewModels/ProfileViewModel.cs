@@ -97,26 +97,31 @@ namespace ElneTia.Client.Desktop.ViewModels
             WheelCircumference = member.WheelCircumferenceMm.ToString(CultureInfo.CurrentCulture);
         }
 
-        /// <summary>
-        /// The picture at the member's avatar address, kept in the file store as "Avatars/&lt;id&gt;.png"
-        /// in the application data; the kept one shows when it cannot be fetched.
-        /// </summary>
         void LoadAvatar()
         {
-            var member = Accessor.Get<IMemberService>().CurrentMember;
+            Register(DownloadAvatar(Accessor).ObserveOn(RxApp.MainThreadScheduler).Subscribe(x => Avatar = x));
+        }
+
+        /// <summary>
+        /// The picture at the member's avatar address, kept in the file store as "Avatars/&lt;id&gt;.png"
+        /// in the application data; the kept one shows when it cannot be fetched. Nothing without a member.
+        /// </summary>
+        internal static IObservable<IFileId> DownloadAvatar(IAccessor accessor)
+        {
+            var member = accessor.Get<IMemberService>().CurrentMember;
             if (member == null)
             {
-                return;
+                return Observable.Empty<IFileId>();
             }
             var fileId = new FileId(Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "Avatars"), member.Id + ".png");
-            Register(Observable.FromAsync(async () => Accessor.Get<IFileStore>().WriteArray(fileId,
-                    await Accessor.Get<IHttpGetClient>().GetAsync((await Accessor.Get<Api.Members>().GetCurrentAsync()).AvatarUrl)))
-                .ObserveOn(RxApp.MainThreadScheduler)
-                .Subscribe(_ => Avatar = fileId, ex =>
+            return Observable.FromAsync(async () => accessor.Get<IFileStore>().WriteArray(fileId,
+                    await accessor.Get<IHttpGetClient>().GetAsync((await accessor.Get<Api.Members>().GetCurrentAsync()).AvatarUrl)))
+                .Select(_ => (IFileId) fileId)
+                .Catch<IFileId, Exception>(ex =>
                 {
-                    Logger.WriteLine($"Fetching the avatar failed: {ex.Message}", GetType().Name);
-                    Avatar = fileId;
-                }));
+                    accessor.Get<IFileLogger>().WriteLine($"Fetching the avatar failed: {ex.Message}", nameof(ProfileViewModel));
+                    return Observable.Return<IFileId>(fileId);
+                });
         }
 
         void ConvertWeight(bool isMetric)

@@ -27,6 +27,7 @@ namespace ElneTia.Client.Desktop.ViewModels
         public void Start()
         {
             Username = Accessor.Get<IMemberService>().CurrentMember?.Username;
+            Register(ProfileViewModel.DownloadAvatar(Accessor).ObserveOn(RxApp.MainThreadScheduler).Subscribe(x => Avatar = x));
             var progress = new Subject<string>();
             Register(progress);
             Register(progress.ObserveOn(RxApp.MainThreadScheduler).Subscribe(x => ProgressMessage = x));
