@@ -30,42 +30,50 @@ namespace ElneTia.Mac.Tests.Devices
         {
             Db = new TestDatabase(c =>
             {
-                c.Register<IDeviceService, DeviceService>().AsSingleton();
-                c.Register<IUserFacingDeviceDiscovery, UserFacingDeviceDiscovery>().AsSingleton();
-                c.Register((IDeviceScheduler)new DeviceSchedulerWrapper(Scheduler));
-                c.Register<IDeviceController, DeviceController>().AsSingleton();
-                c.Register<TrainerService>().AsSingleton();
-                c.Register<ITrainerService>((x, p) => x.Resolve<TrainerService>());
-                c.Register<ITrainerModeManager>((x, p) => x.Resolve<TrainerService>());
-                c.Register<IDeviceLifecycleController, DeviceLifecycleController>().AsSingleton();
-                c.Register<ICadenceUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.CadenceUpdateFilter>().AsSingleton();
-                c.Register<IHeartRateUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.HeartRateUpdateFilter>().AsSingleton();
-                c.Register<ISpeedUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.SpeedUpdateFilter>().AsSingleton();
-                c.Register<IPowerUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.PowerUpdateFilter>().AsSingleton();
-                c.Register<IPowerMatchHelper, PowerMatchHelper>().AsSingleton();
-                c.Register<DevicesModel>().AsSingleton();
-                c.Register<VirtualDeviceModel>().AsSingleton();
-                c.Register<IDeviceStartupService, DeviceStartupServiceDesktop>().AsSingleton();
-                c.Register<IDeviceAutoconnector, DeviceAutoconnector>().AsSingleton();
-                c.Register<IDevicePersistence, DevicePersistence>().AsMultiInstance();
-                c.Register<DeviceConnectedService>().AsSingleton();
-                c.Register<IBluetoothHardwareConnector, ElneTia.Devices.iOS.Bluetooth.BluetoothHardwareConnector>().AsSingleton();
-                c.Register<IANTHardwareConnector, ElneTia.Devices.Mac.ANTHardwareConnector>().AsSingleton();
-                c.Register<INativeCompuTrainerConnector, ElneTia.Devices.Mac.CompuTrainer.NativeCompuTrainerConnector>().AsSingleton();
-                c.RegisterMultiple<IDeviceServiceStateHandler>(new[]
-                    {
-                        typeof(SpindownCalibrationHandler), typeof(InrideSpindownCalibrationHandler), typeof(ZeroCalibrationHandler)
-                    }).AsSingleton();
-                c.Register<IDeviceModelService, DeviceModelService>().AsSingleton();
-                c.Register<ElneTia.Client.Desktop.Interfaces.IPhysicalDeviceModelFactory, PhysicalDeviceModelFactory>().AsSingleton();
-                c.Register<IVirtualPowerDiscovery, VirtualPowerDiscovery>().AsSingleton();
-                c.Register<IVirtualPowerConnector, VirtualPowerConnector>().AsSingleton();
-                c.Register<VirtualPowerDeviceViewModel>().AsSingleton();
+                RegisterDeviceLayer(c, Scheduler);
                 c.Register<IPresentationEngine>(Shown);
             }, folder);
             Shown.Accessor = Db.Get<ElneTia.IAccessor>();
             // The rider starts each rig free riding.
             SimulatedRider.SetLoad(TrainerMode.Unknown, 0);
+        }
+
+        /// <summary>
+        /// The device layer as TinyIoCConfig registers it, its time on the given scheduler.
+        /// </summary>
+        public static void RegisterDeviceLayer(TinyIoC.TinyIoCContainer c, IScheduler scheduler)
+        {
+            c.Register<IDeviceService, DeviceService>().AsSingleton();
+            c.Register<IUserFacingDeviceDiscovery, UserFacingDeviceDiscovery>().AsSingleton();
+            c.Register((IDeviceScheduler)new DeviceSchedulerWrapper(scheduler));
+            c.Register<IDeviceController, DeviceController>().AsSingleton();
+            c.Register<TrainerService>().AsSingleton();
+            c.Register<ITrainerService>((x, p) => x.Resolve<TrainerService>());
+            c.Register<ITrainerModeManager>((x, p) => x.Resolve<TrainerService>());
+            c.Register<IDeviceLifecycleController, DeviceLifecycleController>().AsSingleton();
+            c.Register<ICadenceUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.CadenceUpdateFilter>().AsSingleton();
+            c.Register<IHeartRateUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.HeartRateUpdateFilter>().AsSingleton();
+            c.Register<ISpeedUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.SpeedUpdateFilter>().AsSingleton();
+            c.Register<IPowerUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.PowerUpdateFilter>().AsSingleton();
+            c.Register<IPowerMatchHelper, PowerMatchHelper>().AsSingleton();
+            c.Register<DevicesModel>().AsSingleton();
+            c.Register<VirtualDeviceModel>().AsSingleton();
+            c.Register<IDeviceStartupService, DeviceStartupServiceDesktop>().AsSingleton();
+            c.Register<IDeviceAutoconnector, DeviceAutoconnector>().AsSingleton();
+            c.Register<IDevicePersistence, DevicePersistence>().AsMultiInstance();
+            c.Register<DeviceConnectedService>().AsSingleton();
+            c.Register<IBluetoothHardwareConnector, ElneTia.Devices.iOS.Bluetooth.BluetoothHardwareConnector>().AsSingleton();
+            c.Register<IANTHardwareConnector, ElneTia.Devices.Mac.ANTHardwareConnector>().AsSingleton();
+            c.Register<INativeCompuTrainerConnector, ElneTia.Devices.Mac.CompuTrainer.NativeCompuTrainerConnector>().AsSingleton();
+            c.RegisterMultiple<IDeviceServiceStateHandler>(new[]
+                {
+                    typeof(SpindownCalibrationHandler), typeof(InrideSpindownCalibrationHandler), typeof(ZeroCalibrationHandler)
+                }).AsSingleton();
+            c.Register<IDeviceModelService, DeviceModelService>().AsSingleton();
+            c.Register<ElneTia.Client.Desktop.Interfaces.IPhysicalDeviceModelFactory, PhysicalDeviceModelFactory>().AsSingleton();
+            c.Register<IVirtualPowerDiscovery, VirtualPowerDiscovery>().AsSingleton();
+            c.Register<IVirtualPowerConnector, VirtualPowerConnector>().AsSingleton();
+            c.Register<VirtualPowerDeviceViewModel>().AsSingleton();
         }
 
         public HistoricalScheduler Scheduler { get; } = new HistoricalScheduler(new DateTimeOffset(2026, 1, 5, 18, 0, 0, TimeSpan.Zero));

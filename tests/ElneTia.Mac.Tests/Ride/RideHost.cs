@@ -24,6 +24,7 @@ using ElneTia.Devices.Platform.CompuTrainer.Interfaces;
 using ElneTia.Devices.Simulated;
 using ElneTia.Interfaces.Repository;
 using ElneTia.Mac.Tests.Calendar;
+using ElneTia.Mac.Tests.Devices;
 using ElneTia.Shared.Services.Interfaces.Enums;
 
 namespace ElneTia.Mac.Tests.Ride
@@ -55,35 +56,7 @@ namespace ElneTia.Mac.Tests.Ride
             var calendar = await CalendarHost.Start();
             var host = new RideHost(calendar);
             var c = calendar.Host.Database.IoC;
-            c.Register<IDeviceService, DeviceService>().AsSingleton();
-            c.Register<IUserFacingDeviceDiscovery, UserFacingDeviceDiscovery>().AsSingleton();
-            c.Register((IDeviceScheduler) new DeviceSchedulerWrapper(host.Scheduler));
-            c.Register<IDeviceController, DeviceController>().AsSingleton();
-            c.Register<TrainerService>().AsSingleton();
-            c.Register<ITrainerService>((x, p) => x.Resolve<TrainerService>());
-            c.Register<ITrainerModeManager>((x, p) => x.Resolve<TrainerService>());
-            c.Register<IDeviceLifecycleController, DeviceLifecycleController>().AsSingleton();
-            c.Register<ICadenceUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.CadenceUpdateFilter>().AsSingleton();
-            c.Register<IHeartRateUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.HeartRateUpdateFilter>().AsSingleton();
-            c.Register<ISpeedUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.SpeedUpdateFilter>().AsSingleton();
-            c.Register<IPowerUpdateFilter, ElneTia.Devices.Client.HierarchyFilters.PowerUpdateFilter>().AsSingleton();
-            c.Register<IPowerMatchHelper, PowerMatchHelper>().AsSingleton();
-            c.Register<DevicesModel>().AsSingleton();
-            c.Register<VirtualDeviceModel>().AsSingleton();
-            c.Register<IDeviceStartupService, DeviceStartupServiceDesktop>().AsSingleton();
-            c.Register<IDeviceAutoconnector, DeviceAutoconnector>().AsSingleton();
-            c.Register<IDevicePersistence, DevicePersistence>().AsMultiInstance();
-            c.Register<DeviceConnectedService>().AsSingleton();
-            c.Register<IBluetoothHardwareConnector, ElneTia.Devices.iOS.Bluetooth.BluetoothHardwareConnector>().AsSingleton();
-            c.Register<IANTHardwareConnector, ElneTia.Devices.Mac.ANTHardwareConnector>().AsSingleton();
-            c.Register<INativeCompuTrainerConnector, ElneTia.Devices.Mac.CompuTrainer.NativeCompuTrainerConnector>().AsSingleton();
-            c.RegisterMultiple<IDeviceServiceStateHandler>(new[] { typeof(SpindownCalibrationHandler), typeof(InrideSpindownCalibrationHandler), typeof(ZeroCalibrationHandler) }).AsSingleton();
-            c.Register<IDeviceModelService, DeviceModelService>().AsSingleton();
-            c.Register<ElneTia.Client.Desktop.Interfaces.IPhysicalDeviceModelFactory, PhysicalDeviceModelFactory>().AsSingleton();
-            c.Register<IVirtualPowerDiscovery, VirtualPowerDiscovery>().AsSingleton();
-            c.Register<IVirtualPowerConnector, VirtualPowerConnector>().AsSingleton();
-            c.Register<VirtualPowerDeviceViewModel>().AsSingleton();
-
+            DeviceRig.RegisterDeviceLayer(c, host.Scheduler);
             c.Register<ISchedulerProvider>(new TestSchedulers(host.Scheduler));
             c.Register<ISoundService>(new SoundLog(host.Sounds));
             c.Register<WorkoutPlayerFactory>().AsSingleton();

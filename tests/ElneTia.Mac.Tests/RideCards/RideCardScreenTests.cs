@@ -36,23 +36,13 @@ namespace ElneTia.Mac.Tests.RideCards
     [Collection(nameof(RegionHost))]
     public class RideCardScreenTests : IDisposable
     {
-        private static readonly MethodInfo RunPending = typeof(NSApplication).Assembly.GetType("Foundation.MainLoop").GetMethod("RunPending");
-        private static bool _signedIn;
         private readonly ShellHost _host;
         private readonly string _folder = Directory.CreateTempSubdirectory("elnetia-video-").FullName;
 
         public RideCardScreenTests()
         {
             _host = ShellHost.Instance;
-            if (!_signedIn)
-                Task.Run(async () =>
-                {
-                    _host.Server.Billing.SetPaid("alex", true);
-                    await _host.Get<IMemberService>().LoginAsync("alex", "pedal-hard-1");
-                    await _host.Get<ISynchronizationService>().SynchronizeAsync();
-                    _host.Get<IRideService>().Initialize();
-                }).GetAwaiter().GetResult();
-            _signedIn = true;
+            _host.SignInForRides();
             _host.Get<IMemberService>().CurrentMember.PedalToResume = false;
             RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
         }
@@ -70,15 +60,7 @@ namespace ElneTia.Mac.Tests.RideCards
             Directory.Delete(_folder, true);
         }
 
-        private static void Run(double seconds)
-        {
-            var end = DateTime.UtcNow.AddSeconds(seconds);
-            do
-            {
-                RunPending.Invoke(null, null);
-                Thread.Sleep(5);
-            } while (DateTime.UtcNow < end);
-        }
+        private static void Run(double seconds) => ShellHost.Run(seconds);
 
         private void Load(string name)
         {

@@ -32,15 +32,18 @@ namespace ElneTia.Mac.Tests.RideScreen
     [Collection(nameof(RegionHost))]
     public class RideScreenTests : IDisposable
     {
-        private static readonly MethodInfo RunPending = typeof(NSApplication).Assembly.GetType("Foundation.MainLoop").GetMethod("RunPending");
         private static int _workoutId;
         private readonly ShellHost _host;
 
         public RideScreenTests()
         {
-            if (_workoutId == 0)
-                _workoutId = Task.Run(SignIn).GetAwaiter().GetResult();
             _host = ShellHost.Instance;
+            _host.SignInForRides();
+            if (_workoutId == 0)
+            {
+                var withIntervals = _host.Get<ICanQueryByLinq<WorkoutInterval>>().Query().ToList().Select(x => x.WorkoutId).ToList();
+                _workoutId = _host.Get<ICanQueryByLinq<Workout>>().Query().ToList().First(x => withIntervals.Contains(x.Id)).Id;
+            }
             RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
         }
 
@@ -62,33 +65,7 @@ namespace ElneTia.Mac.Tests.RideScreen
             Run(0);
         }
 
-        /// <summary>
-        /// Signs alex in and syncs, once; answers a workout with intervals.
-        /// </summary>
-        private static async Task<int> SignIn()
-        {
-            var host = ShellHost.Instance;
-            host.Server.Billing.SetPaid("alex", true);
-            await host.Get<IMemberService>().LoginAsync("alex", "pedal-hard-1");
-            await host.Get<ISynchronizationService>().SynchronizeAsync();
-            // As the program's start does after the window: the ride service hands itself to its listeners.
-            host.Get<IRideService>().Initialize();
-            var withIntervals = host.Get<ICanQueryByLinq<WorkoutInterval>>().Query().ToList().Select(x => x.WorkoutId).ToList();
-            return host.Get<ICanQueryByLinq<Workout>>().Query().ToList().First(x => withIntervals.Contains(x.Id)).Id;
-        }
-
-        /// <summary>
-        /// Lets the main loop run for the given time, as the host's loop does between commands.
-        /// </summary>
-        private static void Run(double seconds)
-        {
-            var end = DateTime.UtcNow.AddSeconds(seconds);
-            do
-            {
-                RunPending.Invoke(null, null);
-                Thread.Sleep(5);
-            } while (DateTime.UtcNow < end);
-        }
+        private static void Run(double seconds) => ShellHost.Run(seconds);
 
         private RideViewModel Open(RideViewMode mode, Action<RideViewModel> set = null)
         {

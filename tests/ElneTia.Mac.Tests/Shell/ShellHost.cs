@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using AppKit;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels;
@@ -25,7 +28,9 @@ namespace ElneTia.Mac.Tests.Shell
     /// </summary>
     public sealed class ShellHost
     {
+        private static readonly MethodInfo RunPending = typeof(NSApplication).Assembly.GetType("Foundation.MainLoop").GetMethod("RunPending");
         private static ShellHost _instance;
+        private static bool _signedInForRides;
         private readonly PresentationEngine _engine;
         private readonly IRegionContainerManager _containers;
         private readonly IMemberService _members;
@@ -68,6 +73,37 @@ namespace ElneTia.Mac.Tests.Shell
                 _instance.Engine.RemoveAll(RegionNames.Modal);
                 return _instance;
             }
+        }
+
+        /// <summary>
+        /// Lets the program's main loop run for the given time, as the host's loop does between commands.
+        /// </summary>
+        public static void Run(double seconds)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            do
+            {
+                RunPending.Invoke(null, null);
+                Thread.Sleep(5);
+            } while (DateTime.UtcNow < end);
+        }
+
+        /// <summary>
+        /// alex paid, signed in and synced, and the ride service handed to its listeners as the program's start
+        /// does after the window; once per run.
+        /// </summary>
+        public void SignInForRides()
+        {
+            if (_signedInForRides)
+                return;
+            Task.Run(async () =>
+            {
+                Server.Billing.SetPaid("alex", true);
+                await Get<IMemberService>().LoginAsync("alex", "pedal-hard-1");
+                await Get<ISynchronizationService>().SynchronizeAsync();
+                Get<IRideService>().Initialize();
+            }).GetAwaiter().GetResult();
+            _signedInForRides = true;
         }
 
         public ApiServer.RunningApiServer Server { get; set; }

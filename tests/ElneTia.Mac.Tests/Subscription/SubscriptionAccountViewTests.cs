@@ -28,17 +28,13 @@ namespace ElneTia.Mac.Tests.Subscription
     [Collection(nameof(RegionHost))]
     public class SubscriptionAccountViewTests
     {
-        private static readonly MethodInfo RunPending = typeof(NSApplication).Assembly.GetType("Foundation.MainLoop").GetMethod("RunPending");
         private readonly ShellHost _host = ShellHost.Instance;
 
         private static void Within(Func<bool> condition)
         {
             var end = DateTime.UtcNow.AddSeconds(10);
             while (!condition() && DateTime.UtcNow < end)
-            {
-                RunPending.Invoke(null, null);
-                Thread.Sleep(10);
-            }
+                ShellHost.Run(0);
             Assert.True(condition());
         }
 
