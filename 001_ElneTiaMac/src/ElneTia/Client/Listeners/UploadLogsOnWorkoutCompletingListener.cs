@@ -1,17 +1,15 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using ElneTia.Client.Api;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
+using ElneTia.Client.Services;
 using ElneTia.Interfaces;
-using ElneTia.Interfaces.Enum;
-using ElneTia.NonPortable.Extensions;
 
 namespace ElneTia.Client.Listeners
 {
     /// <summary>
-    /// Sends the program's log file (the one FileLogger writes) to the server after each saved ride; a failed
+    /// Sends the program's log (what FileLogger has written) to the server after each saved ride; a failed
     /// upload is logged and the ride's other listeners still run.
     /// </summary>
     public class UploadLogsOnWorkoutCompletingListener : IWorkoutCompletingListener
@@ -25,12 +23,12 @@ namespace ElneTia.Client.Listeners
 
         public async Task OnWorkoutCompletingAsync(WorkoutRecord record)
         {
-            var path = Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "Logs", "ElneTia.log");
-            if (!File.Exists(path))
+            var log = (_accessor.Get<IFileLogger>() as FileLogger)?.ReadAll();
+            if (log == null)
                 return;
             try
             {
-                await _accessor.Get<ApplicationLogs>().UploadAsync(File.ReadAllText(path));
+                await _accessor.Get<ApplicationLogs>().UploadAsync(log);
             }
             catch (Exception e)
             {

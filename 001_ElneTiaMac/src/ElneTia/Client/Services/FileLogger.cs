@@ -25,6 +25,17 @@ namespace ElneTia.Client.Services
         }
 
         /// <summary>
+        /// The log written so far; null before Initialize or when there is no file yet.
+        /// </summary>
+        public string ReadAll()
+        {
+            lock (_syncRoot)
+            {
+                return _path == null || !File.Exists(_path) ? null : File.ReadAllText(_path);
+            }
+        }
+
+        /// <summary>
         /// Lines written before Initialize are dropped.
         /// </summary>
         public override void WriteLine(string message, string source)
