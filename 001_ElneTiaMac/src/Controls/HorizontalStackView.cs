@@ -21,7 +21,7 @@ namespace ElneTia.Mac.Controls
             Spacing = spacing;
         }
 
-        public HorizontalStackView(System.IntPtr handle) : base(handle) {}
+        public HorizontalStackView(ObjCRuntime.NativeHandle handle) : base(handle) {}
         
         /// <summary>
         /// A view being removed is still in Subviews during WillRemoveSubview, so the next pass has

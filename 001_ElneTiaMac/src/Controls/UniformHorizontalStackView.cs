@@ -19,7 +19,7 @@ namespace ElneTia.Mac.Controls
             _spacing = spacing;
         }
 
-        public UniformHorizontalStackView(System.IntPtr handle) : base(handle) { }
+        public UniformHorizontalStackView(ObjCRuntime.NativeHandle handle) : base(handle) { }
 
         public override void AddSubview(NSView aView)
         {

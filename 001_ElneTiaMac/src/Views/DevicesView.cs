@@ -252,7 +252,7 @@ namespace ElneTia.Mac.Views
 
             // The trailing spacer takes the leftover width, keeping the label and button at the
             // left.
-            var stack = new HorizontalStackView(15f)
+            var stack = new HorizontalStackView(15)
             {
                 Subviews = new NSView[]
                 {

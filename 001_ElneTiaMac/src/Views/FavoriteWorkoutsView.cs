@@ -127,7 +127,7 @@ namespace ElneTia.Mac.Views
                 message.PreferredMaxLayoutWidth = 440;
             }
 
-            var stack = new VerticalStackView(10f)
+            var stack = new VerticalStackView(10)
             {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };

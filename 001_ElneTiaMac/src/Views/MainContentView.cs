@@ -19,7 +19,7 @@ namespace ElneTia.Mac.Views
         private readonly NSLayoutConstraint _electronUpdateConstraint;
 
         public View ContentView { get; } = new View { TranslatesAutoresizingMaskIntoConstraints = false, WantsLayer = true };
-        public VerticalStackView NavigationView { get; } = new VerticalStackView(0f) { TranslatesAutoresizingMaskIntoConstraints = false, WantsLayer = true };
+        public VerticalStackView NavigationView { get; } = new VerticalStackView(0) { TranslatesAutoresizingMaskIntoConstraints = false, WantsLayer = true };
         public NavigationMenuView NavMenu { get; } = new NavigationMenuView { TranslatesAutoresizingMaskIntoConstraints = false, WantsLayer = true };
 
         public MainContentView() {

@@ -33,7 +33,7 @@ namespace ElneTia.Mac.Views
 
             var icon = new PaintedView(r => Icons.DrawCalendar(r), new CoreGraphics.CGSize(40, 40)) { TranslatesAutoresizingMaskIntoConstraints = false };
 
-            var buttonsStackView = new HorizontalStackView(20f);
+            var buttonsStackView = new HorizontalStackView(20);
             buttonsStackView.AddSubviews(CloseButton, ConfirmButton);
 
             _introText = new TextBlock
@@ -51,7 +51,7 @@ namespace ElneTia.Mac.Views
                 _introText.PreferredMaxLayoutWidth = 340;
             }
 
-            var stackView = new VerticalStackView(10f) { TranslatesAutoresizingMaskIntoConstraints = false };
+            var stackView = new VerticalStackView(10) { TranslatesAutoresizingMaskIntoConstraints = false };
             stackView.AddSubviews(icon, Title, _introText, buttonsStackView);
 
             AddSubview(stackView);

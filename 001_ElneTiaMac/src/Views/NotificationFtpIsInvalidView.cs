@@ -25,7 +25,7 @@ namespace ElneTia.Mac.Views
         {
             BackgroundColor = Colors.White;
 
-            var buttonsStackView = new HorizontalStackView(20f);
+            var buttonsStackView = new HorizontalStackView(20);
             buttonsStackView.AddSubviews(CancelButton, DiscardButton);
 
             var subTitle = new TextBlock
@@ -43,7 +43,7 @@ namespace ElneTia.Mac.Views
             // On Yosemite the wrap width is set explicitly to match the stack's 340-point maximum.
             if (AppDelegate.IsYosemite) subTitle.PreferredMaxLayoutWidth = 340;
 
-            var stackView = new VerticalStackView(10f) { TranslatesAutoresizingMaskIntoConstraints = false };
+            var stackView = new VerticalStackView(10) { TranslatesAutoresizingMaskIntoConstraints = false };
             stackView.AddSubviews(Title, subTitle, buttonsStackView);
 
             AddSubview(stackView);

@@ -455,7 +455,7 @@ namespace ElneTia.Mac.Views
 
 			public CategoryVolumeGroup()
 			{
-				_buttonStack = new UniformHorizontalStackView(1f){TranslatesAutoresizingMaskIntoConstraints = false};
+				_buttonStack = new UniformHorizontalStackView(1){TranslatesAutoresizingMaskIntoConstraints = false};
 			    _volumeIcon = new VolumeIcon{SpacerColor = Colors.Charcoal, TranslatesAutoresizingMaskIntoConstraints = false};
 				_background = new PaintedView(r =>
 				{

@@ -169,7 +169,7 @@ namespace ElneTia.Mac.Views
 				_description.PreferredMaxLayoutWidth = 910;
 			}
 
-			var stackView = new VerticalStackView(29f)
+			var stackView = new VerticalStackView(29)
 			{
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};

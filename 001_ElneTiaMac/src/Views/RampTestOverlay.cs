@@ -379,7 +379,7 @@ namespace ElneTia.Mac.Views
 
                 // 16 points between title and text. Wrap widths follow the same IsYosemite rule as
                 // the complete panel.
-                var stackView = new VerticalStackView(16f)
+                var stackView = new VerticalStackView(16)
                 {
                     TranslatesAutoresizingMaskIntoConstraints = false,
                 };

@@ -45,7 +45,7 @@ namespace ElneTia.Mac.Views
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
 
-            var topGroup = new UniformHorizontalStackView(30f) {
+            var topGroup = new UniformHorizontalStackView(30) {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
             // The last argument is the icon's left inset: 2 here and for Blog, 6 for Podcast, and
@@ -53,7 +53,7 @@ namespace ElneTia.Mac.Views
             topGroup.AddSubview(CreateGroup(_ => Icons.DrawSupportIcon(0.4f, Colors.BrandRed), HelpCenterButton, "Visit our help center for troubleshooting articles, FAQs, pairing tutorials and support videos. If you've got a question, you'll likely find the answer here.", 2));
             topGroup.AddSubview(CreateGroup(_ => Icons.DrawBlogIcon(0.5f, Colors.BrandRed), BlogButton, "Visit the ElneTia blog for training pro-tips and articles covering nutrition, training plans and more from Coach Alex and team.", 2));
 
-            var bottomGroup = new UniformHorizontalStackView(30f) {
+            var bottomGroup = new UniformHorizontalStackView(30) {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
             bottomGroup.AddSubview(CreateGroup(_ => Icons.DrawPodcastIcon(0.5f, Colors.BrandRed), PodcastButton, "Listen to the latest episode of the only podcast dedicated to making you faster.", 6));

@@ -17,7 +17,7 @@ namespace ElneTia.Mac.Views {
     /// to move between slides. The slides are built once, when the view is constructed.
     /// </summary>
     public class SyncGettingStartedView : View {
-        private readonly HorizontalStackView _navStack = new HorizontalStackView(8f) {TranslatesAutoresizingMaskIntoConstraints = false};
+        private readonly HorizontalStackView _navStack = new HorizontalStackView(8) {TranslatesAutoresizingMaskIntoConstraints = false};
         private readonly View _slidePane = new View {TranslatesAutoresizingMaskIntoConstraints = false};
         private readonly IList<SyncSlide> _slides = BuildSlides();
 

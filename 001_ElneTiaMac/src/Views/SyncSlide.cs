@@ -36,7 +36,7 @@ namespace ElneTia.Mac.Views {
             if (AppDelegate.IsYosemite)
                 body.PreferredMaxLayoutWidth = 260;
 
-            var bulletPoints = new VerticalStackView(20f) {TranslatesAutoresizingMaskIntoConstraints = false};
+            var bulletPoints = new VerticalStackView(20) {TranslatesAutoresizingMaskIntoConstraints = false};
             bulletPoints.AddSubviews(points.Select(x => new BulletPoint(x)).ToArray());
 
             var image = new NSImageView {

@@ -40,7 +40,7 @@ namespace ElneTia.Mac.Views
             PowerSource = new WorkoutStat("Power Source") { TranslatesAutoresizingMaskIntoConstraints = false };
             MoreOptions = new MoreOptionsList { TranslatesAutoresizingMaskIntoConstraints = false };
 
-            var stack = new HorizontalStackView(40f) { TranslatesAutoresizingMaskIntoConstraints = false };
+            var stack = new HorizontalStackView(40) { TranslatesAutoresizingMaskIntoConstraints = false };
             stack.AddSubviews(Duration, Np, Tss, If, Kj, Ftp, PowerSource);
 
             AddSubview(stack);

@@ -30,7 +30,7 @@ namespace ElneTia.Mac.Views
         {
             SetPainter(DrawBorder);
 
-            Content = new VerticalStackView(10f) { TranslatesAutoresizingMaskIntoConstraints = false };
+            Content = new VerticalStackView(10) { TranslatesAutoresizingMaskIntoConstraints = false };
             _webView = BuildWebView(Content);
             Content.AddSubviews(
                 new TextBlock

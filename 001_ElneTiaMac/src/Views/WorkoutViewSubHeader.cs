@@ -72,7 +72,7 @@ namespace ElneTia.Mac.Views
                 RemoveConstraints(_stackConstraints);
             }
 
-            _stack = new HorizontalStackView(50f)
+            _stack = new HorizontalStackView(50)
             {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
