@@ -31,7 +31,7 @@ namespace ElneTia.Mac.ViewElements
         /// </summary>
         public static void DrawHorizontalLine(CGPoint at, NSColor color, nfloat width, float thickness = 1)
         {
-            var context = UIGraphics.GetCurrentContext();
+            var context = NSGraphicsContext.CurrentContext.CGContext;
             context.SaveState();
             context.TranslateCTM(at.X, at.Y);
             color.SetFill();
