@@ -149,8 +149,10 @@ namespace ElneTia.Mac.Tests.Workouts
             Assert.Equal("Valley Roads", all.Items.First().Name);
             await Sorted(await filters.SortNameAscending.Execute(), x => x.Name, true, StringComparer.OrdinalIgnoreCase);
             Assert.Equal("Baxter", all.Items.First().Name);
-            await Sorted(await filters.SortUpdatedAscending.Execute(), x => created[x.Id], true);
-            await Sorted(await filters.SortUpdatedDescending.Execute(), x => created[x.Id], false);
+            // Date: the panel's "Newest" (its ascending choice) lists the newest first, "Oldest" the oldest first.
+            await Sorted(await filters.SortUpdatedAscending.Execute(), x => created[x.Id], false);
+            Assert.Equal(created.Values.Max(), created[all.Items.First().Id]);
+            await Sorted(await filters.SortUpdatedDescending.Execute(), x => created[x.Id], true);
             await Sorted(await filters.SortDurationAscending.Execute(), x => x.Duration, true);
             await Sorted(await filters.SortDurationDescending.Execute(), x => x.Duration, false);
             Assert.True(all.Items.First().Duration > all.Items.Last().Duration);

@@ -57,8 +57,9 @@ namespace ElneTia.Client.Desktop.ViewModels
 
             SortNameAscending = SortBy("Name", true);
             SortNameDescending = SortBy("Name", false);
-            SortUpdatedAscending = SortBy("Updated", true);
-            SortUpdatedDescending = SortBy("Updated", false);
+            // The panel's Date group offers Newest (newest first) as its ascending choice and Oldest as its descending one.
+            SortUpdatedAscending = SortBy("Updated", false);
+            SortUpdatedDescending = SortBy("Updated", true);
             SortDurationAscending = SortBy("Duration", true);
             SortDurationDescending = SortBy("Duration", false);
             SortTssAscending = SortBy("Tss", true);
