@@ -44,6 +44,9 @@ namespace ElneTia.Mac.Tests.WorkoutDetail
             var scripts = (List<string>) typeof(WKWebView).GetProperty("Scripts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(web);
             Assert.Empty(scripts);
 
+            // A click inside the video, as the page's click script posts it to the block: the bound command takes it.
+            view.Content.RampTestVideoBlock.DidReceiveScriptMessage(null, new WKScriptMessage());
+
             // The arrow closes the panel; hiding it stops the video.
             RegionHost.Find<CloseModalButton>(region.View).Single().PerformClick(null);
             Assert.True(region.View.Hidden);

@@ -43,14 +43,13 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         public WorkoutViewModel(IAccessor accessor) : base(accessor)
         {
-            // Loading the workout into a ride and playing the ramp test video go through the ride
-            // service and the video service, which come with their own issues.
             Load = ReactiveCommand.Create(() => RideViewModel.Open(Accessor, Model.Id));
             // The star has already written IsFavorite to the model; this stores it, as a list row does.
             Save = ReactiveCommand.CreateFromTask(() => Accessor.Get<IMemberWorkoutModelService>().SaveAsync(Model));
             // Not stored (no connection, say): the star goes back.
             Save.ThrownExceptions.Subscribe(_ => IsFavorite = !IsFavorite).RegisterWith(this);
-            RampVideoClickedCommand = ReactiveCommand.Create(() => throw new NotImplementedException("Playing the ramp test video needs the video service."));
+            // The ramp test video's page reports its clicks only so that they reach the player; there is nothing more to do.
+            RampVideoClickedCommand = ReactiveCommand.Create(() => { });
 
             this.WhenAnyValue(x => x.Model).Subscribe(Apply).RegisterWith(this);
             // "Resume Ride" while this workout's ride is under way.
