@@ -56,6 +56,7 @@ namespace ApiServer
             var app = builder.Build();
             app.UseRequestDecompression();
             ApiEndpoints.Map(app, store);
+            Appcast.Map(app);
             return (app, store);
         }
 

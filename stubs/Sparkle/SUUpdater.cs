@@ -1,6 +1,7 @@
-// Stands in for the Sparkle framework's SUUpdater: checks the host's feed (SUFeedURL in the
-// main bundle's info dictionary) and reports the newest item when it is newer than the host's
-// CFBundleVersion, as a line on standard output. Nothing is downloaded or installed.
+// Stands in for the Sparkle framework's SUUpdater: checks the host's feed (SUFeedURL in the user
+// defaults, as `-SUFeedURL ADDRESS` on the command line sets it, else in the main bundle's info
+// dictionary) and reports, as a line on standard output, the newest item when it is newer than the
+// host's CFBundleVersion, or that there is none. Nothing is downloaded or installed.
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -25,9 +26,9 @@ namespace Sparkle
 			{
 				try
 				{
-					var newer = FindNewerItem();
-					if (newer != null)
-						Console.WriteLine($"update available: {newer.DisplayVersionString} ({newer.VersionString}) {newer.Title}");
+					var notice = Check();
+					if (notice != null)
+						Console.WriteLine(notice);
 				}
 				catch (Exception e)
 				{
@@ -36,10 +37,11 @@ namespace Sparkle
 			});
 		}
 
-		static SUAppcastItem FindNewerItem()
+		/// <summary>"update available: ..." or "no newer version than ...", or null when there is no feed to read.</summary>
+		static string Check()
 		{
 			var info = NSBundle.MainBundle;
-			var feed = info.ObjectForInfoDictionary("SUFeedURL")?.ToString();
+			var feed = NSUserDefaults.StandardUserDefaults.StringForKey("SUFeedURL") ?? info.ObjectForInfoDictionary("SUFeedURL")?.ToString();
 			var current = info.ObjectForInfoDictionary("CFBundleVersion")?.ToString() ?? "0";
 			var appcast = new SUAppcast();
 			if (feed == null || !appcast.Fetch(feed))
@@ -47,7 +49,9 @@ namespace Sparkle
 
 			var newest = appcast.Items.Where(i => i.VersionString != null)
 				.Aggregate((SUAppcastItem)null, (best, i) => best == null || CompareVersions(i.VersionString, best.VersionString) > 0 ? i : best);
-			return newest != null && CompareVersions(newest.VersionString, current) > 0 ? newest : null;
+			return newest != null && CompareVersions(newest.VersionString, current) > 0
+				? $"update available: {newest.DisplayVersionString} ({newest.VersionString}) {newest.Title}"
+				: $"no newer version than {current}";
 		}
 
 		/// <summary>

@@ -7,7 +7,8 @@
 //   click #N        the same on view N of the last tree
 //   hover TEXT|#N   the mouse enters and moves over that view (as on the way to a click)
 //   type #N TEXT    makes field N first responder and sets its text as typing does (raising Changed)
-//   key NAME        a key down to the first responder (Return, Escape, Tab, Space, Up, Down, Left, Right, Delete, ...)
+//   key NAME        a key press, down and up, to the first responder (Return, Escape, Tab, Space, Up, Down, Left, Right, Delete, ...)
+//   menu TITLE      picks the main menu's item of that title (e.g. "ElneTia Help"), sending its action
 //   wait SECONDS    lets the loop run that long
 //   quit            WillTerminate, then the process ends with exit code 0
 // Every command ends with one line, "ok" or "error: ...", so a driver can tell when it is done. The end of
@@ -104,6 +105,9 @@ namespace AppKit
 					break;
 				case "key":
 					error = Key(argument);
+					break;
+				case "menu":
+					error = Menu(argument);
 					break;
 				case "wait":
 					error = null;
@@ -282,8 +286,10 @@ namespace AppKit
 				return null;
 			}
 			// The view is named as the target: with no layout solving, frames cannot be trusted for hit testing.
-			view.Window.SendEvent(new NSEvent { Type = NSEventType.LeftMouseDown, LocationInWindow = location, TargetView = view });
-			view.Window.SendEvent(new NSEvent { Type = NSEventType.LeftMouseUp, LocationInWindow = location, TargetView = view });
+			// The mouse down may take the view out of its window; the mouse up goes to the same window.
+			var window = view.Window;
+			window.SendEvent(new NSEvent { Type = NSEventType.LeftMouseDown, LocationInWindow = location, TargetView = view });
+			window.SendEvent(new NSEvent { Type = NSEventType.LeftMouseUp, LocationInWindow = location, TargetView = view });
 			return null;
 		}
 
@@ -322,8 +328,22 @@ namespace AppKit
 			if (window == null)
 				return "no window is open";
 			window.SendEvent(new NSEvent { Type = NSEventType.KeyDown, KeyCode = (ushort)key });
+			window.SendEvent(new NSEvent { Type = NSEventType.KeyUp, KeyCode = (ushort)key });
 			return null;
 		}
+
+		/// <summary>Picks the first item of that title in the main menu or its submenus, as a click on it does.</summary>
+		static string Menu(string title)
+		{
+			var item = MenuItems(NSApplication.SharedApplication.MainMenu).FirstOrDefault(i => i.Submenu == null && i.Title == title);
+			if (item == null)
+				return $"no menu item {Quote(title)}";
+			item.Menu.PerformActionForItem(item.Menu.IndexOf(item));
+			return null;
+		}
+
+		static IEnumerable<NSMenuItem> MenuItems(NSMenu menu) =>
+			menu.Items.SelectMany(i => i.Submenu == null ? new[] { i } : MenuItems(i.Submenu));
 
 		#endregion
 	}

@@ -33,9 +33,10 @@ namespace AppKit
 		}
 
 		/// <summary>
-		/// Runs the application as the main nib and AppKit would: the class registered as "AppDelegate" becomes
-		/// the delegate and is told of launching and activation, then the host's loop runs (see AppHost). It
-		/// does not return; the "quit" command ends the process.
+		/// Runs the application as the main nib and AppKit would: the nib's menu becomes the main menu (see
+		/// MainNib), the class registered as "AppDelegate" becomes the delegate and is told of launching and
+		/// activation, then the host's loop runs (see AppHost). It does not return; the "quit" command or the
+		/// terminate: action ends the process.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -45,6 +46,7 @@ namespace AppKit
 			if (type == null)
 				throw new InvalidOperationException("No application delegate is registered as 'AppDelegate'.");
 			var app = SharedApplication;
+			app.MainMenu = MainNib.LoadMenu(NSBundle.MainBundle) ?? app.MainMenu;
 			app.Delegate = (NSApplicationDelegate)Activator.CreateInstance(type);
 			app.Delegate.WillFinishLaunching(new NSNotification("NSApplicationWillFinishLaunchingNotification", app));
 			app.Delegate.DidFinishLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification", app));
@@ -71,6 +73,14 @@ namespace AppKit
 				return true;
 			}
 			return false;
+		}
+
+		/// <summary>The delegate hears WillTerminate, then the process ends with exit code 0 (the menu's Quit).</summary>
+		[Export("terminate:")]
+		public virtual void Terminate(NSObject sender)
+		{
+			Delegate?.WillTerminate(new NSNotification("NSApplicationWillTerminateNotification", this));
+			Environment.Exit(0);
 		}
 
 		public virtual NSAppearance Appearance { get; set; }

@@ -13,13 +13,12 @@ using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Interfaces;
 using ElneTia.Mac.Tests.Regions;
 using Foundation;
-using ObjCRuntime;
 using Xunit;
 
 namespace ElneTia.Mac.Tests.Shell
 {
     /// <summary>
-    /// Jobs 4-6: the update notice follows the feed, showHelp: opens the help centre, the window keeps its
+    /// Jobs 4-6: the update notice follows the feed, the Help menu opens the help centre, the window keeps its
     /// frame between starts, never below its minimum, and is centred on the first start only.
     /// </summary>
     [Collection(nameof(RegionHost))]
@@ -62,22 +61,18 @@ namespace ElneTia.Mac.Tests.Shell
         }
 
         [Fact]
-        public void ShowHelp_opens_the_help_centre()
+        public void The_Help_menu_opens_the_help_centre_and_a_start_checks_the_feed_the_defaults_name()
         {
-            var app = NSApplication.SharedApplication;
-            var (output, console, previous) = (new StringWriter(), Console.Out, app.Delegate);
-            try
-            {
-                app.Delegate = new AppDelegate();
-                Console.SetOut(output);
-                Assert.True(app.SendAction(new Selector("showHelp:"), null, null));
-            }
-            finally
-            {
-                Console.SetOut(console);
-                app.Delegate = previous;
-            }
-            Assert.Contains("open: https://www.training-service.example/help?utm_source=app&utm_medium=Mac", output.ToString());
+            using var server = ApiServer.ApiHost.Start();
+            var home = Directory.CreateTempSubdirectory("elnetia-menu-").FullName;
+            var output = SignIn.SignInProgramTests.Run(home, new[] { "-TrApiBaseUrl", server.ClientBaseUrl, "-SUFeedURL", server.ClientBaseUrl + "appcast.xml" },
+                "wait 3", "menu ElneTia Help", "menu Quit ElneTia");
+            Directory.Delete(home, true);
+            // The server's feed lists the program's own version.
+            Assert.Contains("no newer version than 1.0.0.1", output);
+            Assert.Contains("open: https://www.training-service.example/help?utm_source=app&utm_medium=Mac", output);
+            // Quit ends the program before it answers, so only "wait" and the help item answer "ok".
+            Assert.Equal(2, Regex.Matches(output, "^ok$", RegexOptions.Multiline).Count);
         }
 
         [Fact]

@@ -10,7 +10,8 @@ namespace ElneTia.Mac.Tests.SignIn
 {
     /// <summary>
     /// The built program, started as the README's start command does, signing in to the API stand-in
-    /// started here, so that a test can make the member paid.
+    /// started here, so that a test can make the member paid; the driver's commands act as a person's
+    /// keys and clicks.
     /// </summary>
     [Collection(nameof(SignInTests))]
     public class SignInProgramTests
@@ -22,8 +23,9 @@ namespace ElneTia.Mac.Tests.SignIn
             server.Billing.SetPaid("alex", true);
             var home = Directory.CreateTempSubdirectory("elnetia-signin-").FullName;
 
-            var first = Run(server.ClientBaseUrl, home,
-                "wait 1", "tree", "type #7 alex", "type #8 pedal-hard-1", "click Log In", "wait 4", "tree", "click Continue", "wait 1", "tree");
+            // Return in the password field logs in: the field acts on the key's release.
+            var first = Run(home, new[] { "-TrApiBaseUrl", server.ClientBaseUrl },
+                "wait 1", "tree", "type #7 alex", "type #8 pedal-hard-1", "key Return", "wait 4", "tree", "click Continue", "wait 1", "tree");
             var screens = first.Split("window MainWindow");
             Assert.Contains("title=\"Log In\"", screens[1]);
             Assert.Contains("TextBlock value=\"Welcome alex\"", screens[2]);
@@ -43,16 +45,21 @@ namespace ElneTia.Mac.Tests.SignIn
             {
                 server.Store.Touch(server.Store.Favorites.Single(x => x.MemberId == 1001 && x.WorkoutId == 4), true);
             }
-            var again = Run(server.ClientBaseUrl, home, "wait 4", "tree");
+            // A team's name: picking the team rebuilds the tiles, taking the clicked one out of the window before the mouse up.
+            var again = Run(home, new[] { "-TrApiBaseUrl", server.ClientBaseUrl },
+                "wait 4", "tree", "click Workouts", "click Team Workouts", "wait 1", "click Riverside Riders", "wait 1", "tree");
             Assert.DoesNotContain("LoginMainContentView", again);
             Assert.Contains("MainNavigationButton title=\"Calendar\"", again);
+            Assert.Contains("NavigateBackButton title=\"Riverside Riders\"", again);
+            Assert.Contains("drawn=\"Team Tuesday Tempo\"", again);
             db = new TestDatabase(folder: Path.Combine(home, ".config", "ElneTia"));
             Assert.Equal(new[] { 1 }, db.Get<ICanQueryByLinq<MemberWorkout>>().Query().ToArray().Select(x => x.WorkoutId));
             db.Close();
             Directory.Delete(home, true);
         }
 
-        private static string Run(string baseUrl, string home, params string[] commands)
+        /// <summary>The program's output, from its start with the arguments and HOME to its end on the commands and "quit".</summary>
+        internal static string Run(string home, string[] arguments, params string[] commands)
         {
             var program = typeof(AppDelegate).Assembly.Location;
             var info = new ProcessStartInfo("dotnet")
@@ -62,7 +69,7 @@ namespace ElneTia.Mac.Tests.SignIn
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            foreach (var argument in new[] { program, "-TrApiBaseUrl", baseUrl })
+            foreach (var argument in arguments.Prepend(program))
                 info.ArgumentList.Add(argument);
             info.Environment["HOME"] = home;
             info.Environment.Remove("XDG_CONFIG_HOME");
