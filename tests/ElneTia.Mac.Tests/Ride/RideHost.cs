@@ -127,7 +127,7 @@ namespace ElneTia.Mac.Tests.Ride
             Calendar.Dispose();
         }
 
-        private sealed class TestSchedulers : ISchedulerProvider
+        internal sealed class TestSchedulers : ISchedulerProvider
         {
             public TestSchedulers(IScheduler scheduler)
             {

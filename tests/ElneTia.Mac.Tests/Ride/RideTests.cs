@@ -100,6 +100,18 @@ namespace ElneTia.Mac.Tests.Ride
         }
 
         [Fact]
+        public async Task StartWorkoutDuringThePedalCountdownLetsTheRideStart()
+        {
+            using var host = await RideHost.Start(pedalToResume: true);
+            var ride = host.Load("Eclipse");
+            host.Wait(2);
+            Assert.True(ride.IsCountingDown);
+            ride.PlayPause.Execute(true).Subscribe();
+            host.Wait(15);
+            Assert.Equal((PlayerState.Playing, "00:14"), (ride.State, ride.TotalTimeFormatted));
+        }
+
+        [Fact]
         public async Task EndWorkoutCancelReturnsToTheRideAndSaveKeepsItLocallyAndOnTheServer()
         {
             using var host = await RideHost.Start();

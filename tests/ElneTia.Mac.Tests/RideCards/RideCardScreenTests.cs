@@ -126,6 +126,8 @@ namespace ElneTia.Mac.Tests.RideCards
         [Fact]
         public void Without_power_the_card_shows_ignore_rides_on_and_pair_devices_closes_the_ride_for_devices()
         {
+            // Pedal-to-resume has nothing to read here, so the ride runs as without it.
+            _host.Get<IMemberService>().CurrentMember.PedalToResume = true;
             Load("Eclipse");
             var ride = Shown<RideViewModel>(RegionNames.Ride);
             var card = Shown<NoPowerViewModel>(RegionNames.RideNotification);
@@ -133,8 +135,9 @@ namespace ElneTia.Mac.Tests.RideCards
             Click(RegionNames.RideNotification, card, "Ignore");
             Assert.Null(Shown<NoPowerViewModel>(RegionNames.RideNotification));
             ride.PlayPause.Execute(true).Subscribe();
-            Run(4.2);
+            Run(5.2);
             Assert.True(ride.Model.Player.IsRunning);
+            Assert.True(ride.Model.Player.TotalTime >= 1);
 
             _host.Get<IRideService>().CloseCurrentPlayer().Wait();
             Load("Eclipse");

@@ -27,13 +27,15 @@ namespace ElneTia.Mac.Tests.RideScreen
     /// Jobs 5-7 of the ride issue on screen: the ride screen in the program's window (RideViewModel in the
     /// ride region as Bootstrapper registers it) for a workout of alex, signed in and synced once in the
     /// shell host. The main thread's scheduler is the program's, so the controllers' throttles and the
-    /// player's clock wait for the main loop, which the test runs.
+    /// player's clock wait for the main loop, which the test runs; OpenClocked puts a ride's clock on a test scheduler.
     /// </summary>
     [Collection(nameof(RegionHost))]
     public class RideScreenTests : IDisposable
     {
         private static int _workoutId;
         private readonly ShellHost _host;
+        private readonly ISchedulerProvider _schedulers;
+        private readonly HistoricalScheduler _clock = new HistoricalScheduler(DateTimeOffset.Now);
 
         public RideScreenTests()
         {
@@ -45,11 +47,13 @@ namespace ElneTia.Mac.Tests.RideScreen
                 _workoutId = _host.Get<ICanQueryByLinq<Workout>>().Query().ToList().First(x => withIntervals.Contains(x.Id)).Id;
             }
             RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
+            _schedulers = _host.Get<ISchedulerProvider>();
         }
 
         public void Dispose()
         {
             CloseAll();
+            _host.IoC.Register(_schedulers);
             RxApp.MainThreadScheduler = CurrentThreadScheduler.Instance;
         }
 
@@ -81,6 +85,29 @@ namespace ElneTia.Mac.Tests.RideScreen
             Run(0.2);
             return ride;
         }
+
+        /// <summary>
+        /// A ride whose clock is a test scheduler that Tick moves.
+        /// </summary>
+        private RideViewModel OpenClocked()
+        {
+            _host.IoC.Register<ISchedulerProvider>(new ElneTia.Mac.Tests.Ride.RideHost.TestSchedulers(_clock));
+            return Open(RideViewMode.Window);
+        }
+
+        private void Tick(int seconds)
+        {
+            _clock.AdvanceBy(TimeSpan.FromSeconds(seconds));
+            Run(0.1);
+        }
+
+        private static void Click(NSView view, string title)
+        {
+            RegionHost.Find<NSButton>(view).Single(b => b.Title == title && b.Superview != null).PerformClick(null);
+            Run(0.1);
+        }
+
+        private NSView Card(object item) => _host.Get<PresentationEngine>().Get(RegionNames.RideNotification).GetController(item).View;
 
         private RideShellView Screen(RideViewModel ride) => (RideShellView)_host.Get<PresentationEngine>().Get(RegionNames.Ride).GetController(ride).View;
 
@@ -184,7 +211,7 @@ namespace ElneTia.Mac.Tests.RideScreen
         }
 
         [Fact]
-        public void Closing_a_started_ride_leaves_its_tile_whose_return_brings_it_back_and_whose_x_ends_it()
+        public void Closing_a_started_ride_leaves_its_tile_whose_x_ends_it()
         {
             var ride = Open(RideViewMode.Window);
             ride.Model.Player.Play();
@@ -203,21 +230,60 @@ namespace ElneTia.Mac.Tests.RideScreen
             Assert.Equal(ride.PlotViewModel.PlotModel.Series.Count, tile.Button.PlotModel.Series.Count);
 
             tile.Button.MouseEntered(new NSEvent());
-            tile.Button.ResumeButton.PerformClick(null);
-            Run(0.1);
-            Assert.Same(ride, _host.Engine.ItemsInRegion(RegionNames.Ride).Single());
-            Assert.True(tile.Hidden);
-            Assert.Equal(ride.WorkoutName, Screen(ride).TitleView.Name);
-
-            Screen(ride).TitleView.CloseButton.PerformClick(null);
-            Run(0.1);
-            Assert.False(tile.Hidden);
-            tile.Button.MouseEntered(new NSEvent());
             tile.Button.CloseButton.PerformClick(null);
             Run(0.1);
             Assert.True(tile.Hidden);
             Assert.Null(_host.Get<RideModelCache>().Current);
             Assert.Empty(_host.Engine.ItemsInRegion(RegionNames.Ride));
+        }
+
+        [Fact]
+        public void Return_to_workout_brings_back_a_live_ride_that_resumes_and_saves()
+        {
+            var ride = OpenClocked();
+            Screen(ride).FullView.DataView.PlayPauseOverlay.PlayButton.PerformClick(null);
+            Tick(3 + 20);
+            Screen(ride).TitleView.CloseButton.PerformClick(null);
+            Run(0.1);
+            var tile = _host.Main.View.RideMinimizedView;
+            tile.Button.MouseEntered(new NSEvent());
+            tile.Button.ResumeButton.PerformClick(null);
+            Run(0.1);
+
+            Assert.True(tile.Hidden);
+            var back = _host.Engine.ItemsInRegion(RegionNames.Ride).OfType<RideViewModel>().Single();
+            Assert.Same(ride.Model, back.Model);
+            var data = Screen(back).FullView.DataView;
+            data.PlayPauseOverlay.ResumeButton.PerformClick(null);
+            Tick(3 + 10);
+            Assert.Equal("00:30", data.TotalTimeView.StringValue);
+
+            data.PlayPauseOverlay.PauseButton.PerformClick(null);
+            data.PlayPauseOverlay.EndButton.PerformClick(null);
+            Run(0.1);
+            Click(Card(_host.Engine.ItemsInRegion(RegionNames.RideNotification).OfType<WorkoutEndViewModel>().Single()), "Save");
+            for (var i = 0; i < 80 && !_host.Server.Store.WorkoutRecords.Any(x => x.WorkoutId == _workoutId && x.DurationSeconds == 30); i++)
+                Run(0.1);
+            Assert.Contains(_host.Server.Store.WorkoutRecords, x => x.WorkoutId == _workoutId && x.DurationSeconds == 30 && x.Data.Count == 30);
+            Assert.Contains(_host.Get<ICanQueryByLinq<WorkoutRecord>>().Query().ToList(), x => x.WorkoutId == _workoutId && x.Duration == TimeSpan.FromSeconds(30));
+        }
+
+        [Fact]
+        public void The_rewind_button_hides_while_its_card_asks_and_shows_again_after_cancel()
+        {
+            var ride = OpenClocked();
+            ride.PlayPause.Execute(true).Subscribe();
+            Tick(3 + 20);
+            var rewind = Screen(ride).FullView.PlotView.RewindButton;
+            Assert.False(rewind.Hidden);
+
+            rewind.PerformClick(null);
+            Run(0.1);
+            Tick(2);
+            Assert.True(rewind.Hidden);
+            Click(Card(_host.Engine.ItemsInRegion(RegionNames.RideNotification).OfType<WorkoutDataLossWarningViewModel>().Single()), "Cancel");
+            Assert.False(rewind.Hidden);
+            Assert.Equal(22, ride.Model.Player.TotalTime);
         }
 
         [Fact]
@@ -276,6 +342,7 @@ namespace ElneTia.Mac.Tests.RideScreen
             Assert.Equal(300, ride.Model.Player.Extension);
             Assert.True(full.ExtendIntervalOptions.Hidden);
             Assert.False(full.ExtendIntervalUndo.Hidden);
+            Assert.Equal(("+5 Minutes", "added to Warmup"), (full.ExtendIntervalUndo.DurationTextBlock.StringValue, full.ExtendIntervalUndo.LabelTextBlock.StringValue));
 
             full.ExtendIntervalUndo.Button.PerformClick(null);
             Run(0.1);

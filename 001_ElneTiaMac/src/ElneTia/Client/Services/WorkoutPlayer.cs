@@ -250,7 +250,8 @@ namespace ElneTia.Client.Services
             Cadence = devices.Cadence;
             Speed = devices.Speed;
             var pedalling = (Cadence ?? 0) > 0 || (Power ?? 0) > 0;
-            if (_member.PedalToResume || Workout.IsRampTest && !pedalling)
+            // With no power or cadence to read, pedal-to-resume can't tell pedalling from coasting.
+            if (_member.PedalToResume && (Power != null || Cadence != null) || Workout.IsRampTest && !pedalling)
                 PedalToPlay(pedalling);
             if (IsCountingDown)
             {

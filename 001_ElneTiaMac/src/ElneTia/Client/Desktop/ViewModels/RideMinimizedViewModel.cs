@@ -26,7 +26,8 @@ namespace ElneTia.Client.Desktop.ViewModels
             ReturnToRide = ReactiveCommand.Create(() =>
             {
                 Hide();
-                Accessor.Get<IPresentationEngine>().Show(RegionNames.Ride, _ride);
+                // The closed screen's view model was disposed: the ride comes back on a new one.
+                RideViewModel.Show(Accessor, _ride.Model);
             });
             CloseRide = ReactiveCommand.Create(() =>
             {

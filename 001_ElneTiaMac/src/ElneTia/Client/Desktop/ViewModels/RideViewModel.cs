@@ -42,8 +42,9 @@ namespace ElneTia.Client.Desktop.ViewModels
 
             PlayPause = ReactiveCommand.Create<bool>(_ =>
             {
+                // During the countdown the screen shows Start or Resume, so a click lets it run on.
                 var player = Model.Player;
-                if (player.IsRunning || player.IsCountingDown)
+                if (player.IsRunning)
                     player.Pause();
                 else
                     player.Play();
@@ -62,6 +63,10 @@ namespace ElneTia.Client.Desktop.ViewModels
             {
                 var warning = Accessor.Get<WorkoutDataLossWarningViewModel>();
                 warning.Continue.Subscribe(_ => Model.Player.Rewind()).RegisterWith(warning);
+                // The rewind button hides while the card asks and shows again once it is answered.
+                _rewindAsked = true;
+                CanRewind = false;
+                warning.Continue.Merge(warning.Cancel).Subscribe(_ => { _rewindAsked = false; Apply(Model.Player); }).RegisterWith(warning);
                 Accessor.Get<IPresentationEngine>().Show(RegionNames.RideNotification, warning);
             });
             ExtendIntervalCommand = ReactiveCommand.Create<int>(minutes =>
@@ -160,6 +165,8 @@ namespace ElneTia.Client.Desktop.ViewModels
 
         bool _endShown;
 
+        bool _rewindAsked;
+
         /// <summary>
         /// Shows the ride of the workout, starting one unless that workout's ride is under way.
         /// </summary>
@@ -211,7 +218,7 @@ namespace ElneTia.Client.Desktop.ViewModels
         /// <summary>
         /// The ride on screen; shown again, it keeps its video.
         /// </summary>
-        static void Show(IAccessor accessor, RideModel model)
+        internal static void Show(IAccessor accessor, RideModel model)
         {
             var engine = accessor.Get<IPresentationEngine>();
             var viewModel = engine.ItemsInRegion(RegionNames.Ride).OfType<RideViewModel>().FirstOrDefault();
@@ -283,7 +290,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             CurrentCadenceFormatted = player.Cadence?.ToString() ?? MetricPlaceholders.Dashes;
             TextViewModel.Text = player.CurrentText;
             PlotViewModel.TimeAxisPosition = player.TotalTime;
-            CanRewind = player.CanRewind;
+            CanRewind = player.CanRewind && !_rewindAsked;
             if (LastIntervalSummaryViewModel.Data != player.LastIntervalSummary)
                 LastIntervalSummaryViewModel.Data = player.LastIntervalSummary;
             var maximum = Math.Max(1, (player.TargetPower ?? 0) * 1.5);
@@ -293,8 +300,8 @@ namespace ElneTia.Client.Desktop.ViewModels
             ShowExtendIntervalUndo = player.Extension > 0 && player.CurrentInterval == player.Intervals.FirstOrDefault();
             ExtendIntervalButtonText = "Extend Warm Up";
             ExtendIntervalOptionsTitleText = "Extend warm up by";
-            ExtendIntervalUndoDurationText = "+" + player.Extension / 60 + " min";
-            ExtendIntervalUndoText = "Undo";
+            ExtendIntervalUndoDurationText = "+" + player.Extension / 60 + (player.Extension == 60 ? " Minute" : " Minutes");
+            ExtendIntervalUndoText = "added to Warmup";
             IsInRampTestCooldown |= IsRampTestMainEffortFinished && player.IsRunning;
             IsRampTestWelcomeOverlayVisible = IsRampTest && !player.IsStarted;
             IsRampTestCompleteOverlayVisible = IsRampTest && !IsRampTestMainEffortFinished && State == PlayerState.Stopped && !player.IsFinished;
