@@ -48,8 +48,8 @@ namespace ElneTia.Mac.ViewControllers
 			var convertNotBool = new DelegateBindingTypeConverter<bool, bool>(x => !x);
 			// A null or empty mode list hides the whole trainer mode section.
 			var convertModesNullOrEmpty = new DelegateBindingTypeConverter<TrainerMode[], bool>(modes => modes == null || !modes.Any());
-			var convertModeNotTraining = new DelegateBindingTypeConverter<TrainerMode, bool>(x => x != TrainerMode.Training);
-			var convertModeNotUknown = new DelegateBindingTypeConverter<TrainerMode, bool>(x => x != TrainerMode.Unknown);
+			var convertModeNotResistance = new DelegateBindingTypeConverter<TrainerMode, bool>(x => x != TrainerMode.Resistance);
+			var convertModeNotStandardLevel = new DelegateBindingTypeConverter<TrainerMode, bool>(x => x != TrainerMode.StandardLevel);
 			var convertStrNullOrEmpty = new DelegateBindingTypeConverter<string, bool>(text => string.IsNullOrEmpty(text));
 			var convertStrNotNullOrEmpty = new DelegateBindingTypeConverter<string, bool>(text => !string.IsNullOrEmpty(text));
 
@@ -110,13 +110,12 @@ namespace ElneTia.Mac.ViewControllers
 				.RegisterWith(this);
 			this.Bind(ViewModel, vm => vm.CurrentTrainerMode, vc => vc.View.Content.TrainerModeView.Mode.Input.SelectedItem).RegisterWith(this);
 
-			// Resistance is visible only in Training mode.
-			this.OneWayBind(ViewModel, vm => vm.CurrentTrainerMode, vc => vc.View.Content.TrainerModeView.Resistance.Hidden, null, null, convertModeNotTraining).RegisterWith(this);
+			// Resistance is visible only in Resistance mode.
+			this.OneWayBind(ViewModel, vm => vm.CurrentTrainerMode, vc => vc.View.Content.TrainerModeView.Resistance.Hidden, null, null, convertModeNotResistance).RegisterWith(this);
 			this.Bind(ViewModel, vm => vm.CurrentResistanceLevel, vc => vc.View.Content.TrainerModeView.Resistance.Input.Value).RegisterWith(this);
 
-			// The level control is visible only while the mode is Unknown; every other mode hides
-			// it.
-			this.OneWayBind(ViewModel, vm => vm.CurrentTrainerMode, vc => vc.View.Content.TrainerModeView.Level.Hidden, null, null, convertModeNotUknown).RegisterWith(this);
+			// The level control is visible only in StandardLevel mode.
+			this.OneWayBind(ViewModel, vm => vm.CurrentTrainerMode, vc => vc.View.Content.TrainerModeView.Level.Hidden, null, null, convertModeNotStandardLevel).RegisterWith(this);
 			// Level crosses to the control as the enum's underlying integer and comes back by a
 			// plain cast.
 			this.Bind(

@@ -24,7 +24,7 @@ namespace ElneTia.Mac.ViewControllers
 			this.BindCommand(ViewModel, vm => vm.Cancel, vc => vc.View.CancelButton)
 				.RegisterWith(this);
             
-            this.WhenAnyValue(vc => vc.ViewModel.Cancel)
+            this.WhenAnyObservable(vc => vc.ViewModel.Cancel)
                 .Subscribe(_ =>
                 {
                     // Takes this notification's view model out of the notification region.

@@ -99,6 +99,50 @@ namespace ElneTia.Mac.Views
     public TextBlock NetworkType { get; }
     public TextBlock FriendlyId { get; }
     public TextBlock LowBatteryWarning { get; }
+
+    /// <summary>
+    /// The device's kind large on the top line; its network, id and the battery warning in one row
+    /// below, over a 1-point rule on the last row.
+    /// </summary>
+    public DeviceViewHeader() : base(r =>
+    {
+      Shapes.DrawHorizontalLine(new CGPoint(0, r.Height - 1), Colors.GreyLighter, r.Width, 1);
+    })
+    {
+      DeviceType = new TextBlock
+                   {
+                     FontFamily = "BebasNeueBold",
+                     FontSize = 48,
+                     TextColor = Colors.Charcoal,
+                     TranslatesAutoresizingMaskIntoConstraints = false
+                   };
+      NetworkType = new TextBlock { FontSize = 14, TextColor = Colors.Grey, TranslatesAutoresizingMaskIntoConstraints = false };
+      FriendlyId = new TextBlock { FontSize = 14, TextColor = Colors.GreyLight, TranslatesAutoresizingMaskIntoConstraints = false };
+      LowBatteryWarning = new TextBlock
+                          {
+                            FontFamily = "SFUIDisplay-Bold",
+                            FontSize = 14,
+                            StringValue = "Low Battery",
+                            TextColor = Colors.Red,
+                            TranslatesAutoresizingMaskIntoConstraints = false
+                          };
+
+      AddSubview(DeviceType);
+      AddSubview(NetworkType);
+      AddSubview(FriendlyId);
+      AddSubview(LowBatteryWarning);
+
+      AddConstraints(
+        DeviceType.WithSameLeft(this),
+        DeviceType.WithSameTop(this),
+        NetworkType.WithSameLeft(this),
+        NetworkType.Below(DeviceType),
+        FriendlyId.ToRightOf(NetworkType, 15),
+        FriendlyId.WithSameBaseline(NetworkType),
+        LowBatteryWarning.Left().GreaterThanOrEqualTo().RightOf(FriendlyId).Plus(15),
+        LowBatteryWarning.WithSameRight(this),
+        LowBatteryWarning.WithSameBaseline(NetworkType));
+    }
   }
 
   public class DeviceViewSubHeader : PaintedView
@@ -110,6 +154,28 @@ namespace ElneTia.Mac.Views
     public DeviceSettingsStat HeartRate { get; }
     public DeviceSettingsStat Cadence { get; }
     public SignalStrengthIndicator SignalStrengthImage { get; }
+
+    /// <summary>
+    /// The live values, each with its sensor's icon and unit, then the signal bars, left to right in
+    /// one row centred on the view; hidden ones give up their place.
+    /// </summary>
+    public DeviceViewSubHeader()
+    {
+      Speed = new DeviceSettingsStat(new PaintedView(_ => Icons.DrawSpeedSensorIcon(0.7f, Colors.Grey), new CGSize(36, 36))) { Label = { StringValue = "KPH" } };
+      Power = new DeviceSettingsStat(new PaintedView(_ => Icons.DrawPowerMeterIcon(0.7f, Colors.Grey), new CGSize(36, 36))) { Label = { StringValue = "WATTS" } };
+      HeartRate = new DeviceSettingsStat(new PaintedView(_ => Icons.DrawHeartRateMonitorIcon(0.7f, Colors.Grey), new CGSize(36, 36))) { Label = { StringValue = "BPM" } };
+      Cadence = new DeviceSettingsStat(new PaintedView(_ => Icons.DrawCadenceSensorIcon(0.7f, Colors.Grey), new CGSize(36, 36))) { Label = { StringValue = "RPM" } };
+      SignalStrengthImage = new SignalStrengthIndicator();
+
+      _layout = new HorizontalStackView(40, true) { CollapseHiddens = true, TranslatesAutoresizingMaskIntoConstraints = false };
+      _layout.AddSubviews(Speed, Power, HeartRate, Cadence, SignalStrengthImage);
+      AddSubview(_layout);
+
+      AddConstraints(
+        _layout.WithSameLeft(this),
+        _layout.WithSameCenterY(this),
+        _layout.Right().LessThanOrEqualTo().RightOf(this));
+    }
 
     /// <summary>
     /// Each Hidden setter here refreshes the row so the remaining items reflow. Setting Hidden on

@@ -6,7 +6,8 @@
 //   click TEXT      mouse down and up on the first visible view whose text or drawn string is TEXT
 //   click #N        the same on view N of the last tree
 //   hover TEXT|#N   the mouse enters and moves over that view (as on the way to a click)
-//   type #N TEXT    makes field N first responder and sets its text as typing does (raising Changed)
+//   type #N TEXT    makes field N first responder and sets its text as typing does (raising Changed);
+//                   on a slider, a drag that ends at the value TEXT (value set, action sent)
 //   key NAME        a key down to the first responder (Return, Escape, Tab, Space, Up, Down, Left, Right, Delete, ...)
 //   wait SECONDS    lets the loop run that long
 //   quit            WillTerminate, then the process ends with exit code 0
@@ -293,6 +294,15 @@ namespace AppKit
 			var view = Numbered(space < 0 ? argument : argument.Substring(0, space), out var error);
 			if (view == null)
 				return error;
+			// A slider (a control with a numeric Value, as the program's own are): a drag that ends at that value,
+			// which with no solved layout to drag along is the value set as the drag leaves it, then the action sent.
+			if (view is NSControl slider && !(view is NSTextField) && slider.Enabled && view.GetType().GetProperty("Value") is { CanWrite: true } value
+				&& double.TryParse(argument.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
+			{
+				value.SetValue(slider, Convert.ChangeType(number, value.PropertyType, CultureInfo.InvariantCulture));
+				slider.SendAction();
+				return null;
+			}
 			if (!(view is NSTextField field) || !field.Editable || !field.Enabled)
 				return $"view {argument.Substring(0, space < 0 ? argument.Length : space)} is not an editable text field";
 			field.Window.MakeFirstResponder(field);

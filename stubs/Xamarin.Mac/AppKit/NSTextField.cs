@@ -1,5 +1,5 @@
 // Stand-in for AppKit.NSTextField: keeps its text, placeholder and colours in its cell. Typing (see
-// TypeText) sets the text and raises Changed; Return sends the action (Activated) unless the
+// TypeText) sets the text and raises Changed; Return ends the editing (EditingEnded) and sends the action (Activated) unless the
 // DoCommandBySelector handler takes it.
 using System;
 using CoreGraphics;
@@ -162,6 +162,8 @@ namespace AppKit
 			{
 				if (DoCommandBySelector?.Invoke(this, null, new Selector("insertNewline:")) == true)
 					return;
+				// Return ends the editing, as AppKit's field editor does, then sends the action.
+				DidEndEditing(new NSNotification("NSControlTextDidEndEditingNotification", this));
 				SendAction();
 			}
 		}

@@ -22,16 +22,19 @@ namespace ElneTia.Mac.Tests.Devices
 {
     /// <summary>
     /// The device layer registered as TinyIoCConfig registers it, on a test database, with time on
-    /// a historical scheduler and a presentation engine that records what is shown.
+    /// a historical scheduler and a presentation engine that records what is shown, or the given one.
     /// </summary>
     public sealed class DeviceRig : IDisposable
     {
-        public DeviceRig(string folder = null)
+        private readonly IPresentationEngine _engine;
+
+        public DeviceRig(string folder = null, IPresentationEngine engine = null)
         {
+            _engine = engine;
             Db = new TestDatabase(c =>
             {
                 RegisterDeviceLayer(c, Scheduler);
-                c.Register<IPresentationEngine>(Shown);
+                c.Register(engine ?? Shown);
             }, folder);
             Shown.Accessor = Db.Get<ElneTia.IAccessor>();
             // The rider starts each rig free riding.
@@ -146,7 +149,7 @@ namespace ElneTia.Mac.Tests.Devices
         {
             Get<IDeviceService>().Dispose();
             Db.Close();
-            return new DeviceRig(Db.Folder);
+            return new DeviceRig(Db.Folder, _engine);
         }
 
         public class RecordingPresentationEngine : IPresentationEngine

@@ -28,6 +28,8 @@ namespace ElneTia.Client.Desktop.ViewModels
             SpindownCalibrate = ReactiveCommand.Create(() =>
             {
                 var spindown = Accessor.Get<SpindownViewModel>();
+                // The calibration's date shows here once its result is accepted.
+                spindown.CalibrationResultAccepted.Subscribe(_ => LoadCalibration()).RegisterWith(this);
                 Accessor.Get<IPresentationEngine>().Show(RegionNames.Modal, spindown);
                 spindown.Start(Device);
             });
