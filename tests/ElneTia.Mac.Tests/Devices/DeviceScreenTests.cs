@@ -143,9 +143,9 @@ namespace ElneTia.Mac.Tests.Devices
             // The devices page refreshes on a timer of the main loop.
             RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
             var rig = new DeviceRig(engine: _host.Engine).Start();
+            var page = rig.DevicesPage();
             try
             {
-                var page = rig.DevicesPage();
                 _host.Engine.Show(RegionNames.Main, page);
                 var devices = (DevicesView)_host.Main.TabRegion.GetController(page).View;
                 ShellHost.Run(0.1);
@@ -174,7 +174,9 @@ namespace ElneTia.Mac.Tests.Devices
             finally
             {
                 _host.Engine.RemoveAll(RegionNames.Modal);
+                // The shell's own sections again.
                 _host.Main.View.NavigationView.Subviews.OfType<MainNavigationButton>().Single(b => b.Title == "Calendar").PerformClick(null);
+                _host.Engine.Remove(RegionNames.Main, page);
                 rig.Dispose();
                 RxApp.MainThreadScheduler = CurrentThreadScheduler.Instance;
             }
