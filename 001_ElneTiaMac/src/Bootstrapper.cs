@@ -75,9 +75,9 @@ namespace ElneTia.Mac
             regionRegistry.Register<LoginViewModel,LoginViewController>( RegionNames.ShellContent, false, false );
             regionRegistry.Register<SyncViewModel,SyncViewController>( RegionNames.ShellContent, false, false );
 
-            regionRegistry.Register<WorkoutsViewModel,WorkoutsViewController>( RegionNames.Main );
+            regionRegistry.Register<WorkoutsViewModel,WorkoutsViewController>( RegionNames.Main, controllerFunc: () => Accessor.Get<WorkoutsViewController>() );
             regionRegistry.Register<MacOsCalendarViewModel, CalendarViewController>( RegionNames.Main );
-            regionRegistry.Register<PlansRegionViewModel, PlansViewController>( RegionNames.Main );
+            regionRegistry.Register<PlansRegionViewModel, PlansViewController>( RegionNames.Main, controllerFunc: () => Accessor.Get<PlansViewController>() );
             regionRegistry.Register<DevicesViewModel, DevicesViewController>( RegionNames.Main );
 
             regionRegistry.Register<AnnotationViewModel,AnnotationModalViewController>( RegionNames.Modal );

@@ -424,6 +424,8 @@ namespace ElneTia.Mac
             container.Register<ShellViewModel>().AsSingleton();
             container.Register<VirtualPowerDeviceViewModel>().AsSingleton();
             container.Register<MainContentViewController>().AsSingleton();
+            container.Register<PlansViewController>().AsSingleton();
+            container.Register<WorkoutsViewController>().AsSingleton();
             container.Register<FiltersViewModel>().AsSingleton();
             container.Register<WorkoutsViewModel>().AsSingleton();
             container.Register<CalendarViewModel, MacOsCalendarViewModel>().AsSingleton();

@@ -25,7 +25,7 @@ namespace ElneTia.Mac.Tests.Regions
 
         private ContentRegion LoadPlans()
         {
-            Assert.NotNull(_host.Get<PlansViewController>().View);
+            Assert.NotNull(new PlansViewController().View);
             return (ContentRegion)_host.Registry.Get(RegionNames.Plans);
         }
 
