@@ -18,6 +18,24 @@ namespace ElneTia.Mac.ViewElements
 		private bool _isMetric;
 		private int? _tss;
 
+		/// <summary>
+		/// The three stats in one row from the left edge, centred vertically; each shows "--" until
+		/// its value is set.
+		/// </summary>
+		public PlannedActivityModalSubHeader()
+		{
+			DurationStat = new WorkoutStat("DURATION") { Value = "--", TranslatesAutoresizingMaskIntoConstraints = false };
+			DistanceStat = new WorkoutStat("DISTANCE") { Value = "--", TranslatesAutoresizingMaskIntoConstraints = false };
+			TssStat = new WorkoutStat("TSS") { Value = "--", TranslatesAutoresizingMaskIntoConstraints = false };
+
+			_stack = new NSStackView { Orientation = NSUserInterfaceLayoutOrientation.Horizontal, Spacing = 50, TranslatesAutoresizingMaskIntoConstraints = false };
+			_stack.AddView(DurationStat, NSStackViewGravity.Leading);
+			_stack.AddView(DistanceStat, NSStackViewGravity.Leading);
+			_stack.AddView(TssStat, NSStackViewGravity.Leading);
+
+			AddSubview(_stack);
+			AddConstraints(_stack.WithSameLeft(this), _stack.WithSameCenterY(this));
+		}
 
 		private WorkoutStat DurationStat
 		{
