@@ -4,6 +4,7 @@ using System.Net;
 using System.Threading.Tasks;
 using ElneTia.Adapter;
 using ElneTia.Client.Api;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
@@ -67,6 +68,7 @@ namespace ElneTia.Client.Services
                 _accessor.Get<ICanSave<Member>>().Save(member);
             }
             _accessor.Get<IUnitOfWork>().Commit();
+            _accessor.Get<MemberModelCache>().Load(CurrentMember);
             return LoginResult.Success;
         }
 
@@ -74,6 +76,7 @@ namespace ElneTia.Client.Services
         {
             _accessor.Get<ICanSave<Member>>().Save(member);
             _accessor.Get<IUnitOfWork>().Commit();
+            _accessor.Get<MemberModelCache>().Load(member);
             try
             {
                 await _accessor.Get<Members>().UpdateCurrentAsync(new

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ElneTia.Adapter;
 using ElneTia.Client.Api;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces;
@@ -39,6 +40,7 @@ namespace ElneTia.Client.Services
                 var memberAdapter = _accessor.Get<ISyncAdapter<Member, Model.V2.MemberModel>>();
                 var member = await context.GetAsync<Model.V2.MemberModel>(memberAdapter.Resource).ConfigureAwait(false);
                 Merge<Member, int, Model.V2.MemberModel>(new[] { member }, memberAdapter.Update);
+                _accessor.Get<MemberModelCache>().Load(_accessor.Get<IMemberService>().CurrentMember);
 
                 progress?.OnNext("Synchronizing workouts...");
                 await SyncAsync<WorkoutTag, int, WorkoutTagModel>(context).ConfigureAwait(false);

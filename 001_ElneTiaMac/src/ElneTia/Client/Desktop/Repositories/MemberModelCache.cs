@@ -1,5 +1,6 @@
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Domain;
 
 namespace ElneTia.Client.Desktop.Repositories
 {
@@ -14,6 +15,14 @@ namespace ElneTia.Client.Desktop.Repositories
         {
             get { return _current; }
             set { this.RaiseAndSetIfChanged(ref _current, value); }
+        }
+
+        /// <summary>
+        /// Takes what the views read from the signed-in member, as loaded or changed.
+        /// </summary>
+        public void Load(Member member)
+        {
+            Current = new MemberModel { IsMetric = member.IsMetric };
         }
     }
 }

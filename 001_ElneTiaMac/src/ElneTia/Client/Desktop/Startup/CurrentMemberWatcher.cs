@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
@@ -34,6 +35,7 @@ namespace ElneTia.Client.Desktop.Startup
                 return;
             }
 
+            Accessor.Get<MemberModelCache>().Load(member);
             foreach (var trait in DefineMemberTraits())
             {
                 TrackingLastFileLogger.Log($"Member {trait.Key}: {trait.Value}", GetType().Name);
