@@ -187,9 +187,9 @@ namespace ElneTia.Mac.ViewElements
 
         void DrawRacePriority(CGRect frame)
         {
-            // Priority B draws nothing. Any other value gets a brand-red line and the enum
+            // No race priority draws nothing. Any other value gets a brand-red line and the enum
             // member's name, drawn 8 points right of the frame origin.
-            if (RacePriority == RacePriority.B) return;
+            if (RacePriority == RacePriority.None) return;
 
             DrawHorizontalLine(frame.Location, Colors.BrandRed, frame.Width);
 
