@@ -11,10 +11,8 @@ namespace ApiServer
         public DateTime StartDate { get; set; }
         public DateTime EndDate { get; set; }
         public string Title { get; set; }
-        /// <summary>Sick, Injury, Vacation or Note.</summary>
-        public string Kind { get; set; }
-        /// <summary>#RRGGBB.</summary>
-        public string Color { get; set; }
+        /// <summary>The calendar's colour for it, 1 to 8, as the program stores it.</summary>
+        public int StyleIndex { get; set; }
         public string Notes { get; set; }
         /// <summary>Seed form: first day from today, and how many days.</summary>
         [Private] public int DayOffset { get; set; }

@@ -12,10 +12,7 @@ namespace ElneTia.Model.V1
 
         public string Title { get; set; }
 
-        /// <summary>
-        /// Sick, Injury, Vacation or Note.
-        /// </summary>
-        public string Kind { get; set; }
+        public int StyleIndex { get; set; }
 
         public string Notes { get; set; }
     }
