@@ -52,6 +52,7 @@ namespace ElneTia.Mac.Tests.Calendar
             host.Database.IoC.Register<IRideDownloadService, RideDownloadService>().AsSingleton();
             host.Database.IoC.Register<WorkoutModelCache>().AsSingleton();
             host.Database.IoC.Register<IModelCache<WorkoutModel>>((c, p) => c.Resolve<WorkoutModelCache>());
+            host.Database.IoC.Register<IFilteredModelCache<WorkoutModel, WorkoutFilterModel>>((c, p) => c.Resolve<WorkoutModelCache>());
             var login = host.Get<LoginViewModel>();
             login.Username = "alex";
             login.Password = "pedal-hard-1";

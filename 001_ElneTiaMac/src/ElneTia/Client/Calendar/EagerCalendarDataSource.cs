@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Repositories;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces.Repository;
@@ -19,12 +20,12 @@ namespace ElneTia.Client.Calendar
         readonly ICanQueryByLinq<PlannedActivity> _plannedActivities;
         readonly ICanQueryByLinq<Annotation> _annotations;
         readonly ICanQueryByLinq<WorkoutRecord> _workoutRecords;
-        readonly ICanQueryByLinq<Workout> _workouts;
+        readonly IFilteredModelCache<WorkoutModel, WorkoutFilterModel> _workouts;
         readonly ICanQueryByLinq<MemberWorkout> _memberWorkouts;
 
         public EagerCalendarDataSource(IMemberService memberService, ICanQueryByLinq<PlannedActivity> plannedActivities,
             ICanQueryByLinq<Annotation> annotations, ICanQueryByLinq<WorkoutRecord> workoutRecords,
-            ICanQueryByLinq<Workout> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts)
+            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts)
         {
             _memberService = memberService;
             _plannedActivities = plannedActivities;
@@ -43,23 +44,12 @@ namespace ElneTia.Client.Calendar
             var entries = new List<CalendarItem>();
             var activities = _plannedActivities.Query().Where(x => x.MemberId == member.Id).ToList();
             var workoutIds = activities.Where(x => x.WorkoutId != null).Select(x => x.WorkoutId.Value).ToList();
-            var workouts = _workouts.Query().ToList().Where(x => workoutIds.Contains(x.Id)).ToDictionary(x => x.Id);
+            // The workouts as the lists show them, with their zones and favourites.
+            var workouts = _workouts.Get(new WorkoutFilterModel()).Where(x => workoutIds.Contains(x.Id)).ToDictionary(x => x.Id);
             var favorites = _memberWorkouts.Query().Where(x => x.MemberId == member.Id && x.IsFavorite).ToList().Select(x => x.WorkoutId).ToList();
 
             foreach (var activity in activities.Where(x => x.WorkoutId != null && workouts.ContainsKey(x.WorkoutId.Value)))
-            {
-                var workout = workouts[activity.WorkoutId.Value];
-                entries.Add(Entry(activity.Date, new WorkoutModel
-                {
-                    Id = workout.Id,
-                    Name = workout.Name,
-                    Duration = workout.Duration,
-                    Tss = workout.Tss,
-                    IntensityFactor = workout.IntensityFactor,
-                    IsCustom = workout.IsCustom,
-                    IsFavorite = favorites.Contains(workout.Id)
-                }));
-            }
+                entries.Add(Entry(activity.Date, workouts[activity.WorkoutId.Value]));
 
             foreach (var record in _workoutRecords.Query().Where(x => x.MemberId == member.Id).ToList())
             {
