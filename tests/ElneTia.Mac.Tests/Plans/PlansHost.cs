@@ -1,64 +1,46 @@
-using System;
-using System.Reactive.Linq;
-using System.Reactive.Threading.Tasks;
-using System.Threading.Tasks;
-using ElneTia.Client.Desktop.Navigation;
+using System.Linq;
+using AppKit;
+using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.ViewModels;
-using ElneTia.Client.Interfaces;
-using ElneTia.Client.Services;
-using ElneTia.Interfaces;
-using ElneTia.Mac.Tests.SignIn;
-using ReactiveUI;
+using ElneTia.Mac.Regions;
+using ElneTia.Mac.Tests.Shell;
+using ElneTia.Mac.Views;
 
 namespace ElneTia.Mac.Tests.Plans
 {
     /// <summary>
-    /// A paid member signed in and synced against the API stand-in, with the plan services and
-    /// navigation registered as TinyIoCConfig registers them.
+    /// The program's window (ShellHost: its container, Bootstrapper's regions and the real presentation
+    /// engine) with alex paid, signed in and synced, on the Training Plans tab with the phase tiles shown.
     /// </summary>
-    public sealed class PlansHost : IDisposable
+    public sealed class PlansHost
     {
-        private readonly ApiServer.RunningApiServer _server;
-
-        private PlansHost(ApiServer.RunningApiServer server, SignInHost host)
+        private PlansHost(ShellHost shell)
         {
-            _server = server;
-            Host = host;
+            Shell = shell;
         }
 
-        public SignInHost Host { get; }
+        public ShellHost Shell { get; }
 
-        public ScreenLog Screens => Host.Screens;
+        public ContentRegion Region => (ContentRegion) Shell.Get<IRegionRegistry>().Get(RegionNames.Plans);
 
-        public T Get<T>() => Host.Get<T>();
+        /// <summary>
+        /// The screen the Plans region shows.
+        /// </summary>
+        public NSView Screen => Region.View.Subviews.Single();
 
-        public static async Task<PlansHost> StartAsync()
+        public static PlansHost Open()
         {
-            var server = ApiServer.ApiHost.Start();
-            server.Billing.SetPaid("alex", true);
-            var host = new SignInHost(server.ClientBaseUrl);
-            var c = host.Database.IoC;
-            c.Register<ITextService, TextService>().AsSingleton();
-            c.Register<IPlanService, PlanService>().AsSingleton();
-            c.Register<IPlanNavigation, PlanNavigation>().AsSingleton();
-            c.Register<IPlanPhasesNavigation, PlanPhasesNavigation>().AsSingleton();
-            c.Register<IPlanCategoryPlansNavigation, PlanCategoryPlansNavigation>().AsSingleton();
-            c.Register<IPlanSpecialtiesNavigation, PlanSpecialtiesNavigation>().AsSingleton();
-
-            var login = host.Get<LoginViewModel>();
-            login.Username = "alex";
-            login.Password = "pedal-hard-1";
-            await login.Login.Execute();
-            var sync = (SyncViewModel) host.Screens.Shown[0].Item;
-            await sync.WhenAnyValue(x => x.IsComplete).Where(x => x).FirstAsync().Timeout(TimeSpan.FromSeconds(30)).ToTask();
-            host.Screens.Shown.Clear();
-            return new PlansHost(server, host);
-        }
-
-        public void Dispose()
-        {
-            Host.Dispose();
-            _server.Dispose();
+            var shell = ShellHost.Instance;
+            shell.SignInForRides();
+            ((NSButton) shell.Find("Training Plans")).PerformClick(null);
+            var plans = new PlansHost(shell);
+            // Back to the tiles, as the close buttons do, whatever an earlier test left there.
+            if (!(plans.Screen is PlanPhasesView))
+            {
+                shell.Engine.RemoveAll(RegionNames.Plans);
+                shell.Engine.Add<PlanPhasesViewModel>(RegionNames.Plans);
+            }
+            return plans;
         }
     }
 }

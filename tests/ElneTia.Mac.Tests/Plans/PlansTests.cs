@@ -1,159 +1,126 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reactive.Linq;
-using System.Threading.Tasks;
 using ElneTia.Client.Desktop;
-using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.ViewModels;
-using ElneTia.Interfaces;
+using ElneTia.Client.Interfaces;
+using ElneTia.Mac.Controls;
+using ElneTia.Mac.Tests.Regions;
+using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.ViewElements;
+using ElneTia.Mac.Views;
 using Xunit;
 
 namespace ElneTia.Mac.Tests.Plans
 {
     /// <summary>
-    /// The training plans screens through their view models, the plan service and repositories over the
-    /// synced database, and the registered navigation. In the sign-in collection: the calendar link
-    /// test reads standard output.
+    /// The training plans screens clicked through in the program's window over the synced plans.
     /// </summary>
-    [Collection("SignInTests")]
+    [Collection(nameof(RegionHost))]
     public class PlansTests
     {
-        [Fact]
-        public async Task ThePhaseTilesOpenTheirPhases()
+        private readonly PlansHost _plans = PlansHost.Open();
+
+        private object Item => _plans.Shell.Engine.ItemsInRegion(RegionNames.Plans).Single();
+
+        private PlanPhasesView.PhasesView Tiles => Assert.IsType<PlanPhasesView>(_plans.Screen).Phases;
+
+        private PlanCategoryPlansView OpenCategory(Action click, string name, params string[] categories)
         {
-            using var plans = await PlansHost.StartAsync();
-            var phases = plans.Get<PlanPhasesViewModel>();
-            plans.Screens.Show(RegionNames.Plans, phases);
-
-            await phases.NavigateToBasePhase.Execute();
-            var basePhase = Assert.IsType<PlanCategoryPlansViewModel>(Assert.Single(plans.Screens.ItemsInRegion(RegionNames.Plans)));
-            Assert.Equal("Base Phase", basePhase.Name);
-            Assert.Equal(new[] { "Sweet Spot Base", "Traditional Base" }, basePhase.Categories.Select(x => x.Name));
-
-            plans.Screens.Show(RegionNames.Plans, phases);
-            plans.Screens.Remove(RegionNames.Plans, basePhase);
-            await phases.NavigateToBuildPhase.Execute();
-            var build = Assert.IsType<PlanCategoryPlansViewModel>(Assert.Single(plans.Screens.ItemsInRegion(RegionNames.Plans)));
-            Assert.Equal(new[] { "General Build", "Sustained Power Build" }, build.Categories.Select(x => x.Name));
-
-            plans.Screens.Show(RegionNames.Plans, phases);
-            plans.Screens.Remove(RegionNames.Plans, build);
-            await phases.NavigateToSpecialtyPhase.Execute();
-            Assert.IsType<PlanSpecialtiesViewModel>(Assert.Single(plans.Screens.ItemsInRegion(RegionNames.Plans)));
+            click();
+            var screen = Assert.IsType<PlanCategoryPlansView>(_plans.Screen);
+            var category = Assert.IsType<PlanCategoryPlansViewModel>(Item);
+            Assert.Equal(name, category.Name);
+            Assert.Equal(categories, category.Categories.Select(x => x.Name));
+            Assert.Equal(categories, RegionHost.Find<PlanCategoryPlansView.PhaseCategory>(screen).Select(x => x.CategoryTitle.StringValue));
+            return screen;
         }
 
         [Fact]
-        public async Task ABaseCategoryShowsWhoItIsForItsLengthBarsAndPlansByVolume()
+        public void EachPhaseTileOpensItsScreenAndEachCloseButtonReturnsToTheTiles()
         {
-            using var plans = await PlansHost.StartAsync();
-            var phases = plans.Get<PlanPhasesViewModel>();
-            await phases.NavigateToBasePhase.Execute();
-            var screen = (PlanCategoryPlansViewModel) plans.Screens.ItemsInRegion(RegionNames.Plans).Single();
+            OpenCategory(() => Tiles.BasePhase.PerformClick(null), "Base Phase", "Sweet Spot Base", "Traditional Base").CloseButton.PerformClick(null);
+            Assert.IsType<PlanPhasesViewModel>(Item);
+            OpenCategory(() => Tiles.BuildPhase.PerformClick(null), "Build Phase", "General Build", "Sustained Power Build").CloseButton.PerformClick(null);
 
-            var sweetSpot = screen.Categories.First();
-            Assert.Equal("want aerobic fitness from fewer, harder hours.", sweetSpot.ForRidersWho);
-            Assert.Equal(3, sweetSpot.Duration);
+            Tiles.SpecialtyPhase.PerformClick(null);
+            var specialties = Assert.IsType<PlanSpecialtiesView>(_plans.Screen);
+            var buttons = RegionHost.Find<PlanSpecialtiesView.PlanCategoryDisplayView>(specialties).ToArray();
+            Assert.Equal(new[] { "Century", "Criterium" }, buttons.Select(x => x.Name.StringValue));
+            Assert.Equal("are riding 100 miles.", buttons[0].SpecialtyDescription.StringValue);
+            specialties.CloseButton.PerformClick(null);
+            Assert.IsType<PlanPhasesView>(_plans.Screen);
+
+            Tiles.SpecialtyPhase.PerformClick(null);
+            var criterium = OpenCategory(() => RegionHost.Find<PlanSpecialtiesView.PlanCategoryDisplayView>(_plans.Screen).Last().PerformClick(null), "Criterium", "Criterium");
+            var plan = ((PlanCategoryPlansViewModel) Item).Categories.Single().Progressions.Single().Plans.Single();
+            Assert.Equal(("Mid Volume", 8), (plan.ShortName, plan.Id));
+            criterium.CloseButton.PerformClick(null);
+            Assert.IsType<PlanPhasesViewModel>(Item);
+            Assert.IsType<PlanPhasesView>(_plans.Screen);
+        }
+
+        [Fact]
+        public void APlanButtonOpensItsPanelWithTipsWorkoutsAndItsPageOnline()
+        {
+            var screen = OpenCategory(() => Tiles.BasePhase.PerformClick(null), "Base Phase", "Sweet Spot Base", "Traditional Base");
+            var sweetSpot = ((PlanCategoryPlansViewModel) Item).Categories.First();
+            Assert.Equal("want aerobic fitness from fewer, harder hours.", RegionHost.Find<PlanCategoryPlansView.CategoryLeftContent>(screen).First().ForRiders);
             Assert.Equal(new[] { 8, 6, 6, 2, 2 },
                 new[] { sweetSpot.EnduranceZone, sweetSpot.SustainedPowerZone, sweetSpot.ThresholdZone, sweetSpot.V02MaxZone, sweetSpot.HighPowerZone });
-            Assert.Equal(new[] { VolumeIconVolume.Low, VolumeIconVolume.Mid }, sweetSpot.Progressions.Select(x => x.Projection.ProgressionVolume));
-            var low = sweetSpot.Progressions.First().Plans.Single();
-            Assert.Equal("Low Volume", low.ShortName);
-            Assert.Equal(1, low.Id);
-            // Three rides a week, each week's TSS and hours from its workouts.
-            Assert.Equal(3, low.WorkoutsPerWeek);
-            Assert.True(low.TssPerWeek > 0);
-            Assert.True(low.TimePerWeek >= TimeSpan.FromHours(2));
-            Assert.Empty(sweetSpot.NonProgressionPlans);
-        }
 
-        [Fact]
-        public async Task TheSpecialtyTileShowsTheSpecialtiesAndOneShowsItsPlans()
-        {
-            using var plans = await PlansHost.StartAsync();
-            await plans.Get<PlanPhasesViewModel>().NavigateToSpecialtyPhase.Execute();
-            var specialties = (PlanSpecialtiesViewModel) plans.Screens.ItemsInRegion(RegionNames.Plans).Single();
-            Assert.Equal(new[] { "Century", "Criterium" }, specialties.Specialties.Select(x => x.Name));
-            Assert.Equal("are riding 100 miles.", specialties.Specialties.First().Description);
+            // 1. Low Volume opens the plan's panel: its numbers, its description and its weeks.
+            RegionHost.Find<PlanCategoryPlansView.VolumeGroupButton>(screen).First().PerformClick(null);
+            var modal = _plans.Shell.Modal;
+            var controller = (PlanViewController) modal.GetController(_plans.Shell.Engine.ItemsInRegion(RegionNames.Modal).Single());
+            var plan = controller.View;
+            Assert.Equal(("Sweet Spot Base", "Low Volume"), (plan.Header.PlanName.StringValue, plan.Header.PlanVolume.StringValue));
+            Assert.Equal("3", plan.Header.Stats.Weeks.Value);
+            Assert.Equal("BASE", controller.ViewModel.PlanPhaseHeaderViewModel.Model.PhaseDisplayNameUpper);
+            Assert.Equal("Three rides a week of sweet spot and endurance.", plan.Content.Description);
 
-            await specialties.NavigateToSpecialty.Execute(specialties.Specialties.Last().CategoryId);
+            // 2. "+ Week Tips" shows and hides the week's tips.
+            var weeks = RegionHost.Find<PlanWeek>(plan).ToArray();
+            Assert.Equal(3, weeks.Length);
+            Assert.True(weeks[0].Tips.Hidden);
+            weeks[0].Summary.TipsButton.PerformClick(null);
+            Assert.False(weeks[0].Tips.Hidden);
+            Assert.Equal("- Week Tips", weeks[0].Summary.TipsButton.Title);
+            weeks[0].Summary.TipsButton.PerformClick(null);
+            Assert.True(weeks[0].Tips.Hidden);
 
-            var criterium = Assert.IsType<PlanCategoryPlansViewModel>(Assert.Single(plans.Screens.ItemsInRegion(RegionNames.Plans)));
-            Assert.Equal("Criterium", criterium.Name);
-            var plan = criterium.Categories.Single().Progressions.Single().Plans.Single();
-            Assert.Equal("Mid Volume", plan.ShortName);
-            Assert.Equal(8, plan.Id);
-        }
+            // 3. A workout tile puts the workout's panel over the plan's; the arrow goes back.
+            var tile = RegionHost.Find<PlanSingleWorkoutDay>(weeks[0]).First();
+            tile.PerformClick(null);
+            var workout = Assert.IsType<WorkoutViewModel>(_plans.Shell.Engine.ItemsInRegion(RegionNames.Modal)[1]);
+            Assert.Equal(tile.Model.Name, workout.Name);
+            Assert.True(plan.Hidden);
+            var arrow = RegionHost.Find<CloseModalButton>(modal.View).Single();
+            arrow.PerformClick(null);
+            Assert.Same(controller.ViewModel, _plans.Shell.Engine.ItemsInRegion(RegionNames.Modal).Single());
+            Assert.False(plan.Hidden);
 
-        [Fact]
-        public async Task APlanButtonOpensThePlanWithItsNumbersDescriptionAndWeeks()
-        {
-            using var plans = await PlansHost.StartAsync();
-            var plan = await OpenSweetSpotLow(plans);
-
-            Assert.Equal("Sweet Spot Base", plan.AbbreviatedName);
-            Assert.Equal("Low Volume", plan.ShortName);
-            Assert.Equal("BASE", plan.PlanPhaseHeaderViewModel.Model.PhaseDisplayNameUpper);
-            Assert.True(plan.PlanPhaseHeaderViewModel.Model.IsBase);
-            Assert.False(plan.PlanPhaseHeaderViewModel.Model.IsBuild || plan.PlanPhaseHeaderViewModel.Model.IsSpecialty);
-            Assert.Equal(3, plan.Duration);
-            Assert.Equal(3, plan.WorkoutsPerWeek);
-            Assert.True(plan.TssPerWeek > 0);
-            Assert.Equal("Three rides a week of sweet spot and endurance.", plans.Get<ITextService>().StripHtml(plan.Description));
-
-            var weeks = plan.Weeks.OrderBy(x => x.SortOrder).ToArray();
-            Assert.Equal(new[] { 1, 2, 3 }, weeks.Select(x => x.SortOrder));
-            Assert.Equal("Start steady; the first week sets the habit.", plans.Get<ITextService>().StripHtml(weeks[0].Model.Tips));
-            // Tuesday, Thursday and Saturday, each with its workout from the library.
-            Assert.Equal(new[] { 2, 4, 6 }, weeks[0].Model.Workouts.Select(x => x.DayOfWeek));
-            Assert.All(weeks[0].Model.Workouts, x => Assert.NotNull(x.Name));
-            Assert.Equal(weeks[0].Model.Workouts.Sum(x => x.Duration.TotalHours), weeks[0].Model.Duration.TotalHours, 1);
-        }
-
-        [Fact]
-        public async Task AWorkoutOfThePlanOpensItsDetail()
-        {
-            using var plans = await PlansHost.StartAsync();
-            var plan = await OpenSweetSpotLow(plans);
-            var workout = plan.Weeks.OrderBy(x => x.SortOrder).First().Model.Workouts.First().Workout;
-
-            await plan.Navigation.NavigateToWorkoutAsync(plan, new WorkoutModel { Id = workout.Id, Name = workout.Name, Duration = workout.Duration });
-
-            var modal = plans.Screens.ItemsInRegion(RegionNames.Modal);
-            Assert.Same(plan, modal[0]);
-            var detail = Assert.IsType<WorkoutViewModel>(modal[1]);
-            Assert.Equal(workout.Name, detail.Name);
-        }
-
-        [Fact]
-        public async Task AddToCalendarOpensThePlansPageOnline()
-        {
-            using var plans = await PlansHost.StartAsync();
-            var plan = await OpenSweetSpotLow(plans);
+            // 4. Add to Calendar opens the plan's page online.
             var output = new StringWriter();
             var console = Console.Out;
             Console.SetOut(output);
             try
             {
-                await plan.AddToCalendarCommand.Execute();
+                plan.Header.StartButton.PerformClick(null);
             }
             finally
             {
                 Console.SetOut(console);
             }
-            var opened = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Single(x => x.StartsWith("open: "));
-            var url = new Uri(opened.Substring("open: ".Length).Trim());
+            var url = new Uri(output.ToString().Split('\n').Single(x => x.StartsWith("open: ")).Substring("open: ".Length).Trim());
             Assert.Equal("/plans/1", url.AbsolutePath);
             Assert.EndsWith("utm_medium=Mac", url.Query);
-        }
 
-        private static async Task<PlanViewModel> OpenSweetSpotLow(PlansHost plans)
-        {
-            await plans.Get<PlanPhasesViewModel>().NavigateToBasePhase.Execute();
-            var screen = (PlanCategoryPlansViewModel) plans.Screens.ItemsInRegion(RegionNames.Plans).Single();
-            await screen.NavigateToPlanView.Execute(screen.Categories.First().Progressions.First().Plans.Single().Id);
-            return Assert.IsType<PlanViewModel>(Assert.Single(plans.Screens.ItemsInRegion(RegionNames.Modal)));
+            // 5. The arrow closes the panel, the close button returns to the tiles.
+            arrow.PerformClick(null);
+            Assert.Empty(_plans.Shell.Engine.ItemsInRegion(RegionNames.Modal));
+            screen.CloseButton.PerformClick(null);
+            Assert.IsType<PlanPhasesView>(_plans.Screen);
         }
     }
 }
