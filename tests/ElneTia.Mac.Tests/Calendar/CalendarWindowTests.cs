@@ -148,6 +148,8 @@ namespace ElneTia.Mac.Tests.Calendar
                 Assert.NotEmpty(zones);
                 Assert.Contains(zones, Drawn(Row<CalendarWorkoutListItemController>(x => (x as WorkoutModel)?.Name == name).Content));
             }
+            // A past one is dimmed through the converter its binding hands over.
+            Assert.Equal(0.2f, (float) Row<CalendarWorkoutListItemController>(x => (x as WorkoutModel)?.Name == "Baxter").Content.AlphaValue, 3);
         }
     }
 }

@@ -10,7 +10,6 @@ using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Interfaces;
 using ElneTia.Client.Services;
 using ElneTia.Interfaces;
-using ElneTia.Mac.BindingTypeConverters;
 using ElneTia.Mac.Regions;
 using ElneTia.Mac.Tests.Regions;
 using ElneTia.Mac.ViewControllers;
@@ -40,8 +39,8 @@ namespace ElneTia.Mac.Tests.Shell
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("elnetia-shell-").FullName);
             Server = ApiServer.ApiHost.Start();
             Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ReactiveUI.ICreatesCommandBinding));
-            // The image converter the views' bindings hand over; the program's start must register it the same way.
-            Splat.Locator.CurrentMutable.Register(() => FileIdBindingTypeConverter.Instance, typeof(ReactiveUI.IBindingTypeConverter));
+            // What applies the converters the views' bindings hand over, registered as the program's start does.
+            Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.ConversionHintConverter(), typeof(ReactiveUI.IBindingTypeConverter));
             TinyIoCConfig.ConfigurePrioritized();
             TinyIoCConfig.Configure(null);
             var accessor = Get<IAccessor>();
