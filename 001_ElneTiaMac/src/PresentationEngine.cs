@@ -270,7 +270,7 @@ namespace ElneTia.Mac
                     var type = item.GetType();
                     if (_strategies.ContainsKey(type))
                     {
-                        _strategies[type].HandleRemoved(controller);
+                        _strategies[type].HandleRemoved(controller, Region);
                     }
                     else
                     {
@@ -414,13 +414,18 @@ namespace ElneTia.Mac
                     }
                 }
 
-                public void HandleRemoved(IViewController controller)
+                public void HandleRemoved(IViewController controller, Region region)
                 {
-                    // The cached controller is kept for reuse. Any other controller is disposed
-                    // later through the main-thread queue, not inline.
+                    // The cached controller is kept for reuse. A panel's controller goes as it leaves
+                    // the modal region, before the overlay hides and the window reports the modal
+                    // closing, so nothing it would queue on that report meets it disposed. Any other
+                    // controller is disposed later through the main-thread queue, not inline.
                     if (!Cache || _controller != controller)
                     {
-                        AppDelegate.BeginInvokeOnMainThread(() => controller?.Dispose());
+                        if (region is ModalRegion)
+                            controller?.Dispose();
+                        else
+                            AppDelegate.BeginInvokeOnMainThread(() => controller?.Dispose());
                     }
                 }
             }

@@ -228,8 +228,8 @@ namespace ElneTia.Mac.Regions
 		public override void Remove(object item, Action<IViewController> onComplete = null)
 		{
 			// Removing the last controller while shown waits for the slide-out and removes it
-			// afterwards.
-			if (_visible && _controllers.Count == 1)
+			// afterwards. An item the region does not hold closes nothing.
+			if (_visible && _controllers.Count == 1 && GetController(item) != null)
 			{
 				SlideOut(() => base.Remove(item, onComplete));
 			}

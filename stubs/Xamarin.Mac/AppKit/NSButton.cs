@@ -1,5 +1,5 @@
 // Stand-in for AppKit.NSButton: keeps its title, image and state; a click (PerformClick, or mouse down
-// then up inside an enabled button) raises Activated.
+// then up inside an enabled button) moves the state on and raises Activated.
 using System;
 using CoreGraphics;
 using Foundation;
@@ -104,11 +104,15 @@ namespace AppKit
 			}
 		}
 
-		/// <summary>Clicks the button: nothing when disabled, otherwise the action is sent (Activated).</summary>
+		/// <summary>
+		/// Clicks the button: nothing when disabled, otherwise the cell moves to its next state (off to on,
+		/// on or mixed to off, as setNextState: does without mixed state allowed) and the action is sent (Activated).
+		/// </summary>
 		public virtual void PerformClick(NSObject sender)
 		{
 			if (!Enabled)
 				return;
+			Cell.State = Cell.State == NSCellStateValue.Off ? NSCellStateValue.On : NSCellStateValue.Off;
 			SendAction();
 		}
 

@@ -63,7 +63,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             Load();
             LoadAvatar();
             AllowLogout = true;
-            Register(this.WhenAnyValue(x => x.IsMetric).Skip(1).Subscribe(ConvertWeight));
+            Register(this.WhenAnyValue(x => x.MeasuringSystem, x => x == Metric).Skip(1).Subscribe(ConvertWeight));
 
             ViewSubscriptionCommand = ReactiveCommand.Create(() => { Accessor.Get<IPresentationEngine>().Add<SubscriptionViewModel>(RegionNames.Modal); });
             LogOut = ReactiveCommand.Create(() =>

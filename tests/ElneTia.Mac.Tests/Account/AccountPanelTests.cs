@@ -1,0 +1,117 @@
+using System.Linq;
+using System.Threading.Tasks;
+using AppKit;
+using ElneTia;
+using ElneTia.Client.Desktop;
+using ElneTia.Client.Desktop.ViewModels;
+using ElneTia.Mac.Controls;
+using ElneTia.Mac.Tests.Records;
+using ElneTia.Mac.Tests.Regions;
+using ElneTia.Mac.Tests.Shell;
+using ElneTia.Mac.ViewControllers;
+using ElneTia.Mac.Views;
+using ReactiveUI;
+using System.Reactive.Concurrency;
+using Xunit;
+
+namespace ElneTia.Mac.Tests.Account
+{
+    /// <summary>
+    /// The Account, Settings and past-ride panels in the program's window (ShellHost), opened and closed
+    /// from their own buttons, with the main loop run after each as the program runs it.
+    /// </summary>
+    [Collection(nameof(RegionHost))]
+    public class AccountPanelTests
+    {
+        private readonly ShellHost _host = ShellHost.Instance;
+
+        private object[] Panels => _host.Engine.ItemsInRegion(RegionNames.Modal);
+
+        private TView Panel<TView>() => (TView)(object)_host.Modal.GetController(Panels.Last()).View;
+
+        private static void Click(NSButton button)
+        {
+            button.MouseDown(new NSEvent());
+            button.MouseUp(new NSEvent());
+            ShellHost.Run(0.05);
+        }
+
+        [Fact]
+        public async Task Closing_buttons_end_where_their_jobs_say()
+        {
+            _host.SignInForRides();
+            var menu = _host.Main.View.NavMenu;
+            foreach (var close in new System.Func<ProfileView, NSButton>[] { x => x.Footer.CancelButton, x => x.Footer.SaveButton })
+            {
+                Click(menu.ProfileButton);
+                Click(close(Panel<ProfileView>()));
+                await RecordHost.Until(() => Panels.Length == 0);
+                ShellHost.Run(0.2);
+                Assert.True(_host.Modal.View.Hidden);
+            }
+
+            var calendar = new MacOsCalendarViewModel(_host.Get<IAccessor>());
+            await RecordHost.Select(calendar, 6);
+            var id = ((WorkoutRecordViewModel)Panels.Single()).Model.Id;
+            Panel<WorkoutRecordView>().SubHeader.MoreOptions.PerformClick(null);
+            Click(RegionHost.Find<NSButton>(_host.Window.ContentView).Single(x => x.Title == "Delete Ride"));
+            Click(RegionHost.Find<NotificationWorkoutRecordDeletionView>(_host.Window.ContentView).Single().DeleteButton);
+            await RecordHost.Until(() => { ShellHost.Run(0.05); return Panels.Length == 0; });
+            ShellHost.Run(0.2);
+            Assert.True(_host.Modal.View.Hidden);
+            Assert.DoesNotContain(calendar.Items, x => (x.Content as Client.Desktop.Models.WorkoutRecordModel)?.Id == id);
+        }
+
+        [Fact]
+        public void A_metric_members_weight_shows_and_saves_in_kg()
+        {
+            _host.SignInForRides();
+            RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
+            try
+            {
+                Click(_host.Main.View.NavMenu.ProfileButton);
+                ShellHost.Run(0.2);
+                Assert.Equal(("72.5", "(kg)"), (Panel<ProfileView>().Inputs.WeightInput.StringValue, Panel<ProfileView>().Inputs.WeightUnits));
+                Click(Panel<ProfileView>().Footer.SaveButton);
+                ShellHost.Run(0.5);
+            }
+            finally
+            {
+                RxApp.MainThreadScheduler = CurrentThreadScheduler.Instance;
+            }
+            lock (_host.Server.Store.Gate)
+                Assert.Equal(72.5, _host.Server.Store.Members.Single(x => x.Username == "alex").WeightKg, 2);
+        }
+
+        [Fact]
+        public async Task Settings_checkboxes_toggle_on_click_and_are_saved()
+        {
+            _host.SignInForRides();
+            foreach (var on in new[] { false, true })
+            {
+                Click(_host.Main.View.NavMenu.SettingsButton);
+                var inputs = Panel<SettingsView>().Inputs;
+                // The workout-text sound box is enabled only while the instructional text is shown.
+                var boxes = on ? new[] { inputs.InstructionalTextCheckbox, inputs.EnableWorkoutTextSoundCheckbox, inputs.EnableSoundCheckbox, inputs.PedalToPlayCheckbox }
+                    : new[] { inputs.EnableWorkoutTextSoundCheckbox, inputs.InstructionalTextCheckbox, inputs.EnableSoundCheckbox, inputs.PedalToPlayCheckbox };
+                foreach (var box in boxes)
+                {
+                    Click(box);
+                    Assert.Equal(on, box.Checked);
+                }
+                var settings = (SettingsViewModel)Panels.Single();
+                Assert.Equal((on, on, on, on), (settings.IsWorkoutTextShown, settings.IsWorkoutTextSoundEnabled, settings.IsIntervalSoundEnabled, settings.IsCadenceTriggeringPermitted));
+                Click(Panel<SettingsView>().Footer.CloseButton);
+                bool Saved()
+                {
+                    lock (_host.Server.Store.Gate)
+                    {
+                        var saved = _host.Server.Store.Members.Single(x => x.Username == "alex").Settings;
+                        return (saved.ShowWorkoutText, saved.WorkoutTextSounds, saved.IntervalSounds, saved.PedalToResume) == (on, on, on, on);
+                    }
+                }
+                await RecordHost.Until(Saved);
+            }
+        }
+    }
+}
