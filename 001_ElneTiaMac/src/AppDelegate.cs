@@ -105,8 +105,9 @@ namespace ElneTia.Mac
 		    RxApp.TaskpoolScheduler = new WrappedScheduler(RxApp.TaskpoolScheduler);
 		    Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ICreatesCommandBinding));
 		    // Bindings pass this converter where ReactiveUI now takes a conversion hint, so it is found by lookup.
-		    Splat.Locator.CurrentMutable.Register(() => BindingTypeConverters.FileIdBindingTypeConverter.Instance, typeof(IBindingTypeConverter));
+		    // Both claim every pair alike and the first registered wins, so the hint's converter goes first.
 		    Splat.Locator.CurrentMutable.Register(() => new ConversionHintConverter(), typeof(IBindingTypeConverter));
+		    Splat.Locator.CurrentMutable.Register(() => BindingTypeConverters.FileIdBindingTypeConverter.Instance, typeof(IBindingTypeConverter));
 
             // Prioritized registrations go first; Accessor cannot be used before these two calls.
             TinyIoCConfig.ConfigurePrioritized();

@@ -59,6 +59,11 @@ namespace ApiServer
                 lock (store.Gate)
                     return store.Members.FirstOrDefault(m => m.Id == id) is Member m ? Results.File(Avatar.Png(m), "image/png") : Results.NotFound();
             });
+            api.MapGet("/workout-records/{id}/map.png", (string id) =>
+            {
+                lock (store.Gate)
+                    return store.WorkoutRecords.FirstOrDefault(r => r.Id == id && r.IsOutside && !r.Deleted) is WorkoutRecord r ? Results.File(Avatar.Png(r.Id), "image/png") : Results.NotFound();
+            });
             signedIn.MapGet("/members/current", (HttpContext c) => { lock (store.Gate) return Results.Ok(Me(c)); });
             signedIn.MapPut("/members/current", (HttpContext c, JsonObject body) =>
             {

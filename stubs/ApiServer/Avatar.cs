@@ -1,4 +1,5 @@
-// Stands in for the product's web API (member pictures): a member's avatar, a 60x60 PNG in a colour taken from its username.
+// Stands in for the product's web API (pictures): a member's avatar or an outdoor ride's map, a 60x60 PNG in a colour
+// taken from the member's username or the ride's id.
 using System.Buffers.Binary;
 using System.IO;
 using System.IO.Compression;
@@ -11,10 +12,12 @@ namespace ApiServer
     {
         public const int Size = 60;
 
-        public static byte[] Png(Member m)
+        public static byte[] Png(Member m) => Png(m.Username);
+
+        public static byte[] Png(string key)
         {
             uint hash = 2166136261;
-            foreach (var ch in m.Username) hash = (hash ^ ch) * 16777619;
+            foreach (var ch in key) hash = (hash ^ ch) * 16777619;
             const int row = 1 + Size * 3;
             var pixels = new byte[Size * row];
             for (int i = 0; i < pixels.Length; i++)

@@ -174,7 +174,7 @@ namespace ElneTia.Mac.ViewControllers
                 {
                     View.SubHeader.MoreOptions.HideOption("Load Workout");
                 }
-            });
+            }).RegisterWith(this);
             this.WhenAnyObservable(vc => vc.ViewModel.Resync.CanExecute).Subscribe(canExecute =>
             {
                 if (canExecute)
@@ -185,7 +185,7 @@ namespace ElneTia.Mac.ViewControllers
                 {
                     View.SubHeader.MoreOptions.HideOption("Re-sync Ride");
                 }
-            });
+            }).RegisterWith(this);
             this.WhenAnyObservable(vc => vc.ViewModel.Resume.CanExecute).Subscribe(canExecute =>
             {
                 if (canExecute)
@@ -196,7 +196,7 @@ namespace ElneTia.Mac.ViewControllers
                 {
                     View.SubHeader.MoreOptions.HideOption("Resume Ride");
                 }
-            });
+            }).RegisterWith(this);
 
             // Layout runs again whenever any of these header or summary texts changes.
             this.WhenAnyValue(vc => vc.ViewModel.DurationFormatted, vc => vc.ViewModel.Name, vc => vc.ViewModel.NormalizedPowerFormatted, vc => vc.ViewModel.TssFormatted, vc => vc.ViewModel.IntensityFactorFormatted, vc => vc.ViewModel.FtpFormatted)

@@ -16,7 +16,7 @@ using ReactiveUI;
 namespace ElneTia.Mac.Tests.Calendar
 {
     /// <summary>
-    /// The API stand-in with member alex paid, signed in and synced through SignInHost, with the calendar's
+    /// The API stand-in with member alex (or the one given) paid, signed in and synced through SignInHost, with the calendar's
     /// data source, onboarding, favourite, ride record services and workout cache registered as TinyIoCConfig registers them.
     /// </summary>
     public sealed class CalendarHost : IDisposable
@@ -33,10 +33,10 @@ namespace ElneTia.Mac.Tests.Calendar
 
         public IAccessor Accessor => Host.Get<IAccessor>();
 
-        public static async Task<CalendarHost> Start()
+        public static async Task<CalendarHost> Start(string username = "alex", string password = "pedal-hard-1")
         {
             var server = ApiServer.ApiHost.Start();
-            server.Billing.SetPaid("alex", true);
+            server.Billing.SetPaid(username, true);
             var host = new SignInHost(server.ClientBaseUrl);
             host.Database.IoC.Register<ICalendarDataSource, EagerCalendarDataSource>().AsSingleton();
             host.Database.IoC.Register<ICalendarOnboardingService, DesktopCalendarOnboardingService>().AsSingleton();
@@ -53,8 +53,8 @@ namespace ElneTia.Mac.Tests.Calendar
             host.Database.IoC.Register<WorkoutModelCache>().AsSingleton();
             host.Database.IoC.Register<IModelCache<WorkoutModel>>((c, p) => c.Resolve<WorkoutModelCache>());
             var login = host.Get<LoginViewModel>();
-            login.Username = "alex";
-            login.Password = "pedal-hard-1";
+            login.Username = username;
+            login.Password = password;
             await login.Login.Execute();
             var sync = (SyncViewModel) host.Screens.Shown[0].Item;
             await sync.WhenAnyValue(x => x.IsComplete).Where(x => x).FirstAsync().Timeout(TimeSpan.FromSeconds(30)).ToTask();

@@ -40,7 +40,8 @@ namespace ElneTia.Mac.Tests.Shell
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("elnetia-shell-").FullName);
             Server = ApiServer.ApiHost.Start();
             Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ReactiveUI.ICreatesCommandBinding));
-            // The image converter the views' bindings hand over; the program's start must register it the same way.
+            // The converters the views' bindings hand over, in the order the program's start registers them.
+            Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.ConversionHintConverter(), typeof(ReactiveUI.IBindingTypeConverter));
             Splat.Locator.CurrentMutable.Register(() => FileIdBindingTypeConverter.Instance, typeof(ReactiveUI.IBindingTypeConverter));
             TinyIoCConfig.ConfigurePrioritized();
             TinyIoCConfig.Configure(null);

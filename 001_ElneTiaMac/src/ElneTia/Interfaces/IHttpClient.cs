@@ -8,6 +8,11 @@ namespace ElneTia.Interfaces
     /// </summary>
     public interface IHttpClient
     {
+        /// <summary>
+        /// The web API's address, which its links (as to pictures) are formed on.
+        /// </summary>
+        string BaseUrl { get; }
+
         void SetCredentials(string username, string password);
 
         void ClearCredentials();

@@ -25,6 +25,14 @@ namespace ElneTia.Client.Api
         }
 
         /// <summary>
+        /// The public link of an outdoor ride's map picture: workout-records/{id}/map.png on the API's address.
+        /// </summary>
+        public string MapImageUrl(string id)
+        {
+            return new Uri(new Uri(_context.HttpClient.BaseUrl), ApiClientContext.Root + "workout-records/" + id + "/map.png").ToString();
+        }
+
+        /// <summary>
         /// DELETE workout-records/{id}.
         /// </summary>
         public Task DeleteAsync(string id)

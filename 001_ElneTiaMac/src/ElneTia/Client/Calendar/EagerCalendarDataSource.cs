@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces.Repository;
@@ -21,10 +22,11 @@ namespace ElneTia.Client.Calendar
         readonly ICanQueryByLinq<WorkoutRecord> _workoutRecords;
         readonly ICanQueryByLinq<Workout> _workouts;
         readonly ICanQueryByLinq<MemberWorkout> _memberWorkouts;
+        readonly IWorkoutRecordModelService _workoutRecordModels;
 
         public EagerCalendarDataSource(IMemberService memberService, ICanQueryByLinq<PlannedActivity> plannedActivities,
             ICanQueryByLinq<Annotation> annotations, ICanQueryByLinq<WorkoutRecord> workoutRecords,
-            ICanQueryByLinq<Workout> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts)
+            ICanQueryByLinq<Workout> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts, IWorkoutRecordModelService workoutRecordModels)
         {
             _memberService = memberService;
             _plannedActivities = plannedActivities;
@@ -32,6 +34,7 @@ namespace ElneTia.Client.Calendar
             _workoutRecords = workoutRecords;
             _workouts = workouts;
             _memberWorkouts = memberWorkouts;
+            _workoutRecordModels = workoutRecordModels;
         }
 
         public IReadOnlyList<CalendarItem> GetItems()
@@ -78,7 +81,8 @@ namespace ElneTia.Client.Calendar
                     NormalizedPower = (int) Math.Round(record.NormalizedPower),
                     IntensityFactor = record.IntensityFactor,
                     Kj = record.Kilojoules,
-                    PowerSource = record.PowerSource
+                    PowerSource = record.PowerSource,
+                    Service = _workoutRecordModels
                 }));
             }
 

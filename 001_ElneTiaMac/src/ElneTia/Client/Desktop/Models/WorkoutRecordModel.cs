@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.Models
@@ -39,13 +40,16 @@ namespace ElneTia.Client.Desktop.Models
         public IFileId OutsideImage { get; set; }
 
         /// <summary>
+        /// The service that fetches the map picture, given by whoever reads the ride.
+        /// </summary>
+        public IWorkoutRecordModelService Service { get; set; }
+
+        /// <summary>
         /// Asks for the map picture of an outdoor ride to be fetched into OutsideImage.
         /// </summary>
         public void RequestOutsideRideImage()
         {
-            // Fetching the picture goes through the workout record service, which comes with its
-            // own issue.
-            throw new NotImplementedException("Fetching the outdoor ride picture needs the workout record service.");
+            Service.RequestOutsideImage(this);
         }
     }
 }

@@ -19,5 +19,10 @@ namespace ElneTia.Client.Desktop.Services
         /// Deletes the ride on the server, then here.
         /// </summary>
         Task DeleteAsync(WorkoutRecordModel record);
+
+        /// <summary>
+        /// Sets the outdoor ride's OutsideImage to its map picture, fetched first when it is not kept yet.
+        /// </summary>
+        void RequestOutsideImage(WorkoutRecordModel record);
     }
 }

@@ -113,13 +113,21 @@ namespace ElneTia.Client.Desktop.ViewModels
             {
                 return Observable.Empty<IFileId>();
             }
-            var fileId = new FileId(Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "Avatars"), member.Id + ".png");
-            return Observable.FromAsync(async () => accessor.Get<IFileStore>().WriteArray(fileId,
-                    await accessor.Get<IHttpGetClient>().GetAsync((await accessor.Get<Api.Members>().GetCurrentAsync()).AvatarUrl)))
+            return DownloadPicture(accessor, "Avatars", member.Id + ".png", async () => (await accessor.Get<Api.Members>().GetCurrentAsync()).AvatarUrl);
+        }
+
+        /// <summary>
+        /// The picture at the address given, kept in the file store as "&lt;folder&gt;/&lt;name&gt;" in the
+        /// application data; the kept one when it cannot be fetched.
+        /// </summary>
+        internal static IObservable<IFileId> DownloadPicture(IAccessor accessor, string folder, string name, Func<System.Threading.Tasks.Task<string>> url)
+        {
+            var fileId = new FileId(Path.Combine(SpecialFolder.ApplicationData.ToContainer(), folder), name);
+            return Observable.FromAsync(async () => accessor.Get<IFileStore>().WriteArray(fileId, await accessor.Get<IHttpGetClient>().GetAsync(await url())))
                 .Select(_ => (IFileId) fileId)
                 .Catch<IFileId, Exception>(ex =>
                 {
-                    accessor.Get<IFileLogger>().WriteLine($"Fetching the avatar failed: {ex.Message}", nameof(ProfileViewModel));
+                    accessor.Get<IFileLogger>().WriteLine($"Fetching {folder}/{name} failed: {ex.Message}", nameof(ProfileViewModel));
                     return Observable.Return<IFileId>(fileId);
                 });
         }
