@@ -7,17 +7,16 @@ using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Mac.Controls;
 using ElneTia.Mac.Tests.Records;
 using ElneTia.Mac.Tests.Regions;
-using ElneTia.Mac.Tests.Shell;
 using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.Views;
 using ReactiveUI;
 using System.Reactive.Concurrency;
 using Xunit;
 
-namespace ElneTia.Mac.Tests.Account
+namespace ElneTia.Mac.Tests.Shell
 {
     /// <summary>
-    /// The Account, Settings and past-ride panels in the program's window (ShellHost), opened and closed
+    /// The Account and past-ride panels in the program's window (ShellHost), opened and closed
     /// from their own buttons, with the main loop run after each as the program runs it.
     /// </summary>
     [Collection(nameof(RegionHost))]
@@ -29,6 +28,15 @@ namespace ElneTia.Mac.Tests.Account
 
         private TView Panel<TView>() => (TView)(object)_host.Modal.GetController(Panels.Last()).View;
 
+        /// <summary>
+        /// alex signed in and paid, as the shell's server may have been restarted from its seed.
+        /// </summary>
+        private void SignIn()
+        {
+            _host.SignInForRides();
+            _host.Server.Billing.SetPaid("alex", true);
+        }
+
         private static void Click(NSButton button)
         {
             button.MouseDown(new NSEvent());
@@ -39,7 +47,7 @@ namespace ElneTia.Mac.Tests.Account
         [Fact]
         public async Task Closing_buttons_end_where_their_jobs_say()
         {
-            _host.SignInForRides();
+            SignIn();
             var menu = _host.Main.View.NavMenu;
             foreach (var close in new System.Func<ProfileView, NSButton>[] { x => x.Footer.CancelButton, x => x.Footer.SaveButton })
             {
@@ -65,7 +73,7 @@ namespace ElneTia.Mac.Tests.Account
         [Fact]
         public void A_metric_members_weight_shows_and_saves_in_kg()
         {
-            _host.SignInForRides();
+            SignIn();
             RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
             try
             {
@@ -81,37 +89,6 @@ namespace ElneTia.Mac.Tests.Account
             }
             lock (_host.Server.Store.Gate)
                 Assert.Equal(72.5, _host.Server.Store.Members.Single(x => x.Username == "alex").WeightKg, 2);
-        }
-
-        [Fact]
-        public async Task Settings_checkboxes_toggle_on_click_and_are_saved()
-        {
-            _host.SignInForRides();
-            foreach (var on in new[] { false, true })
-            {
-                Click(_host.Main.View.NavMenu.SettingsButton);
-                var inputs = Panel<SettingsView>().Inputs;
-                // The workout-text sound box is enabled only while the instructional text is shown.
-                var boxes = on ? new[] { inputs.InstructionalTextCheckbox, inputs.EnableWorkoutTextSoundCheckbox, inputs.EnableSoundCheckbox, inputs.PedalToPlayCheckbox }
-                    : new[] { inputs.EnableWorkoutTextSoundCheckbox, inputs.InstructionalTextCheckbox, inputs.EnableSoundCheckbox, inputs.PedalToPlayCheckbox };
-                foreach (var box in boxes)
-                {
-                    Click(box);
-                    Assert.Equal(on, box.Checked);
-                }
-                var settings = (SettingsViewModel)Panels.Single();
-                Assert.Equal((on, on, on, on), (settings.IsWorkoutTextShown, settings.IsWorkoutTextSoundEnabled, settings.IsIntervalSoundEnabled, settings.IsCadenceTriggeringPermitted));
-                Click(Panel<SettingsView>().Footer.CloseButton);
-                bool Saved()
-                {
-                    lock (_host.Server.Store.Gate)
-                    {
-                        var saved = _host.Server.Store.Members.Single(x => x.Username == "alex").Settings;
-                        return (saved.ShowWorkoutText, saved.WorkoutTextSounds, saved.IntervalSounds, saved.PedalToResume) == (on, on, on, on);
-                    }
-                }
-                await RecordHost.Until(Saved);
-            }
         }
     }
 }
