@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
 using ElneTia.Interfaces.Repository;
@@ -22,10 +23,11 @@ namespace ElneTia.Client.Calendar
         readonly ICanQueryByLinq<WorkoutRecord> _workoutRecords;
         readonly IFilteredModelCache<WorkoutModel, WorkoutFilterModel> _workouts;
         readonly ICanQueryByLinq<MemberWorkout> _memberWorkouts;
+        readonly IWorkoutRecordModelService _workoutRecordModels;
 
         public EagerCalendarDataSource(IMemberService memberService, ICanQueryByLinq<PlannedActivity> plannedActivities,
             ICanQueryByLinq<Annotation> annotations, ICanQueryByLinq<WorkoutRecord> workoutRecords,
-            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts)
+            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts, IWorkoutRecordModelService workoutRecordModels)
         {
             _memberService = memberService;
             _plannedActivities = plannedActivities;
@@ -33,6 +35,7 @@ namespace ElneTia.Client.Calendar
             _workoutRecords = workoutRecords;
             _workouts = workouts;
             _memberWorkouts = memberWorkouts;
+            _workoutRecordModels = workoutRecordModels;
         }
 
         public IReadOnlyList<CalendarItem> GetItems()
@@ -68,7 +71,8 @@ namespace ElneTia.Client.Calendar
                     NormalizedPower = (int) Math.Round(record.NormalizedPower),
                     IntensityFactor = record.IntensityFactor,
                     Kj = record.Kilojoules,
-                    PowerSource = record.PowerSource
+                    PowerSource = record.PowerSource,
+                    Service = _workoutRecordModels
                 }));
             }
 
