@@ -88,6 +88,17 @@ namespace ElneTia.Mac.Tests.Shell
         }
 
         /// <summary>
+        /// Runs the main loop until the condition holds, at most 20 seconds, then asserts it.
+        /// </summary>
+        public static void Within(Func<bool> condition)
+        {
+            var end = DateTime.UtcNow.AddSeconds(20);
+            while (!condition() && DateTime.UtcNow < end)
+                Run(0.02);
+            Xunit.Assert.True(condition());
+        }
+
+        /// <summary>
         /// alex paid, signed in and synced, and the ride service handed to its listeners as the program's start
         /// does after the window; once per run.
         /// </summary>

@@ -30,14 +30,6 @@ namespace ElneTia.Mac.Tests.Subscription
     {
         private readonly ShellHost _host = ShellHost.Instance;
 
-        private static void Within(Func<bool> condition)
-        {
-            var end = DateTime.UtcNow.AddSeconds(10);
-            while (!condition() && DateTime.UtcNow < end)
-                ShellHost.Run(0);
-            Assert.True(condition());
-        }
-
         [Fact]
         public void The_header_shows_the_avatar_and_the_subscription_panel_closes_back_to_the_account()
         {
@@ -52,14 +44,14 @@ namespace ElneTia.Mac.Tests.Subscription
             _host.Main.View.NavMenu.ProfileButton.PerformClick(null);
             var profile = Assert.IsType<ProfileViewModel>(_host.Engine.ItemsInRegion(RegionNames.Modal).Single());
             var view = (ProfileView)_host.Modal.GetController(profile).View;
-            Within(() => view.Header.Avatar.Image != null);
+            ShellHost.Within(() => view.Header.Avatar.Image != null);
             Assert.Equal(new CGSize(60, 60), view.Header.Avatar.Image.Size);
             Assert.Equal(("Alex Rider", "alex", false), (view.Header.Name.StringValue, view.Header.Username.StringValue, view.Header.LogoutButton.Hidden));
 
             view.Inputs.AccountInformationButton.PerformClick(null);
             var subscription = Assert.IsType<SubscriptionViewModel>(_host.Engine.ItemsInRegion(RegionNames.Modal).Last());
             var panel = (SubscriptionView)_host.Modal.GetController(subscription).View;
-            Within(() => subscription.State == SubscriptionViewModelState.Authorized && !panel.Footer.CancelSubscriptionButton.Hidden);
+            ShellHost.Within(() => subscription.State == SubscriptionViewModelState.Authorized && !panel.Footer.CancelSubscriptionButton.Hidden);
 
             panel.Footer.CloseButton.PerformClick(null);
             Assert.Same(profile, _host.Engine.ItemsInRegion(RegionNames.Modal).Single());

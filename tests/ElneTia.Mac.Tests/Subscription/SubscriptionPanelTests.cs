@@ -37,14 +37,6 @@ namespace ElneTia.Mac.Tests.Subscription
             return drawn;
         }
 
-        private static void Within(Func<bool> condition)
-        {
-            var end = DateTime.UtcNow.AddSeconds(20);
-            while (!condition() && DateTime.UtcNow < end)
-                ShellHost.Run(0.02);
-            Assert.True(condition());
-        }
-
         [Fact]
         public void Alex_and_sam_see_their_active_plan_and_change_it()
         {
@@ -68,7 +60,7 @@ namespace ElneTia.Mac.Tests.Subscription
                 regions.Registry.Register<SubscriptionViewModel, SubscriptionViewController>(RegionNames.Modal, false, false);
                 regions.Engine.Show(RegionNames.Modal, vm);
                 var view = (SubscriptionView)modal.GetController(vm).View;
-                Within(() => vm.State == SubscriptionViewModelState.Authorized && view.Content.SummaryTile.PriceFormattedBald == price);
+                ShellHost.Within(() => vm.State == SubscriptionViewModelState.Authorized && view.Content.SummaryTile.PriceFormattedBald == price);
 
                 var drawn = Drawn(view);
                 Assert.Contains(plan + " Plan", drawn);
@@ -82,7 +74,7 @@ namespace ElneTia.Mac.Tests.Subscription
                 var change = view.ChangeView.Content;
                 (other == "Annual" ? change.AnnualButton : change.MonthlyButton).PerformClick(null);
                 view.ChangeView.Footer.SaveButton.PerformClick(null);
-                Within(() => vm.State == SubscriptionViewModelState.Authorized && view.Content.SummaryTile.BillingPeriodicityAdjective == other);
+                ShellHost.Within(() => vm.State == SubscriptionViewModelState.Authorized && view.Content.SummaryTile.BillingPeriodicityAdjective == other);
                 Assert.Contains(other + " Plan", Drawn(view));
                 Assert.Equal(other.ToLowerInvariant(), host.Get<Client.Api.Subscription>().GetAsync().GetAwaiter().GetResult().Plan);
             }
