@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reactive.Linq;
 using TinyIoC;
 using ElneTia.Client.Desktop;
 using ElneTia.Interfaces;
@@ -416,14 +417,14 @@ namespace ElneTia.Mac
 
                 public void HandleRemoved(IViewController controller, Region region)
                 {
-                    // The cached controller is kept for reuse. A panel's controller goes as it leaves
-                    // the modal region, before the overlay hides and the window reports the modal
-                    // closing, so nothing it would queue on that report meets it disposed. Any other
+                    // The cached controller is kept for reuse. A panel's controller stays until the
+                    // modal region next slides in, so what it queues on the window's report of the
+                    // modal closing (saving notes, resetting inputs) meets it whole. Any other
                     // controller is disposed later through the main-thread queue, not inline.
                     if (!Cache || _controller != controller)
                     {
-                        if (region is ModalRegion)
-                            controller?.Dispose();
+                        if (region is ModalRegion modal)
+                            modal.ShowComplete.Take(1).Subscribe(_ => controller?.Dispose());
                         else
                             AppDelegate.BeginInvokeOnMainThread(() => controller?.Dispose());
                     }

@@ -170,6 +170,13 @@ namespace ElneTia.Mac.Tests.Devices
                 Assert.True(watts > 0);
                 Assert.Same(devices.VirtualPowerConnected, devices.VirtualPowerContent);
                 Assert.Equal(("Generic Magnetic", "Level 3", watts.ToString()), (devices.VirtualPowerConnected.TrainerMakeValue.StringValue, devices.VirtualPowerConnected.ResistanceValue.StringValue, devices.VirtualPowerConnected.WattsValue.StringValue));
+
+                // Opened again, its lists follow the choices as the first time.
+                page.ShowVirtualPowerSettings.Execute().Subscribe();
+                panel = (VirtualPowerDeviceView)ViewOf(RegionNames.Modal, page.VirtualPowerDeviceViewModel);
+                panel.InputView.ManufacturerInput.SelectedItem = "Generic Fluid";
+                Assert.Equal(new[] { "Fluid Heavy", "Fluid Standard" }, panel.InputView.ModelInput.Items.Intersect(new[] { "Fluid Heavy", "Fluid Standard", "Magnetic Five-Level" }));
+                panel.Footer.CancelButton.PerformClick(null);
             }
             finally
             {

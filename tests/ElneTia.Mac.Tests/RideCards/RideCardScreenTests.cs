@@ -67,7 +67,9 @@ namespace ElneTia.Mac.Tests.RideCards
             var workout = _host.Get<ICanQueryByLinq<Workout>>().Query().ToList().Single(x => x.Name == name);
             var detail = _host.Get<WorkoutViewModel>();
             detail.Model = new WorkoutModel { Id = workout.Id, Name = workout.Name, Duration = workout.Duration };
-            detail.Load.Execute().Subscribe();
+            // The workout's panel, as the lists open it, and its Load Workout button.
+            _host.Engine.Show(RegionNames.Modal, detail);
+            ((WorkoutView) View(RegionNames.Modal, detail)).SubHeader.LoadButton.PerformClick(null);
             Run(0.1);
         }
 
@@ -122,6 +124,23 @@ namespace ElneTia.Mac.Tests.RideCards
         private static object Internal(object o, string name) =>
             o.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(o)
             ?? o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        [Fact]
+        public async Task Notes_typed_on_a_past_ride_reach_the_server_as_Load_Workout_closes_its_panel()
+        {
+            await Records.RecordHost.Select(new MacOsCalendarViewModel(_host.Get<ElneTia.IAccessor>()), 3);
+            var record = Shown<WorkoutRecordViewModel>(RegionNames.Modal);
+            record.Notes = "Saddle too high.";
+            ((WorkoutRecordView) View(RegionNames.Modal, record)).SubHeader.MoreOptions.PerformClick(null);
+            RegionHost.Find<NSButton>(_host.Window.ContentView).Single(x => x.Title == "Load Workout").PerformClick(null);
+            ShellHost.Within(() =>
+            {
+                lock (_host.Server.Store.Gate)
+                    return _host.Server.Store.WorkoutRecords.Single(x => x.Id == record.Model.Id).Notes == "Saddle too high.";
+            });
+            Assert.Equal("Baxter", Shown<RideViewModel>(RegionNames.Ride).WorkoutName);
+            Assert.Empty(_host.Engine.ItemsInRegion(RegionNames.Modal));
+        }
 
         [Fact]
         public void Without_power_the_card_shows_ignore_rides_on_and_pair_devices_closes_the_ride_for_devices()

@@ -4,7 +4,6 @@ using System.Reactive;
 using ReactiveUI;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
-using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -22,12 +21,12 @@ namespace ElneTia.Client.Desktop.ViewModels
             Cancel = ReactiveCommand.Create(() => Load(discovery));
 
             TrainerManufacturers = ChildrenOf(discovery, null);
+            // The one instance outlives each settings panel that disposes it, so its lists follow the
+            // choices for as long as it lives.
             this.WhenAnyValue(x => x.TrainerManufacturer)
-                .Subscribe(make => TrainerModels = make == null ? new Trainer[0] : ChildrenOf(discovery, make.Id))
-                .RegisterWith(this);
+                .Subscribe(make => TrainerModels = make == null ? new Trainer[0] : ChildrenOf(discovery, make.Id));
             this.WhenAnyValue(x => x.TrainerModel)
-                .Subscribe(model => TrainerResistanceLevels = model == null ? new Trainer[0] : ChildrenOf(discovery, model.Id))
-                .RegisterWith(this);
+                .Subscribe(model => TrainerResistanceLevels = model == null ? new Trainer[0] : ChildrenOf(discovery, model.Id));
             Load(discovery);
         }
 
