@@ -104,10 +104,6 @@ namespace ElneTia.Mac
 		    // are reported before they propagate.
 		    RxApp.TaskpoolScheduler = new WrappedScheduler(RxApp.TaskpoolScheduler);
 		    Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ICreatesCommandBinding));
-		    // Bindings pass their converter (the image converter among them) where ReactiveUI now takes a
-		    // conversion hint; this one, found by lookup, applies it. The image converter is not registered
-		    // itself: its affinity for every type pair would win the lookup over this one.
-		    Splat.Locator.CurrentMutable.Register(() => new ConversionHintConverter(), typeof(IBindingTypeConverter));
 
             // Prioritized registrations go first; Accessor cannot be used before these two calls.
             TinyIoCConfig.ConfigurePrioritized();

@@ -1,6 +1,8 @@
-// Stand-in for the OneWayBind form of older ReactiveUI releases, which took a fallback value
-// before the conversion hint and the converter. ReactiveUI 20 dropped that parameter; this form
-// hands the binding on to ReactiveUI 20's OneWayBind.
+// Stand-in for the OneWayBind forms of older ReactiveUI releases: one took a fallback value
+// before the conversion hint and the converter, one took the converter right after the view
+// property. ReactiveUI 20 dropped the first and takes that argument of the second as the
+// conversion hint; these forms hand the binding on to ReactiveUI 20's OneWayBind with the converter
+// as its converter override.
 using System;
 using System.Linq.Expressions;
 
@@ -24,6 +26,22 @@ namespace ReactiveUI
             where TView : class, IViewFor
         {
             return PropertyBindingMixins.OneWayBind(view, viewModel, vmProperty, viewProperty, conversionHint, vmToViewConverterOverride);
+        }
+
+        /// <summary>
+        /// The converter given right after the view property, applied whatever ReactiveUI 20 would
+        /// look up for the type pair.
+        /// </summary>
+        public static IReactiveBinding<TView, TVProp> OneWayBind<TViewModel, TView, TVMProp, TVProp>(
+            this TView view,
+            TViewModel viewModel,
+            Expression<Func<TViewModel, TVMProp>> vmProperty,
+            Expression<Func<TView, TVProp>> viewProperty,
+            IBindingTypeConverter vmToViewConverterOverride)
+            where TViewModel : class
+            where TView : class, IViewFor
+        {
+            return PropertyBindingMixins.OneWayBind(view, viewModel, vmProperty, viewProperty, null, vmToViewConverterOverride);
         }
     }
 }

@@ -23,11 +23,6 @@ namespace ElneTia.Mac.Tests.Calendar
     [Collection(nameof(RegionHost))]
     public class CalendarViewTests
     {
-        static CalendarViewTests()
-        {
-            Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.ConversionHintConverter(), typeof(ReactiveUI.IBindingTypeConverter));
-        }
-
         [Fact]
         public async Task TheCalendarShowsEveryDayInOrderWithItsRowsDimsThePastAndScrollsToToday()
         {

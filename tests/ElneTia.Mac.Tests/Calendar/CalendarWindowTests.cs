@@ -151,5 +151,13 @@ namespace ElneTia.Mac.Tests.Calendar
             // A past one is dimmed through the converter its binding hands over.
             Assert.Equal(0.2f, (float) Row<CalendarWorkoutListItemController>(x => (x as WorkoutModel)?.Name == "Baxter").Content.AlphaValue, 3);
         }
+
+        [Fact]
+        public void PastRideRowsShowTssAndDurationAsTheirBindingsConvertersGiveThem()
+        {
+            // alex's Eclipse ride: 44.8 TSS over one hour, shown as the ride's panel shows it.
+            var row = Row<CalendarWorkoutRecordListItemController>(x => (x as WorkoutRecordModel)?.Name == "Eclipse").Content;
+            Assert.Equal(new[] { "45", "1:00:00" }, new[] { row.Tss, row.Duration });
+        }
     }
 }

@@ -18,12 +18,6 @@ namespace ElneTia.Mac.Tests.Records
     /// </summary>
     public sealed class RecordRegions
     {
-        static RecordRegions()
-        {
-            // As the program's start registers it.
-            Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.ConversionHintConverter(), typeof(ReactiveUI.IBindingTypeConverter));
-        }
-
         public RecordRegions(CalendarHost calendar)
         {
             // The panel follows the program's main window, which the shell host loads.

@@ -39,8 +39,6 @@ namespace ElneTia.Mac.Tests.Shell
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("elnetia-shell-").FullName);
             Server = ApiServer.ApiHost.Start();
             Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.AppKit.NSControlCommandBinder(), typeof(ReactiveUI.ICreatesCommandBinding));
-            // What applies the converters the views' bindings hand over, registered as the program's start does.
-            Splat.Locator.CurrentMutable.Register(() => new ReactiveUI.ConversionHintConverter(), typeof(ReactiveUI.IBindingTypeConverter));
             TinyIoCConfig.ConfigurePrioritized();
             TinyIoCConfig.Configure(null);
             var accessor = Get<IAccessor>();
