@@ -117,10 +117,13 @@ namespace ElneTia.Mac.ViewControllers
                     vc => vc.ViewModel.VirtualPowerDeviceViewModel.TrainerResistanceLevel)
                 .Subscribe(_ => SetVirtualPowerSettings()).RegisterWith(this);
 
-            // Tracks the first virtual device in the collection. Nulls are filtered out, so once a
-            // virtual device is found, VirtualDevice is never reset to null.
+            // Tracks the first virtual device in the collection: the one already there when the
+            // collection is bound, then later changes. Nulls are filtered out, so once a virtual
+            // device is found, VirtualDevice is never reset to null.
             this.WhenAnyObservable(vc => vc.ViewModel.Devices.Changed)
-                .Select(_ => ViewModel.Devices.OfType<VirtualDeviceModel>().FirstOrDefault())
+                .Select(_ => ViewModel.Devices)
+                .Merge(this.WhenAnyValue(vc => vc.ViewModel.Devices))
+                .Select(devices => devices?.OfType<VirtualDeviceModel>().FirstOrDefault())
                 .Where(x => x != null)
                 .Subscribe(d => VirtualDevice = d)
                 .RegisterWith(this);

@@ -137,18 +137,39 @@ namespace ElneTia.Mac.Tests.Devices
             _host.Engine.RemoveAll(RegionNames.Modal);
         }
 
-        [Fact]
-        public void VirtualPower_set_in_its_panel_shows_the_watts_worked_out_from_the_speed_sensor()
+        /// <summary>
+        /// The rig's devices page shown in the window's main region, its view given to the action; then the
+        /// shell's own sections again and the rig disposed.
+        /// </summary>
+        private void OnDevicesPage(DeviceRig rig, Action<DevicesViewModel, DevicesView> action)
         {
             // The devices page refreshes on a timer of the main loop.
             RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
-            var rig = new DeviceRig(engine: _host.Engine).Start();
             var page = rig.DevicesPage();
             try
             {
                 _host.Engine.Show(RegionNames.Main, page);
                 var devices = (DevicesView)_host.Main.TabRegion.GetController(page).View;
                 ShellHost.Run(0.1);
+                action(page, devices);
+            }
+            finally
+            {
+                _host.Engine.RemoveAll(RegionNames.Modal);
+                // The shell's own sections again.
+                _host.Main.View.NavigationView.Subviews.OfType<MainNavigationButton>().Single(b => b.Title == "Calendar").PerformClick(null);
+                _host.Engine.Remove(RegionNames.Main, page);
+                rig.Dispose();
+                RxApp.MainThreadScheduler = CurrentThreadScheduler.Instance;
+            }
+        }
+
+        [Fact]
+        public void VirtualPower_set_in_its_panel_shows_the_watts_worked_out_from_the_speed_sensor()
+        {
+            var rig = new DeviceRig(engine: _host.Engine).Start();
+            OnDevicesPage(rig, (page, devices) =>
+            {
                 devices.VirtualPowerExpanded.EnableButton.PerformClick(null);
                 ShellHost.Run(0.1);
                 var panel = (VirtualPowerDeviceView)ViewOf(RegionNames.Modal, page.VirtualPowerDeviceViewModel);
@@ -170,16 +191,24 @@ namespace ElneTia.Mac.Tests.Devices
                 Assert.True(watts > 0);
                 Assert.Same(devices.VirtualPowerConnected, devices.VirtualPowerContent);
                 Assert.Equal(("Generic Magnetic", "Level 3", watts.ToString()), (devices.VirtualPowerConnected.TrainerMakeValue.StringValue, devices.VirtualPowerConnected.ResistanceValue.StringValue, devices.VirtualPowerConnected.WattsValue.StringValue));
-            }
-            finally
-            {
-                _host.Engine.RemoveAll(RegionNames.Modal);
-                // The shell's own sections again.
-                _host.Main.View.NavigationView.Subviews.OfType<MainNavigationButton>().Single(b => b.Title == "Calendar").PerformClick(null);
-                _host.Engine.Remove(RegionNames.Main, page);
-                rig.Dispose();
-                RxApp.MainThreadScheduler = CurrentThreadScheduler.Instance;
-            }
+            });
+        }
+
+        [Fact]
+        public void VirtualPower_on_from_a_saved_choice_shows_its_watts_on_a_page_opened_after_it_joined()
+        {
+            var saved = new DeviceRig(engine: _host.Engine).Start();
+            var virtualPower = saved.Get<VirtualPowerDeviceViewModel>();
+            virtualPower.IsEnabled = true;
+            virtualPower.TrainerManufacturer = virtualPower.TrainerManufacturers.Single(t => t.Name == "Generic Fluid");
+            virtualPower.TrainerModel = virtualPower.TrainerModels.Single(t => t.Name == "Fluid Standard");
+            virtualPower.Save.Execute().Subscribe();
+            saved.Pair(SpeedCadence);
+
+            // The next start: the paired sensor reconnects and the virtual device joins before Devices is opened.
+            var rig = saved.Restart().Start();
+            var watts = rig.Get<DevicesModel>().Devices.OfType<VirtualDeviceModel>().Single().Power.Value;
+            OnDevicesPage(rig, (page, devices) => Assert.Equal(watts.ToString(), devices.VirtualPowerConnected.WattsValue.StringValue));
         }
 
         [Fact]
