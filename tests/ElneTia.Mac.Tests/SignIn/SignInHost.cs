@@ -27,6 +27,7 @@ namespace ElneTia.Mac.Tests.SignIn
                 c.Register<IHttpClient>(ApiHttpClient.Create(baseUrl, c.Resolve<ISystemInfoProvider>(), c.Resolve<IFileLogger>()));
                 c.Register<IAccountStore, AccountStore>().AsSingleton();
                 c.Register<IMemberService, MemberService>().AsSingleton();
+                c.Register<INetworkConnectivityService, NetworkConnectivityService>().AsSingleton();
                 c.Register<ISynchronizationService, SynchronizationService>().AsSingleton();
                 c.Register<IUrlService, Mac.Services.UrlService>().AsSingleton();
                 c.Register<IFileStore, NonPortable.FileStore>().AsSingleton();

@@ -58,6 +58,19 @@ namespace ElneTia.Mac.Tests.SignIn
             Directory.Delete(home, true);
         }
 
+        [Fact]
+        public void WithNoServerToReachTheLoginScreenSaysSo()
+        {
+            // An address of the API stand-in's after it has stopped: nothing answers there.
+            string url;
+            using (var server = ApiServer.ApiHost.Start())
+                url = server.ClientBaseUrl;
+            var home = Directory.CreateTempSubdirectory("elnetia-signin-").FullName;
+            var output = Run(home, new[] { "-TrApiBaseUrl", url }, "wait 2", "tree");
+            Assert.Contains("drawn=\"No internet connection detected, please connect to the internet.\"", output);
+            Directory.Delete(home, true);
+        }
+
         /// <summary>The program's output, from its start with the arguments and HOME to its end on the commands and "quit".</summary>
         internal static string Run(string home, string[] arguments, params string[] commands)
         {

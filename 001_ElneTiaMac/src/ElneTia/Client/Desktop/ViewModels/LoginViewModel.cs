@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Interfaces;
 using ElneTia.Desktop;
+using ElneTia.Extensions;
 using ElneTia.Interfaces;
 
 namespace ElneTia.Client.Desktop.ViewModels
@@ -26,6 +27,7 @@ namespace ElneTia.Client.Desktop.ViewModels
             ViewResetPassword = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenResetPassword());
             ViewRenew = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenRenew());
             ViewSignUp = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenSignUp());
+            Accessor.Get<INetworkConnectivityService>().IsInternetAvailable.Subscribe(available => HasInternetConnection = available).RegisterWith(this);
         }
 
         /// <summary>
