@@ -79,6 +79,20 @@ namespace ElneTia.Mac.Tests.SignIn
         }
 
         [Fact]
+        public async Task EveryPlanWorkoutIsInTheLibraryOfAMemberWithoutCustomWorkouts()
+        {
+            using var server = ApiServer.ApiHost.Start();
+            server.Billing.SetPaid("sam", true);
+            using var host = new SignInHost(server.ClientBaseUrl);
+            await LogIn(host, "sam", "spin-easy-2");
+            await Complete((SyncViewModel) host.Screens.Shown.Single().Item);
+
+            // A plan's tile opens its workout from the member's library.
+            var library = Rows<Workout>(host).Select(x => x.Id).ToArray();
+            Assert.All(Rows<PlanWorkout>(host), x => Assert.Contains(x.WorkoutId, library));
+        }
+
+        [Fact]
         public async Task AfterARestartTheMemberIsSignedInAndSyncedWhenTheAppBecomesActive()
         {
             using var server = ApiServer.ApiHost.Start();
