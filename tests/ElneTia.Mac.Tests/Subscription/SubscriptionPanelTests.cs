@@ -11,6 +11,7 @@ using ElneTia.Mac.Tests.Shell;
 using ElneTia.Mac.Tests.SignIn;
 using ElneTia.Mac.ViewControllers;
 using ElneTia.Mac.Views;
+using ReactiveUI;
 using Xunit;
 
 namespace ElneTia.Mac.Tests.Subscription
@@ -21,8 +22,13 @@ namespace ElneTia.Mac.Tests.Subscription
     /// panel reloads.
     /// </summary>
     [Collection(nameof(RegionHost))]
-    public class SubscriptionPanelTests
+    public class SubscriptionPanelTests : IDisposable
     {
+        // The program's main thread, run by the test while it waits.
+        public SubscriptionPanelTests() => RxApp.MainThreadScheduler = new WaitForDispatcherScheduler(() => new NSRunloopScheduler());
+
+        public void Dispose() => RxApp.MainThreadScheduler = System.Reactive.Concurrency.CurrentThreadScheduler.Instance;
+
         private static List<string> Drawn(NSView view)
         {
             var drawn = new List<string>();

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Threading.Tasks;
 using ReactiveUI;
 using ElneTia.Client.Api;
@@ -116,7 +117,8 @@ namespace ElneTia.Client.Desktop.ViewModels
         public void Refresh()
         {
             State = SubscriptionViewModelState.Loading;
-            Accessor.Get<Subscription>().GetAsync().ContinueWith(t => Show(t.Result), TaskContinuationOptions.OnlyOnRanToCompletion);
+            // Shown on the main thread, where the panel's bindings were made, so none of them misses a value.
+            Accessor.Get<Subscription>().GetAsync().ContinueWith(t => RxApp.MainThreadScheduler.Schedule(() => Show(t.Result)), TaskContinuationOptions.OnlyOnRanToCompletion);
         }
 
         void Show(SubscriptionModel model)
