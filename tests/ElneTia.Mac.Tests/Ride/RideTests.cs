@@ -6,6 +6,7 @@ using ElneTia.Client;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Desktop.ViewModels.Notifications;
 using ElneTia.Client.Domain;
@@ -136,6 +137,23 @@ namespace ElneTia.Mac.Tests.Ride
             Assert.Equal(("Eclipse", 1001, 90), (uploaded.Name, uploaded.MemberId, uploaded.DurationSeconds));
             Assert.True(local.Tss > 0);
             Assert.Contains(host.Calendar.NewCalendar().Items, x => (x.Content as WorkoutRecordModel)?.Id == local.Id);
+        }
+
+        [Fact]
+        public async Task ARideTheAppDidNotFinishIsRecoveredAtTheNextStartUploadedAndShownInTheCalendar()
+        {
+            using var host = await RideHost.Start();
+            var ride = host.Load("Eclipse");
+            ride.PlayPause.Execute(true).Subscribe();
+            host.Wait(3 + 20);
+
+            // The app ends mid-ride; the next start recovers first of all its services (Bootstrapper).
+            host.Get<WorkoutRecordRecoveryService>().Initialize();
+            var server = host.Calendar.Server.Store;
+            await RecordHost.Until(() => host.Get<ICanQueryByLinq<WorkoutRecord>>().Query().ToList().Any(x => x.Started.Date == DateTime.UtcNow.Date && x.SynchronizationState == ElneTia.Interfaces.Enum.SynchronizationState.Idle));
+            var uploaded = server.WorkoutRecords.Single(x => x.WorkoutId == 4 && x.Started.Date == DateTime.UtcNow.Date);
+            Assert.Equal(("Eclipse", 20, 20), (uploaded.Name, uploaded.DurationSeconds, uploaded.Data.Count));
+            Assert.Contains(host.Calendar.NewCalendar().Items, x => (x.Content as WorkoutRecordModel)?.Id == uploaded.Id);
         }
 
         [Fact]

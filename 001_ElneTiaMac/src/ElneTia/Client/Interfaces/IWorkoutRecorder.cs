@@ -19,5 +19,10 @@ namespace ElneTia.Client.Interfaces
         /// Drops the samples from that second on.
         /// </summary>
         void RewindTo(int second);
+
+        /// <summary>
+        /// Drops what is kept of the ride while it is ridden, once it is saved or discarded.
+        /// </summary>
+        void Remove();
     }
 }

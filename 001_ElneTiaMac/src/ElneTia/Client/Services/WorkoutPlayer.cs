@@ -210,10 +210,14 @@ namespace ElneTia.Client.Services
             return _accessor.Get<IWorkoutRecordService>().SaveAsync(_recorder.Record, _recorder.Points);
         }
 
+        /// <summary>
+        /// The ride was saved or discarded: the recorder's kept copy goes.
+        /// </summary>
         public void Close()
         {
             Stop();
             _clock.Dispose();
+            _recorder.Remove();
         }
 
         /// <summary>

@@ -1,21 +1,28 @@
 using System;
 using System.IO;
+using ElneTia.Client.Interfaces;
+using ElneTia.Client.Services;
+using ElneTia.Extensions;
 using ElneTia.Interfaces;
 using ElneTia.NonPortable.Extensions;
+using Newtonsoft.Json;
 
 namespace ElneTia.Client.Desktop.Services
 {
     /// <summary>
     /// Recovers the record of a ride the app did not finish saving: a recording left in the
-    /// "Recording" folder is moved to "RecoveredRecords" to be saved with the next sync.
+    /// "Recording" folder (a WorkoutRecorder's) is moved to "RecoveredRecords" and saved from there as a
+    /// finished ride is, before the calendar reads the rides; the save starts the sync that uploads it.
     /// </summary>
     public class WorkoutRecordRecoveryService
     {
         private readonly FileLogWriter _logWriter;
+        private readonly IAccessor _accessor;
 
-        public WorkoutRecordRecoveryService(IFileLogger fileLogger)
+        public WorkoutRecordRecoveryService(IFileLogger fileLogger, IAccessor accessor)
         {
             _logWriter = new FileLogWriter(fileLogger, GetType());
+            _accessor = accessor;
         }
 
         public void Initialize()
@@ -33,6 +40,10 @@ namespace ElneTia.Client.Desktop.Services
             {
                 _logWriter.WriteLine($"Recovering {file.Name}");
                 file.MoveTo(Path.Combine(recovered.FullName, file.Name), true);
+                var recorder = JsonConvert.DeserializeObject<WorkoutRecorder>(File.ReadAllText(file.FullName));
+                recorder.Record.Duration = TimeSpan.FromSeconds(recorder.Points.Count);
+                _accessor.Get<IWorkoutRecordService>().SaveAsync(recorder.Record, recorder.Points).DoNotAwait();
+                file.Delete();
             }
         }
     }
