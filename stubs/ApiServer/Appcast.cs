@@ -1,6 +1,7 @@
 // Stands in for the product's update feed: GET /appcast.xml, the Sparkle appcast whose one release is the program's
 // own version (CFBundleName and CFBundleVersion of the program's Info.plist, copied beside the server), so that
-// the program's update check, pointed here by its Info.plist's SUFeedURL, finds no newer version.
+// the program's update check, pointed here by its Info.plist's SUFeedURL, finds no newer version. The release's
+// enclosure is its installer, GET /NAME-VERSION.pkg, a placeholder file the server serves.
 using System;
 using System.IO;
 using System.Linq;
@@ -16,15 +17,18 @@ namespace ApiServer
 
         public static void Map(WebApplication app)
         {
+            var name = Info("CFBundleName");
+            var version = Info("CFBundleVersion");
+            var installer = $"/{name}-{version}.pkg";
             app.MapGet("/appcast.xml", () =>
             {
-                var name = Info("CFBundleName");
-                var version = Info("CFBundleVersion");
                 var feed = new XElement("rss", new XAttribute("version", "2.0"), new XAttribute(XNamespace.Xmlns + "sparkle", Sparkle),
                     new XElement("channel", new XElement("title", name),
-                        new XElement("item", new XElement("title", $"{name} {version}"), new XElement(Sparkle + "version", version))));
+                        new XElement("item", new XElement("title", $"{name} {version}"),
+                            new XElement("enclosure", new XAttribute("url", app.Urls.First().TrimEnd('/') + installer), new XAttribute(Sparkle + "version", version)))));
                 return Results.Text(new XDocument(feed).ToString(), "application/xml");
             });
+            app.MapGet(installer, () => Results.File(System.Text.Encoding.UTF8.GetBytes($"{name} {version} installer (stand-in)\n"), "application/octet-stream"));
         }
 
         /// <summary>The string after the key in the program's Info.plist.</summary>
