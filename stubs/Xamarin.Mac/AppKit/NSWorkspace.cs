@@ -24,6 +24,12 @@ namespace AppKit
 			return true;
 		}
 
+		public virtual bool OpenFile(string fullPath)
+		{
+			Console.WriteLine($"open: {fullPath}");
+			return true;
+		}
+
 		public virtual string FullPathForApplication(string appName)
 		{
 			var folders = new[]

@@ -18,8 +18,8 @@ using Xunit;
 namespace ElneTia.Mac.Tests.Shell
 {
     /// <summary>
-    /// Jobs 4-6: the update notice follows the feed, the Help menu opens the help centre, the window keeps its
-    /// frame between starts, never below its minimum, and is centred on the first start only.
+    /// Jobs 4-6: the update notice follows the feed and the next start opens the installer fetched, the Help menu opens the
+    /// help centre, the window keeps its frame between starts, never below its minimum, and is centred on the first start only.
     /// </summary>
     [Collection(nameof(RegionHost))]
     public class UpdateHelpWindowTests
@@ -27,7 +27,7 @@ namespace ElneTia.Mac.Tests.Shell
         private readonly ShellHost _host = ShellHost.Instance;
 
         [Fact]
-        public void The_update_notice_follows_the_feed()
+        public void The_update_notice_follows_the_feed_and_the_next_start_opens_the_installer_it_fetched()
         {
             // The stand-in's bundle reads Info.plist once; the test points its SUFeedURL at a feed file.
             var info = (Dictionary<string, string>)typeof(NSBundle).GetField("info", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NSBundle.MainBundle);
@@ -36,11 +36,15 @@ namespace ElneTia.Mac.Tests.Shell
             {
                 var path = Path.Combine(Directory.CreateTempSubdirectory("elnetia-feed-").FullName, "appcast.xml");
                 File.WriteAllText(path, $"<rss xmlns:sparkle=\"http://www.andymatuschak.org/xml-namespaces/sparkle\"><channel><item><title>{version}</title>" +
-                    $"<enclosure url=\"http://localhost/ElneTia-{version}.pkg\" sparkle:version=\"{version}\"/></item></channel></rss>");
+                    $"<enclosure url=\"{_host.Server.ClientBaseUrl}ElneTia-1.0.0.1.pkg\" sparkle:version=\"{version}\"/></item></channel></rss>");
                 return path;
             }
+            // The application data folder of the next start, a program of its own over this HOME.
+            var home = Directory.CreateTempSubdirectory("elnetia-update-").FullName;
+            var data = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             try
             {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
                 info["SUFeedURL"] = Feed("1.0.0.1");
                 var same = new ShellViewModel(_host.Get<IAccessor>());
                 Assert.False(_host.Get<IAppUpdateService>().CheckForUpdates().Result);
@@ -56,8 +60,12 @@ namespace ElneTia.Mac.Tests.Shell
             finally
             {
                 info["SUFeedURL"] = feedUrl;
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", data);
                 _host.Shell.IsUpdateAvailable = false;
             }
+            var output = SignIn.SignInProgramTests.Run(home, new[] { "-TrApiBaseUrl", _host.Server.ClientBaseUrl });
+            Directory.Delete(home, true);
+            Assert.Contains($"open: {home}/.config/ElneTia/Installer/ElneTia-1.0.0.1.pkg", output);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using AppKit;
 using ElneTia.Interfaces.Enum;
 using ElneTia.NonPortable.Extensions;
 
@@ -13,7 +13,7 @@ namespace ElneTia.Client.Desktop.Services
     /// </summary>
     public class ElectronInstallerService : IElectronInstallerService
     {
-        private static string InstallerFolder => Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "Installer");
+        internal static string InstallerFolder => Path.Combine(SpecialFolder.ApplicationData.ToContainer(), "Installer");
 
         public bool ValidateInstaller(out string reason)
         {
@@ -45,7 +45,9 @@ namespace ElneTia.Client.Desktop.Services
                 return;
             }
 
-            Process.Start(new ProcessStartInfo(installerFullName) { UseShellExecute = true });
+            // macOS Installer takes the package from here and installs it; this app ends.
+            NSWorkspace.SharedWorkspace.OpenFile(installerFullName);
+            TrackingLastFileLogger.Log($"Action: InstallerOpened, InstallerFullName: {installerFullName}", nameof(ElectronInstallerService));
             Environment.Exit(0);
         }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Reactive;
-using System.Reactive.Threading.Tasks;
+using System.Reactive.Linq;
 using ReactiveUI;
 using ElneTia.Client.Desktop.Models;
 using ElneTia.Client.Desktop.Repositories;
@@ -21,7 +21,10 @@ namespace ElneTia.Client.Desktop.ViewModels
         public ShellViewModel(IAccessor accessor) : base(accessor)
         {
             Accessor.Get<INetworkConnectivityService>().IsInternetAvailable.Subscribe(available => IsInternetUnavailable = !available);
-            Accessor.Get<IAppUpdateService>().CheckForUpdates().ToObservable().Subscribe(available => IsUpdateAvailable = available);
+            // Checked on the main loop, once launching (and its hand-off to an installer already fetched) is over:
+            // an installer fetched now waits for the next start, as the notice says.
+            Observable.FromAsync(() => Accessor.Get<IAppUpdateService>().CheckForUpdates()).SubscribeOn(RxApp.MainThreadScheduler)
+                .Subscribe(available => IsUpdateAvailable = available);
         }
 
         bool _isVisible;
