@@ -96,8 +96,10 @@ namespace ApiServer
             .Concat(PlanCategories).Concat(Plans).Concat(PlanWeeks).Concat(PlanWorkouts).Concat(PlannedActivities)
             .Concat(Annotations).Concat(WorkoutRecords);
 
+        /// <summary>The member whose username or email is this name.</summary>
         public Member FindMember(string username) =>
-            Members.FirstOrDefault(m => string.Equals(m.Username, username, StringComparison.OrdinalIgnoreCase));
+            Members.FirstOrDefault(m => string.Equals(m.Username, username, StringComparison.OrdinalIgnoreCase) ||
+                                        string.Equals(m.Email, username, StringComparison.OrdinalIgnoreCase));
 
         public Member SignIn(string username, string password)
         {
