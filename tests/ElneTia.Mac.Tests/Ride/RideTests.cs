@@ -116,6 +116,7 @@ namespace ElneTia.Mac.Tests.Ride
         public async Task EndWorkoutCancelReturnsToTheRideAndSaveKeepsItLocallyAndOnTheServer()
         {
             using var host = await RideHost.Start();
+            var calendar = host.Calendar.NewCalendar();
             var ride = host.Load("Eclipse");
             ride.PlayPause.Execute(true).Subscribe();
             host.Wait(3 + 90);
@@ -136,7 +137,9 @@ namespace ElneTia.Mac.Tests.Ride
             Assert.Equal(90, uploaded.Data.Count);
             Assert.Equal(("Eclipse", 1001, 90), (uploaded.Name, uploaded.MemberId, uploaded.DurationSeconds));
             Assert.True(local.Tss > 0);
-            Assert.Contains(host.Calendar.NewCalendar().Items, x => (x.Content as WorkoutRecordModel)?.Id == local.Id);
+            // The calendar built before the ride reads it again once the save's sync has ended.
+            await RecordHost.Until(() => calendar.Items.Any(x => (x.Content as WorkoutRecordModel)?.Id == local.Id));
+            Assert.Equal(local.Tss, calendar.Items.Select(x => x.Content).OfType<WorkoutRecordModel>().Single(x => x.Id == local.Id).Tss);
         }
 
         [Fact]

@@ -41,6 +41,8 @@ namespace ElneTia.Client.Desktop.ViewModels
                         Reload();
                     });
             }));
+            // A ride saved (or recovered) is read once the sync its save starts has ended.
+            Register(Accessor.Get<IWorkoutRecordService>().Saved.ObserveOn(RxApp.MainThreadScheduler).Subscribe(_ => Reload()));
             AddEventCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
             ViewOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
         }
