@@ -52,6 +52,8 @@ namespace ElneTia.Mac.Tests.RideScreen
 
         public void Dispose()
         {
+            // xunit may dispose on another thread (after work the test left to the main loop); it plays the main thread now.
+            NSApplication.Init();
             CloseAll();
             _host.IoC.Register(_schedulers);
             RxApp.MainThreadScheduler = CurrentThreadScheduler.Instance;

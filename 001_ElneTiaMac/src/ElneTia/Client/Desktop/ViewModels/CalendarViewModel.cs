@@ -1,5 +1,6 @@
 using System;
 using System.Reactive;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows.Input;
@@ -41,8 +42,8 @@ namespace ElneTia.Client.Desktop.ViewModels
                         Reload();
                     });
             }));
-            // A ride saved (or recovered) is read once the sync its save starts has ended.
-            Register(Accessor.Get<IWorkoutRecordService>().Saved.ObserveOn(RxApp.MainThreadScheduler).Subscribe(_ => Reload()));
+            // A ride saved (or recovered) is read once the sync its save starts has ended, on the main thread.
+            Register(Accessor.Get<IWorkoutRecordService>().Saved.Subscribe(_ => RxApp.MainThreadScheduler.Schedule(Reload)));
             AddEventCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
             ViewOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
         }
