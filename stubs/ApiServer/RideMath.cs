@@ -28,7 +28,7 @@ namespace ApiServer
             return Math.Pow(acc / n, 0.25);
         }
 
-        /// <summary>Fills a record's summary from its one-a-second data: averages, NP, IF, TSS, kJ.</summary>
+        /// <summary>Fills a record's summary from its one-a-second data: averages, NP, IF, TSS, kJ, distance (km) and average speed (km/h).</summary>
         public static void Summarize(WorkoutRecord r)
         {
             var p = r.Data.Select(x => x.Power).ToArray();
@@ -38,6 +38,8 @@ namespace ApiServer
             r.IntensityFactor = r.Ftp > 0 ? Math.Round(r.NormalizedPower / r.Ftp, 2) : 0;
             r.Tss = r.Ftp > 0 ? Math.Round(p.Length * r.NormalizedPower * r.IntensityFactor / (r.Ftp * 3600.0) * 100, 1) : 0;
             r.Kilojoules = Math.Round(p.Sum() / 1000);
+            r.Distance = Math.Round(r.Data.Sum(x => x.Speed) / 3600, 2);
+            r.AverageSpeed = Math.Round(r.Data.Average(x => x.Speed), 1);
             var hr = r.Data.Where(x => x.HeartRate > 0).Select(x => x.HeartRate).ToArray();
             r.AvgHeartRate = hr.Length > 0 ? Math.Round(hr.Average()) : 0;
             r.MaxHeartRate = hr.Length > 0 ? hr.Max() : 0;
@@ -45,7 +47,7 @@ namespace ApiServer
             r.AvgCadence = cad.Length > 0 ? Math.Round(cad.Average()) : 0;
         }
 
-        /// <summary>Flat-road speed (m/s) that a power holds against air drag: P = 0.18 v³.</summary>
-        public static double SpeedFor(double power) => Math.Round(Math.Cbrt(Math.Max(0, power) / 0.18), 2);
+        /// <summary>Flat-road speed (km/h) that a power holds against air drag: P = 0.18 v³ with v in m/s.</summary>
+        public static double SpeedFor(double power) => Math.Round(Math.Cbrt(Math.Max(0, power) / 0.18) * 3.6, 1);
     }
 }

@@ -8,7 +8,7 @@ namespace ApiServer
         public double Power { get; set; }
         public double HeartRate { get; set; }
         public double Cadence { get; set; }
-        /// <summary>m/s.</summary>
+        /// <summary>km/h, as the program's devices give it.</summary>
         public double Speed { get; set; }
         /// <summary>Target watts (0 when free riding).</summary>
         public double Target { get; set; }

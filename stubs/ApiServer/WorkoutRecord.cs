@@ -27,6 +27,10 @@ namespace ApiServer
         public double AvgHeartRate { get; set; }
         public double MaxHeartRate { get; set; }
         public double AvgCadence { get; set; }
+        /// <summary>km.</summary>
+        public double Distance { get; set; }
+        /// <summary>km/h.</summary>
+        public double AverageSpeed { get; set; }
         public string Notes { get; set; }
         public bool HasData => Data.Count > 0;
         /// <summary>Read from uploads; sent only by the ride-data read.</summary>

@@ -5,6 +5,7 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using AppKit;
+using CoreGraphics;
 using ElneTia.Client.Calendar;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.Models;
@@ -158,6 +159,37 @@ namespace ElneTia.Mac.Tests.Calendar
             // alex's Eclipse ride: 44.8 TSS over one hour, shown as the ride's panel shows it.
             var row = Row<CalendarWorkoutRecordListItemController>(x => (x as WorkoutRecordModel)?.Name == "Eclipse").Content;
             Assert.Equal(new[] { "45", "1:00:00" }, new[] { row.Tss, row.Duration });
+        }
+
+        [Fact]
+        public void PastRideRowsDrawTheirWorkoutsTargetsAndAnOutdoorRidesDistanceAndSpeedInTheMembersUnits()
+        {
+            // Eclipse's ride against the workout's 44 TSS, 0.66 IF and the work its targets ask at the ride's FTP (245).
+            Assert.Subset(Drawn(Row<CalendarWorkoutRecordListItemController>(x => (x as WorkoutRecordModel)?.Name == "Eclipse").Content).ToHashSet(),
+                new[] { "45 / 44", "0.67 / 0.66", "580 / 576" }.ToHashSet());
+
+            // An outdoor ride the server has, an hour at 30 km/h, as the next sync brings it.
+            var outdoor = new ApiServer.WorkoutRecord { MemberId = 1001, Name = "River Loop", IsOutside = true, Ftp = 250, Started = DateTime.UtcNow.AddDays(-1),
+                Data = Enumerable.Range(0, 3600).Select(t => new ApiServer.RidePoint { T = t, Power = 150, Speed = 30 }).ToList() };
+            lock (_host.Server.Store.Gate) _host.Server.Store.Add(outdoor);
+            var member = _host.Get<IMemberService>().CurrentMember;
+            try
+            {
+                RunUntil(((ReactiveCommand<Unit, Unit>) _calendar.RefreshCommand).Execute().ToTask());
+                var row = Row<CalendarWorkoutRecordListItemController>(x => (x as WorkoutRecordModel)?.Name == "River Loop").Content;
+                // The frame the row's constraints give it on macOS, wide enough for the speed.
+                row.Frame = new CGRect(0, 0, 1000, 100);
+                Assert.Subset(Drawn(row).ToHashSet(), new[] { "30.0 km", "30.0 kph" }.ToHashSet());
+                Assert.DoesNotContain(Drawn(row), x => x.Contains(" / "));
+                member.IsMetric = false;
+                Assert.Subset(Drawn(row).ToHashSet(), new[] { "18.6 miles", "18.6 mph" }.ToHashSet());
+            }
+            finally
+            {
+                member.IsMetric = true;
+                lock (_host.Server.Store.Gate) _host.Server.Store.Touch(outdoor, delete: true);
+                RunUntil(((ReactiveCommand<Unit, Unit>) _calendar.RefreshCommand).Execute().ToTask());
+            }
         }
     }
 }

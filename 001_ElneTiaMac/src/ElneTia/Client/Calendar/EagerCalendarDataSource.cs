@@ -24,11 +24,14 @@ namespace ElneTia.Client.Calendar
         readonly IFilteredModelCache<WorkoutModel, WorkoutFilterModel> _workouts;
         readonly ICanQueryByLinq<MemberWorkout> _memberWorkouts;
         readonly IWorkoutRecordModelService _workoutRecordModels;
+        readonly ICanQueryByLinq<WorkoutInterval> _intervals;
 
         public EagerCalendarDataSource(IMemberService memberService, ICanQueryByLinq<PlannedActivity> plannedActivities,
             ICanQueryByLinq<Annotation> annotations, ICanQueryByLinq<WorkoutRecord> workoutRecords,
-            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts, IWorkoutRecordModelService workoutRecordModels)
+            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts, IWorkoutRecordModelService workoutRecordModels,
+            ICanQueryByLinq<WorkoutInterval> intervals)
         {
+            _intervals = intervals;
             _memberService = memberService;
             _plannedActivities = plannedActivities;
             _annotations = annotations;
@@ -46,9 +49,8 @@ namespace ElneTia.Client.Calendar
 
             var entries = new List<CalendarItem>();
             var activities = _plannedActivities.Query().Where(x => x.MemberId == member.Id).ToList();
-            var workoutIds = activities.Where(x => x.WorkoutId != null).Select(x => x.WorkoutId.Value).ToList();
             // The workouts as the lists show them, with their zones and favourites.
-            var workouts = _workouts.Get(new WorkoutFilterModel()).Where(x => workoutIds.Contains(x.Id)).ToDictionary(x => x.Id);
+            var workouts = _workouts.Get(new WorkoutFilterModel()).ToDictionary(x => x.Id);
             var favorites = _memberWorkouts.Query().Where(x => x.MemberId == member.Id && x.IsFavorite).ToList().Select(x => x.WorkoutId).ToList();
 
             foreach (var activity in activities.Where(x => x.WorkoutId != null && workouts.ContainsKey(x.WorkoutId.Value)))
@@ -56,6 +58,8 @@ namespace ElneTia.Client.Calendar
 
             foreach (var record in _workoutRecords.Query().Where(x => x.MemberId == member.Id).ToList())
             {
+                // A ride of a workout the member has gets that workout's targets, markers and picture.
+                var workout = record.WorkoutId != null && workouts.TryGetValue(record.WorkoutId.Value, out var w) ? w : null;
                 entries.Add(Entry(record.Started.ToLocalTime(), new WorkoutRecordModel
                 {
                     Id = record.Id,
@@ -71,6 +75,15 @@ namespace ElneTia.Client.Calendar
                     NormalizedPower = (int) Math.Round(record.NormalizedPower),
                     IntensityFactor = record.IntensityFactor,
                     Kj = record.Kilojoules,
+                    Distance = record.Distance,
+                    AverageSpeed = record.AverageSpeed,
+                    PrescribedTss = workout?.Tss,
+                    PrescribedIntensityFactor = workout?.IntensityFactor,
+                    PrescribedKj = workout == null ? (double?) null : PrescribedKj(workout.Id, record.Ftp),
+                    Teams = workout?.Teams,
+                    IsCustom = workout?.IsCustom ?? false,
+                    IsVideo = workout?.VideoPublisherName != null,
+                    Image = workout?.Image,
                     PowerSource = record.PowerSource,
                     Service = _workoutRecordModels
                 }));
@@ -114,6 +127,12 @@ namespace ElneTia.Client.Calendar
             }
             return items;
         }
+
+        /// <summary>
+        /// The work the workout's targets ask at this FTP: the target watts of each second of its intervals, in kJ.
+        /// </summary>
+        double PrescribedKj(int workoutId, int ftp) => _intervals.Query().Where(x => x.WorkoutId == workoutId).ToList()
+            .Sum(x => Enumerable.Range(x.Start, x.End - x.Start).Sum(second => Math.Round(x.TargetAt(second) * ftp))) / 1000;
 
         static CalendarItem Entry(DateTime date, object content) => new CalendarItem { Date = date.Date, Content = content };
     }

@@ -1,3 +1,4 @@
+using System;
 using SQLite;
 using ElneTia.Interfaces;
 
@@ -24,5 +25,10 @@ namespace ElneTia.Client.Domain
         public double EndTarget { get; set; }
 
         public string Zone { get; set; }
+
+        /// <summary>
+        /// The target at a second of the interval as a fraction of FTP, from its start target to its end target.
+        /// </summary>
+        public double TargetAt(int second) => StartTarget + (EndTarget - StartTarget) * (second - Start) / Math.Max(1, End - Start);
     }
 }

@@ -34,6 +34,10 @@ namespace ElneTia.Client.Domain
 
         public double Kilojoules { get; set; }
 
+        public double Distance { get; set; }
+
+        public double AverageSpeed { get; set; }
+
         public string PowerSource { get; set; }
 
         public string Notes { get; set; }

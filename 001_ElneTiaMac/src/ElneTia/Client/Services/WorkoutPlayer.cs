@@ -363,9 +363,7 @@ namespace ElneTia.Client.Services
             var interval = IntervalAt(second);
             if (interval == null)
                 return null;
-            var length = Math.Max(1, interval.End - interval.Start);
-            var fraction = interval.StartTarget + (interval.EndTarget - interval.StartTarget) * (second - interval.Start) / length;
-            return (int) Math.Round(fraction * _member.Ftp * Intensity / 100.0);
+            return (int) Math.Round(interval.TargetAt(second) * _member.Ftp * Intensity / 100.0);
         }
 
         WorkoutInterval IntervalAt(int second) =>

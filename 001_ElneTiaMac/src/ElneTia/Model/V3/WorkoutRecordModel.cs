@@ -29,6 +29,16 @@ namespace ElneTia.Model.V3
 
         public double Kilojoules { get; set; }
 
+        /// <summary>
+        /// Kilometres, from the ride's speed samples.
+        /// </summary>
+        public double Distance { get; set; }
+
+        /// <summary>
+        /// Kilometres an hour.
+        /// </summary>
+        public double AverageSpeed { get; set; }
+
         public string PowerSource { get; set; }
 
         public string Notes { get; set; }

@@ -24,6 +24,8 @@ namespace ElneTia.Client.Api.Adapters
             entity.NormalizedPower = model.NormalizedPower;
             entity.IntensityFactor = model.IntensityFactor;
             entity.Kilojoules = model.Kilojoules;
+            entity.Distance = model.Distance;
+            entity.AverageSpeed = model.AverageSpeed;
             entity.PowerSource = model.PowerSource;
             entity.Notes = model.Notes;
         }
