@@ -9,6 +9,7 @@ using CoreGraphics;
 using ElneTia.Client.Calendar;
 using ElneTia.Client.Desktop;
 using ElneTia.Client.Desktop.Models;
+using ElneTia.Client.Desktop.Services;
 using ElneTia.Client.Desktop.ViewModels;
 using ElneTia.Client.Domain;
 using ElneTia.Client.Interfaces;
@@ -187,8 +188,7 @@ namespace ElneTia.Mac.Tests.Calendar
             finally
             {
                 member.IsMetric = true;
-                lock (_host.Server.Store.Gate) _host.Server.Store.Touch(outdoor, delete: true);
-                RunUntil(((ReactiveCommand<Unit, Unit>) _calendar.RefreshCommand).Execute().ToTask());
+                RunUntil(_host.Get<IWorkoutRecordModelService>().DeleteAsync(new WorkoutRecordModel { Id = outdoor.Id }));
             }
         }
     }

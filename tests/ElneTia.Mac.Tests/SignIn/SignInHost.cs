@@ -29,7 +29,6 @@ namespace ElneTia.Mac.Tests.SignIn
                 c.Register<IMemberService, MemberService>().AsSingleton();
                 c.Register<INetworkConnectivityService, NetworkConnectivityService>().AsSingleton();
                 c.Register<ISynchronizationService, SynchronizationService>().AsSingleton();
-                c.Register<IWorkoutRecordService, WorkoutRecordService>().AsSingleton();
                 c.Register<IUrlService, Mac.Services.UrlService>().AsSingleton();
                 c.Register<IFileStore, NonPortable.FileStore>().AsSingleton();
                 c.Register<IHttpGetClient, NonPortable.Http.HttpGetClient>().AsSingleton();

@@ -1,4 +1,5 @@
 using System;
+using System.Reactive;
 using System.Threading.Tasks;
 
 namespace ElneTia.Client.Interfaces
@@ -13,5 +14,10 @@ namespace ElneTia.Client.Interfaces
         /// for the first.
         /// </summary>
         Task SynchronizeAsync(IObserver<string> progress = null);
+
+        /// <summary>
+        /// Each sync's end, whether it failed or not.
+        /// </summary>
+        IObservable<Unit> Synchronized { get; }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ElneTia.Client.Domain;
@@ -12,11 +11,6 @@ namespace ElneTia.Client.Interfaces
         /// Keeps the ride locally, waiting for upload, and tells the workout-completing listeners.
         /// </summary>
         Task SaveAsync(WorkoutRecord record, IList<WorkoutRecordPointModel> points);
-
-        /// <summary>
-        /// Each ride saved, once its workout-completing listeners (the sync among them) are done.
-        /// </summary>
-        IObservable<WorkoutRecord> Saved { get; }
 
         /// <summary>
         /// Sends the ride with its samples and takes the server's summary.

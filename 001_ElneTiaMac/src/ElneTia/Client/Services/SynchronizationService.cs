@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive;
+using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using ElneTia.Adapter;
@@ -23,6 +25,7 @@ namespace ElneTia.Client.Services
     {
         private readonly IAccessor _accessor;
         private readonly SemaphoreSlim _gate = new SemaphoreSlim(1, 1);
+        private readonly Subject<Unit> _synchronized = new Subject<Unit>();
 
         public SynchronizationService(IAccessor accessor)
         {
@@ -164,8 +167,11 @@ namespace ElneTia.Client.Services
             finally
             {
                 _gate.Release();
+                _synchronized.OnNext(Unit.Default);
             }
         }
+
+        public IObservable<Unit> Synchronized => _synchronized;
 
         private async Task<List<TModel>> SyncAsync<TEntity, TKey, TModel>(ApiClientContext context, bool prune = true)
             where TEntity : class, IEntity<TKey>

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using ElneTia.Adapter;
 using ElneTia.Client.Api;
@@ -17,7 +15,6 @@ namespace ElneTia.Client.Services
     public class WorkoutRecordService : IWorkoutRecordService
     {
         readonly IAccessor _accessor;
-        readonly Subject<WorkoutRecord> _saved = new Subject<WorkoutRecord>();
 
         public WorkoutRecordService(IAccessor accessor)
         {
@@ -34,10 +31,7 @@ namespace ElneTia.Client.Services
             {
                 await listener.OnWorkoutCompletingAsync(record);
             }
-            _saved.OnNext(record);
         }
-
-        public IObservable<WorkoutRecord> Saved => _saved;
 
         public async Task UploadAsync(WorkoutRecord record)
         {

@@ -42,8 +42,9 @@ namespace ElneTia.Client.Desktop.ViewModels
                         Reload();
                     });
             }));
-            // A ride saved (or recovered) is read once the sync its save starts has ended, on the main thread.
-            Register(Accessor.Get<IWorkoutRecordService>().Saved.Subscribe(_ => RxApp.MainThreadScheduler.Schedule(Reload)));
+            // A ride saved (or recovered) is read once the sync its save starts has ended, as is whatever
+            // any other sync brought, on the main thread.
+            Register(Accessor.Get<ISynchronizationService>().Synchronized.Subscribe(_ => RxApp.MainThreadScheduler.Schedule(Reload)));
             AddEventCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
             ViewOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
         }
