@@ -52,6 +52,7 @@ namespace ElneTia.Client.Calendar
             // The workouts as the lists show them, with their zones and favourites.
             var workouts = _workouts.Get(new WorkoutFilterModel()).ToDictionary(x => x.Id);
             var favorites = _memberWorkouts.Query().Where(x => x.MemberId == member.Id && x.IsFavorite).ToList().Select(x => x.WorkoutId).ToList();
+            var intervals = _intervals.Query().ToList().ToLookup(x => x.WorkoutId);
 
             foreach (var activity in activities.Where(x => x.WorkoutId != null && workouts.ContainsKey(x.WorkoutId.Value)))
                 entries.Add(Entry(activity.Date, workouts[activity.WorkoutId.Value]));
@@ -79,7 +80,7 @@ namespace ElneTia.Client.Calendar
                     AverageSpeed = record.AverageSpeed,
                     PrescribedTss = workout?.Tss,
                     PrescribedIntensityFactor = workout?.IntensityFactor,
-                    PrescribedKj = workout == null ? (double?) null : PrescribedKj(workout.Id, record.Ftp),
+                    PrescribedKj = workout == null ? (double?) null : PrescribedKj(intervals[workout.Id], record.Ftp),
                     Teams = workout?.Teams,
                     IsCustom = workout?.IsCustom ?? false,
                     IsVideo = workout?.VideoPublisherName != null,
@@ -131,7 +132,7 @@ namespace ElneTia.Client.Calendar
         /// <summary>
         /// The work the workout's targets ask at this FTP: the target watts of each second of its intervals, in kJ.
         /// </summary>
-        double PrescribedKj(int workoutId, int ftp) => _intervals.Query().Where(x => x.WorkoutId == workoutId).ToList()
+        static double PrescribedKj(IEnumerable<WorkoutInterval> intervals, int ftp) => intervals
             .Sum(x => Enumerable.Range(x.Start, x.End - x.Start).Sum(second => Math.Round(x.TargetAt(second) * ftp))) / 1000;
 
         static CalendarItem Entry(DateTime date, object content) => new CalendarItem { Date = date.Date, Content = content };

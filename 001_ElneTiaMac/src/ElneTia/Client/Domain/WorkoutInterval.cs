@@ -29,6 +29,6 @@ namespace ElneTia.Client.Domain
         /// <summary>
         /// The target at a second of the interval as a fraction of FTP, from its start target to its end target.
         /// </summary>
-        public double TargetAt(int second) => StartTarget + (EndTarget - StartTarget) * (second - Start) / Math.Max(1, End - Start);
+        public double TargetAt(double second) => StartTarget + (EndTarget - StartTarget) * (second - Start) / Math.Max(1, End - Start);
     }
 }

@@ -22,7 +22,7 @@ namespace ElneTia.Client.Desktop.ViewModels
         public CalendarViewModel(IAccessor accessor) : base(accessor)
         {
             // A sync with the server, its steps shown while it runs; the calendar then reads the
-            // database again. Events are added on the calendar online.
+            // database again, as after every sync (below). Events are added on the calendar online.
             RefreshCommand = ReactiveCommand.CreateFromObservable(() => Observable.Defer(() =>
             {
                 IsSynchronizing = true;
@@ -39,11 +39,10 @@ namespace ElneTia.Client.Desktop.ViewModels
                     {
                         status.Dispose();
                         IsSynchronizing = false;
-                        Reload();
                     });
             }));
-            // A ride saved (or recovered) is read once the sync its save starts has ended, as is whatever
-            // any other sync brought, on the main thread.
+            // Once any sync has ended (this refresh, the one a saved or recovered ride starts, any other),
+            // the calendar reads the database again, on the main thread.
             Register(Accessor.Get<ISynchronizationService>().Synchronized.Subscribe(_ => RxApp.MainThreadScheduler.Schedule(Reload)));
             AddEventCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());
             ViewOnlineCommand = ReactiveCommand.Create(() => Accessor.Get<IUrlService>().OpenCalendar());

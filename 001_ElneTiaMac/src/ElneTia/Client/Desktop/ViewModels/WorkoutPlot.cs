@@ -37,7 +37,7 @@ namespace ElneTia.Client.Desktop.ViewModels
                     tracker.IsHidden = true;
                     return;
                 }
-                var fraction = interval.StartTarget + (interval.EndTarget - interval.StartTarget) * (seconds - interval.Start) / (interval.End - interval.Start);
+                var fraction = interval.TargetAt(seconds);
                 tracker.Time = TimeSpan.FromSeconds(Math.Round(seconds)).ToString(@"h\:mm\:ss");
                 tracker.TargetFtpPercent = (fraction * 100).ToString("F0") + "%";
                 tracker.TargetWatts = (fraction * ftp).ToString("F0") + " W";
