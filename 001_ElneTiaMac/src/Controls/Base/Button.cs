@@ -36,6 +36,7 @@ namespace ElneTia.Mac.Controls.Base
 
         protected bool Pressed;
         protected bool Selected;
+        bool _draggedOff;
 
         protected Button(IntPtr handle) : base(handle)
         {
@@ -457,7 +458,18 @@ namespace ElneTia.Mac.Controls.Base
                 SetNeedsDisplayInRect(Bounds);
             }
             // Pressed is already cleared, so Activated handlers see the released state.
-            PerformClick(this);
+            // A press dragged off the button and released there is cancelled.
+            if (!_draggedOff)
+            {
+                PerformClick(this);
+            }
+            _draggedOff = false;
+        }
+
+        public override void MouseDragged(NSEvent theEvent)
+        {
+            CGPoint location = ConvertPointFromView(theEvent.LocationInWindow, null);
+            _draggedOff = !Bounds.Contains(location);
         }
 
         public void SetPainter(Action<CGRect> paint, ControlState controlState = ControlState.Normal)
