@@ -59,8 +59,8 @@ namespace ElneTia.Mac.Controls
             do
             {
                 // Tries the largest count first. With width 600, minimum 180, spacing 10 and 4
-                // subviews, 4 gives 157.5 and fails, while 3 gives 206.67 and is chosen.
-                if ((Bounds.Width / columns) + CalculateSharedHorizontalSpacingWidth(columns) >= _miniumumColumnWidth)
+                // subviews, 4 gives 142.5 and fails, while 3 gives 193.33 and is chosen.
+                if ((Bounds.Width / columns) - CalculateSharedHorizontalSpacingWidth(columns) >= _miniumumColumnWidth)
                 {
                     return columns;
                 }
