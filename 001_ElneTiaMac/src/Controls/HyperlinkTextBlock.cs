@@ -79,9 +79,9 @@ namespace ElneTia.Mac.Controls
             if (!_linkTuples.Any())
                 return;
 
-            var mousePointInView = ConvertPointToView(theEvent.LocationInWindow, null);
-            var textViewLocation = ConvertRectToView(Bounds, null);
-            mousePointInView = new CGPoint(mousePointInView.X - (textViewLocation.X*2), mousePointInView.Y);
+            var mousePointInView = ConvertPointFromView(theEvent.LocationInWindow, null);
+            var textViewLocation = Cell.TitleRectForBounds(Bounds);
+            mousePointInView = new CGPoint(mousePointInView.X - textViewLocation.X, mousePointInView.Y - textViewLocation.Y);
 
             InitializeTextManagement();
             if (AppDelegate.IsYosemite)
