@@ -68,7 +68,7 @@ namespace ElneTia.Mac.Controls
             // The +1 moves the text one point down. With bounds height 20 and text height 17, y is
             // 1.5 + 1 = 2.5.
             new NSString(Title ?? "").DrawString(new CGRect(bounds.GetMinX(), bounds.GetMinY() + ((bounds.Height - boundingBox.Height) / 2) + 1,
-                    bounds.Width, boundingBox.Height), Font, UILineBreakMode.Clip, UITextAlignment.Left);
+                    bounds.Width, boundingBox.Height), attributes);
             context.RestoreState();
         }
     }
