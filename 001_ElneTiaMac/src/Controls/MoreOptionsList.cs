@@ -213,7 +213,7 @@ namespace ElneTia.Mac.Controls
         public void AddItem(string item, Action action)
         {
             // Break the reference cycle if action isn't a closure defined in the called function
-            if (action?.Target != null && action.Target != this)
+            if (action?.Target != null && action.Target != this && !action.Target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
             {
                 var actionTarget = new WeakReference(action.Target);
                 var method = action.Method;
