@@ -134,9 +134,9 @@ namespace ElneTia.Mac.Controls
 
 		private nfloat CalculateAverageBallPosition()
 		{
-			// This centres the ball on the average using its current width, which Layout sets to
-			// the bar height. For example, with height 20, 50% of 200 gives x = 90.
-			return (nfloat)(AveragePercentage / 100.0 * Bounds.Width) - (_averageBall.Bounds.Width / 2);
+			// This centres the ball on the average using the bar height, which Layout uses as the
+			// ball's width. For example, with height 20, 50% of 200 gives x = 90.
+			return (nfloat)(AveragePercentage / 100.0 * Bounds.Width) - (Bounds.Height / 2);
 		}
 	}
 }
