@@ -153,7 +153,7 @@ namespace ElneTia.Mac.Controls
 
         void UpdatePosition()
         {
-            Offset = PositionFromValue(Value);
+            _handlePosition.Constant = PositionFromValue(Value);
         }
 
         class SliderHandle : Button
