@@ -151,7 +151,7 @@ namespace ElneTia.Mac.Controls
 
 		public void TogglePanelOpenClosed(bool forceClose = false)
 		{
-			if (_overlayView.Hidden)
+			if (!_overlayView.Hidden)
 			{
 				Close();
 			}
