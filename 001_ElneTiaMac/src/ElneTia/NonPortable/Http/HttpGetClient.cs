@@ -15,7 +15,7 @@ namespace ElneTia.NonPortable.Http
 
         public HttpGetClient()
         {
-            _client = new HttpClient();
+            _client = new HttpClient(new HttpClientHandler { AutomaticDecompression = System.Net.DecompressionMethods.GZip });
             _client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             _client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip"));
         }
