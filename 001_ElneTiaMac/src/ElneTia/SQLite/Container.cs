@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reactive.Concurrency;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using SQLite;
@@ -163,6 +164,7 @@ namespace ElneTia.SQLite
 		{
 			GuardDisposed();
 			int result = 0;
+			ExceptionDispatchInfo error = null;
 
 			var waiter = new ManualResetEventSlim();
 
@@ -176,7 +178,7 @@ namespace ElneTia.SQLite
 					catch (SQLiteException sqlex)
 					{
 						HandleException(sqlex, "Execute", $"command: [{command}], args: [{string.Join(",", args)}]");
-						throw;
+						error = ExceptionDispatchInfo.Capture(sqlex);
 					}
 					finally
 					{
@@ -186,6 +188,8 @@ namespace ElneTia.SQLite
 			_eventLoopScheduler.Schedule(later);
 
 			waiter.Wait();
+
+			error?.Throw();
 
 			return result;
 		}
@@ -440,6 +444,7 @@ namespace ElneTia.SQLite
 		public TResult ScheduleDbAction<TResult, TEntity>(Func<object, TResult> dbAction, TEntity entity)
 		{
 			TResult result = default;
+			ExceptionDispatchInfo error = null;
 			var waiter = new ManualResetEventSlim();
 
 			Action later =
@@ -452,7 +457,7 @@ namespace ElneTia.SQLite
 					catch (SQLiteException sqlex)
 					{
 						HandleException(sqlex, entity, dbAction.GetType().Name);
-						throw;
+						error = ExceptionDispatchInfo.Capture(sqlex);
 					}
 					finally
 					{
@@ -462,6 +467,8 @@ namespace ElneTia.SQLite
 			_eventLoopScheduler.Schedule(later);
 
 			waiter.Wait();
+
+			error?.Throw();
 
 			return result;
 		}
