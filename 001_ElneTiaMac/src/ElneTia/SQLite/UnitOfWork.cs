@@ -67,8 +67,12 @@ namespace ElneTia.SQLite
                 }
                 catch (ReentrantCommitException)
                 {
-                    // A nested Commit raised inside this one is rethrown without rolling back this
-                    // commit's transaction.
+                    // A nested Commit raised inside this one rolls back this commit's transaction
+                    // while it is still open, then is rethrown.
+                    if (_container.IsInTransaction)
+                    {
+                        _container.Rollback();
+                    }
                     throw;
                 }
                 catch
