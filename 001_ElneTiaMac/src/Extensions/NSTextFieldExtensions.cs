@@ -49,11 +49,12 @@ namespace ElneTia.Mac.Extensions
 						size = maxHeight;
 						textSize.Width = 0;
 					}
-					else if (textSize.Width < bounds.Width - widthEpsilon)
+					else if (textSize.Width < bounds.Width - widthEpsilon && lastOverSize - size > fontEpsilon)
 					{
 						// Make it bigger.
 						lastUnderSize = size;
 						size = (lastOverSize + lastUnderSize) / 2f;
+						textSize.Width = nfloat.MaxValue;
 					}
 				}
 			}
