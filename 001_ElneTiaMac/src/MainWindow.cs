@@ -189,7 +189,9 @@ namespace ElneTia.Mac
                 {
                     _lastNonminimizedLocation = CGPoint.Empty;
                     SetMinMaxSize();
+                    _isModeChanging = true;
                     SetFrame(GetMinimalModeRect(), true, false);
+                    _isModeChanging = false;
                     _screenChanged.OnNext(_lastScreen);
                 }
 
