@@ -31,10 +31,13 @@ namespace ElneTia.Mac.PaintCode.Extensions
 		public static NSColor ColorWithAlpha(this NSColor color, float alpha)
 		{
 			nfloat r, g, b, a;
+			var rgbColor = color.UsingColorSpace(NSColorSpace.DeviceRGBColorSpace);
+			if (rgbColor == null)
+				return color.ColorWithAlphaComponent(alpha);
 			// The original alpha is read and then replaced.
-			color.GetRgba(out r, out g, out b, out a);
+			rgbColor.GetRgba(out r, out g, out b, out a);
 
-			// The result is always in device RGB. Colour 0.2, 0.4, 0.6 with alpha 0.5 gives 0.2,
+			// The result is in device RGB when the colour can be converted. Colour 0.2, 0.4, 0.6 with alpha 0.5 gives 0.2,
 			// 0.4, 0.6, 0.5.
 			return NSColor.FromDeviceRgba(r, g, b, alpha);
 		}
