@@ -238,7 +238,10 @@ namespace ElneTia.Mac
                 _itemFuncs.Add(() => func());
                 // The factory runs here and again on every later attach, so each attach shows a
                 // fresh item.
-                Region?.Show(func());
+                if (Region != null)
+                {
+                    Show(func());
+                }
 
             }
 
@@ -305,9 +308,12 @@ namespace ElneTia.Mac
                     strategy?.Initialize();
                 }
 
-                foreach (var item in _itemFuncs)
+                if (region != null)
                 {
-                    Show(item());
+                    foreach (var item in _itemFuncs)
+                    {
+                        Show(item());
+                    }
                 }
                 // Fires on both attach and detach.
                 _presentationEngine.OnRegionsChanged();
