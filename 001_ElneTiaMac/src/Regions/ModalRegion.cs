@@ -168,12 +168,14 @@ namespace ElneTia.Mac.Regions
 				return false;
 			}
 
-			// The unanimated path moves and hides the panel at once. It skips the semaphore,
-			// onComplete and the Shown(false) notification.
+			// The unanimated path moves and hides the panel at once. It skips the semaphore
+			// and the Shown(false) notification.
 			if (!animate)
 			{
 				_contentRightConstraint.Constant = _contentWidthConstraint.Constant;
+				onComplete?.Invoke();
 				View.Hidden = true;
+				_visible = false;
 
 				return true;
 			}
