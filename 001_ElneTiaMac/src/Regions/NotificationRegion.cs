@@ -103,7 +103,10 @@ namespace ElneTia.Mac.Regions
             var controller = this.GetOrCreateControllerFor(item);
             controller.View.WantsLayer = true;
             controller.WillAppear();
-            this.AddChildViewController(controller);
+            if (controller.View.Superview != View)
+            {
+                this.AddChildViewController(controller);
+            }
             View.CapturesMouse = true;
             View.Hidden = false;
             View.BringToFront();
