@@ -250,8 +250,9 @@ namespace ElneTia.Mac.ViewControllers
         {
             lock (_syncLock)
             {
-                // Matches on Model.Id, so a device reported twice still gets only one cell.
-                if (_devices.Any(x => x.Model.Id == model.Id))
+                // Virtual devices get no cell, as in WillAppear. Matches on Model.Id, so a device
+                // reported twice still gets only one cell.
+                if (model is VirtualDeviceModel || _devices.Any(x => x.Model.Id == model.Id))
                     return;
 
                 CreateDeviceViewModel(model);

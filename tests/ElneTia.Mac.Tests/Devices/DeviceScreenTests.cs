@@ -190,6 +190,8 @@ namespace ElneTia.Mac.Tests.Devices
                 var watts = rig.Get<DevicesModel>().Devices.OfType<VirtualDeviceModel>().Single().Power;
                 Assert.True(watts > 0);
                 Assert.Same(devices.VirtualPowerConnected, devices.VirtualPowerContent);
+                // The virtual device that joined while the page shows gets no tile, as on the page's opening.
+                Assert.DoesNotContain(devices.DeviceCellCollection.Subviews.OfType<ElneTia.Mac.ViewElements.DeviceCell>(), c => c.ViewModel.Model is VirtualDeviceModel);
                 Assert.Equal(("Generic Magnetic", "Level 3", watts.ToString()), (devices.VirtualPowerConnected.TrainerMakeValue.StringValue, devices.VirtualPowerConnected.ResistanceValue.StringValue, devices.VirtualPowerConnected.WattsValue.StringValue));
 
                 // Opened again, its lists follow the choices as the first time.
