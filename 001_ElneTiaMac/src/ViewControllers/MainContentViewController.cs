@@ -80,6 +80,6 @@ namespace ElneTia.Mac.ViewControllers {
         /// <summary>
         /// Before ViewDidLoad, TabRegion is null, so the name is only stored and applied on load.
         /// </summary>
-        public void Select(string name) { TabRegion?.Select(_selectedName = name); }
+        public void Select(string name) { _selectedName = name; TabRegion?.Select(name); }
     }
 }
