@@ -85,6 +85,7 @@ namespace ElneTia.Mac.ViewControllers
 
             Deregister(_playerDisposable, true);
             _playerDisposable = null;
+            _player = null;
         }
 
         private void HandleVideoPathChanged(String path)
@@ -92,7 +93,7 @@ namespace ElneTia.Mac.ViewControllers
             // Releases the previous player before a new one may be created.
             DisposeOfVideo();
 
-            if (View?.VideoPlayer == null)
+            if (View != null)
             {
                 var video = TryCreateMovie(path);
                 if (video == null)
