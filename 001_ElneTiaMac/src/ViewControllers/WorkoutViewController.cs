@@ -166,7 +166,7 @@ namespace ElneTia.Mac.ViewControllers
                 .Subscribe(_ =>
                 {
                     // Save runs on every click, whether the favourite is being set or cleared.
-                    ViewModel.Save.Execute();
+                    ViewModel.Save.Execute().Subscribe();
                 })
                 .RegisterWith(this);
 
