@@ -84,7 +84,7 @@ namespace ElneTia.Mac.ViewControllers
 
         public override void DidDisappear()
         {
-            base.DidAppear();
+            base.DidDisappear();
             _tabRegion?.DidDisappear();
         }
 
