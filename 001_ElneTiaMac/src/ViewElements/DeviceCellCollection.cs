@@ -111,6 +111,8 @@ namespace ElneTia.Mac.ViewElements
 			if (Hidden)
 			{
 				DisposeOfCell(cell);
+				UpdateHeight();
+				PositionCells();
 			}
 			else
 			{
