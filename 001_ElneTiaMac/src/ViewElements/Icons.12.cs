@@ -14,7 +14,7 @@ namespace ElneTia.Mac.ViewElements
 
         /// <summary>
         /// Draws the clipboard icon into rect, filled with color, or with Colors.Grey when color is
-        /// null. The design space is 49.53 by 43 units. The clip, translation, scale and fill
+        /// null. The design space is 43 by 49.53 units. The clip, translation, scale and fill
         /// colour are all undone on return, so the caller's context is left as it was.
         /// </summary>
         public static void DrawInstructions(CGRect rect, NSColor color = null, bool aspectScale = true)
@@ -32,16 +32,16 @@ namespace ElneTia.Mac.ViewElements
             context.TranslateCTM(rect.X, rect.Y);
 
             //// Scale the drawing.
-            var scaleFactorX = (float)Math.Round(rect.Width / 49.53f, 2);
+            var scaleFactorX = (float)Math.Round(rect.Width / 43.0f, 2);
             // Both factors are rounded to two decimals, so the drawing can slightly overshoot the
-            // rect, and the clip trims the excess. For a width of 30, 30 / 49.53 = 0.6057 rounds
-            // to 0.61, which gives 30.21 points of drawn width.
-            var scaleFactorY = (float)Math.Round(rect.Height / 43.0f, 2);
+            // rect, and the clip trims the excess. For a width of 30, 30 / 43 = 0.6977 rounds
+            // to 0.70, which gives 30.1 points of drawn width.
+            var scaleFactorY = (float)Math.Round(rect.Height / 49.53f, 2);
             if (aspectScale)
             {
                 // The smaller factor wins so the proportions hold. The icon stays at the origin,
                 // and the spare room is left on one side rather than centred. A 100 by 43 rect
-                // gives 2.02 and 1.0, so both become 1.0.
+                // gives 2.33 and 0.87, so both become 0.87.
                 scaleFactorX = scaleFactorY = Math.Min(scaleFactorX, scaleFactorY);
             }
             // A factor that rounds to 0, as with an empty rect, collapses the drawing to nothing.
