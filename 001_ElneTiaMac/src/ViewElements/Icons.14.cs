@@ -275,7 +275,7 @@ namespace ElneTia.Mac.ViewElements
                 // Only the axis with room to spare is offset. With the 50 x 37 design in a 25 x 25
                 // rect and aspect scaling, the scale is 0.5, the mark is 25 x 18.5, and yOffset is
                 // (25 - 18.5) / 2 = 3.25.
-                if (finalWidth >= finalHeight)
+                if (rect.Width - finalWidth <= rect.Height - finalHeight)
                 {
                     yOffset = (rect.Height - finalHeight) / 2;
                 }
