@@ -208,7 +208,7 @@ namespace ElneTia.Mac.ViewElements
 				// Only one axis is offset, the one assumed to have spare room. A 6 by 10 arrow in
 				// a 30 by 30 rect: scales 5 and 3, min 3, scaled size 18 by 30, so translateX = 6
 				// and translateY = 0.
-				if (scaledPathWidth >= scaledPathHeight)
+				if (rect.Height - scaledPathHeight >= rect.Width - scaledPathWidth)
 				{
 					translateY = (rect.Height - scaledPathHeight) / 2;
 				}
