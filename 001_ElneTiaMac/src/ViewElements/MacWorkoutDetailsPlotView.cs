@@ -57,10 +57,10 @@ namespace ElneTia.Mac.ViewElements
 		public void SetTrackerPosition(double position)
 		{
 			// The left edge sits at the given position with a fixed width of 140. The height comes
-			// from the fitting size, and y plus height ends 50 points short of Frame.Bottom.
+			// from the fitting size, and y plus height ends 50 points short of Bounds.Bottom.
 			Tracker.Frame = new CGRect(
 				position,
-				Frame.Bottom - Tracker.FittingSize.Height - 50,
+				Bounds.Bottom - Tracker.FittingSize.Height - 50,
 				TrackerWidth,
 				Tracker.FittingSize.Height
 			);
