@@ -93,7 +93,7 @@ namespace ElneTia.Mac.ViewElements
         
         private bool IsInSubview(NSEvent theEvent)
         {
-            CGPoint localPoint = ConvertPointToView(theEvent.LocationInWindow, null);
+            CGPoint localPoint = ConvertPointFromView(theEvent.LocationInWindow, null);
             // Only direct subviews are tested, by frame rectangle, not by drawn shape.
             return Subviews.Any(x => x.Frame.Contains(localPoint));
         }
