@@ -46,7 +46,7 @@ namespace ElneTia.Mac.ViewElements
 		/// </summary>
 		public Int32 WorkoutId => PlanModel.Workout.Id;
 		public IFileId Image => _image.Value;
-		public IFileId RecordImage => _recordImage.Value;
+		public IFileId RecordImage => _recordImage?.Value;
 		public String Name => _name.Value;
 		public TimeSpan Duration => _duration.Value;
 		public Int32 Tss => _tss.Value;
