@@ -68,10 +68,10 @@ namespace ElneTia.Mac.ViewElements
 				IntensityFactor.WithSameBottom(Minutes)
 			);
 
-			// Distinct drops every value it has already seen, not only repeats in a row. Switching
-			// back to an earlier image id therefore does not reload it here.
+			// DistinctUntilChanged drops only repeats in a row. Switching back to an earlier image
+			// id therefore reloads it here.
 			this.WhenAnyValue(m => m.Model.Image)
-				.Distinct()
+				.DistinctUntilChanged()
 				.Subscribe(_ => LoadImage())
 				.RegisterWith(this);
 
