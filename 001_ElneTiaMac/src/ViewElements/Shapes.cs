@@ -196,7 +196,15 @@ namespace ElneTia.Mac.ViewElements
 
         public static void DrawRightArrowTriangle(NSColor color, CGPoint translate, float scaleSize = 1, NSColor strokeColor = null)
         {
-            DrawDownArrowTriangle(color, translate, scaleSize, true, strokeColor);
+            var context = UIGraphics.GetCurrentContext();
+            context.SaveState();
+            var centerX = 5.95f + translate.X;
+            var centerY = 3.15f + translate.Y;
+            context.TranslateCTM(centerX, centerY);
+            context.RotateCTM((nfloat)(-Math.PI / 2));
+            context.TranslateCTM(-centerX, -centerY);
+            DrawDownArrowTriangle(color, translate, scaleSize, false, strokeColor);
+            context.RestoreState();
         }
 
         public static void DrawUpArrowTriangle(NSColor color, CGPoint translate, float scaleSize = 1, NSColor strokeColor = null)
