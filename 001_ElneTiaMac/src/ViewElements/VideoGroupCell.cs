@@ -75,6 +75,10 @@ namespace ElneTia.Mac.ViewElements
             {
                 _image.Image = ViewModel.Logo as NSImage;
             }
+            else
+            {
+                _image.Image = null;
+            }
             _description.StringValue = ViewModel.Description;
             _count.StringValue = ViewModel.WorkoutCount.ToString();
         }
