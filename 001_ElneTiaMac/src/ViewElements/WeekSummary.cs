@@ -255,7 +255,7 @@ namespace ElneTia.Mac.ViewElements
 
 			// Make the "Tips" string Bold 15
 			if (!string.IsNullOrWhiteSpace(tips))
-				attrString.AddAttribute(CoreText.CTStringAttributeKey.Font, UIFont.FromName("SFUIDisplay-Bold", 15), new NSRange(tipsTitle.Length + Environment.NewLine.Length * 4 + description.Length, tipsHeader.Length));
+				attrString.AddAttribute(CoreText.CTStringAttributeKey.Font, UIFont.FromName("SFUIDisplay-Bold", 15), new NSRange(tipsTitle.Length + Environment.NewLine.Length * 4 + (description?.Length ?? 0), tipsHeader.Length));
 
 			// Offset check: with "Week 3" (6 characters), "\n" newlines and a 20-character
 			// description, "Tips" starts at 6 + 4 + 20 = 30.
