@@ -83,10 +83,13 @@ namespace ElneTia.Mac.ViewElements
                 // Assigning the same file id again skips reloading the thumbnail.
                 if (_image == value) { return; }
                 _image = value;
+                _theImage = null;
+                NeedsDisplay = true;
                 // The callback stores the loaded image and requests a redraw, because DrawRect
                 // only paints whatever image has arrived so far.
                 value.LoadWorkoutImage(image =>
                 {
+                    if (_image != value) { return; }
                     _theImage = image;
                     NeedsDisplay = true;
                 }, 20);
