@@ -328,7 +328,7 @@ namespace ElneTia.Mac.Views
 
 			public CategoryVolumeGroup AddCategoryVolumeButtonGroup(VolumeIconVolume volume)
 			{
-				var group = new CategoryVolumeGroup { TranslatesAutoresizingMaskIntoConstraints = false };
+				var group = new CategoryVolumeGroup { Volume = volume, TranslatesAutoresizingMaskIntoConstraints = false };
 				_stack.AddSubview(group);
 				// After the first group arrives the stack takes its height from its groups.
 				RemoveConstraint(_stackHeight);
@@ -502,6 +502,7 @@ namespace ElneTia.Mac.Views
 				set
 				{
 					_volume = value;
+					_volumeIcon.Volume = value;
 				}
 			}
 
