@@ -64,7 +64,11 @@ namespace ElneTia.Mac.Views
                 _videoPlayer?.Dispose();
 
                 if ((_videoPlayer = value) != null)
+                {
+                    if (_stretch)
+                        _videoPlayer.VideoGravity = AVLayerVideoGravity.Resize;
                     _videoView.Layer.AddSublayer(_videoPlayer);
+                }
 
                 // Sizes the new layer right away instead of waiting for the next layout pass.
                 Layout();
