@@ -124,9 +124,9 @@ namespace ElneTia.SQLite
 				GuardDisposed();
 				return ScheduleDbAction(Connection.Delete, entity);
 			}
-			catch (SQLiteException similarExceptionOverard)
+			catch (SQLiteException sqlex)
 			{
-				HandleException(similarExceptionOverard, entity, "delete");
+				HandleException(sqlex, entity, "delete");
 				throw;
 			}
 		}
@@ -209,9 +209,9 @@ namespace ElneTia.SQLite
 				GuardDisposed();
 				return ScheduleDbAction(Connection.Insert, entity);
 			}
-			catch (SQLiteException similarExceptionNew)
+			catch (SQLiteException sqlex)
 			{
-				HandleException(similarExceptionNew, entity, "insert");
+				HandleException(sqlex, entity, "insert");
 				throw;
 			}
 		}
@@ -335,9 +335,9 @@ namespace ElneTia.SQLite
 
 				return ScheduleDbAction(Connection.Update, entity);
 			}
-			catch (SQLiteException similarExceptionOverard)
+			catch (SQLiteException sqlex)
 			{
-				HandleException(similarExceptionOverard, entity, "update");
+				HandleException(sqlex, entity, "update");
 				throw;
 			}
 		}
