@@ -308,12 +308,12 @@ namespace ElneTia.Mac.Views
 
                 AddSubview(stackView);
 
-                // Fixed 400-point width, the same value as MainTextPreferredWidth.
+                // Fixed at the text's 400-point wrap width.
                 this.AddConstraints(new[]
                 {
                     stackView.WithSameCenterY(this),
                     stackView.WithSameCenterX(this),
-                    stackView.Width().EqualTo(400),
+                    stackView.Width().EqualTo(MainTextPreferredWidth),
                 });
             }
 
@@ -393,7 +393,7 @@ namespace ElneTia.Mac.Views
                 {
                     stackView.WithSameCenterY(this),
                     stackView.WithSameCenterX(this),
-                    stackView.Width().EqualTo(400),
+                    stackView.Width().EqualTo(MainTextPreferredWidth),
                 });
             }
 
