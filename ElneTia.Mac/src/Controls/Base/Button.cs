@@ -468,8 +468,7 @@ namespace ElneTia.Mac.Controls.Base
 
         public override void MouseDragged(NSEvent theEvent)
         {
-            CGPoint location = ConvertPointFromView(theEvent.LocationInWindow, null);
-            _draggedOff = !Bounds.Contains(location);
+            _draggedOff = !Bounds.Contains(ConvertPointFromView(theEvent.LocationInWindow, null));
         }
 
         public void SetPainter(Action<CGRect> paint, ControlState controlState = ControlState.Normal)
