@@ -1,6 +1,5 @@
-// Namespaces the data layer's repositories import but use nothing from yet; the code that fills them
-// (sync messages, entity serializers, core interfaces, the client services folder) comes with later work.
-// Declaring them keeps those usings valid.
+// Namespaces the data layer's repositories import but use nothing from (sync messages, entity
+// serializers, core interfaces, the client services folder); declaring them keeps those usings valid.
 namespace ElneTia.Client.Data.Message
 {
 }

@@ -355,9 +355,7 @@ namespace ElneTia.SQLite
 
 				// Failures here are only logged, so the caller's rethrow of the original
 				// SQLiteException still happens.
-				var getProperties = entity.GetType().GetProperties().Where(p => p.CanRead);
-
-				foreach (var prop in getProperties)
+				foreach (var prop in entity.GetType().GetProperties().Where(p => p.CanRead))
 				{
 					properties.AppendLine($"{prop.Name}:{prop.GetValue(entity)}");
 				}

@@ -153,8 +153,8 @@ namespace ElneTia.SQLite
         {
             var body = (MemberExpression)lambda.Body;
             var parameter = body.Expression as ParameterExpression;
-            var projection = body.Member as PropertyInfo;
-            return method.MakeGenericMethod(parameter.Type, projection.PropertyType).Invoke(this, new[] { query, lambda });
+            var keyProperty = body.Member as PropertyInfo;
+            return method.MakeGenericMethod(parameter.Type, keyProperty.PropertyType).Invoke(this, new[] { query, lambda });
         }
 
         public Type GetParameterType(Expression expression)

@@ -23,12 +23,12 @@ namespace ElneTia.Client.Calendar
         readonly ICanQueryByLinq<WorkoutRecord> _workoutRecords;
         readonly IFilteredModelCache<WorkoutModel, WorkoutFilterModel> _workouts;
         readonly ICanQueryByLinq<MemberWorkout> _memberWorkouts;
-        readonly IWorkoutRecordModelService _workoutRecordModels;
+        readonly IWorkoutRecordModelService _workoutRecordModelService;
         readonly ICanQueryByLinq<WorkoutInterval> _intervals;
 
         public EagerCalendarDataSource(IMemberService memberService, ICanQueryByLinq<PlannedActivity> plannedActivities,
             ICanQueryByLinq<Annotation> annotations, ICanQueryByLinq<WorkoutRecord> workoutRecords,
-            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts, IWorkoutRecordModelService workoutRecordModels,
+            IFilteredModelCache<WorkoutModel, WorkoutFilterModel> workouts, ICanQueryByLinq<MemberWorkout> memberWorkouts, IWorkoutRecordModelService workoutRecordModelService,
             ICanQueryByLinq<WorkoutInterval> intervals)
         {
             _intervals = intervals;
@@ -38,7 +38,7 @@ namespace ElneTia.Client.Calendar
             _workoutRecords = workoutRecords;
             _workouts = workouts;
             _memberWorkouts = memberWorkouts;
-            _workoutRecordModels = workoutRecordModels;
+            _workoutRecordModelService = workoutRecordModelService;
         }
 
         public IReadOnlyList<CalendarItem> GetItems()
@@ -86,7 +86,7 @@ namespace ElneTia.Client.Calendar
                     IsVideo = workout?.VideoPublisherName != null,
                     Image = workout?.Image,
                     PowerSource = record.PowerSource,
-                    Service = _workoutRecordModels
+                    Service = _workoutRecordModelService
                 }));
             }
 

@@ -134,7 +134,7 @@ namespace ElneTia.Client.Services
 
         private void ExtractData(string containerFileName, FileInfo zipFile)
         {
-            int steps = 0;
+            int extractedCount = 0;
             using (var archive = new Archive(zipFile))
             {
                 // The container entry is skipped, so this pass never replaces it.
@@ -146,11 +146,11 @@ namespace ElneTia.Client.Services
                     // counted.
                     if (entry.Extract())
                     {
-                        steps++;
+                        extractedCount++;
                     }
                 }
             }
-            _logWriter.WriteLine($"Extracted {steps} files");
+            _logWriter.WriteLine($"Extracted {extractedCount} files");
             // Deleting the zip last marks the unpack as complete for the next launch.
             zipFile.Delete();
             _logWriter.WriteLine("Zipfile deleted");
@@ -214,10 +214,8 @@ namespace ElneTia.Client.Services
             public Archive(FileInfo fileInfo)
             {
                 if (fileInfo == null) { throw new ArgumentNullException(nameof(fileInfo)); }
-                var fileStream = fileInfo.OpenRead();
-                Stream stream = fileStream;
-                _stream = fileStream;
-                _archive = new ZipArchive(stream);
+                _stream = fileInfo.OpenRead();
+                _archive = new ZipArchive(_stream);
                 Entries = _archive.Entries.Select(x => new Entry(x)).ToArray();
             }
 

@@ -32,7 +32,7 @@ namespace ElneTia.Client.Services
         protected System.Net.Http.HttpClient _client;
         private readonly FileLogWriter _logger;
         private string _baseUrl;
-        private bool _logOnce;
+        private bool _baseUrlLogged;
 
         static HttpClient()
         {
@@ -103,10 +103,10 @@ namespace ElneTia.Client.Services
             {
                 if (!string.IsNullOrWhiteSpace(_baseUrl))
                 {
-                    if (_logOnce == false)
+                    if (_baseUrlLogged == false)
                     {
                         _logger.WriteLine(string.Format("{0}: '{1}'", BaseUrlKey, _baseUrl));
-                        _logOnce = true;
+                        _baseUrlLogged = true;
                     }
                     return _baseUrl;
                 }
@@ -350,8 +350,7 @@ namespace ElneTia.Client.Services
                         }
                     },
                     "application/json");
-                var compressedContent = new CompressedContent(pushStreamContent, "gzip");
-                request.Content = compressedContent;
+                request.Content = new CompressedContent(pushStreamContent, "gzip");
 
                 return request;
             }, cancellationToken);

@@ -38,7 +38,7 @@ namespace ElneTia.Client.Services
         {
             try
             {
-                using (await _probe.GetAsync(((HttpClient)_httpClient).BaseUrl, HttpCompletionOption.ResponseHeadersRead))
+                using (await _probe.GetAsync(_httpClient.BaseUrl, HttpCompletionOption.ResponseHeadersRead))
                 {
                     return true;
                 }

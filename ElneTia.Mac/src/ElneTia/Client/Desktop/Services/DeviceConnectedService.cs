@@ -15,7 +15,7 @@ namespace ElneTia.Client.Desktop.Services
     public class DeviceConnectedService
     {
         readonly IAccessor _accessor;
-        PowerBeamProSearchingViewModel _searching;
+        PowerBeamProSearchingViewModel _searchingCard;
 
         public DeviceConnectedService(IAccessor accessor)
         {
@@ -31,9 +31,9 @@ namespace ElneTia.Client.Desktop.Services
             _accessor.Get<IDeviceAutoconnector>().WhenAnyValue(x => x.IsSearchingForTrainer).DistinctUntilChanged().Subscribe(searching =>
             {
                 if (searching)
-                    _searching = presentationEngine.Add<PowerBeamProSearchingViewModel>(RegionNames.Notification);
-                else if (_searching != null)
-                    presentationEngine.Remove(RegionNames.Notification, _searching);
+                    _searchingCard = presentationEngine.Add<PowerBeamProSearchingViewModel>(RegionNames.Notification);
+                else if (_searchingCard != null)
+                    presentationEngine.Remove(RegionNames.Notification, _searchingCard);
             });
         }
     }

@@ -120,10 +120,10 @@ namespace ElneTia.Client.Desktop.ViewModels
         /// The picture at the address given, kept in the file store as "&lt;folder&gt;/&lt;name&gt;" in the
         /// application data; the kept one when it cannot be fetched.
         /// </summary>
-        internal static IObservable<IFileId> DownloadPicture(IAccessor accessor, string folder, string name, Func<System.Threading.Tasks.Task<string>> url)
+        internal static IObservable<IFileId> DownloadPicture(IAccessor accessor, string folder, string name, Func<System.Threading.Tasks.Task<string>> getUrl)
         {
             var fileId = new FileId(Path.Combine(SpecialFolder.ApplicationData.ToContainer(), folder), name);
-            return Observable.FromAsync(async () => accessor.Get<IFileStore>().WriteArray(fileId, await accessor.Get<IHttpGetClient>().GetAsync(await url())))
+            return Observable.FromAsync(async () => accessor.Get<IFileStore>().WriteArray(fileId, await accessor.Get<IHttpGetClient>().GetAsync(await getUrl())))
                 .Select(_ => (IFileId) fileId)
                 .Catch<IFileId, Exception>(ex =>
                 {

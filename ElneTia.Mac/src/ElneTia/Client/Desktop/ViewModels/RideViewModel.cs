@@ -102,10 +102,10 @@ namespace ElneTia.Client.Desktop.ViewModels
             });
             NotifyDurationMismatch = ReactiveCommand.Create<TimeSpan>(duration =>
             {
-                var workout = TimeSpan.FromSeconds(PlotViewModel.TimeAbsoluteMaximum);
+                var workoutDuration = TimeSpan.FromSeconds(PlotViewModel.TimeAbsoluteMaximum);
                 var prompt = Accessor.Get<PromptViewModel>();
                 prompt.Title = "Video Length Mismatch";
-                prompt.Message = $"The video runs {Format((int) duration.TotalSeconds)} but the workout runs {Format((int) workout.TotalSeconds)}, so they may not stay in step.";
+                prompt.Message = $"The video runs {Format((int) duration.TotalSeconds)} but the workout runs {Format((int) workoutDuration.TotalSeconds)}, so they may not stay in step.";
                 prompt.GreenButtonText = "Ride Anyway";
                 prompt.GreenClick = ReactiveCommand.Create(() => { });
                 prompt.GrayButtonText = "Change Video";

@@ -62,13 +62,13 @@ namespace ElneTia.Client.Desktop.ViewModels
         void Load(WorkoutFilterModel filter)
         {
             var cache = Accessor.Get<IFilteredModelCache<WorkoutModel, WorkoutFilterModel>>();
-            var teamWorkouts = cache.Get(new WorkoutFilterModel()).ToArray();
+            var allWorkouts = cache.Get(new WorkoutFilterModel()).ToArray();
             var groups = Accessor.Get<IModelCache<TeamModel>>().Data.Select(x => new TeamGroupModel
             {
                 Name = x.Name,
                 Description = x.Description,
                 IsPrivate = x.IsPrivate,
-                WorkoutCount = teamWorkouts.Count(w => w.Teams.Contains(x.Name))
+                WorkoutCount = allWorkouts.Count(w => w.Teams.Contains(x.Name))
             }).ToArray();
             var workouts = SelectedGroup == null ? new WorkoutModel[0] : cache.Get(filter).Where(w => w.Teams.Contains(SelectedGroup.Name)).ToArray();
             GroupModels.Clear();

@@ -75,10 +75,8 @@ namespace ElneTia.Domain.Client.SQLite
                         .Select(candidate =>
                             {
                                 var name = GetNameOfRootWorkoutAndModifier(candidate);
-                                var nameOfRootWorkout2 = name.Item1;
-                                var modifier = name.Item2;
 
-                                return new WorkoutVariant(candidate, modifier, nameOfRootWorkout2);
+                                return new WorkoutVariant(candidate, name.Item2, name.Item1);
                             })
                         .Where(candidate => candidate.NameOfRootWorkout == nameOfRootWorkout)
                         .ToArray()

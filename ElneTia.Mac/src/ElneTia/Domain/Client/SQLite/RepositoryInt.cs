@@ -50,7 +50,7 @@ namespace ElneTia.Domain.Client.SQLite
             // An empty list returns an empty array without touching the database.
             if (!ids.Any()) return new TEntity[0];
             // For example, ids {3, 7} give the constraint "Id IN (3,7)".
-            return ConstrainedGet($"Id IN ({string.Join(",", ids.Select(x => x))})");
+            return ConstrainedGet($"Id IN ({string.Join(",", ids)})");
         }
     }
 }
