@@ -31,7 +31,7 @@ namespace ElneTia.Mac.ViewElements
         /// </summary>
         public static readonly int StandardHeight = 140;
 
-        readonly PaintedView _svg;
+        readonly PaintedView _activityIcon;
         readonly PaintedView _racePriorityView;
         readonly NSStackView _stats;
         readonly Controls.TextBlock _nameTextBlock;
@@ -60,7 +60,7 @@ namespace ElneTia.Mac.ViewElements
                 if (_activityType != value)
                 {
                     _activityType = value;
-                    _svg.NeedsDisplay = true;
+                    _activityIcon.NeedsDisplay = true;
                 }
             }
         }
@@ -239,18 +239,18 @@ namespace ElneTia.Mac.ViewElements
                 BackgroundColor = Colors.Black,
                 TranslatesAutoresizingMaskIntoConstraints = false,                
             };
-            _svg = new PaintedView(DrawIcon)
+            _activityIcon = new PaintedView(DrawIcon)
                        {
                            TranslatesAutoresizingMaskIntoConstraints = false
                        };
 
-            iconBackground.AddSubview(_svg);
+            iconBackground.AddSubview(_activityIcon);
             // A 73x53 icon centred in the 195-point black column.
             iconBackground.AddConstraints(
-                _svg.WithSameCenterX(iconBackground),
-                _svg.WithSameCenterY(iconBackground),
-                _svg.Width().EqualTo(73f),
-                _svg.Height().EqualTo(53f)
+                _activityIcon.WithSameCenterX(iconBackground),
+                _activityIcon.WithSameCenterY(iconBackground),
+                _activityIcon.Width().EqualTo(73f),
+                _activityIcon.Height().EqualTo(53f)
             );
 
             AddSubview(iconBackground);

@@ -41,7 +41,7 @@ namespace ElneTia.Mac.ViewElements
 
 			AddSubview(Tracker);
 
-			Colors.White.GetRgba(out var r, out var gr, out var g, out var a);
+			Colors.White.GetRgba(out var r, out var g, out var b, out var a);
 		}
 
 		public TextBlock TimeLabel { get; }

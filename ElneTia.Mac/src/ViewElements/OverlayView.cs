@@ -65,10 +65,9 @@ namespace ElneTia.Mac.ViewElements
                     this.BringToFront();
                 }
 
-                // Despite the name, this holds the window's ContentView. The hover manager is only
-                // re-run while the view is in a window.
-                var window = Window?.ContentView;
-                if (window != null) DisableHoverManager.Execute(window);
+                // The hover manager is only re-run while the view is in a window.
+                var contentView = Window?.ContentView;
+                if (contentView != null) DisableHoverManager.Execute(contentView);
                 
                 _hiddenChanged.OnNext(value);
             }

@@ -482,7 +482,7 @@ namespace ElneTia.Mac.Views
 		{
 			BackgroundColor = UIColor.FromRGBA(0.98f, 0.98f, 0.98f, 1f);
 
-			var headerText1 = new TextBlock
+			var controlsHeader = new TextBlock
 			{
 				FontFamily = "SFUIDisplay-Bold",
 				FontSize = 15,
@@ -505,7 +505,7 @@ namespace ElneTia.Mac.Views
 			// the panel.
 			controlsText.SetContentCompressionResistancePriority(50, NSLayoutConstraintOrientation.Horizontal);
 
-			var headerText2 = new TextBlock
+			var calibrationHeader = new TextBlock
 			{
 				FontFamily = "SFUIDisplay-Bold",
 				FontSize = 15,
@@ -528,33 +528,33 @@ namespace ElneTia.Mac.Views
 
 			// Each block is chained Below the previous one. The last block is pinned 15 points
 			// above the bottom, so the text content determines the panel's height.
-			AddSubview(headerText1);
+			AddSubview(controlsHeader);
 			AddSubview(controlsText);
-			AddSubview(headerText2);
+			AddSubview(calibrationHeader);
 			AddSubview(instructions);
 
 			this.AddConstraints(
-				headerText1.AtLeftOf(this, 15),
-				headerText1.AtTopOf(this, 15),
-				headerText1.AtRightOf(this, 15)
+				controlsHeader.AtLeftOf(this, 15),
+				controlsHeader.AtTopOf(this, 15),
+				controlsHeader.AtRightOf(this, 15)
 			);
 
 			this.AddConstraints(
-				controlsText.WithSameLeft(headerText1),
-				controlsText.Below(headerText1),
-				controlsText.WithSameRight(headerText1)
+				controlsText.WithSameLeft(controlsHeader),
+				controlsText.Below(controlsHeader),
+				controlsText.WithSameRight(controlsHeader)
 			);
 
 			this.AddConstraints(
-				headerText2.WithSameLeft(controlsText),
-				headerText2.Below(controlsText, 15),
-				headerText2.WithSameRight(controlsText)
+				calibrationHeader.WithSameLeft(controlsText),
+				calibrationHeader.Below(controlsText, 15),
+				calibrationHeader.WithSameRight(controlsText)
 			);
 
 			this.AddConstraints(
-				instructions.WithSameLeft(headerText2),
-				instructions.Below(headerText2),
-				instructions.WithSameRight(headerText2),
+				instructions.WithSameLeft(calibrationHeader),
+				instructions.Below(calibrationHeader),
+				instructions.WithSameRight(calibrationHeader),
 				instructions.AtBottomOf(this, 15)
 			);
 		}
@@ -638,8 +638,7 @@ namespace ElneTia.Mac.Views
 		{
 			// Autoresizing-mask translation is turned off before the input is constrained below.
 			// Otherwise the generated constraints would conflict with these.
-			var input = new T { TranslatesAutoresizingMaskIntoConstraints = false };
-			Input = input;
+			Input = new T { TranslatesAutoresizingMaskIntoConstraints = false };
 
 			var labelView = new TextBlock
 			{

@@ -12,32 +12,32 @@ namespace ElneTia.Mac.Views
         public ElectronUpdateView()
         {
             BackgroundColor = Colors.Green;
-            var warningTextBlock = new TextBlock
+            var titleTextBlock = new TextBlock
             {
                 FontFamily = "SFUIDisplay-Bold",
                 StringValue = "Update Available:",
                 TextColor = Colors.White,
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
-            var nointernetconnectionTextBlock = new TextBlock
+            var messageTextBlock = new TextBlock
             {
                 StringValue = "Please restart ElneTia to install this update",
                 TextColor = Colors.White,
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
-            AddSubview(warningTextBlock);
-            AddSubview(nointernetconnectionTextBlock);
+            AddSubview(titleTextBlock);
+            AddSubview(messageTextBlock);
 
             this.AddConstraints(
-                warningTextBlock.AtLeftOf(this, 6),
-                warningTextBlock.WithSameTop(this),
-                warningTextBlock.WithSameBottom(this));
+                titleTextBlock.AtLeftOf(this, 6),
+                titleTextBlock.WithSameTop(this),
+                titleTextBlock.WithSameBottom(this));
 
             // The labels sit with zero spacing and are aligned by baseline, so differing fonts
             // still share one text line.
             this.AddConstraints(
-                nointernetconnectionTextBlock.ToRightOf(warningTextBlock, 0),
-                nointernetconnectionTextBlock.WithSameBaseline(warningTextBlock));
+                messageTextBlock.ToRightOf(titleTextBlock, 0),
+                messageTextBlock.WithSameBaseline(titleTextBlock));
         }
     }
 }

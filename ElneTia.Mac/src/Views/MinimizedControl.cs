@@ -164,21 +164,21 @@ namespace ElneTia.Mac.Views
 
 		public DetailsContentView()
 		{
-			var label1 = new TextBlock
+			var inProgressLabel = new TextBlock
 			{
 				FontSize = (float)11.0,
 				StringValue = "Workout in Progress",
 				TextColor = Colors.GreyLight,
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
-			var label2 = new TextBlock
+			var totalLabel = new TextBlock
 			{
 				FontSize = (float)12.0,
 				StringValue = "TOTAL",
 				TextColor = Colors.Grey,
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
-			var label3 = new TextBlock
+			var intervalLabel = new TextBlock
 			{
 				FontSize = (float)12.0,
 				StringValue = "INTERVAL",
@@ -186,33 +186,33 @@ namespace ElneTia.Mac.Views
 				TranslatesAutoresizingMaskIntoConstraints = false
 			};
 
-			AddSubview(label1);
+			AddSubview(inProgressLabel);
 			AddSubview(Name);
 			AddSubview(Time);
-			AddSubview(label2);
+			AddSubview(totalLabel);
 			AddSubview(Interval);
-			AddSubview(label3);
+			AddSubview(intervalLabel);
 
 			this.AddConstraints(
-				label1.WithSameLeft(this),
-				label1.WithSameTop(this),
-				label1.Right().LessThanOrEqualTo().RightOf(this));
+				inProgressLabel.WithSameLeft(this),
+				inProgressLabel.WithSameTop(this),
+				inProgressLabel.Right().LessThanOrEqualTo().RightOf(this));
 
 			this.AddConstraints(
 				Name.WithSameLeft(this),
-				Name.Below(label1),
+				Name.Below(inProgressLabel),
 				Name.Right().LessThanOrEqualTo().RightOf(this));
 
 			// The "greater than or equal" gap lets extra height open between the name and the time
-			// row. The height comes from label2, which is pinned to the bottom.
+			// row. The height comes from totalLabel, which is pinned to the bottom.
 			this.AddConstraints(
 				Time.WithSameLeft(this),
 				Time.Top().GreaterThanOrEqualTo().BottomOf(Name));
 
 			this.AddConstraints(
-				label2.WithSameLeft(Time),
-				label2.Below(Time),
-				label2.WithSameBottom(this));
+				totalLabel.WithSameLeft(Time),
+				totalLabel.Below(Time),
+				totalLabel.WithSameBottom(this));
 
 			// The interval value starts at the horizontal centre and shares the time's bottom
 			// edge, which gives two columns on one row.
@@ -222,9 +222,9 @@ namespace ElneTia.Mac.Views
 				Time.Right().LessThanOrEqualTo().RightOf(this));
 
 			this.AddConstraints(
-				label3.WithSameLeft(Interval),
-				label3.WithSameBottom(label2),
-				label2.Right().LessThanOrEqualTo().RightOf(this));
+				intervalLabel.WithSameLeft(Interval),
+				intervalLabel.WithSameBottom(totalLabel),
+				totalLabel.Right().LessThanOrEqualTo().RightOf(this));
 		}
 	}
 

@@ -12,20 +12,20 @@ namespace ElneTia.Mac.Views
         public NotificationPowerBeamProSearchingView()
         {
             BackgroundColor = Colors.White;
-            var titleLabel = new VerticalStackView(80, true) {
+            var stackView = new VerticalStackView(80, true) {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
-            titleLabel.AddSubviews(Title, CancelButton);
-            AddSubview(titleLabel);
+            stackView.AddSubviews(Title, CancelButton);
+            AddSubview(stackView);
 
             // Capping the stack at 340 points, together with the 30-point side insets, limits the
             // notice to 400 points wide.
             AddConstraints(
-                titleLabel.AtLeftOf(this, 30),
-                titleLabel.AtTopOf(this, 40),
-                titleLabel.AtRightOf(this, 30),
-                titleLabel.AtBottomOf(this, 40),
-                titleLabel.Width().LessThanOrEqualTo(340)
+                stackView.AtLeftOf(this, 30),
+                stackView.AtTopOf(this, 40),
+                stackView.AtRightOf(this, 30),
+                stackView.AtBottomOf(this, 40),
+                stackView.Width().LessThanOrEqualTo(340)
             );
         }
 

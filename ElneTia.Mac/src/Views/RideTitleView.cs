@@ -26,7 +26,7 @@ namespace ElneTia.Mac.Views
         public RideTitleView()
         {
             CloseButton = new MinimizeCloseButton { TranslatesAutoresizingMaskIntoConstraints = false };
-            var logo = new PaintedView(DrawOutlet) { TranslatesAutoresizingMaskIntoConstraints = false };
+            var logo = new PaintedView(DrawLogo) { TranslatesAutoresizingMaskIntoConstraints = false };
             _name = new TextBlock
             {
                 FontFamily = "SFUIDisplay-Medium",
@@ -85,7 +85,7 @@ namespace ElneTia.Mac.Views
             set => _name.StringValue = value ?? string.Empty;
         }
 
-        void DrawOutlet(CGRect r)
+        void DrawLogo(CGRect r)
         {
             // The logo is drawn at half scale when slim, matching the 95-point width.
             ElneTia.Mac.ViewElements.Icons.DrawElneTiaLogoHorizontal(IsSlim ? 0.5f : 1f);

@@ -225,7 +225,7 @@ namespace ElneTia.Mac.Views
             _statusText.StringValue = "ACTIVE";
             _statusText.TextColor = Colors.White;
 
-            var dollarSign = new TextBlock { FontFamily = "SFUIDisplay-Bold", FontSize = 10, StringValue = "NEXT PAYMENT", TextColor = Colors.Grey, TranslatesAutoresizingMaskIntoConstraints = false };
+            var nextPaymentCaption = new TextBlock { FontFamily = "SFUIDisplay-Bold", FontSize = 10, StringValue = "NEXT PAYMENT", TextColor = Colors.Grey, TranslatesAutoresizingMaskIntoConstraints = false };
 
             var rightSide = new View { TranslatesAutoresizingMaskIntoConstraints = false };
 
@@ -247,19 +247,19 @@ namespace ElneTia.Mac.Views
                 _price.WithSameBottom(rightSide));
 
             var view = new View();
-            view.AddSubview(dollarSign);
+            view.AddSubview(nextPaymentCaption);
             view.AddSubview(rightSide);
             view.AddSubview(_date);
 
             view.AddConstraints(
-                dollarSign.WithSameCenterX(view),
-                dollarSign.WithSameTop(view));
+                nextPaymentCaption.WithSameCenterX(view),
+                nextPaymentCaption.WithSameTop(view));
 
             // The negative spacing pulls the price row 8 points up, overlapping the caption's
             // bottom.
             view.AddConstraints(
                 rightSide.WithSameCenterX(view),
-                rightSide.Below(dollarSign, -8));
+                rightSide.Below(nextPaymentCaption, -8));
 
             view.AddConstraints(
                 _date.WithSameCenterX(view),
