@@ -194,8 +194,7 @@ namespace ElneTia.Mac.ViewElements
         /// </summary>
         public override void UpdateTrackingAreas()
         {
-            var areas = TrackingAreas();
-            foreach (var area in areas ?? new NSTrackingArea[0])
+            foreach (var area in TrackingAreas() ?? new NSTrackingArea[0])
             {
                 RemoveTrackingArea(area);
             }

@@ -28,8 +28,7 @@ namespace ElneTia.Mac.ViewElements
 		{
 			// Hover and press overlay. It is painted over the card's contents with green at 0.8
 			// alpha.
-			Action<CGRect> painter1 = r => Shapes.DrawRectangle(r, Colors.Green.ColorWithAlpha(0.8f), null, 1);
-			_hoverView = new PaintedView(painter1) { Hidden = true, TranslatesAutoresizingMaskIntoConstraints = false };
+			_hoverView = new PaintedView(r => Shapes.DrawRectangle(r, Colors.Green.ColorWithAlpha(0.8f), null, 1)) { Hidden = true, TranslatesAutoresizingMaskIntoConstraints = false };
 
 			_deviceSettings = new TextBlock
 			{

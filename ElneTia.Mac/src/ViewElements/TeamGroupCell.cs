@@ -102,8 +102,7 @@ namespace ElneTia.Mac.ViewElements
             // The tracking rectangle matches the filled rectangle; for example, bounds of 300x200
             // give a 278x178 area from the origin. ActiveAlways keeps hover working when the
             // window is not key.
-            var trackingArea = new NSTrackingArea(new CGRect(0, 0, Bounds.Width - Margin, Bounds.Height - Margin), NSTrackingAreaOptions.MouseEnteredAndExited | NSTrackingAreaOptions.ActiveAlways, this, null);
-            AddTrackingArea(trackingArea);
+            AddTrackingArea(new NSTrackingArea(new CGRect(0, 0, Bounds.Width - Margin, Bounds.Height - Margin), NSTrackingAreaOptions.MouseEnteredAndExited | NSTrackingAreaOptions.ActiveAlways, this, null));
             
             base.UpdateTrackingAreas();
         }

@@ -58,7 +58,7 @@ namespace ElneTia.Mac.Views
 			// current without edits.
 			var copyright = new TextBlock
 			{
-				FontSize = (float)12F,
+				FontSize = 12F,
 				StringValue = string.Format("© 2011-{0} ElneTia, LLC. VirtualPower is a registered trademark of ElneTia, LLC. NP, IF and TSS are trademarks of Peaksware, LLC., and are used with permission. Learn more at www.trainingpeaks.com. CompuTrainer library created by Sam Example. CompuTrainer is a registered trademark of RaceMate Inc.", DateTime.Now.Year),
 				TextColor = Colors.Grey,
 				TranslatesAutoresizingMaskIntoConstraints = false

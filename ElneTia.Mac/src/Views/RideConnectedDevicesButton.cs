@@ -49,12 +49,12 @@ namespace ElneTia.Mac.Views
 			else 
 				Icons.RemoveFromSuperview();
 			
-			AddSubview((AppKit.NSView) v);
+			AddSubview(v);
 
 			this.AddConstraints(new[] {
-				((AppKit.NSView) v).AtLeftOf(this, 20), 
-				((AppKit.NSView) v).WithSameCenterY(this), 
-				((AppKit.NSView) v).AtRightOf(this, 20),
+				v.AtLeftOf(this, 20), 
+				v.WithSameCenterY(this), 
+				v.AtRightOf(this, 20),
 			});
 		}
 

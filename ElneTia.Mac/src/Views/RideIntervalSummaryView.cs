@@ -86,7 +86,7 @@ namespace ElneTia.Mac.Views
 				var titleLayout = new TextBlock
 				{
 					FontFamily = "SFUIDisplay-Bold",
-					FontSize = (float)16F,
+					FontSize = 16F,
 					StringValue = title,
 					TextColor = Colors.Grey,
 					TranslatesAutoresizingMaskIntoConstraints = false

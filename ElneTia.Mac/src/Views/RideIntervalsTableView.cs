@@ -22,8 +22,7 @@ namespace ElneTia.Mac.Views
 
         public override NSView MakeView(string identifier, NSObject owner)
         {
-            var view = base.MakeView(identifier, owner);
-            return view;
+            return base.MakeView(identifier, owner);
         }
     }
 }
