@@ -30,7 +30,7 @@ namespace ElneTia.Mac.Views
 
             this.AddConstraints(
                 ListView.AtLeftOf(this, (float)WorkoutsView.ContentInsets.Left),
-                ListView.AtTopOf(this, 10),
+                ListView.AtTopOf(this, ContentTopPadding),
                 ListView.AtRightOf(this, (float)WorkoutsView.ContentInsets.Right),
                 ListView.WithSameBottom(this));
 

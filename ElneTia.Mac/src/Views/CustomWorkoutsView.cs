@@ -27,7 +27,7 @@ namespace ElneTia.Mac.Views
 			// Setup layout constraints.
 			this.AddConstraints(
 				ListView.AtLeftOf(this, (float) WorkoutsView.ContentInsets.Left),
-				ListView.AtTopOf(this, 10),
+				ListView.AtTopOf(this, ContentTopPadding),
 				ListView.AtRightOf(this, (float) WorkoutsView.ContentInsets.Right));
 
 			this.AddConstraints(

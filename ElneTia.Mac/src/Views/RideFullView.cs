@@ -66,7 +66,7 @@ namespace ElneTia.Mac.Views
 
                 AddConstraints(_intervalSummaryView.WithSameLeft(this),
                                _intervalSummaryView.WithSameRight(this),
-                               _intervalSummaryView.Height().EqualTo(103));
+                               _intervalSummaryView.Height().EqualTo(RideIntervalSummaryView.DefaultHeight));
                 // Value must be non-null. The previous view is removed first, which drops its
                 // constraints. Its top sits on the plot's bottom with offset 0, just out of view,
                 // and an offset of -103 (its height) slides it fully over the plot's bottom.
@@ -174,7 +174,7 @@ namespace ElneTia.Mac.Views
             this.RunDisposableAnimation(context =>
                                                           {
                                                               context.Duration = 0.25;
-                                                              ((NSLayoutConstraint)_intervalSummaryConstraint.Animator).Constant = -103;
+                                                              ((NSLayoutConstraint)_intervalSummaryConstraint.Animator).Constant = -RideIntervalSummaryView.DefaultHeight;
                                                           });
         }
         #endregion Methods

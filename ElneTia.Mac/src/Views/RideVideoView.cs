@@ -93,7 +93,7 @@ namespace ElneTia.Mac.Views
                 this.AddConstraints(
                     _intervalSummaryView.WithSameLeft(this),
                     _intervalSummaryView.WithSameRight(this),
-                    _intervalSummaryView.Height().EqualTo(103f)
+                    _intervalSummaryView.Height().EqualTo(RideIntervalSummaryView.DefaultHeight)
                 );
 
                 // Top is pinned to the bottom edge with constant 0, which parks the 103-high panel
@@ -186,7 +186,7 @@ namespace ElneTia.Mac.Views
             this.RunDisposableAnimation(context =>
             {
                 context.Duration = 0.25d;
-                ((NSLayoutConstraint) _intervalSummaryConstraint.Animator).Constant = -103;
+                ((NSLayoutConstraint) _intervalSummaryConstraint.Animator).Constant = -RideIntervalSummaryView.DefaultHeight;
             }, null);
         }
 

@@ -85,14 +85,14 @@ namespace ElneTia.Mac.Views
 
             AddConstraints(
                 GroupsScrollView.AtLeftOf(this, (float)WorkoutsView.ContentInsets.Left),
-                GroupsScrollView.AtTopOf(this, 10),
+                GroupsScrollView.AtTopOf(this, ContentTopPadding),
                 GroupsScrollView.AtRightOf(this, (float)WorkoutsView.ContentInsets.Right),
                 GroupsScrollView.WithSameBottom(this)
             );
 
             AddConstraints(
                 BackButton.AtLeftOf(this, (float)WorkoutsView.ContentInsets.Left),
-                BackButton.AtTopOf(this, 10)
+                BackButton.AtTopOf(this, ContentTopPadding)
             );
 
             // The list starts 10 points below the back button, so the button stays visible above

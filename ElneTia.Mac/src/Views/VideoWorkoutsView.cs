@@ -51,13 +51,13 @@ namespace ElneTia.Mac.Views
 
 			this.AddConstraints(
 				GroupsScrollView.AtLeftOf(this, (float)WorkoutsView.ContentInsets.Left),
-				GroupsScrollView.AtTopOf(this, 10),
+				GroupsScrollView.AtTopOf(this, ContentTopPadding),
 				GroupsScrollView.AtRightOf(this, (float)WorkoutsView.ContentInsets.Right),
 				GroupsScrollView.WithSameBottom(this));
 
 			this.AddConstraints(
 				BackButton.AtLeftOf(this, (float)WorkoutsView.ContentInsets.Left),
-				BackButton.AtTopOf(this, 10));
+				BackButton.AtTopOf(this, ContentTopPadding));
 
 			// The list sits below the back button and shares its space with the groups scroll
 			// view. Which one shows is set through IsGroupsHidden and IsListHidden.

@@ -70,7 +70,7 @@ namespace ElneTia.Mac.Views
             // Header
             this.AddConstraints(
                 Header.AtLeftOf(this, WorkoutView.LeftMargin),
-                Header.AtTopOf(this, 30),
+                Header.AtTopOf(this, WorkoutView.TopMargin),
                 Header.AtRightOf(this, WorkoutView.RightMargin),
                 Header.Height().EqualTo(80)
             );
