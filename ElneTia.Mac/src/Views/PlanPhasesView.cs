@@ -81,7 +81,7 @@ namespace ElneTia.Mac.Views
 			_subTitle.SetContentCompressionResistancePriority(50, NSLayoutConstraintOrientation.Horizontal);
 			if (AppDelegate.IsYosemite)
 			{
-                // SPARK-4652 Sets an initial max width of 710 (in case it is laid out with a width > 710, otherwise constrained to all elements after Layout pass) to fix NSTextField height issues
+                // Sets an initial max width of 710 (in case it is laid out with a width > 710, otherwise constrained to all elements after Layout pass) to fix NSTextField height issues
                 _subTitle.PreferredMaxLayoutWidth = 710;
             }
 
@@ -151,7 +151,7 @@ namespace ElneTia.Mac.Views
                 _description.StringValue = description;
                 if (AppDelegate.IsYosemite)
                 {
-					// SPARK-4417 Sets an initial max width of 180 (in case it is laid out with a width > 180, otherwise constrained in Constraints block) to fix
+					// Sets an initial max width of 180 (in case it is laid out with a width > 180, otherwise constrained in Constraints block) to fix
 					// the height of descriptions.
 					_description.PreferredMaxLayoutWidth = 180;
                 }

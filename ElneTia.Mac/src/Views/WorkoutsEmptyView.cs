@@ -43,7 +43,7 @@ namespace ElneTia.Mac.Views
             description.SetContentCompressionResistancePriority(50, NSLayoutConstraintOrientation.Horizontal);
             if (AppDelegate.IsYosemite)
             {
-                // SPARK-4652 Sets an initial max width of 440 (in case it is laid out with a width > 440, otherwise constrained to 440) to fix NSTextField height issues
+                // Sets an initial max width of 440 (in case it is laid out with a width > 440, otherwise constrained to 440) to fix NSTextField height issues
                 description.PreferredMaxLayoutWidth = 440;
             }
 
