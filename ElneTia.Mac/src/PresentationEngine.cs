@@ -211,10 +211,10 @@ namespace ElneTia.Mac
                 return viewController != null ? Region?.Contains(viewController) ?? false : false;
             }
 
-            public void Register(IRegionBehavior behaviorFunc)
+            public void Register(IRegionBehavior behavior)
             {
-                if (behaviorFunc == null) throw new ArgumentNullException(nameof(behaviorFunc));
-                _behaviors.Add(behaviorFunc);
+                if (behavior == null) throw new ArgumentNullException(nameof(behavior));
+                _behaviors.Add(behavior);
                 
             }
 

@@ -50,8 +50,8 @@ namespace ElneTia.Mac
 
         public void SetWindowFrame()
         {
-            var contentFrame = AppDelegate.MainWindowController.Window.Frame;
-            SetFrame(new CoreGraphics.CGRect(contentFrame.Left, contentFrame.Bottom, contentFrame.Width, 103), true);
+            var mainWindowFrame = AppDelegate.MainWindowController.Window.Frame;
+            SetFrame(new CoreGraphics.CGRect(mainWindowFrame.Left, mainWindowFrame.Bottom, mainWindowFrame.Width, 103), true);
         }
 
         public override void PerformClose(Foundation.NSObject sender)

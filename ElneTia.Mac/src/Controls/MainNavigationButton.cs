@@ -48,15 +48,15 @@ namespace ElneTia.Mac.Controls
             var attributedText = new NSAttributedString(Title ?? string.Empty, attributes);
             // The text area starts 30 points in from x 0, so a 210-point row leaves 180 points for
             // the text.
-            var bounds2 = new CGRect(30, 0, bounds.Width - 30, bounds.Height);
+            var textRect = new CGRect(30, 0, bounds.Width - 30, bounds.Height);
             // Height is measured with unlimited height and word wrapping, so a long title is
             // centred by its wrapped height. At 60 high, text 28 high starts at y 16.
-            var titleHeight = attributedText.BoundingRectWithSize(new CGSize(bounds2.Width, nfloat.MaxValue), NSStringDrawingOptions.UsesLineFragmentOrigin).Height;
+            var titleHeight = attributedText.BoundingRectWithSize(new CGSize(textRect.Width, nfloat.MaxValue), NSStringDrawingOptions.UsesLineFragmentOrigin).Height;
 
             context.SaveState();
             // A title taller than the row is clipped rather than overflowing.
-            context.ClipToRect(bounds2);
-            attributedText.DrawString(new CGRect(bounds2.GetMinX(), bounds2.GetMinY() + (bounds2.Height - titleHeight)/2, bounds2.Width, titleHeight));
+            context.ClipToRect(textRect);
+            attributedText.DrawString(new CGRect(textRect.GetMinX(), textRect.GetMinY() + (textRect.Height - titleHeight)/2, textRect.Width, titleHeight));
             context.RestoreState();
         }
     }

@@ -21,18 +21,18 @@ namespace ElneTia.Mac.Controls
 
         void Init()
         {
-            var button = new PaintedView(r => Icons.DrawPopoutIcon(r, NSColor.White), null)
+            var icon = new PaintedView(r => Icons.DrawPopoutIcon(r, NSColor.White), null)
             {
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
 
-            _stack.AddView(button, NSStackViewGravity.Leading);
+            _stack.AddView(icon, NSStackViewGravity.Leading);
             // The icon is a square whose side is 80% of the text block's height, centred on it.
             // Text 20 points high gives a 16 by 16 icon.
             _stack.AddConstraints(
-                button.Height().EqualTo(0).HeightOf(_textBlock).WithMultiplier(0.8f),
-                button.Width().EqualTo(0).HeightOf(_textBlock).WithMultiplier(0.8f),
-                button.WithSameCenterY(_textBlock)
+                icon.Height().EqualTo(0).HeightOf(_textBlock).WithMultiplier(0.8f),
+                icon.Width().EqualTo(0).HeightOf(_textBlock).WithMultiplier(0.8f),
+                icon.WithSameCenterY(_textBlock)
             );
         }
     }

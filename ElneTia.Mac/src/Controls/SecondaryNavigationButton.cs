@@ -36,7 +36,7 @@ namespace ElneTia.Mac.Controls
         void Draw(CGRect bounds, NSColor color)
         {
             // A null title is drawn as empty text.
-            string Title1 = Title ?? string.Empty;
+            string title = Title ?? string.Empty;
             var context = UIGraphics.GetCurrentContext();
 
             {
@@ -51,9 +51,9 @@ namespace ElneTia.Mac.Controls
                 Colors.White.SetFill();
 
                 // The text area starts at x 50 from x 0, so a 210-point row leaves 160 points.
-                var bounds2 = new CGRect(50, 0, bounds.Width - 50, bounds.Height);
-                NSString myText = new NSString(Title1 ?? string.Empty);
-                var size = new CGSize(bounds2.Width, nfloat.MaxValue);
+                var textRect = new CGRect(50, 0, bounds.Width - 50, bounds.Height);
+                NSString myText = new NSString(title ?? string.Empty);
+                var size = new CGSize(textRect.Width, nfloat.MaxValue);
                 // The measured height centres the text vertically. With row height 48 and text
                 // height 15, the text starts at y 16.5.
                 nfloat titleHeight = myText.GetBoundingRect(size, NSStringDrawingOptions.UsesLineFragmentOrigin, new UIStringAttributes
@@ -69,8 +69,8 @@ namespace ElneTia.Mac.Controls
                 context.SaveState();
                 // Clips wrapped text that is taller than the row. Restoring the state removes the
                 // clip before the icon is drawn.
-                context.ClipToRect(bounds2);
-                new NSString(Title1 ?? "").DrawString(new CGRect(bounds2.GetMinX(), bounds2.GetMinY() + (bounds2.Height - titleHeight) / 2, bounds2.Width, titleHeight),
+                context.ClipToRect(textRect);
+                new NSString(title ?? "").DrawString(new CGRect(textRect.GetMinX(), textRect.GetMinY() + (textRect.Height - titleHeight) / 2, textRect.Width, titleHeight),
                         UIFont.FromName("SFUIDisplay-Regular", 12), UILineBreakMode.WordWrap, UITextAlignment.Left);
                 context.RestoreState();
             }

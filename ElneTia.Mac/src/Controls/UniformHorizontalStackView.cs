@@ -37,12 +37,11 @@ namespace ElneTia.Mac.Controls
         {
             base.UpdateConstraints();
 
-            // Here "width" is the number of subviews, which is the column count.
-            var width = Subviews.Length;
+            var columns = Subviews.Length;
 
             // With 4 subviews and spacing 8, this is 24 / 4 = 6 points taken from each quarter
             // width.
-            var sharedHorizontalSpacing = ((width - 1) * _spacing) / width;
+            var sharedHorizontalSpacing = ((columns - 1) * _spacing) / columns;
 
             NSView previous = null;
 
@@ -62,7 +61,7 @@ namespace ElneTia.Mac.Controls
 
                 // Heights are capped at the container's height. Nothing pins a subview to the
                 // bottom, so the container's own height does not come from its subviews.
-                this.AddConstraints(subview.WithRelativeWidth(this, 1 / (float)width).Minus(sharedHorizontalSpacing), subview.Height().LessThanOrEqualTo(0f).HeightOf(this));
+                this.AddConstraints(subview.WithRelativeWidth(this, 1 / (float)columns).Minus(sharedHorizontalSpacing), subview.Height().LessThanOrEqualTo(0f).HeightOf(this));
 
                 previous = subview;
             }

@@ -8,18 +8,18 @@ namespace ElneTia.Mac.Extensions
 	public static class NSTextFieldExtensions
 	{
 		/// <summary>
-		/// Bisects the bold system font size between minHeight and maxHeight until the text fits
+		/// Bisects the bold system font size between minFontSize and maxFontSize until the text fits
 		/// the field width.
 		/// </summary>
-		public static void AdjustTextToFitWidth(this NSTextField textField, float maxHeight = 128, float minHeight = 12,
+		public static void AdjustTextToFitWidth(this NSTextField textField, float maxFontSize = 128, float minFontSize = 12,
 			float widthEpsilon = 10, float fontEpsilon = 2)
 		{
 			var bounds = textField.Bounds;
 			var str = new NSString(textField.StringValue ?? "");
 
-			var size = maxHeight;
-			float lastUnderSize = minHeight;
-			float lastOverSize = maxHeight;
+			var size = maxFontSize;
+			float lastUnderSize = minFontSize;
+			float lastOverSize = maxFontSize;
 			var textSize = new CGSize(nfloat.MaxValue, nfloat.MaxValue);
 
 			// Setting textSize.Width to 0 ends the loop.
@@ -30,9 +30,9 @@ namespace ElneTia.Mac.Extensions
 					textSize = str.StringSize(new NSStringAttributes {Font = font});
 
 					// Break if we're pretty sure we're as small as we can get.
-					if (size <= minHeight + fontEpsilon)
+					if (size <= minFontSize + fontEpsilon)
 					{
-						size = minHeight;
+						size = minFontSize;
 						textSize.Width = 0;
 					}
 					else if (textSize.Width > bounds.Width)
@@ -44,9 +44,9 @@ namespace ElneTia.Mac.Extensions
 						size = (lastOverSize + lastUnderSize) / 2f;
 					}
 					// Break if we're pretty sure we're as big as we can get.
-					else if (size >= maxHeight - fontEpsilon)
+					else if (size >= maxFontSize - fontEpsilon)
 					{
-						size = maxHeight;
+						size = maxFontSize;
 						textSize.Width = 0;
 					}
 					else if (textSize.Width < bounds.Width - widthEpsilon && lastOverSize - size > fontEpsilon)

@@ -101,7 +101,7 @@ namespace ElneTia.Mac.Regions
 
                 // Prefixes titles by button type so entries from the main navigation and workout
                 // tabs can be told apart, e.g. "MainNav.Home".
-                Func<NSButton, string> Trans = i =>
+                Func<NSButton, string> describeTab = i =>
                 {
                     if (i is MainNavigationButton) return $"MainNav.{i.Title}";
                     if (i is WorkoutsTabButton) return $"WorkoutTab.{i.Title}";
@@ -110,7 +110,7 @@ namespace ElneTia.Mac.Regions
 
                 foreach (var b in TabContainer.Subviews.OfType<Button>().Where(x => x.ControlState == ControlState.Selected))
                 {
-                    buttons.Add(Trans(b));
+                    buttons.Add(describeTab(b));
                 }
                 TrackingLastFileLogger.LastInstance
                     ?.WriteLine($"[AppFlow] - Navigating: '{string.Join(",", buttons)}' -> '{(item as ITitled)?.Title ?? item.GetType().Name}'", nameof(TabRegion));

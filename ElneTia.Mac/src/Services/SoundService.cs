@@ -33,12 +33,12 @@ namespace ElneTia.Mac.Services
         /// Loads the sound URL.
         /// </summary>
         /// <param name="key">The key we will reference it with.</param>
-        /// <param name="url">The sound file.</param>
-        private void LoadSound(Sound key, string url)
+        /// <param name="fileName">The sound file.</param>
+        private void LoadSound(Sound key, string fileName)
         {
             // Splits on '.', so "up.mp3" becomes resource "Sounds/up" with type "mp3". A name
             // without a dot throws, and any text after a second dot is dropped.
-            var tokens = url.Split('.');
+            var tokens = fileName.Split('.');
             var sound = new NSSound(NSUrl.FromFilename(NSBundle.MainBundle.PathForResource($"Sounds/{tokens[0]}", $"{tokens[1]}")), false);
             _soundCache.Add(key, sound);
         }

@@ -23,14 +23,14 @@ namespace ElneTia.Mac.ViewControllers
 
 			// TSS shows as a whole number (312.6 becomes "313"); hours and rides use one decimal,
 			// so 5 h 30 min shows as "5.5".
-			var ttsConverter = new DelegateBindingTypeConverter<double, string>(x => x.ToString("F0"));
+			var tssConverter = new DelegateBindingTypeConverter<double, string>(x => x.ToString("F0"));
 			var timeConverter = new DelegateBindingTypeConverter<TimeSpan, string>(x => x.TotalHours.ToTrimmedString("F1"));
-			var tpwConverter = new DelegateBindingTypeConverter<double, string>(x => x.ToTrimmedString("F1"));
+			var workoutsPerWeekConverter = new DelegateBindingTypeConverter<double, string>(x => x.ToTrimmedString("F1"));
 
 			this.OneWayBind(ViewModel, vm => vm.Duration, vc => vc.View.Header.Stats.Weeks.Value).RegisterWith(this);
-			this.OneWayBind(ViewModel, vm => vm.TssPerWeek, vc => vc.View.Header.Stats.Tss.Value, null, ttsConverter).RegisterWith(this);
+			this.OneWayBind(ViewModel, vm => vm.TssPerWeek, vc => vc.View.Header.Stats.Tss.Value, null, tssConverter).RegisterWith(this);
 			this.OneWayBind(ViewModel, vm => vm.TimePerWeek, vc => vc.View.Header.Stats.Hours.Value, null, timeConverter).RegisterWith(this);
-			this.OneWayBind(ViewModel, vm => vm.WorkoutsPerWeek, vc => vc.View.Header.Stats.Rides.Value, null, tpwConverter).RegisterWith(this);
+			this.OneWayBind(ViewModel, vm => vm.WorkoutsPerWeek, vc => vc.View.Header.Stats.Rides.Value, null, workoutsPerWeekConverter).RegisterWith(this);
 
             this.OneWayBind(ViewModel, vm => vm.Description, vc => vc.View.Content.Description).RegisterWith(this);
             

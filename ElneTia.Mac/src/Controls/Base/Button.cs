@@ -402,13 +402,13 @@ namespace ElneTia.Mac.Controls.Base
             {
                 // Captured before the change so that only a checked/unchecked transition raises
                 // Checked. On and Mixed (-1) both count as checked, so On to Mixed raises nothing.
-                bool oldState = Checked;
+                bool wasChecked = Checked;
                 if (State != value)
                 {
                     base.State = value;
                     SetNeedsDisplayInRect(Bounds);
 
-                    if (Checked != oldState)
+                    if (Checked != wasChecked)
                     {
                         OnPropertyChanged(nameof(Checked));
                     }
@@ -420,7 +420,7 @@ namespace ElneTia.Mac.Controls.Base
         public bool Checked
         {
             // Mixed (-1) counts as checked.
-            get { return State == NSCellStateValue.On || (long)State == -1; }
+            get { return State == NSCellStateValue.On || State == NSCellStateValue.Mixed; }
             set
             {
                 // True changes only Off to On, so Mixed stays Mixed. False clears both On and
@@ -431,7 +431,7 @@ namespace ElneTia.Mac.Controls.Base
                 }
                 else if (!value)
                 {
-                    if (State == NSCellStateValue.On || (long)State == -1)
+                    if (State == NSCellStateValue.On || State == NSCellStateValue.Mixed)
                     {
                         State = NSCellStateValue.Off;
                     }
