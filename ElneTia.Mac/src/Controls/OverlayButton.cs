@@ -82,12 +82,11 @@ namespace ElneTia.Mac.Controls
 
 			stringAttributes.ParagraphStyle = textStyle;
 
-			var textFontAttributes = stringAttributes;
 
 			// This measures wrapped height at the band width with no height limit. The title is
 			// then centred vertically; a 17-high title starts at 8 + (20 - 17) / 2 = 9.5.
 			var textHeight = new NSString(drawString).GetBoundingRect(new CGSize(textRect.Width, nfloat.MaxValue),
-				NSStringDrawingOptions.UsesLineFragmentOrigin, textFontAttributes).Height;
+				NSStringDrawingOptions.UsesLineFragmentOrigin, stringAttributes).Height;
 			// The clip cuts off any text taller than the band. Save and restore keep the clip from
 			// reaching later drawing.
 			context.SaveState();

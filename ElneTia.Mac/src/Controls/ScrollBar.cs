@@ -134,7 +134,7 @@ namespace ElneTia.Mac.Controls
 
             context.SetFillColor(_slotColor);
             // A radius of half the shorter side gives the slot rounded, pill-shaped ends.
-            var minRadius = (float)Math.Min((float)slotRect.Width / 2, (float)slotRect.Height / 2);
+            var minRadius = Math.Min((float)slotRect.Width / 2, (float)slotRect.Height / 2);
             context.AddRoundedRectangle(slotRect, minRadius);
             context.FillPath();
         }
@@ -197,7 +197,7 @@ namespace ElneTia.Mac.Controls
             // The active flag is driven by the mouse entering and leaving the bar.
             context.SetFillColor(active ? _knobColorActive : _knobColorNormal);
 
-            var minRadius = (float)Math.Min((float)knobRect.Width / 2, (float)knobRect.Height / 2);
+            var minRadius = Math.Min((float)knobRect.Width / 2, (float)knobRect.Height / 2);
             context.AddRoundedRectangle(knobRect, minRadius);
             context.FillPath();
 

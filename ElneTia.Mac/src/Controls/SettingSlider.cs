@@ -120,7 +120,7 @@ namespace ElneTia.Mac.Controls
 
         void SetValue(float x, bool updatePosition = false)
         {
-            int newValue = (int)((float)x).Clamp(_min, _max);
+            int newValue = (int)x.Clamp(_min, _max);
             if (_value != newValue)
             {
                 _value = newValue;

@@ -39,8 +39,7 @@ namespace ElneTia.Mac.Services
             {
                 // Simplest and fastest way to check if App is present in standard app locations (/Applications, /Users/$USER/Applications, etc.)
                 // https://developer.apple.com/documentation/appkit/nsworkspace/1528607-fullpathforapplication
-                var wcPath = NSWorkspace.SharedWorkspace.FullPathForApplication(AppName);
-                return wcPath != null;
+                return NSWorkspace.SharedWorkspace.FullPathForApplication(AppName) != null;
             }
             catch (Exception e)
             {

@@ -105,7 +105,7 @@ namespace ElneTia.Mac.ViewControllers
             // gives a null tooltip.
             var anyConverter = new DelegateBindingTypeConverter<System.Collections.Generic.List<string>, bool>(x => x != null && x.Any());
             var stringConverter = new DelegateBindingTypeConverter<string, bool>(x => !string.IsNullOrWhiteSpace(x));
-            var listConverter = new DelegateBindingTypeConverter<System.Collections.Generic.List<string>, string>(x => x == null || !x.Any() ? (string)null : string.Join(", ", x));
+            var listConverter = new DelegateBindingTypeConverter<System.Collections.Generic.List<string>, string>(x => x == null || !x.Any() ? null : string.Join(", ", x));
 
             this.OneWayBind(ViewModel, vm => vm.IsCustom, vc => vc.WorkoutIcons.IsCustom)
                 .RegisterWith(this);

@@ -35,8 +35,7 @@ namespace ElneTia.Mac.Controls.Common
             var locator = new LocateViewDepthWalker();
             // Indices are pre-order positions from the walker; a larger index means visited later.
             Dictionary<NSView, int> overlayIndexLookup = locator.GetIndicies(rootNode, _overlays);
-            var dho = new DisableHoverBelowOverlaysWalker(overlayIndexLookup, excluded);
-            dho.Execute(rootNode);
+            new DisableHoverBelowOverlaysWalker(overlayIndexLookup, excluded).Execute(rootNode);
         }
     }
 

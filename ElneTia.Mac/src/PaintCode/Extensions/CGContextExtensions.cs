@@ -335,8 +335,7 @@ namespace ElneTia.Mac.PaintCode.Extensions
 			CTFrame frame = framesetter.GetFrame(new NSRange(0, 0), path, null);
 			if (frame != null)
 			{
-				var textSize = framesetter.GetTextSize(path);
-				rect.Size = textSize;
+				rect.Size = framesetter.GetTextSize(path);
 				frame.Dispose();
 			}
 			framesetter.Dispose();

@@ -32,7 +32,7 @@ namespace ElneTia.Mac.PaintCode.Extensions
 			// Clips to rect so the font-size padding added in CGContext.DrawString cannot spill
 			// outside it. RestoreState removes the clip.
 			context.ClipToRect(rect);
-			context.DrawString(str.ToString(), 0, (float)rect.X, (float)rect.Y, (float)(float)rect.Width, (float)(float)rect.Height, font.Alignment,
+			context.DrawString(str.ToString(), 0, (float)rect.X, (float)rect.Y, (float)rect.Width, (float)rect.Height, font.Alignment,
 				font.VerticalAlignment, font.Font.FontName, (float)font.Font.PointSize, font.ForegroundColor.CGColor, font.LineBreakMode);
 			context.RestoreState();
 		}
@@ -74,8 +74,8 @@ namespace ElneTia.Mac.PaintCode.Extensions
 			UIStringAttributes attributes, NSStringDrawingOptions options = NSStringDrawingOptions.UsesLineFragmentOrigin)
 		{
 			// float.MaxValue stands for unbounded height. The alignment comes from the attributes.
-			return str.GetBoundingRect(0f, 0f, 0f, (float)(float)maxWidth, float.MaxValue, attributes.Alignment, attributes.Font.FontName,
-				(float)(float)attributes.Font.PointSize);
+			return str.GetBoundingRect(0f, 0f, 0f, (float)maxWidth, float.MaxValue, attributes.Alignment, attributes.Font.FontName,
+				(float)attributes.Font.PointSize);
 		}
 
 		/// <summary>
@@ -90,8 +90,8 @@ namespace ElneTia.Mac.PaintCode.Extensions
 			NSStringDrawingOptions options, UIStringAttributes attributes)
 		{
 			// Always measures left-aligned, whatever the attributes say.
-			var bounds = str.GetBoundingRect(0f, 0f, 0f, (float)(float)size.Width, (float)(float)size.Height, NSTextAlignment.Left, attributes.Font.FontName,
-				(float)(float)attributes.Font.PointSize);
+			var bounds = str.GetBoundingRect(0f, 0f, 0f, (float)size.Width, (float)size.Height, NSTextAlignment.Left, attributes.Font.FontName,
+				(float)attributes.Font.PointSize);
 			if (attributes != null)
 			{
 				// Side effect: stores this colour for later DrawString calls that pass none.
