@@ -65,16 +65,6 @@ namespace ElneTia.SQLite
                     // There is no harm in allowing the commit to complete; the app will close anyway.
                     FileLogger.WriteLine($"Attempted to access a connection that has already been disposed. {e.Message} \r\n {e.StackTrace}", nameof(UnitOfWork));
                 }
-                catch (ReentrantCommitException)
-                {
-                    // A nested Commit raised inside this one rolls back this commit's transaction
-                    // while it is still open, then is rethrown.
-                    if (_container.IsInTransaction)
-                    {
-                        _container.Rollback();
-                    }
-                    throw;
-                }
                 catch
                 {
                     // Rollback is attempted only while the transaction is still open, which is not
