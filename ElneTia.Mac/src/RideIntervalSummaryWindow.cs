@@ -51,7 +51,7 @@ namespace ElneTia.Mac
         public void SetWindowFrame()
         {
             var mainWindowFrame = AppDelegate.MainWindowController.Window.Frame;
-            SetFrame(new CoreGraphics.CGRect(mainWindowFrame.Left, mainWindowFrame.Bottom, mainWindowFrame.Width, 103), true);
+            SetFrame(new CoreGraphics.CGRect(mainWindowFrame.Left, mainWindowFrame.Bottom, mainWindowFrame.Width, Views.RideIntervalSummaryView.DefaultHeight), true);
         }
 
         public override void PerformClose(Foundation.NSObject sender)

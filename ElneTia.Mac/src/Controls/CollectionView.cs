@@ -113,11 +113,9 @@ namespace ElneTia.Mac.Controls
 
 		public virtual void LayoutWhenVisible()
 		{
-			var maxItemSize = MaxItemSize;
-
 			// Each card counts as 334 points. Example: 1100 wide gives floor(1100/334) = 3, so
 			// indexes 2, 5 and 8 are marked. Under 334 wide gives 0, and nothing is marked.
-			var itemsPerRow = (int) Math.Floor(Bounds.Width/(maxItemSize.Width - 26));
+			var itemsPerRow = (int) Math.Floor(Bounds.Width/(MaxItemSize.Width - 26));
 			for (var i = 0; i < Content.Length; i++)
 				(ItemAtIndex(i) as CollectionViewItem).LastInRow = false;
 			for (var i = itemsPerRow - 1; i < Content.Length && i >= 0; i = i + itemsPerRow)

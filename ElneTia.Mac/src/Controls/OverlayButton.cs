@@ -82,7 +82,6 @@ namespace ElneTia.Mac.Controls
 
 			stringAttributes.ParagraphStyle = textStyle;
 
-
 			// This measures wrapped height at the band width with no height limit. The title is
 			// then centred vertically; a 17-high title starts at 8 + (20 - 17) / 2 = 9.5.
 			var textHeight = new NSString(drawString).GetBoundingRect(new CGSize(textRect.Width, nfloat.MaxValue),
