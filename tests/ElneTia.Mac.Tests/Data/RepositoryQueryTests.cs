@@ -73,6 +73,19 @@ namespace ElneTia.Mac.Tests.Data
         }
 
         [Fact]
+        public void SingleRefusesASecondMatchAndUnsupportedOperatorsAreRefused()
+        {
+            var workouts = _db.Container.Query<Workout>();
+
+            Assert.Equal("Spin", workouts.Single(x => x.Id == 15).Name);
+            Assert.Null(workouts.SingleOrDefault(x => x.Id == 99));
+            // The steps run through reflection, which wraps what they throw.
+            Assert.IsType<System.InvalidOperationException>(Assert.Throws<System.Reflection.TargetInvocationException>(() => workouts.Single(x => x.MemberId == 1)).InnerException);
+            Assert.IsType<System.InvalidOperationException>(Assert.Throws<System.Reflection.TargetInvocationException>(() => workouts.SingleOrDefault(x => x.MemberId == 1)).InnerException);
+            Assert.Throws<System.NotSupportedException>(() => workouts.OrderBy(x => x.MemberId).ThenBy(x => x.Name).ToList());
+        }
+
+        [Fact]
         public void TeamsAndTheirWorkouts()
         {
             var teams = _db.Get<ITeamRepository>().Get(_rider);

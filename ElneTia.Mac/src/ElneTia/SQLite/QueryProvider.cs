@@ -213,7 +213,7 @@ namespace ElneTia.SQLite
         /// <summary>
         /// Recursing into the source first queues the innermost call first, so
         /// Where(p).OrderBy(k).Take(10) queues Where, OrderBy, Take in the order written. Methods
-        /// not named below add no step.
+        /// not named below are rejected, as Select is.
         /// </summary>
         private void VisitMethodCall(MethodCallExpression expression, Queue<Func<Type, object, object>> queue)
         {
@@ -276,6 +276,10 @@ namespace ElneTia.SQLite
             else if (nameof(Enumerable.Where) == expression.Method.Name)
             {
                 queue.Enqueue(Where(expression.Arguments[1] as UnaryExpression));
+            }
+            else
+            {
+                throw new NotSupportedException($"{expression.Method.Name} is not currently supported");
             }
         }
 
@@ -411,9 +415,8 @@ namespace ElneTia.SQLite
             where T : class, new()
         {
             if (expression != null) { query = query.Where(expression); }
-            // Only one row is read, so a second match is never seen; this throws only when no row
-            // matches.
-            return query.Take(1).ToList().Single();
+            // Two rows are read, so Single throws when none or more than one match.
+            return query.Take(2).ToList().Single();
         }
 
         public Func<Type, object, object> SingleOrDefault(UnaryExpression expression)
@@ -425,8 +428,8 @@ namespace ElneTia.SQLite
             where T : class, new()
         {
             if (expression != null) { query = query.Where(expression); }
-            // This returns the first match or null, and a second match is not read.
-            return query.Take(1).ToList().SingleOrDefault();
+            // This returns the one match or null, and throws when a second match is read.
+            return query.Take(2).ToList().SingleOrDefault();
         }
 
         public Func<Type, object, object> Take(int value)
