@@ -54,6 +54,43 @@ namespace ElneTia.Mac.Tests.Data
             }
         }
 
+        [Fact]
+        public void ADisposeDuringACommitRollsItBackAndReturns()
+        {
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "elnetia-uow-" + Guid.NewGuid().ToString("N"));
+            var disposeOnSecond = new DisposeOnCreate();
+            var db = new TestDatabase(c => c.Register<IChangeEventHandler<Member, int, ICanCreate<Member>>>(disposeOnSecond), folder);
+            disposeOnSecond.Container = db.Container;
+            db.Add<Member>(x => { x.Id = 1; x.Username = "first"; x.Ftp = 200; });
+            db.Add<Member>(x => { x.Id = 2; x.Username = "second"; x.Ftp = 200; });
+
+            db.UnitOfWork.Commit();
+
+            Assert.True(disposeOnSecond.Returned);
+            using (var reopened = new TestDatabase(folder: folder))
+                Assert.Equal(0, reopened.Get<MemberRepository>().GetCount());
+        }
+
+        /// <summary>
+        /// Disposes the container from another thread while the commit's transaction is open, as a quit
+        /// during a sync does, and records whether Dispose returned.
+        /// </summary>
+        private class DisposeOnCreate : IChangeEventHandler<Member, int, ICanCreate<Member>>
+        {
+            public ElneTia.SQLite.Container Container;
+            public bool Returned;
+
+            public void Performing(Member entity)
+            {
+                if (entity.Id == 2)
+                    Returned = System.Threading.Tasks.Task.Run(Container.Dispose).Wait(TimeSpan.FromSeconds(10));
+            }
+
+            public void Committed(Member entity)
+            {
+            }
+        }
+
         private class RefuseName : IChangeEventHandler<Member, int, ICanCreate<Member>>
         {
             private readonly string _name;

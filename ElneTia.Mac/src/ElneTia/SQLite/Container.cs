@@ -150,6 +150,10 @@ namespace ElneTia.SQLite
 
 			if (_connection == null) return;
 
+			// Once _disposed is set no caller can end an open transaction, so a rollback is queued
+			// behind any commit already queued; it does nothing if that commit ends the transaction.
+			if (_connection.IsInTransaction) ScheduleDbAction(_connection.Rollback);
+
 			// cant dispose while in a transaction
 			while (_connection.IsInTransaction)
 			{
