@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using AppKit;
 using CoreGraphics;
 using ElneTia.Mac.PaintCode.Base;
@@ -78,8 +79,9 @@ namespace ElneTia.Mac.Controls.Base
         {
             if (paint == null)
                 throw new ArgumentNullException("paint");
-            // don't retain ourselves if the caller set us as a delegate
-            if (ReferenceEquals(paint.Target, null) || ReferenceEquals(paint.Target, this))
+            // don't retain ourselves if the caller set us as a delegate; a lambda's own closure
+            // object is held by nothing else, so it is kept too
+            if (ReferenceEquals(paint.Target, null) || ReferenceEquals(paint.Target, this) || paint.Target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
             {
                 _paint = paint;
             }
