@@ -144,10 +144,10 @@ namespace ElneTia.Mac.PaintCode.Extensions
 
 				viewCopy.RunDisposableAnimation(context =>
 				{
-					((NSView)viewCopy.Animator).AlphaValue = alphaValue;
-					// Duration is set inside the same grouping, so the Animator proxy change uses
-					// it.
+					// Duration is set before the Animator proxy change, which takes the duration
+					// the grouping has at that moment.
 					context.Duration = duration;
+					((NSView)viewCopy.Animator).AlphaValue = alphaValue;
 				}, onCompletion);
 			});
 		}
