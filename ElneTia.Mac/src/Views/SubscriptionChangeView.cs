@@ -162,9 +162,9 @@ namespace ElneTia.Mac.Views
             captionView.AddSubview(_denominationLabel);
             captionView.AddSubview(_descriptionLabel);
 
-            // Added to the button rather than to captionView. That still works because the button
-            // is a common ancestor of every view these constraints name.
-            this.AddConstraints(
+            // Added to captionView, the common ancestor of every view these constraints name; the
+            // button is not one until captionView is added to it below.
+            captionView.AddConstraints(
                 _denominationLabel.WithSameLeft(captionView),
                 _denominationLabel.WithSameTop(captionView),
                 _denominationLabel.WithSameRight(captionView),
