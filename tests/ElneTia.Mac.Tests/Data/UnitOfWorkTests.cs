@@ -72,8 +72,8 @@ namespace ElneTia.Mac.Tests.Data
         }
 
         /// <summary>
-        /// Disposes the container from another thread while the commit's transaction is open, as a quit
-        /// during a sync does, and records whether Dispose returned.
+        /// Disposes the container from another thread while the commit's transaction is open, and records
+        /// whether Dispose returned.
         /// </summary>
         private class DisposeOnCreate : IChangeEventHandler<Member, int, ICanCreate<Member>>
         {
